@@ -1,0 +1,81 @@
+using System;
+
+namespace ValtaVan.CALVERENData
+{
+    public class MenuPage : IEquatable<MenuPage>
+    {
+        private String mszPage          = null;
+        private String mszDefaultText   = null;
+        private String mszLanguageTag   = null;
+        
+        public MenuPage()
+        {
+            try
+            {
+                mszPage         = string.Empty;
+                mszDefaultText  = string.Empty;
+                mszLanguageTag  = string.Empty;
+            }
+            catch (Exception ex)
+            {
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuPage.MenuPage", ex);
+            }
+        }
+
+        public MenuPage(string szPage, string szDefaultText, string szLanguageTag)
+        {
+            try
+            {
+                mszPage         = szPage;
+                mszDefaultText  = szDefaultText;
+                mszLanguageTag  = szLanguageTag;
+            }
+            catch (Exception ex)
+            {
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuPage.MenuPage", ex);
+            }
+        }
+
+        public bool Equals(MenuPage other)
+        {
+            if (this.Page == other.Page && this.DefaultText == other.DefaultText &&
+                this.LanguageTag == other.LanguageTag)
+                return (true);
+            return (false);
+        }
+
+        public void Clear()
+        {
+            try
+            {
+                mszPage = string.Empty;
+                mszDefaultText = string.Empty;
+                mszLanguageTag = string.Empty;
+            }
+            catch (Exception ex)
+            {
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuPage.Clear", ex);
+            }
+        }
+
+        public string Page
+        {
+            get { return (mszPage); }
+            set { mszPage = value; }
+        }
+
+        public string DefaultText
+        {
+            get { return (mszDefaultText); }
+            set { mszDefaultText = value; }
+        }
+
+        public string LanguageTag
+        {
+            get { return (mszLanguageTag); }
+            set { mszLanguageTag = value; }
+        }
+
+
+    }
+}

@@ -1,0 +1,340 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Xml;
+using System.Globalization;
+using System.Text;
+
+
+using MRXCommon.Database;
+using MRXCommon.RegionalSetting;
+using MRXCommon.MRXRegistry;
+using MRXCommon.ExceptionLog;
+using MRXCommon.ApplicationInfo;
+
+using Settings;
+using ValtaVan;
+using ValtaVan.MRXGraphPanel;
+using CustomFrequenciesControl;
+using SyteVik;
+
+namespace ValtaVan.SurveyForm
+{
+    public partial class SurveyForm : UserControl
+    {
+        /*****************************************************************************
+         * Name:    SurveyForm::ExportKMLSurveyFile
+         * Inputs:  string szFile - file to write to.
+         * Description: This will output the file comaptible with GoogleEarth to see the survey results.
+         ********************************************/
+        public void ExportKMLSurveyFile(string szFile)
+        {
+            try
+            {
+                XmlTextWriter xml = new XmlTextWriter(szFile, System.Text.Encoding.UTF8);
+                string transCaller = string.Empty;
+                Invoke(new MethodInvoker(delegate()
+                {
+                    transCaller = dataGridViewSurveyEntries.Columns[ExportMasterHeadings.CallerName].HeaderText;
+                }));
+
+                // Get the icon scale settings and multiply up.
+                float fIconScale = 0.0f;
+                string strIconScale = string.Empty;
+                MRXRegistry.Instance.GetKmlIconScale(ref strIconScale);
+                fIconScale = (float)Convert.ToInt32(strIconScale) / 10.0f;
+
+                // Get Colour of the icons normal state
+                string colourRed = string.Empty;
+                string colourGreen = string.Empty;
+                string colourBlue = string.Empty;
+                int red = 0, green = 0, blue = 0;
+
+                MRXRegistry.Instance.GetKmlIconColourNormalRed(ref colourRed);
+                red = (Int32)Convert.ToInt32(colourRed);
+                MRXRegistry.Instance.GetKmlIconColourNormalGreen(ref colourGreen);
+                green = (Int32)Convert.ToInt32(colourGreen);
+                MRXRegistry.Instance.GetKmlIconColourNormalBlue(ref colourBlue);
+                blue = (Int32)Convert.ToInt32(colourBlue);
+                string fStyleIconColourNormal = "bb" + blue.ToString("X2") + green.ToString("X2") + red.ToString("X2");
+
+                // Get the colour of the icons highlighted state.
+                MRXRegistry.Instance.GetKmlIconColourHighlightRed(ref colourRed);
+                red = (Int32)Convert.ToInt32(colourRed);
+                MRXRegistry.Instance.GetKmlIconColourHighlightGreen(ref colourGreen);
+                green = (Int32)Convert.ToInt32(colourGreen);
+                MRXRegistry.Instance.GetKmlIconColourHighlightBlue(ref colourBlue);
+                blue = (Int32)Convert.ToInt32(colourBlue);
+                string fStyleIconColourHighlight = "bb" + blue.ToString("X2") + green.ToString("X2") + red.ToString("X2");
+
+                // Get the label scale settings and multiply up
+                float fLabelScale = 0.0f;
+                string strLabelScale = string.Empty;
+                MRXRegistry.Instance.GetKmlLabelScale(ref strLabelScale);
+                fLabelScale = (float)Convert.ToInt32(strLabelScale) / 10.0f;
+
+                // Get the opacity of the labels.
+                string labelOpacity = string.Empty;
+                int iLabelOpacity = 0;
+                MRXRegistry.Instance.GetKmlLabelColourOpacity(ref labelOpacity);
+                iLabelOpacity = (Int32)Convert.ToInt32(labelOpacity);
+
+                // Get the colour of the labels normal state
+                MRXRegistry.Instance.GetKmlLabelColourNormalRed(ref colourRed);
+                red = (Int32)Convert.ToInt32(colourRed);
+                MRXRegistry.Instance.GetKmlLabelColourNormalGreen(ref colourGreen);
+                green = (Int32)Convert.ToInt32(colourGreen);
+                MRXRegistry.Instance.GetKmlLabelColourNormalBlue(ref colourBlue);
+                blue = (Int32)Convert.ToInt32(colourBlue);
+                string fStyleLabelNormalColour = iLabelOpacity.ToString("X2") + blue.ToString("X2") + green.ToString("X2") + red.ToString("X2");
+
+                // Get the colour pf the labels highlight state
+                MRXRegistry.Instance.GetKmlLabelColourHighlightRed(ref colourRed);
+                red = (Int32)Convert.ToInt32(colourRed);
+                MRXRegistry.Instance.GetKmlLabelColourHighlightGreen(ref colourGreen);
+                green = (Int32)Convert.ToInt32(colourGreen);
+                MRXRegistry.Instance.GetKmlLabelColourHighlightBlue(ref colourBlue);
+                blue = (Int32)Convert.ToInt32(colourBlue);
+                string fStyleLabelHighlightColour = iLabelOpacity.ToString("X2") + blue.ToString("X2") + green.ToString("X2") + red.ToString("X2");
+
+                string drawLineString = string.Empty;
+                bool bDrawLine = false;
+                MRXRegistry.Instance.GetKmlDisplayLine(ref drawLineString);
+                bDrawLine = Convert.ToBoolean(drawLineString);
+
+                // Line stuff
+                MRXRegistry.Instance.GetKmlLineColourRed(ref colourRed);
+                red = (Int32)Convert.ToInt32(colourRed);
+                MRXRegistry.Instance.GetKmlLineColourGreen(ref colourGreen);
+                green = (Int32)Convert.ToInt32(colourGreen);
+                MRXRegistry.Instance.GetKmlLineColourBlue(ref colourBlue);
+                blue = (Int32)Convert.ToInt32(colourBlue);
+                string lineWidthString = string.Empty;
+                int iLineWidth;
+                MRXRegistry.Instance.GetKmlLineWidth(ref lineWidthString);
+                iLineWidth = Convert.ToInt32(lineWidthString);
+                string fStyleLineColour = "bb" + blue.ToString("X2") + green.ToString("X2") + red.ToString("X2");
+
+                // Get the filter settings
+                string precisionString = string.Empty;
+                int iPrecisionFilter;
+                string KmlIconPath = string.Empty;
+
+                MRXRegistry.Instance.GetKmlIconPath(ref KmlIconPath);
+
+
+                MRXRegistry.Instance.GetKmlFilterPrecision(ref precisionString);
+                iPrecisionFilter = Convert.ToInt32(precisionString);
+
+                string surveyFilterString = string.Empty;
+                bool bSurveyFilter;
+                MRXRegistry.Instance.GetKmlFilterSurveyMeasurements(ref surveyFilterString);
+                bSurveyFilter = Convert.ToBoolean(surveyFilterString);
+
+                string satelliteFilterString = string.Empty;
+                int iSatelliteFilter;
+                MRXRegistry.Instance.GetKmlFilterSatellites(ref satelliteFilterString);
+                iSatelliteFilter = Convert.ToInt32(satelliteFilterString);
+
+                string sampleString = string.Empty;
+                int iSample;
+                MRXRegistry.Instance.GetKmlFilterSample(ref sampleString);
+                iSample = Convert.ToInt32(sampleString);
+
+
+                xml.Formatting = System.Xml.Formatting.Indented;
+                xml.Indentation = 4;
+
+                xml.WriteStartDocument();
+                xml.WriteStartElement("kml");
+                xml.WriteAttributeString("xmlns", "http://www.opengis.net/kml/2.2");
+                xml.WriteAttributeString("xmlns:gx", "http://www.google.com/kml/ext/2.2");
+                xml.WriteAttributeString("xmlns:kml", "http://www.opengis.net/kml/2.2");
+                xml.WriteAttributeString("xmlns:atom", "http://www.w3.org/2005/Atom");
+                xml.WriteStartElement("Document");
+                xml.WriteElementString("name", TransmitterCallerFilter);
+                
+                // styles
+                // Style for icons normal state
+                xml.WriteStartElement("Style");
+                xml.WriteAttributeString("id", "normalState");
+                xml.WriteStartElement("IconStyle");
+                xml.WriteElementString("color", fStyleIconColourNormal);
+                xml.WriteElementString("scale", fIconScale.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                xml.WriteStartElement("Icon");
+                xml.WriteElementString("href", KmlIconPath);
+                xml.WriteEndElement();
+                xml.WriteStartElement("hotSpot");
+                xml.WriteAttributeString("x", "32");
+                xml.WriteAttributeString("y", "1");
+                xml.WriteAttributeString("xunits", "pixels");
+                xml.WriteAttributeString("yunits", "pixels");
+                xml.WriteEndElement();
+                xml.WriteEndElement();
+                xml.WriteStartElement("LabelStyle");
+                xml.WriteElementString("color", fStyleLabelNormalColour);
+                xml.WriteElementString("scale", fLabelScale.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                xml.WriteEndElement();
+                xml.WriteEndElement();
+
+                // Style for the icons highlighted state
+                xml.WriteStartElement("Style");
+                xml.WriteAttributeString("id", "highlightState");
+                xml.WriteStartElement("IconStyle");
+                xml.WriteElementString("scale", (fIconScale + 0.2f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                xml.WriteElementString("color", fStyleIconColourHighlight);
+                xml.WriteStartElement("Icon");
+                xml.WriteElementString("href", KmlIconPath);
+                xml.WriteEndElement();
+                xml.WriteStartElement("hotSpot");
+                xml.WriteAttributeString("x", "32");
+                xml.WriteAttributeString("y", "1");
+                xml.WriteAttributeString("xunits", "pixels");
+                xml.WriteAttributeString("yunits", "pixels");
+                xml.WriteEndElement();
+                xml.WriteEndElement();
+                xml.WriteStartElement("LabelStyle");
+                xml.WriteElementString("color", fStyleLabelHighlightColour);
+                xml.WriteElementString("scale", (fLabelScale + 0.2f).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                xml.WriteEndElement();
+                xml.WriteEndElement();
+
+                if (bDrawLine)
+                {
+                    xml.WriteStartElement("Style");
+                    xml.WriteAttributeString("id", "LineStyle1");
+                    xml.WriteStartElement("LineStyle");
+                    xml.WriteElementString("color", fStyleLineColour);
+                    xml.WriteElementString("width", iLineWidth.ToString());
+                    xml.WriteEndElement();
+                    xml.WriteStartElement("PolyStyle");
+                    xml.WriteElementString("color", fStyleLineColour);
+                    xml.WriteEndElement();
+                    xml.WriteEndElement();
+                }
+
+                // put in a basic stone marker to keep the google earth default happy, if the eval 
+                // has been released....
+                xml.WriteStartElement("StyleMap");
+                xml.WriteAttributeString("id", "stoneMap");
+                xml.WriteStartElement("Pair");
+                xml.WriteElementString("key", "normal");
+                xml.WriteElementString("styleUrl", "paddle");
+                xml.WriteEndElement();
+                xml.WriteStartElement("Pair");
+                xml.WriteElementString("key", "highlight");
+                xml.WriteElementString("styleUrl", "paddleHi");
+                xml.WriteEndElement();
+                xml.WriteEndElement();
+
+                xml.WriteStartElement("Folder");
+
+                string szExportLength = string.Empty;
+                MRXRegistry.Instance.GetKmlLabelFormat(ref szExportLength);
+                int SiteNumber = 1;
+                int ValueCounter = 0;
+                int numberSelected = dataGridViewSurveyEntries.SelectedRows.Count;
+                string strStatusMessage = string.Empty;
+                StringBuilder KMLPlacemarkStringBuilder = new StringBuilder();
+                foreach (DataGridViewRow dgSurvey in dataGridViewSurveyEntries.Rows)
+                {
+                    if (dgSurvey.Selected)
+                    {
+                        if ((ValueCounter % 10) == 0)
+                        {
+                            strStatusMessage = string.Format("Exporting {0} of {1}", ValueCounter, numberSelected);
+                            pleaseWaitForm.SetText(strStatusMessage);
+                        }
+                        ValueCounter++;
+                        if (dgSurvey.Visible)
+                        {
+                            int SurveyNo = Convert.ToInt32(dgSurvey.Cells[ExportMasterHeadings.Satellites].Value);
+                            Single FrequencyValue = Convert.ToSingle(dgSurvey.Cells[ExportMasterHeadings.TxMHz].Value);
+
+                            if (string.Compare(dgSurvey.Cells[ExportMasterHeadings.MeasurementType].Value.ToString(), "Full Survey") != 0)
+                            {
+                                if ((bSurveyFilter == false) || ((((ValueCounter % iSample) == 0) && (SurveyNo >= iSatelliteFilter)) && (FrequencyValue <= iPrecisionFilter)))
+                                {
+                                    xml.WriteStartElement("Placemark");
+                                    if (string.Compare(szExportLength, "RX SET") == 0)
+                                    {
+                                        xml.WriteElementString("name", dgSurvey.Cells[ExportMasterHeadings.RxLabel].Value + "/" + dgSurvey.Cells[ExportMasterHeadings.TxLabel].Value);
+                                    }
+                                    else if (string.Compare(szExportLength, "RX ID") == 0)
+                                    {
+                                        xml.WriteElementString("name", dgSurvey.Cells[ExportMasterHeadings.SurveyId].Value.ToString());
+                                    }
+                                    else
+                                    {
+                                        xml.WriteElementString("name", SiteNumber.ToString());
+                                        SiteNumber++;
+                                    }
+                                    xml.WriteElementString("Label", dgSurvey.Cells[ExportMasterHeadings.RxLabel].Value.ToString());
+                                    xml.WriteElementString("Description", dgSurvey.Cells[ExportMasterHeadings.TxLabel].Value.ToString());
+                                    xml.WriteElementString("Satellites", dgSurvey.Cells[ExportMasterHeadings.Satellites].Value.ToString());
+                                    // Cheat here. Build the external data which you can associate with a placemark.
+                                    string externalDataString = string.Empty;
+                                    buildExternalDataString(dgSurvey, transCaller, ref externalDataString);
+
+
+                                    xml.WriteElementString("ExternalData", externalDataString);
+                                    double Longitude = Double.Parse(dgSurvey.Cells[ExportMasterHeadings.Longitude].Value.ToString(), CultureInfo.CurrentCulture);
+                                    string szLongitude = Longitude.ToString(CultureInfo.InvariantCulture);
+                                    double Lattitude = Double.Parse(dgSurvey.Cells[ExportMasterHeadings.Latitude].Value.ToString(), CultureInfo.CurrentCulture);
+                                    string szLatitude = Lattitude.ToString(CultureInfo.InvariantCulture);
+                                    double Altitude = Double.Parse(dgSurvey.Cells[ExportMasterHeadings.Altitude].Value.ToString(), CultureInfo.CurrentCulture);
+                                    string altitudeString = Altitude.ToString(CultureInfo.InvariantCulture);
+                                    xml.WriteStartElement("ExtendedData");
+                                    xml.WriteElementString("Latitude", szLongitude);
+                                    xml.WriteElementString("Longitude", szLatitude);
+                                    xml.WriteElementString("Altitude", altitudeString);
+                                    xml.WriteElementString("drawOrder", "100");
+                                    xml.WriteElementString("tesselate", "1");
+                                    xml.WriteElementString("extrude", "1");
+                                    xml.WriteElementString("AltitudeMode", "relativeToGround");
+                                    xml.WriteEndElement();
+                                    xml.WriteStartElement("Point");
+                                    string strCoordinates = szLatitude + "," + szLongitude + "," + altitudeString;
+                                    KMLPlacemarkStringBuilder.Append(strCoordinates);
+                                    KMLPlacemarkStringBuilder.Append(System.Environment.NewLine);
+                                    xml.WriteElementString("coordinates", strCoordinates);
+                                    xml.WriteEndElement();
+                                    xml.WriteElementString("styleUrl", "#paddleMap");
+                                    xml.WriteEndElement();
+                                }
+                            }
+                        }
+                    }
+                }
+
+                if (bDrawLine)
+                {
+                    xml.WriteStartElement("Placemark");
+                    xml.WriteElementString("name", "Survey Route");
+                    xml.WriteElementString("styleUrl", "#stoneMap");
+                    xml.WriteStartElement("LineString");
+                    xml.WriteElementString("tessellate", "1");
+                    xml.WriteElementString("coordinates", KMLPlacemarkStringBuilder.ToString());
+                    xml.WriteEndElement();
+                    xml.WriteEndElement();
+                }
+
+                strStatusMessage = string.Format("Exporting {0} of {1}", numberSelected, numberSelected);
+                pleaseWaitForm.SetText(strStatusMessage);
+
+                xml.WriteEndElement();
+                xml.WriteEndElement();
+                xml.WriteEndElement();
+
+                xml.WriteEndDocument();
+
+                xml.Flush();
+                xml.Close();
+            }
+            catch (Exception exception)
+            {
+                ExceptionLog.Instance.Write("Fatal error writing survey file", exception);
+            }
+        }
+    }
+}

@@ -1,0 +1,384 @@
+using MRXCommon;
+using MRXCommon.CommonData;
+using MRXCommon.ExceptionLog;
+using MRXCommon.MRXRegistry;
+using MRXComponents;
+using MRXCommon.LocatingComponent;
+using ValtaVan.Common;
+using MRXCommon.NewFFTask;
+using ValtaVan.SurveyForm;
+using MRXCommon.SurveyMaster;
+using ValtaVan.Dialogs;
+using MRXCommon.FFLocationSupervisor;
+using System;
+using System.Windows.Forms;
+using System.Management;
+using System.Media;
+using System.Timers;
+
+namespace ValtaVan.SurveyForm
+{
+	public partial class SurveyForm : System.Windows.Forms.UserControl
+	{
+		void CreateKmLfromSurveyMasterDatabaseTable(DataGridViewRow pDataGridViewRow, string sSurveySerialNumber, ref string sKmlOutput)
+		{
+			try
+			{
+				String strValue = String.Empty;
+				String strColourStatus = String.Empty;
+				String strColourResult = String.Empty;
+				String strColourDetail = String.Empty;
+				int iRedTag = 0;
+				int iGreenTag = 0;
+				int iBlueTag = 0;
+
+				bool bRegistryRead = MRXRegistry.Instance.GetKmlTagFormat(ref strValue);
+				bool bProgramMode = String.Compare(strValue, "EXTERNAL") == 0;
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlTagHeaderColourRed(ref strColourStatus);				
+				bRegistryRead = MRXRegistry.Instance.GetKmlTagHeaderColourGreen(ref strColourResult);				
+				bRegistryRead = MRXRegistry.Instance.GetKmlTagHeaderColourBlue(ref strColourDetail);
+
+				iRedTag = Convert.ToInt32(strColourStatus);
+				iGreenTag = Convert.ToInt32(strColourResult);
+				iBlueTag = Convert.ToInt32(strColourDetail);
+
+				String sColourHeaders = iRedTag.ToString("x2") + iGreenTag.ToString("x2") + iBlueTag.ToString("x2");
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlTagLocateDataColourRed(ref strColourStatus);				
+				bRegistryRead = MRXRegistry.Instance.GetKmlTagLocateDataColourGreen(ref strColourResult);				
+				bRegistryRead = MRXRegistry.Instance.GetKmlTagLocateDataColourBlue(ref strColourDetail);
+
+				iRedTag = Convert.ToInt32(strColourStatus);
+				iGreenTag = Convert.ToInt32(strColourResult);
+				iBlueTag = Convert.ToInt32(strColourDetail);
+
+				String sDataHeaders = iRedTag.ToString("x2") + iGreenTag.ToString("x2") + iBlueTag.ToString("x2");
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlTagMarkerDataColourRed(ref strColourStatus);				
+				bRegistryRead = MRXRegistry.Instance.GetKmlTagMarkerDataColourGreen(ref strColourResult);				
+				bRegistryRead = MRXRegistry.Instance.GetKmlTagMarkerDataColourBlue(ref strColourDetail);
+
+				iRedTag = Convert.ToInt32(strColourStatus);
+				iGreenTag = Convert.ToInt32(strColourResult);
+				iBlueTag = Convert.ToInt32(strColourDetail);
+
+				String sValueDataHeaders = iRedTag.ToString("x2") + iGreenTag.ToString("x2") + iBlueTag.ToString("x2");
+				
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyMasterMode(ref strValue);
+				bool bMasterMode = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyAccessoryEnabled(ref strValue);
+				bool bAccessoryEnabled = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyFFArrow(ref strValue);
+				bool bFFArrow = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyUserWarnings(ref strValue);
+				bool bUserWarning = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyBattery(ref strValue);
+				bool bBattery = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyStrikeAlertSounding(ref strValue);
+				bool bSoundingStrikeAlert = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyAccessoryType(ref strValue);
+				bool bAccessoryType = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyTemperature(ref strValue);
+				bool bTemperature = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyLeftRightArrows(ref strValue);
+				bool bLeftRightArrows = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyDOPStatus(ref strValue);
+				bool bDOPStatus = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyProtocolID(ref strValue);
+				bool bLocatorFreq = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveySignalStrength(ref strValue);
+				bool bSignal = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyDepth(ref strValue);
+				bool bDepth = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyCurrent(ref strValue);
+				bool bCurrent = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportDataLogUserWarning(ref strValue);
+				bool bUserWarningLog = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportDataLogStrikeAlertSounding(ref strValue);
+				bool bStrikeAlertSoundingLog = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyCdPhase(ref strValue);
+				bool bCDPhase = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyFaultFindSignal(ref strValue);
+				bool bFFSignal = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyFaultFindPhase(ref strValue);
+				bool bFFPhase = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyGain(ref strValue);
+				bool bMarkerGain = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyGpsMode(ref strValue);
+				bool bSmartSense = Convert.ToBoolean(strValue);
+
+				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyStrikeAlert(ref strValue);
+				bool bStrikeAlert = Convert.ToBoolean(strValue);                
+
+				DepthFormat eDepthFormat = MRXRegistry.Instance.GetDepthFormat();
+				String sDepthUnit = Depth.GetUnits(eDepthFormat);
+                
+				sKmlOutput = start_k_m_l_file(bProgramMode, sColourHeaders, sSurveySerialNumber); 
+
+				if (!String.IsNullOrEmpty(pDataGridViewRow.Cells[SurveyHeaderCommentDGVC.DGVC_NAME].Value.ToString()))
+				{					
+					sKmlOutput = sKmlOutput + pDataGridViewRow.Cells[SurveyHeaderCommentDGVC.DGVC_NAME].Value.ToString() + Environment.NewLine;
+				}
+				
+				String strStatus = pDataGridViewRow.Cells[SurveyHeaderMarkerTimeDGVC.DGVC_NAME].Value.ToString() + " - " + pDataGridViewRow.Cells[SurveyHeaderStatusDGVC.DGVC_NAME].Value + Environment.NewLine;
+
+				sKmlOutput = sKmlOutput + Environment.NewLine;
+				sKmlOutput = sKmlOutput + strStatus;				
+
+				if (bUserWarning || bBattery || bSoundingStrikeAlert || bAccessoryType || bTemperature || bLeftRightArrows || bFFArrow|| bAccessoryEnabled || bMasterMode || bDOPStatus||bDepth||bFFSignal||bCurrent||bCDPhase||bSignal||bMarkerGain || bSmartSense)
+				{
+					sKmlOutput = sKmlOutput + Environment.NewLine;
+					sKmlOutput = sKmlOutput + start_k_m_l_file(bProgramMode, sDataHeaders, "Locate Data");
+					sKmlOutput = sKmlOutput + Environment.NewLine;
+
+					sKmlOutput = sKmlOutput + column_headers(bProgramMode);
+
+					if (bMasterMode)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderCommentDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderCommentDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bAccessoryEnabled)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderAccessoryDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderAccessoryDGVC.DGVC_NAME].Value.ToString(), "" );
+					}	
+
+					if (bFFArrow)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderFFArrowDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderFFArrowDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bAccessoryEnabled)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderAccessoryDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderAccessoryDGVC.DGVC_NAME].Value.ToString(), "" );
+					}					
+
+					if (bFFArrow)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, "FF Arrow", pDataGridViewRow.Cells[SurveyHeaderFFArrowDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bUserWarning)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderUserWarningDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderUserWarningDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bBattery)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderBatteryDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderBatteryDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bSoundingStrikeAlert)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderStrikeAlertSoundingDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderStrikeAlertSoundingDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bAccessoryType)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderAccessoryTypeDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderAccessoryTypeDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bLeftRightArrows)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, "Locator Mode", pDataGridViewRow.Cells[SurveyHeaderProtocolIDDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bDOPStatus)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderDopDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderDopDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bDepth)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderDepthDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderDepthDGVC.DGVC_NAME].Value.ToString(), sDepthUnit );
+					}
+
+					if (bFFSignal)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderFFSignalDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderFFSignalDGVC.DGVC_NAME].Value.ToString(), "%" );
+					}
+
+					if (bFFPhase)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderFFPhaseDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderFFPhaseDGVC.DGVC_NAME].Value.ToString(), "%" );
+					}
+
+					if (bCurrent)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderCurrentDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderCurrentDGVC.DGVC_NAME].Value.ToString(), "mA" );
+					}
+
+					if (bUserWarningLog)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderUserWarningDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderUserWarningDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bStrikeAlertSoundingLog)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderStrikeAlertSoundingDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderStrikeAlertSoundingDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bCDPhase)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderSignalDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderSignalDGVC.DGVC_NAME].Value.ToString(), "%" );
+					}
+
+					if (bFFArrow)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderFFArrowDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderFFArrowDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bSignal)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, "Signal Strength", pDataGridViewRow.Cells[SurveyHeaderSignalStrengthDGVC.DGVC_NAME].Value.ToString(), "%" );
+					}
+
+					if (bMarkerGain)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderMarkerGainDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderMarkerGainDGVC.DGVC_NAME].Value.ToString(), "db" );
+					}
+
+					if (bSmartSense)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderSmartsenseDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderSmartsenseDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					sKmlOutput = sKmlOutput + end_row(bProgramMode);     
+				}
+			}
+			catch (Exception ex)
+			{
+				ExceptionLog.Instance.Write("CreateKml", ex);
+			}
+		}
+
+		String start_k_m_l_file(bool bProgramMode, String sColourHeaders, String sText)
+		{
+			try
+			{
+				String strKml = String.Empty;
+
+				if (bProgramMode)
+				{
+					strKml = "<table id='Table3' style='BACKGROUND-COLOR: #" + sColourHeaders + "' width='100%'><tr><td><strong>" + sText + "</strong></td></tr></table>" + Environment.NewLine;
+				}
+				else
+				{
+					strKml = sText + Environment.NewLine;
+				}
+
+				return strKml;
+
+			}
+			catch (Exception ex)
+			{
+				ExceptionLog.Instance.Write("start_k_m_l_file", ex);
+
+				return String.Empty;
+			}
+		}
+
+		String column_headers(bool bProgramMode)
+		{
+			try
+			{
+				String strOutput = String.Empty;
+
+				if (bProgramMode)
+				{
+					strOutput = "<table width='100%'>" + Environment.NewLine;
+				}
+
+				return strOutput;
+			}
+			catch (Exception ex)
+			{
+				ExceptionLog.Instance.Write("column_headers", ex);
+
+				return String.Empty;
+			}
+		}
+
+		String kml_data_header(bool bProgramMode, String colourHeaders, String strColummRow, String strData, String strUnits)
+		{
+			try
+			{
+				String strOutput = String.Empty;
+
+				if (bProgramMode)
+				{
+					strOutput = strOutput + "<tr style='BACKGROUND-COLOR: #" + colourHeaders + "'> ";
+					strOutput = strOutput + "<td width='7%'> <strong>" + strColummRow + "</strong> </td>";
+					strOutput = strOutput + strData + strUnits;
+					strOutput = strOutput + "</tr>" + Environment.NewLine;
+				}
+				else
+				{
+					strOutput = strOutput + strColummRow + ": " + strData + strUnits + Environment.NewLine;
+				}
+
+				return strOutput;
+			}
+			catch (Exception ex)
+			{
+				ExceptionLog.Instance.Write("kml_data_header", ex);
+
+				return String.Empty;
+			}
+		}
+
+		String end_row(bool bProgramMode)
+		{
+			try
+			{
+				String strOutput = String.Empty;
+
+				if (bProgramMode)
+				{
+					strOutput = strOutput + "</table>" + Environment.NewLine;
+				}
+
+				return strOutput;
+			}
+			catch (Exception ex)
+			{
+				ExceptionLog.Instance.Write("end_row", ex);
+
+				return String.Empty;
+			}
+		}
+        
+		private void ForesiteBtn_Click( object sender, System.EventArgs e )
+		{
+			try
+			{
+				LaunchForesite();
+			}
+			catch (Exception ex)
+			{
+				ExceptionLog.Instance.Write("ForesiteBtn_Click", ex);
+			}
+		}
+	}
+}

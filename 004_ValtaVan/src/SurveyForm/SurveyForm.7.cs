@@ -1,0 +1,243 @@
+using System;
+using System.Data;
+using System.Text;
+using System.Windows.Forms;
+using MRXCommon;
+using System.ComponentModel;
+using ValtaVan;
+using MRXDataSet;
+using System.Reflection;
+using MRXCommon.ExceptionLog;
+using MRXCommon.MRXData;
+using MRXCommon.CommonData;
+using MRXCommon.MRXRegistry;
+using MRXCommon.MRXSurveyData;
+using MRXCommon.Utilities;
+using ValtaVan.MRXData;
+using CollectionExtensions;
+using PropertyGridControl;
+
+namespace ValtaVan.SurveyForm
+{
+    public partial class SurveyForm : UserControl
+    {
+        //==============================================================================
+        #region Methods
+
+        //==============================================================================
+        public void PopulateSurveyMeasurementsGrid()
+        {
+            try
+            {
+
+                string strTimeZone = string.Empty;
+                bool bRet = MRXRegistry.Instance.GetTimeZone(ref strTimeZone);
+
+                TimeZoneInfo tzInfo = TimeZoneInfo.Local;
+                foreach (TimeZoneInfo tzi in TimeZoneInfo.GetSystemTimeZones())
+                {
+                    if (string.Compare(strTimeZone, tzi.DisplayName) == 0)
+                    {
+                        tzInfo = tzi;
+                        break;
+                    }
+                }
+
+                // Clear the Measurements Data Table.
+                MRXDataTable.Instance.mDataTable.Clear();
+
+                // Remove all the columns in the DataTable.
+                MRXDataTable.Instance.mDataTable.Columns.Clear();
+                MRXDataTable.Instance.mDataTable.DefaultView.Sort = string.Empty;
+                MRXDataTable.Instance.mDataTable.DefaultView.RowFilter = string.Empty;
+
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrIndexID0026, typeof(UInt32));
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFileName);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTypeID0013, typeof(UInt32));
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDescription);
+                DataColumn dtcDate = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDate);
+                DataColumn dtcTime = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTime);
+                DataColumn dtcRtcMode = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrRTCModeID0002);
+                DataColumn dtcMasterMode = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrMasterModeID0002);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAccessoryModeID0002, typeof(string));
+                DataColumn dtcOperatingMode = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrOperatingModeID0008, typeof(string));
+                DataColumn dtcWarning = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrWarning);
+                DataColumn dtcVolume = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrVolume);
+                DataColumn dtcBattery = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrBattery);
+                DataColumn dtcSondeLine = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSondeLine);
+                DataColumn dtcAccessoryType = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAccessoryType);
+                DataColumn dtcAntennaMode = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAntennaMode);
+                DataColumn dtcLeftRightArrows = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLeftRightArrows);
+                DataColumn dtcCompassAngle = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCompassAngle);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrProtocolId);
+                DataColumn dtcSondeFrequency = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSondeFrequency);
+                DataColumn dtcLogID = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLogID, typeof(string));
+                DataColumn dtcSignalStrength = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSignalStrength);
+                DataColumn dtcDepth = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDepth);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCurrent);
+                DataColumn dtcCdPhase = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCdPhase);
+                DataColumn dtcFaultFindArrow = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindArrow);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindPhase);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindSignal);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLowStrength, typeof(string));
+                DataColumn dtcStrikeAlert = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrStrikeAlert, typeof(string));
+                DataColumn dtcDop = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDOP, typeof(string));
+                DataColumn dtcAudio = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAudio, typeof(string));
+                DataColumn dtcGain = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGain);
+                DataColumn dtcTemperature = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTemperature, typeof(string));
+                DataColumn dtcGpsLink = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsLinkID0001);
+                DataColumn dtcCdReset = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCdReset);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrKeysReceived);
+                DataColumn dtcMenuActive = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrMenuActive);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrBluetoothID0003);
+                DataColumn dtcSideStep = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSideStep);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLanguageID0008);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDepthUnits);
+                DataColumn dtcPower = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPowerID0006);
+                DataColumn dtcCompass = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCompass);
+                DataColumn dtcDopStatus = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDopStatusID0008);
+                DataColumn dtcAltitude = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAltitude);
+                DataColumn dtcGpsFix = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsFixID0007);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrNumberOfSatellitesID0034);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLatitude);
+                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLongitude);
+                DataColumn dtcAcvg = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAcvg);
+                DataColumn dtcPcm4Hz = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCM_4Hz);
+
+                DataColumn dtcPcmPhase = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCMPhase);
+
+                // Clear the survey file path.
+                string surveyFilePath = string.Empty;
+
+                // Get the survey file path on the UI thread.
+                Object returnValue = Invoke(new MethodInvoker(() => surveyFilePath = SurveyFilePath));
+
+                string strDataFolder = string.Empty;
+                bool bRetDataFolder = MRXRegistry.Instance.GetDataFolder(ref strDataFolder);
+
+                string fileName = MRXCommon.MRXSurveyData.MRXSurveyData.FileName(surveyFilePath);
+                bool bRet1 = MRXCommon.MRXData.MRXData.Instance.ReadSurveyFile(fileName);
+                DateFormat dr = MRXRegistry.Instance.GetDateFormat();
+                DepthFormat de = MRXRegistry.Instance.GetDepthFormat();
+                foreach (MRXCommon.MRXSurveyData.UnitSurveyData uitem in MRXCommon.MRXData.MRXData.Instance.SurveyData.UnitSurveyData)
+                {
+                    Date dt = new Date();
+                    Time tim = new Time();
+                    Utilities.ConvertUTCtoTZ(uitem.RtcData.Date, uitem.RtcData.Time, tzInfo, ref dt, ref tim );
+
+                    string dat = dt.ConvertDateToString(dr);
+                    DataRow rw = MRXDataTable.Instance.mDataTable.NewRow();
+                    MRXCommon.MRXSurveyData.UnitSurveyAdditionalData ad = new MRXCommon.MRXSurveyData.UnitSurveyAdditionalData();
+                    ad.ConvertToStructure(uitem.LocatorData.AdditionalData);
+                    rw[Resources.StringResources.StrIndexID0026] = uitem.LogIndex;
+                    rw[Resources.StringResources.StrFileName] = surveyFilePath;
+                    rw[Resources.StringResources.StrTypeID0013] = uitem.Schema;
+                    rw[Resources.StringResources.StrDescription] = uitem.UserData.Description;
+                    if (!string.IsNullOrEmpty(dat))
+                    {
+                        rw[Resources.StringResources.StrDate] = new CDate(dat);
+                    }
+                    rw[Resources.StringResources.StrTime] = tim.AsString();
+                    rw[Resources.StringResources.StrRTCModeID0002] = (UnitSurveyData.RtcUpdated)uitem.RtcData.GpsRtcUpdate;
+                    rw[Resources.StringResources.StrMasterModeID0002] = (UnitSurveyData.EMasterMode)uitem.MasterMode;
+                    rw[Resources.StringResources.StrAccessoryModeID0002] = (UnitSurveyData.DisabledEnabled)uitem.LocatorData.AccessoryEnabled;
+                    rw[Resources.StringResources.StrOperatingModeID0008] = (UnitSurveyData.OperatingMode)uitem.LocatorData.OperatingMode;
+                    rw[Resources.StringResources.StrWarning] = uitem.LocatorData.OverloadWarning;
+                    rw[Resources.StringResources.StrFaultFindPhase] = uitem.LocatorData.FaultFindPhase.ToString("F");
+                    rw[Resources.StringResources.StrFaultFindSignal] = uitem.LocatorData.FaultFindSignal.ToString("F");
+                    rw[Resources.StringResources.StrLowStrength] = uitem.LocatorData.FaultFindSignal.ToString("F");
+                    rw[Resources.StringResources.StrLowStrength] = (UnitSurveyData.DisabledEnabled)uitem.LocatorData.UserWarnings;
+                    rw[Resources.StringResources.StrSignalStrength] = (uitem.LocatorData.SignalStrength * 100f).ToString("F");
+                    rw[Resources.StringResources.StrGain] = float.IsNaN(uitem.LocatorData.Gain) ? "0" : (Convert.ToUInt32(uitem.LocatorData.Gain).ToString());
+                    rw[Resources.StringResources.StrSondeFrequency] = uitem.LocatorData.LocateFrequency;
+                    rw[Resources.StringResources.StrProtocolId] = ad.ProtocolId;
+                    rw[Resources.StringResources.StrCompassAngle] = ad.CompassAngle == 511 ? "0" : ad.CompassAngle.ToString();
+                    rw[Resources.StringResources.StrLogID] = UTF8Encoding.ASCII.GetString(uitem.LocatorData.LogID);
+                    rw[Resources.StringResources.StrLeftRightArrows] = (UnitSurveyData.LeftRightArrows)ad.LeftRightArrows;
+
+                    if ((surveyFilePath.Contains(Resources.StringResources.StrExtensionBB1) == true) ||
+                        (surveyFilePath.Contains(Resources.StringResources.StrExtensionBB2) == true) ||
+                        (surveyFilePath.Contains(Resources.StringResources.StrExtensionAllBB) == true))
+                    {
+                        rw[Resources.StringResources.StrAntennaMode] = (UnitSurveyData.AntennaModeBlackBird)ad.AntennaMode;
+                        rw[Resources.StringResources.StrAntennaMode] = ad.AntennaMode == 7 ? "NONE" : rw[Resources.StringResources.StrAntennaMode];
+                    }
+                    else
+                    {
+                        rw[Resources.StringResources.StrAntennaMode] = (UnitSurveyData.AntennaMode)ad.AntennaMode;
+                    }
+
+                    rw[Resources.StringResources.StrAccessoryType] = (UnitSurveyData.AccessoryType)ad.AccessoryType;
+                    rw[Resources.StringResources.StrSondeLine] = (UnitSurveyData.SondeLine)ad.SondeLine;
+                    rw[Resources.StringResources.StrBattery] = (UnitSurveyData.Battery)ad.Battery;
+                    rw[Resources.StringResources.StrVolume] = (UnitSurveyData.Volume)ad.Volume;
+                    rw[Resources.StringResources.StrWarning] = (UnitSurveyData.NoYes)ad.OverloadFlag;
+                    rw[Resources.StringResources.StrGpsLinkID0001] = (UnitSurveyData.GpsMode)uitem.LocatorData.LocatorGpsMode;
+
+                    rw[Resources.StringResources.StrAcvg] = uitem.PcmData.AcvgMagnitude;
+                    rw[Resources.StringResources.StrPCM_4Hz] = uitem.PcmData.PcmCurrent4Hz;
+                    rw[Resources.StringResources.StrPCMPhase] = uitem.PcmData.PcmPhase4Hz;
+
+                    rw[Resources.StringResources.StrDate] = uitem.RtcData.Date.ConvertDateToString(dr);
+                    rw[Resources.StringResources.StrTime] = uitem.RtcData.Time.AsString();
+                    rw[Resources.StringResources.StrRTCModeID0002] = (UnitSurveyData.RtcUpdated)uitem.RtcData.GpsRtcUpdate;
+                    rw[Resources.StringResources.StrLatitude] = uitem.GpsData.Latitude.ToString("F0");
+                    rw[Resources.StringResources.StrLongitude] = uitem.GpsData.Longitude.ToString("F0");
+                    rw[Resources.StringResources.StrGpsFixID0007] = (UnitSurveyData.GpsFix)uitem.GpsData.GpsFix;
+                    rw[Resources.StringResources.StrNumberOfSatellitesID0034] = uitem.GpsData.NumberSatellites;
+                    rw[Resources.StringResources.StrDopStatusID0008] = uitem.GpsData.HorizontalDilution.ToString("F");
+                    rw[Resources.StringResources.StrAltitude] = uitem.GpsData.Altitude;
+                    rw[Resources.StringResources.StrLogID] = UTF8Encoding.ASCII.GetString(uitem.LocatorData.LogID);
+                    if (uitem.LocatorData.SignalStrength >= 0.0)
+                    {
+                        rw[Resources.StringResources.StrSignalStrength] = (uitem.LocatorData.SignalStrength * 100f).ToString("F");
+                    }
+                    if (uitem.LocatorData.Depth >= 0.0f)
+                    {
+                        rw[Resources.StringResources.StrDepth] = Depth.ConvertToDepthFormat(uitem.LocatorData.Depth, de);
+                    }
+                    if (uitem.LocatorData.Current >= 0.0f)
+                    {
+                        rw[Resources.StringResources.StrCurrent] = (uitem.LocatorData.Current * 1000.0f).ToString("F");
+                    }
+                    rw[Resources.StringResources.StrCdPhase] = uitem.LocatorData.CDPhase.ToString("F");
+                    rw[Resources.StringResources.StrFaultFindArrow] = (UnitSurveyData.FaultFindArrow)(int)(uitem.LocatorData.FaultFindArrow & 0x0F);
+                    rw[Resources.StringResources.StrLowStrength] = (UnitSurveyData.DisabledEnabled)uitem.LocatorData.UserWarnings;
+                    rw[Resources.StringResources.StrStrikeAlert] = (UnitSurveyData.NoYes)uitem.LocatorData.StrikeAlertSounding;
+                    if (uitem.LocatorData.Gain == 255)
+                    {
+                        rw[Resources.StringResources.StrGain] = "STROBE";
+                    }
+                    else if (uitem.LocatorData.Gain != 254)
+                    {
+                        rw[Resources.StringResources.StrGain] = uitem.LocatorData.Gain;
+                    }
+                    rw[Resources.StringResources.StrTemperature] = uitem.LocatorData.Temperature;
+                    rw[Resources.StringResources.StrDOP] = (UnitSurveyData.DopStatus)uitem.LocatorData.DopStatus;
+                    rw[Resources.StringResources.StrAudio] = uitem.LocatorData.AudioIndication;
+                    rw[Resources.StringResources.StrGpsLinkID0001] = (UnitSurveyData.GpsMode)uitem.LocatorData.LocatorGpsMode;
+                    rw[Resources.StringResources.StrCdReset] = (UnitSurveyData.NoYes)uitem.LocatorData.CdReset;
+                    rw[Resources.StringResources.StrKeysReceived] = uitem.LocatorData.KeyStrokeString();
+                    rw[Resources.StringResources.StrMenuActive] = (UnitSurveyData.NoYes)uitem.LocatorData.MenuActive;
+                    rw[Resources.StringResources.StrBluetoothID0003] = (UnitSurveyData.BluetoothEnabled)uitem.LocatorData.BluetoothEnanbled;
+                    rw[Resources.StringResources.StrSideStep] = (UnitSurveyData.NoYes)uitem.LocatorData.SideStepActive;
+                    rw[Resources.StringResources.StrLanguageID0008] = (UnitSurveyData.Language)uitem.LocatorData.Language;
+                    rw[Resources.StringResources.StrDepthUnits] = (UnitSurveyData.DepthUnits)uitem.LocatorData.DepthUnits;
+                    rw[Resources.StringResources.StrPowerID0006] = (UnitSurveyData.PowerSetting)uitem.LocatorData.PowerSetting;
+                    rw[Resources.StringResources.StrCompass] = (UnitSurveyData.DisabledEnabled)uitem.LocatorData.CompassEnabled;
+                    MRXDataTable.Instance.mDataTable.Rows.Add(rw);
+                }
+                this.ApplySurveyMeasurementsFieldSelection();
+                MRXDataTable.Instance.mRows = MRXDataTable.Instance.mDataTable.Rows.Count;
+                MRXDataTable.Instance.mColumns = MRXDataTable.Instance.mDataTable.Columns.Count;
+            }
+            catch (Exception e)
+            {
+                ExceptionLog.Instance.Write(Resources.StringResources.StrPopulateSurveyMea, e);
+            }
+        }
+
+        #endregion Methods
+        //==============================================================================
+    }
+}

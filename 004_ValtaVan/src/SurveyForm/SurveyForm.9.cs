@@ -1,0 +1,222 @@
+using CALVERENCommon.LanguageData;
+using ValtaVan;
+using ValtaVan.CALVERENData;
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace ValtaVan.SurveyForm
+{
+    public partial class SurveyForm : UserControl
+    {
+        public delegate void ExportSurveyThreadFinished();
+
+        public delegate void ReadSurveyThreadFinished();
+        public delegate void PopulateSurveyThreadFinished();
+        #region private methods
+        private void UpdateGrid()
+        {
+            try
+            {
+                string filterString;
+                string filterValue;
+                int decimalTest;
+                bool conversionResult;
+
+                if (!String.IsNullOrEmpty(mFilterText) && !String.IsNullOrEmpty(mFilterColumn))
+                {
+                    filterString = String.Empty;
+                    filterValue = mFilterText.Replace("'", "''").Replace("*", "%");
+                    conversionResult = Int32.TryParse(mFilterText, out decimalTest);
+                    if (!conversionResult)
+                    {
+                        filterString = String.Format("{0} LIKE '{1}'", mFilterColumn, filterValue);
+                    }
+                    else
+                    {
+                        filterString = String.Format("{0} = {1}", mFilterColumn, filterValue);
+                    }
+
+                    DataView tempDataView = CALVERENDataTable.Instance.mDataTable.DefaultView;
+                    tempDataView.RowFilter = filterString;
+                    SurveyDataGridView.DataSource = tempDataView;
+                }
+                else
+                {
+                    SurveyDataGridView.DataSource = CALVERENDataTable.Instance.mDataTable;
+                }
+
+                foreach (DataGridViewColumn c in SurveyDataGridView.Columns)
+                {
+                    c.Frozen = false;
+                }
+                SurveyDataGridView.Refresh();
+                CreateFilter();
+                mPleaseWaitOpenSurveyForm.Close(true);
+            }
+            catch (Exception exception)
+            {
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("SurveyForm.UpdateGrid", exception);
+            }
+        }
+        
+        private void CreatePleaseWaitForm()
+        {
+            try
+            {
+                mExportThreadClosingEvent = new ManualResetEvent(false);
+                mExportThreadFinished = new ManualResetEvent(false);
+                mExportSurveyThreadFinished = new ExportSurveyThreadFinished(PleaseWaitFinished);
+                mPleaseWaitExport = new PleaseWaitForm.PleaseWaitForm();
+
+                string text = LanguageData.Instance.GetTagFromName(Literals.msgExportingData, Literals.DefaultExportingData);
+                mPleaseWaitExport.SetText(text);
+            }
+            catch (Exception exception)
+            {
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("SurveyForm.CreatePleaseWaitForm", exception);
+            }
+        }
+
+        private bool ThreadIsRunning()
+        {
+            if (mExportThread != null)
+            {
+                return mExportThread.IsAlive;
+            }
+            return false;
+        }
+
+        private void ExecuteThread()
+        {
+            try
+            {
+                ValtaVan.CALVERENThread.SurveyExportThread surveyExportTherad = new ValtaVan.CALVERENThread.SurveyExportThread(mExportThreadClosingEvent, mExportThreadFinished, this);
+                surveyExportTherad.Run();
+            }
+            catch (Exception exception)
+            {
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("SurveyForm.ExecuteThread", exception);
+            }
+        }
+
+        private void CreateSurveyForm_Closed(object sender, EventArgs e)
+        {
+            CreateSurveyFormClosed();
+        }
+        private void CreateSurveyFormClosed()
+        {
+            mPleaseWaitExport.Close(true);
+        }
+
+        private void PleaseWaitFinished()
+        {
+            try
+            {
+                mPleaseWaitExport.Close(true);
+                try
+                {
+                    string extension = System.IO.Path.GetExtension(mAutoExportFile);
+                    bool IsCSVFile = String.Compare(extension, Literals.ExportFileExtensionCSV) == 0;
+                    bool IsXLSFile = String.Compare(extension, Literals.ExportFileExtensionXLS) == 0;
+                    bool IsXLSXFile = String.Compare(extension, Literals.ExportFileExtensionXLSX) == 0;
+                    bool IsXLSMFile = String.Compare(extension, Literals.ExportFileExtensionXLSM) == 0;
+                    bool UserSelection = AutomaticDataExport.Instance.FileSelectionMode == AutomaticDataExport.FileSelection.UserSelect;
+                    if (IsCSVFile ||
+                        IsXLSFile ||
+                        IsXLSXFile ||
+                       (IsXLSMFile && UserSelection))
+                    {
+                        string lExceltFileName = CALVERENCommon.Utilities.Utilities.FindExecutable(mAutoExportFile);
+                        if (String.IsNullOrEmpty(lExceltFileName))
+                        {
+                            string exportWarning = LanguageData.Instance.GetTagFromName(Literals.msgExportWarning, Literals.DefaultExportWarning);
+                            string exportWarning1 = LanguageData.Instance.GetTagFromName(Literals.msgExportWarning, Literals.DefaultExportWarning1);
+                            SystemMessageData.SytemMessageData.Instance.Text(exportWarning, SystemMessageData.SytemMessageData.Message.Warning);
+                            SystemMessageData.SytemMessageData.Instance.Text(mAutoExportFile, SystemMessageData.SytemMessageData.Message.Warning);
+                            SystemMessageData.SytemMessageData.Instance.Text(exportWarning1, SystemMessageData.SytemMessageData.Message.Warning);
+                            SystemMessageData.SytemMessageData.Instance.Divider(SystemMessageData.SytemMessageData.Message.Warning);
+                        }
+                        else
+                        {
+                            Process P = Process.Start(mAutoExportFile);
+                        }
+                    }
+                }
+                catch (Exception exception)
+                {
+                    CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("SurveyForm.PleaseWaitFinished", exception);
+                    string exportFileOpenFailed = LanguageData.Instance.GetTagFromName(Literals.msgExportFileOpenFailed, Literals.DefaultExportFileOpenFailed);
+                    SystemMessageData.SytemMessageData.Instance.Text(exportFileOpenFailed, SystemMessageData.SytemMessageData.Message.Error);
+                    SystemMessageData.SytemMessageData.Instance.Text(mAutoExportFile, SystemMessageData.SytemMessageData.Message.Error);
+                    SystemMessageData.SytemMessageData.Instance.Divider(SystemMessageData.SytemMessageData.Message.Error);
+                }
+            }
+            catch (Exception exception)
+            {
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("SurveyForm.PleaseWaitFinished", exception);
+            }
+        }
+
+       
+        #endregion
+
+        public ToolStripButton ReadSurveyMeasurementsToolStripButton
+        {
+            get { return mReadSurveyMeasurementsToolStripButton; }
+            set { mReadSurveyMeasurementsToolStripButton = value; }
+        }
+
+        public ToolStripComboBox SurveyMeasurementsSerialNumberToolStripComboBox
+        {
+            get { return mSurveyMeasurementsSerialNumberToolStripComboBox; }
+            set { mSurveyMeasurementsSerialNumberToolStripComboBox = value; }
+        }
+
+        public string FilterText
+        {
+            get { return mFilterText; }
+            set { mFilterText = value; }
+        }
+
+        public string FilterColumn
+        {
+            get { return mFilterColumn; }
+            set { mFilterColumn = value; }
+        }
+
+        public ToolStripTextBox FilterToolStripTextBox
+        {
+            get { return mFilterToolStripTextBox; }
+            set { mFilterToolStripTextBox = value; }
+        }
+
+        public ToolStripComboBox FilterToolStripComboBox
+        {
+            get { return mFilterToolStripComboBox; }
+            set { mFilterToolStripComboBox = value; }
+        }
+
+        private void ExportFile()
+        {
+            String extension = System.IO.Path.GetExtension(mAutoExportFile);
+            if (String.Compare(extension, Literals.ExportFileExtensionCSV) == 0)
+            {
+                ExportCSVSurveyFile(mAutoExportFile);
+            }
+            else if (String.Compare(extension, Literals.ExportFileExtensionXLS) == 0 ||
+                     String.Compare(extension, Literals.ExportFileExtensionXLSX) == 0)
+            {
+                NewExportXLSSurveyFile(mAutoExportFile);
+                SyteVik.Excel.ExcelDateFormatConversion(mAutoExportFile, new string[] { "V", "W" }, new string[] { "D" });
+            }
+            else
+            {
+                ExportKMLSurveyFile(mAutoExportFile);
+            }
+        }
+    }
+}

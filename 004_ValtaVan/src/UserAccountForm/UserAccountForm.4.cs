@@ -1,0 +1,511 @@
+#region Using
+
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Threading;
+
+using MRXCommon;
+using MRXCommon.CommonData;
+using MRXCommon.MRXConfigData;
+using MRXCommon.Registry;
+using MRXCommon.Digest;
+using MRXCommon.SystemGlobals;
+
+using ExceptionLog = MRXCommon.ExceptionLog;
+using WebServiceInterface = MRXCommon.WebServiceInterface;
+
+using ValtaVan.Event;
+using ValtaVan.GlobalVariables;
+using ValtaVan.MRXData;
+using ValtaVan.MRXThread;
+using ValtaVan.SessionData;
+using ValtaVan.ProdManager;
+using ValtaVan.ExternalBrowser;
+using ValtaVan.SystemProcess;
+using ValtaVan.SystemMessageData;
+using ValtaVan.PleaseWaitForm;
+using ValtaVan.UpdateManager;
+
+using ValtaVan.UserAccountForm.SignInForm;
+using ValtaVan.UserAccountForm.SignInEditForm;
+
+#endregion
+
+namespace ValtaVan.UserAccountForm
+{
+	public partial class UserAccountForm : System.Windows.Forms.UserControl
+    {
+        #region Private methods
+
+        private void RegisterForExtendedWarrant_Event(object _source_, RegisterEventArgs _eventArgs_)
+        {
+            try
+            {
+                string sszSerialNumber = _eventArgs_.mszSerialNumber;
+                string sszRegistrationDate = _eventArgs_.mszRegistrationDate;
+                string sszPurchaseDate = _eventArgs_.mszPurchaseDate;
+
+                if (SerialNumberIsValid(sszSerialNumber))
+                {
+
+                    User user = new User();
+                    bool bGetUserRecord = user.ReadFromRegistry();
+
+                    string sszErrorMessage = String.Empty;
+                    bool bRegistrationExists = false;
+
+                    int iRegistrationExists = WebServiceInterface.WebServiceInterface.Instance.RegistrationExists(user.UserName, sszSerialNumber, ref bRegistrationExists, ref sszErrorMessage);
+
+                    if (bRegistrationExists)
+                    {
+                        string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                        string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.SerialNumberExistsMessage");
+
+                        SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Warning);
+                        SytemMessageData.Instance.Text(sszMessage, SytemMessageData.Message.Warning);
+                        SytemMessageData.Instance.Divider(SytemMessageData.Message.Warning);
+                    }
+                    else
+                    {
+                        WebServiceInterface.WebServiceInterface.Instance.AddExtendedWarrantyRecord(user.UserName, sszSerialNumber, sszPurchaseDate, sszRegistrationDate, ref sszErrorMessage);
+
+                        SendExtendedWarrantyEmail(user);
+
+                        if (user.GetUserRecord())
+                        {
+
+                            string sszSubject = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Email.RegisterExtendedWarrantyTitle");
+
+                            string sszText = user.UserName + Environment.NewLine + Environment.NewLine +
+                                             user.RealName + Environment.NewLine + Environment.NewLine +
+                                             user.Company + Environment.NewLine +
+                                             user.AddressLine1 + Environment.NewLine +
+                                             user.AddressLine2 + Environment.NewLine +
+                                             user.County + Environment.NewLine +
+                                             user.Country + Environment.NewLine +
+                                             user.PostCode + Environment.NewLine + Environment.NewLine +
+                                             global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Data.Serial") + ":\t\t" + Environment.NewLine + sszSerialNumber + Environment.NewLine +
+                                             global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Data.Purchased") + ":\t\t" + Environment.NewLine + sszPurchaseDate + Environment.NewLine +
+                                             global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Data.Registered") + ":\t\t" + Environment.NewLine + sszRegistrationDate + Environment.NewLine;
+
+                            SendRegistrationEmail(user, sszSubject, sszText);
+
+
+                            string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.RegsiteredForExtendedWarrntyTitle");
+                            SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Information);
+                            SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
+
+                        }
+                    }
+                }
+            }
+            catch (Exception _eException)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Error While trying to Register for Extended Warrant", _eException);
+            }
+        }
+
+        private bool SerialNumberIsValid(string _sszSerialNumber_)
+        {
+            bool bReturn = false;
+
+            try
+            {
+                if (String.IsNullOrEmpty(_sszSerialNumber_))
+                {
+                    string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                    string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.EnterSerialNumberMessage");
+
+                    SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Error);
+                    SytemMessageData.Instance.Text(sszMessage, SytemMessageData.Message.Error);
+                    SytemMessageData.Instance.Divider(SytemMessageData.Message.Error);
+
+                    return false;
+                }
+
+                bool bDivider = false;
+                bool bProductOk = false;
+                bool bSerialOk = false;
+
+                int iDivider = _sszSerialNumber_.LastIndexOf('-');
+
+                if (iDivider != -1)
+                {
+                    bDivider = true;
+
+                    string sszBase = _sszSerialNumber_.Substring(0, iDivider);
+
+                    string sszProduct = sszBase;
+
+                    if (sszBase.ToUpper().LastIndexOf("-Pro".ToUpper()) >= 0)
+                    {
+                        sszProduct = sszBase.Substring(0, sszBase.ToUpper().LastIndexOf("-Pro".ToUpper()));
+                    }
+
+                    foreach (ConfigData _cConfigData in global::MRXCommon.MRXData.MRXData.Instance.ConfigData.ConfigData)
+                    {
+                        if (String.Compare(sszProduct.ToUpper(), _cConfigData.Product.ToUpper()) == 0)
+                        {
+                            bProductOk = true;
+
+                            break;
+                        }
+                    }
+
+                    string[] szQXOptions = 
+                    {
+                        "B",
+                        "C",
+                        "CPlus",
+                        "D",
+                        "E",
+                        "F",
+                        "G"
+                    };
+
+                    foreach (string _sOption in szQXOptions)
+                    {
+                        if (String.Compare(sszBase, _sOption) == 0)
+                        {
+                            bProductOk = true;
+
+                            break;
+                        }
+                    }
+
+                    string sszSerial = _sszSerialNumber_.Substring(iDivider + 1);
+
+                    bSerialOk = true;
+
+                    foreach (char _cCharacter in sszSerial)
+                    {
+                        if (_cCharacter < '0' || _cCharacter > '9')
+                        {
+                            bSerialOk = false;
+
+                            break;
+                        }
+                    }
+                }
+                else
+                {
+                    bDivider = false;
+                }
+
+                bool bFound = bProductOk && bDivider ? bSerialOk : false;
+
+                if (!bProductOk)
+                {
+                    string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                    string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.InvalidProductMessage");
+
+                    SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Error);
+                    SytemMessageData.Instance.Text(sszMessage, SytemMessageData.Message.Error);
+                    SytemMessageData.Instance.Divider(SytemMessageData.Message.Error);
+                }
+                else if (!bDivider)
+                {
+                    string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                    string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.NoSerialNumberDividerMessage");
+
+                    SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Error);
+                    SytemMessageData.Instance.Text(sszMessage, SytemMessageData.Message.Error);
+                    SytemMessageData.Instance.Divider(SytemMessageData.Message.Error);
+                }
+                else if (!bSerialOk)
+                {
+                    string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                    string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.InvalidSerialNumberMessage");
+
+                    SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Error);
+                    SytemMessageData.Instance.Text(sszMessage, SytemMessageData.Message.Error);
+                    SytemMessageData.Instance.Divider(SytemMessageData.Message.Error);
+                }
+                else if (bFound)
+                {
+                    string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.RegisterExtendedWarrantyTitle");
+                    string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.SerialNumberIsOkMessage");
+
+                    SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Information);
+                    SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
+                }
+
+                bReturn = bFound;
+            }
+            catch (Exception _eException)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Exception while executing 'SerialNumberIsValid'", _eException);
+            }
+
+            return bReturn;
+        }
+
+        private void FavouritesListView_SelectionChanged(object _source_, EventArgs _eventArgs_)
+        {
+            try
+            {
+                if (cd17033d2cbf87b672edbf5204efa2583.SelectedItems.Count > 0)
+                {
+                    c23cde8c816a15991861553ec12429486.Enabled = true;
+                }
+                else
+                {
+                    c23cde8c816a15991861553ec12429486.Enabled = false;
+                }
+            }
+            catch (Exception _eException)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Exception while executing 'ProdListView_SelectionChanged'", _eException);
+            }
+        }
+
+        void error_Event(object source, MRXCommon.Event.MessageEventArgs e)
+        {
+            try
+            {
+                if (e.mbSuccess)
+                {
+                    string sszSendMessageSucceeded = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Email.RegisterExtendedWarrantyTitle");
+                    SytemMessageData.Instance.Text(sszSendMessageSucceeded, SytemMessageData.Message.Information);
+                    SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
+                }
+                else
+                {
+                    string sszSendMessageFailed = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                    SytemMessageData.Instance.Text(sszSendMessageFailed, SytemMessageData.Message.Error);
+                    SytemMessageData.Instance.Divider(SytemMessageData.Message.Error);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Exception while sending message.", ex);
+            }
+
+        }
+
+        private void SendRegistrationEmail(User _cUser_, string _sszSubject_, string _sszBody_)
+        {
+            try
+            {
+                string sszMessage = string.Empty;
+                string sszSerialNumber = string.Empty;
+                int iSystem = WebServiceInterface.WebServiceInterface.Instance.GetSystemRecord(MRXSystem.SERIAL_NUMBER_SENDER, ref sszSerialNumber, ref sszMessage);
+                string[] sszBCCMesageList =
+                    {
+                          _cUser_.UserName
+                    };
+
+                MRXCommon.WebServiceInterface.MessageWorker.Send(_cUser_.RealName, sszSerialNumber, sszBCCMesageList, _sszSubject_, _sszBody_, new MRXCommon.Event.MessageEventHandler(error_Event));
+            }
+            catch (Exception _eException)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Exception while sending user registration email", _eException);
+            }
+        }
+
+        private void SetUpMessageListThread()
+        {
+            try
+            {
+                cab1fbef9e511ae383e81e396a19efc2b = new ManualResetEvent(false);
+                c36daf3e6a01beef35ba6c436fccd262f = new ManualResetEvent(false);
+
+                this.mReadMessageListThreadFinished = new ReadMessageListThreadFinished(this.ReadMessageListThreadFinished_Event);
+
+                cd670efe79dc59687956e209bc65956ee = new PleaseWaitForm.PleaseWaitForm();
+
+                string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.DownlaodingMessageListTitle");
+                this.cd670efe79dc59687956e209bc65956ee.SetText(sszMessage);
+            }
+            catch (Exception _eException)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Exception while trying to set up reading registration list thread", _eException);
+            }
+        }
+
+        private bool MessageListReadThreadIsAlive()
+        {
+            return this.c774e1fec00f0cfb691b20dc7b1597593 != null && this.c774e1fec00f0cfb691b20dc7b1597593.IsAlive;
+        }
+
+        private void StartMessageListReadThread()
+        {
+            try
+            {
+                MessageListReadThread cMessageListReadThread = new MessageListReadThread(cab1fbef9e511ae383e81e396a19efc2b, c36daf3e6a01beef35ba6c436fccd262f, this);
+
+                cMessageListReadThread.Run();
+            }
+            catch (Exception _eException)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Exception while starting reading message list thread", _eException);
+            }
+        }
+
+        private void StopMessageListReadThread()
+        {
+            cd670efe79dc59687956e209bc65956ee.Close(true);
+        }
+
+        private void ReadMessageListThreadFinished_Event()
+        {
+            try
+            {
+                this.ReadMessageListAndSetupListNonThreaded();
+
+                this.cd670efe79dc59687956e209bc65956ee.Close(true);
+            }
+            catch (Exception _eException)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Exception in 'ReadMessageListThreadFinished_Event'", _eException);
+            }
+        }
+
+        private void ReadMessageListAndSetupListNonThreaded()
+        {
+            try
+            {
+                //comp
+                if (!c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c49f76e4400f5cb1cd25039f9adf2656a))
+                {
+                    int iCompanyColumnHeader = this.c6d6a5dca7eb5c9114baec599d16b8850.Columns.Add(c49f76e4400f5cb1cd25039f9adf2656a);
+                }
+
+                // message name
+                if (!c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(ccb18ef75eabe85b5b34b426bf3a39833))
+                {
+                    this.c6d6a5dca7eb5c9114baec599d16b8850.Columns.Add(ccb18ef75eabe85b5b34b426bf3a39833);
+                }
+
+                // email address
+                if (!c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c106d5b63537057a2fadf5759f5ad05bd))
+                {
+                    int iEmailColumnHeader = c6d6a5dca7eb5c9114baec599d16b8850.Columns.Add(c106d5b63537057a2fadf5759f5ad05bd);
+                }                
+
+                // last logged in                
+                if (!c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c3ae52de9bfdb16cadefcfe103d8173a0))
+                {
+                    int iLastLogedInColumnHeader = c6d6a5dca7eb5c9114baec599d16b8850.Columns.Add(c3ae52de9bfdb16cadefcfe103d8173a0);
+                }
+
+                this.c6d6a5dca7eb5c9114baec599d16b8850.Items.Clear();
+
+                foreach (MessageListRecord _cMessageListRecord in MessageListData.Instance.MessageList)
+                {
+                    ListViewItem lviNewItem = new ListViewItem(String.Empty);
+
+                    ListViewItem.ListViewSubItem lviCompany = lviNewItem.SubItems.Add(_cMessageListRecord.From);
+                    ListViewItem.ListViewSubItem lviName = lviNewItem.SubItems.Add(_cMessageListRecord.Subject);
+                    lviNewItem.SubItems.Add(_cMessageListRecord.DateTimeStamp);
+
+                    if (String.Compare(_cMessageListRecord.Status, MessageListRecord.NEW_MESSAGE) == 0)
+                    {
+                        lviNewItem.ImageIndex = 1;
+                        lviNewItem.ForeColor = Color.Black;
+                    }
+                    else
+                    {
+                        lviNewItem.ImageIndex = 0;
+                        lviNewItem.ForeColor = Color.FromArgb(63, 156, 53);
+                    }
+
+                    ListViewItem.ListViewSubItem lviStatus = lviNewItem.SubItems.Add(_cMessageListRecord.Status);
+                    ListViewItem.ListViewSubItem lviID= lviNewItem.SubItems.Add(_cMessageListRecord.ID.ToString());
+                    ListViewItem.ListViewSubItem lviMessageID = lviNewItem.SubItems.Add(_cMessageListRecord.MessageID.ToString());
+                    ListViewItem.ListViewSubItem lviBody = lviNewItem.SubItems.Add(_cMessageListRecord.Body);
+
+                    this.c6d6a5dca7eb5c9114baec599d16b8850.Items.Add(lviNewItem);
+
+                }
+
+                if (c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c49f76e4400f5cb1cd25039f9adf2656a))
+                {
+                    c6d6a5dca7eb5c9114baec599d16b8850.Columns.Remove(c49f76e4400f5cb1cd25039f9adf2656a);
+                }
+                if (c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(ccb18ef75eabe85b5b34b426bf3a39833))
+                {
+                    c6d6a5dca7eb5c9114baec599d16b8850.Columns.Remove(ccb18ef75eabe85b5b34b426bf3a39833);
+                }
+                if (c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c106d5b63537057a2fadf5759f5ad05bd))
+                {
+                    c6d6a5dca7eb5c9114baec599d16b8850.Columns.Remove(c106d5b63537057a2fadf5759f5ad05bd);
+                }                
+                if (c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c3ae52de9bfdb16cadefcfe103d8173a0))
+                {
+                    c6d6a5dca7eb5c9114baec599d16b8850.Columns.Remove(c3ae52de9bfdb16cadefcfe103d8173a0);
+                }                
+
+                SetUpDeleteButtons();
+                ce45d33c5ec015c50a4359cf7cabbe4b7.Enabled = MessageListData.Instance.FilesToRecover;
+            }
+            catch (Exception _eException)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Exception while trying to list UserRegistration", _eException);
+            }
+        }
+
+        // Extended Warrant Registry List 
+        private void SetUpDBListThread()
+        {
+            try
+            {
+                c723a5f68aa716472ebd6e6db0d85e8b1 = new ManualResetEvent(false);
+                c19f35789039a6812ddbf89d10c9ddd62 = new ManualResetEvent(false);
+
+                this.mReadExtendedWarrantyListThreadFinished = new ReadExtendedWarrantyListThreadFinished(this.ReadExtendedWarrantyListThreadFinished_Event);
+
+                c1f06aa86cdd2e6300940b2b64fe661a6 = new PleaseWaitForm.PleaseWaitForm();
+
+                string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.DownlaodingExtendedWarrantyListTitle");
+                this.c1f06aa86cdd2e6300940b2b64fe661a6.SetText(sszMessage);
+            }
+            catch (Exception _eException)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Exception while trying to set up reading extended warrenty list thread", _eException);
+            }
+        }
+
+        private bool ExWarrantyListReadThreadThreadIsAlive()
+        {
+            return this.cae76c4c3f021c16caf84fa5a06a598ed != null && this.cae76c4c3f021c16caf84fa5a06a598ed.IsAlive;
+        }
+
+        private void StartExWarrantyListReadThread()
+        {
+            try
+            {
+                ExtendedWarrantyListReadThread cExtendedWarrantyListReadThread = new ExtendedWarrantyListReadThread(c723a5f68aa716472ebd6e6db0d85e8b1, c19f35789039a6812ddbf89d10c9ddd62, this);
+
+                cExtendedWarrantyListReadThread.Run();
+            }
+            catch (Exception _eException)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Exception while starting reading extended warrenty list thread", _eException);
+            }
+        }
+
+        private void StopExWarrantyListReadThread()
+        {
+            c1f06aa86cdd2e6300940b2b64fe661a6.Close(true);
+        }
+
+
+        private void ReadExtendedWarrantyListThreadFinished_Event()
+        {
+            try
+            {
+                this.ReadExtendedWarrantyListAndSetupListNonThreaded();
+
+                this.c1f06aa86cdd2e6300940b2b64fe661a6.Close(true);
+            }
+            catch (Exception _eException)
+            {
+                ExceptionLog.ExceptionLog.Instance.Write("Exception in 'ReadExtendedWarrantyListThreadFinished_Event'", _eException);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+using ValtaVan.AccountForm;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.CommonData;
+
+using ValtaVan.Event;
+using ValtaVan.CALVERENData;
+
+namespace ValtaVan.UserAccountForm
+{
+    public partial class UserAccountForm : UserControl
+    {    
+        #region UI Methods
+
+        /// <summary> 
+        /// Fills the list view with the extended warranty records.
+        /// </summary>
+        private void SetHeaders()
+        {
+            try
+            {
+                // Add headers to listview
+                if (!cd17033d2cbf87b672edbf5204efa2583.Columns.Contains(c89ebb79db5d204fcd995e816cc74de2a))
+                {
+                    this.cd17033d2cbf87b672edbf5204efa2583.Columns.Add(c89ebb79db5d204fcd995e816cc74de2a);
+                }
+                if (!cd17033d2cbf87b672edbf5204efa2583.Columns.Contains(c566c3af9a5161b05e41692d2d8c88151))
+                {
+                    this.cd17033d2cbf87b672edbf5204efa2583.Columns.Add(c566c3af9a5161b05e41692d2d8c88151);
+                }
+
+                // Clear all the items
+                cd17033d2cbf87b672edbf5204efa2583.Items.Clear();
+                CALVERENCommon.CommonData.DateFormat Format =
+                    CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDateFormat();
+                
+                // Populate list view
+                foreach (ValtaVan.CALVERENData.ExtendedWarrantyListRecord Rec in
+                    ValtaVan.CALVERENData.ExtendedWarrantyListData.Instance.ExtendedWarrantyList)
+                {
+                    ListViewItem LI = new ListViewItem(Rec.SerialNumber);
+                    CALVERENCommon.CommonData.Date TDate =
+                      new CALVERENCommon.CommonData.Date(Rec.PurchaseDate);
+                    LI.SubItems.Add(TDate.ConvertDateToString(Format));
+                    CALVERENCommon.CommonData.Date RDate =
+                      new CALVERENCommon.CommonData.Date(Rec.RegistrationDate);
+                    LI.SubItems.Add(RDate.ConvertDateToString(Format));
+                    ListViewItem.ListViewSubItem TestID = LI.SubItems.Add(Rec.ID.ToString());
+                    ListViewItem.ListViewSubItem UserTest = LI.SubItems.Add(Rec.User);
+
+                    // Set color
+                    LI.ForeColor = System.Drawing.Color.Black;
+
+                    ListViewItem TempItem = cd17033d2cbf87b672edbf5204efa2583.Items.Add(LI);
+                }
+
+                // Remove headers
+                if (cd17033d2cbf87b672edbf5204efa2583.Columns.Contains(c89ebb79db5d204fcd995e816cc74de2a))
+                {
+                    this.cd17033d2cbf87b672edbf5204efa2583.Columns.Remove(c89ebb79db5d204fcd995e816cc74de2a);
+                }
+                if (cd17033d2cbf87b672edbf5204efa2583.Columns.Contains(c566c3af9a5161b05e41692d2d8c88151))
+                {
+                    this.cd17033d2cbf87b672edbf5204efa2583.Columns.Remove(c566c3af9a5161b05e41692d2d8c88151);
+                }
+            }
+            catch (Exception e)
+            {
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("Failed to " +
+                    "start the Account List", e);
+            }
+        }
+
+        #endregion
+
+        public System.Windows.Forms.ToolStripMenuItem MailMessageToolStripMenuItem
+        {
+            get
+            {
+                return cc3acbd2126134a90c7b59c2c95565298;
+            }
+            set
+            {
+                cc3acbd2126134a90c7b59c2c95565298 = value;
+            }
+        }
+
+        /// <summary>
+        /// Delegate to notify of User account changes.
+        /// </summary>
+        private event ValtaVan.Event.UpdateUserEventHandler UserAccountChangeEvent
+        {
+            add
+            {
+                c += value;
+            }
+            remove
+            {
+                c -= value;
+            }
+        }
+
+        /// <summary>
+        /// Delegate to notify about a delete requests
+        /// </summary>
+        private event ValtaVan.Event.DeleteAccountEventHandler Delete
+        {
+            add
+            {
+                d += value;
+            }
+            remove
+            {
+                d -= value;
+            }
+        }
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (cdf56274568aa2c5bba71dbc4066b552a != null)
+                {
+                    cdf56274568aa2c5bba71dbc4066b552a.Dispose();
+                }
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
