@@ -105,7 +105,7 @@ namespace CustomFrequenciesControl
             this.checkBox1.Name = "checkBox1";
             this.checkBox1.Size = new System.Drawing.Size(152, 17);
             this.checkBox1.TabIndex = 0;
-            this.checkBox1.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("checkBoxChannel", "Kanál (nastav. frekvence):");
+            this.checkBox1.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("checkBoxChannel", "Kanál (nastav. frekvence):");
             this.checkBox1.UseVisualStyleBackColor = true;
             this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
             // 
@@ -140,7 +140,7 @@ namespace CustomFrequenciesControl
             this.rbLine1.Size = new System.Drawing.Size(57, 17);
             this.rbLine1.TabIndex = 2;
             this.rbLine1.TabStop = true;
-            this.rbLine1.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonLine", "Linky VN (50-1000)");
+            this.rbLine1.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonLine", "Linky VN (50-1000)");
             this.rbLine1.UseVisualStyleBackColor = true;
             this.rbLine1.CheckedChanged += new System.EventHandler(this.rbLine1_CheckedChanged);
             // 
@@ -152,7 +152,7 @@ namespace CustomFrequenciesControl
             this.rbSonde1.Size = new System.Drawing.Size(50, 17);
             this.rbSonde1.TabIndex = 3;
             this.rbSonde1.TabStop = true;
-            this.rbSonde1.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonSonde", "Sonda VN-1 (220-679)");
+            this.rbSonde1.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonSonde", "Sonda VN-1 (220-679)");
             this.rbSonde1.UseVisualStyleBackColor = true;
             this.rbSonde1.CheckedChanged += new System.EventHandler(this.rbSonde1_CheckedChanged);
             // 
@@ -188,7 +188,7 @@ namespace CustomFrequenciesControl
             this.rbLine2.Size = new System.Drawing.Size(57, 17);
             this.rbLine2.TabIndex = 2;
             this.rbLine2.TabStop = true;
-            this.rbLine2.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonLine", "Linky VN (50-1000)");
+            this.rbLine2.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonLine", "Linky VN (50-1000)");
             this.rbLine2.UseVisualStyleBackColor = true;
             this.rbLine2.CheckedChanged += new System.EventHandler(this.rbLine2_CheckedChanged);
             // 
@@ -199,7 +199,7 @@ namespace CustomFrequenciesControl
             this.checkBox2.Name = "checkBox2";
             this.checkBox2.Size = new System.Drawing.Size(152, 17);
             this.checkBox2.TabIndex = 0;
-            this.checkBox2.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("checkBoxChannel", "Kanál (nastav. frekvence):");
+            this.checkBox2.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("checkBoxChannel", "Kanál (nastav. frekvence):");
             this.checkBox2.UseVisualStyleBackColor = true;
             this.checkBox2.CheckedChanged += new System.EventHandler(this.checkBoxX_CheckedChanged);
             // 
@@ -234,7 +234,7 @@ namespace CustomFrequenciesControl
             this.rbSonde2.Size = new System.Drawing.Size(50, 17);
             this.rbSonde2.TabIndex = 3;
             this.rbSonde2.TabStop = true;
-            this.rbSonde2.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonSonde", "Sonda VN-1 (220-679)");
+            this.rbSonde2.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonSonde", "Sonda VN-1 (220-679)");
             this.rbSonde2.UseVisualStyleBackColor = true;
             this.rbSonde2.CheckedChanged += new System.EventHandler(this.rbSonde2_CheckedChanged);
             // 
@@ -269,7 +269,7 @@ namespace CustomFrequenciesControl
             this.checkBox3.Name = "checkBox3";
             this.checkBox3.Size = new System.Drawing.Size(152, 17);
             this.checkBox3.TabIndex = 0;
-            this.checkBox3.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("checkBoxChannel", "Kanál (nastav. frekvence):");
+            this.checkBox3.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("checkBoxChannel", "Kanál (nastav. frekvence):");
             this.checkBox3.UseVisualStyleBackColor = true;
             this.checkBox3.CheckedChanged += new System.EventHandler(this.checkBox3_CheckedChanged);
             // 
@@ -304,7 +304,7 @@ namespace CustomFrequenciesControl
             this.rbLine3.Size = new System.Drawing.Size(57, 17);
             this.rbLine3.TabIndex = 2;
             this.rbLine3.TabStop = true;
-            this.rbLine3.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonLine", "Linky VN (50-1000)");
+            this.rbLine3.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonLine", "Linky VN (50-1000)");
             this.rbLine3.UseVisualStyleBackColor = true;
             this.rbLine3.CheckedChanged += new System.EventHandler(this.rbLine3_CheckedChanged);
             // 
@@ -316,7 +316,7 @@ namespace CustomFrequenciesControl
             this.rbSonde3.Size = new System.Drawing.Size(50, 17);
             this.rbSonde3.TabIndex = 3;
             this.rbSonde3.TabStop = true;
-            this.rbSonde3.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonSonde", "Sonda VN-1 (220-679)");
+            this.rbSonde3.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonSonde", "Sonda VN-1 (220-679)");
             this.rbSonde3.UseVisualStyleBackColor = true;
             this.rbSonde3.CheckedChanged += new System.EventHandler(this.rbSonde3_CheckedChanged);
             // 
@@ -351,7 +351,7 @@ namespace CustomFrequenciesControl
             this.checkBox4.Name = "checkBox4";
             this.checkBox4.Size = new System.Drawing.Size(152, 17);
             this.checkBox4.TabIndex = 0;
-            this.checkBox4.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("checkBoxChannel", "Kanál (nastav. frekvence):");
+            this.checkBox4.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("checkBoxChannel", "Kanál (nastav. frekvence):");
             this.checkBox4.UseVisualStyleBackColor = true;
             this.checkBox4.CheckedChanged += new System.EventHandler(this.checkBox4_CheckedChanged);
             // 
@@ -386,7 +386,7 @@ namespace CustomFrequenciesControl
             this.rbLine4.Size = new System.Drawing.Size(57, 17);
             this.rbLine4.TabIndex = 2;
             this.rbLine4.TabStop = true;
-            this.rbLine4.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonLine", "Linky VN (50-1000)");
+            this.rbLine4.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonLine", "Linky VN (50-1000)");
             this.rbLine4.UseVisualStyleBackColor = true;
             this.rbLine4.CheckedChanged += new System.EventHandler(this.rbLine4_CheckedChanged);
             // 
@@ -398,7 +398,7 @@ namespace CustomFrequenciesControl
             this.rbSonde4.Size = new System.Drawing.Size(50, 17);
             this.rbSonde4.TabIndex = 3;
             this.rbSonde4.TabStop = true;
-            this.rbSonde4.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonSonde", "Sonda VN-1 (220-679)");
+            this.rbSonde4.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonSonde", "Sonda VN-1 (220-679)");
             this.rbSonde4.UseVisualStyleBackColor = true;
             this.rbSonde4.CheckedChanged += new System.EventHandler(this.rbSonde4_CheckedChanged);
             // 
@@ -433,7 +433,7 @@ namespace CustomFrequenciesControl
             this.checkBox5.Name = "checkBox5";
             this.checkBox5.Size = new System.Drawing.Size(152, 17);
             this.checkBox5.TabIndex = 0;
-            this.checkBox5.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("checkBoxChannel", "Kanál (nastav. frekvence):");
+            this.checkBox5.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("checkBoxChannel", "Kanál (nastav. frekvence):");
             this.checkBox5.UseVisualStyleBackColor = true;
             this.checkBox5.CheckedChanged += new System.EventHandler(this.checkBox5_CheckedChanged);
             // 
@@ -468,7 +468,7 @@ namespace CustomFrequenciesControl
             this.rbSonde5.Size = new System.Drawing.Size(50, 17);
             this.rbSonde5.TabIndex = 3;
             this.rbSonde5.TabStop = true;
-            this.rbSonde5.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonSonde", "Sonda VN-1 (220-679)");
+            this.rbSonde5.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonSonde", "Sonda VN-1 (220-679)");
             this.rbSonde5.UseVisualStyleBackColor = true;
             this.rbSonde5.CheckedChanged += new System.EventHandler(this.rbSonde5_CheckedChanged);
             // 
@@ -480,7 +480,7 @@ namespace CustomFrequenciesControl
             this.rbLine5.Size = new System.Drawing.Size(57, 17);
             this.rbLine5.TabIndex = 2;
             this.rbLine5.TabStop = true;
-            this.rbLine5.Text = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonLine", "Linky VN (50-1000)");
+            this.rbLine5.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("radioButtonLine", "Linky VN (50-1000)");
             this.rbLine5.UseVisualStyleBackColor = true;
             this.rbLine5.CheckedChanged += new System.EventHandler(this.rbLine5_CheckedChanged);
             // 

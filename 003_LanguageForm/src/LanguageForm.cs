@@ -39,7 +39,7 @@ namespace LanguageForm
 		/// One please-wait dialog is reused for every load: each launcher shows it modally and each
 		/// finished callback closes it.
 		/// </summary>
-		private BrariVel.PleaseWaitForm.PleaseWaitForm m_PleaseWaitForm;
+		private ValtaVan.PleaseWaitForm.PleaseWaitForm m_PleaseWaitForm;
 		/// <summary>
 		/// Position of the level-1 choice in m_toolStripLanguage, with 0 for SHOW_ALL and -1 while
 		/// a command-line filter waits for PopulateFilterList to find its position.
@@ -154,7 +154,7 @@ namespace LanguageForm
 
 				// Created once and reused, because a form closed after ShowDialog is hidden rather
 				// than disposed and can be shown modally again.
-				m_PleaseWaitForm = new BrariVel.PleaseWaitForm.PleaseWaitForm();
+				m_PleaseWaitForm = new ValtaVan.PleaseWaitForm.PleaseWaitForm();
 			}
 			catch( Exception e )
 			{

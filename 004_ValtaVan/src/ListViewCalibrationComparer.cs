@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.Globalization;
-using MRXCommon.MRXRegistry;
-using MRXCommon.ExceptionLog;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.ExceptionLog;
 
 namespace ValtaVan
 {
@@ -35,7 +35,7 @@ namespace ValtaVan
             {
                 String dateFormatText = String.Empty;
 
-                MRXRegistry.Instance.GetDateFormat(ref dateFormatText);
+                CALVERENRegistry.Instance.GetDateFormat(ref dateFormatText);
 
                 DateTime date1 = DateTime.ParseExact(listviewX.SubItems[this.mSortIndex].Text, dateFormatText, CultureInfo.InvariantCulture);
                 DateTime date2 = DateTime.ParseExact(listviewY.SubItems[this.mSortIndex].Text, dateFormatText, CultureInfo.InvariantCulture);

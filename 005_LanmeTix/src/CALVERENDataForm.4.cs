@@ -21,7 +21,7 @@ using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
 using CALVERENCommon.TableInfo;
 using CALVERENCommon.Utilities;
-using LanmeTix.PleaseWaitForm;
+using ValtaVan.PleaseWaitForm;
 using LanmeTix.Event;
 using SyteVik;
 using CALVERENCommon.ImportImageInfo;

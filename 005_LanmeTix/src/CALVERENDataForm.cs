@@ -27,7 +27,7 @@ using LanmeTix.AboutForm;
 using LanmeTix.FieldChooserForm;
 using LanmeTix.HelpForm;
 using LanmeTix.OptionsForm;
-using LanmeTix.PleaseWaitForm;
+using ValtaVan.PleaseWaitForm;
 
 namespace LanmeTix
 {

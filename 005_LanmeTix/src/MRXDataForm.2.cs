@@ -7,13 +7,13 @@
  * return an empty string.
  */
 using MRXConnector;
-using MRXCommon;
-using MRXCommon.ConfigurationProperties;
-using MRXCommon.XmlGenerator;
-using MRXCommon.MSAccess;
-using MRXCommon.ExceptionLog;
-using MRXCommon.CommonSplash;
-using MRXCommon.KMLOptionsForm;
+using CALVERENCommon;
+using CALVERENCommon.ConfigurationProperties;
+using CALVERENCommon.XmlGenerator;
+using CALVERENCommon.MSAccess;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.CommonSplash;
+using CALVERENCommon.KMLOptionsForm;
 
 using System;
 using System.IO.Ports;
@@ -34,7 +34,7 @@ using SciChart.Charting.Visuals.RenderableSeries;
 
 namespace LanmeTix
 {
-    public partial class MRXDataForm :
+    public partial class CALVERENDataForm :
 		System.Windows.Forms.Form
 	{
         /// <summary>

@@ -1,5 +1,5 @@
 /*
- * Rebuilds the shared MRXDataTable singleton from the logging files of the locator units picked in
+ * Rebuilds the shared CALVERENDataTable singleton from the logging files of the locator units picked in
  * the selection file. PopulateDataGrid first clears the table and defines every column, then
  * resolves the time zone stored in the registry. For each serial-number file that has a selection,
  * it reads the file's records and adds one decoded row per record whose UTC date is among the
@@ -15,17 +15,17 @@ using System.Text;
 using System.Data;
 using System.ComponentModel;
 
-using MRXCommon;
-using MRXCommon.SelectionData;
+using CALVERENCommon;
+using CALVERENCommon.SelectionData;
 
-using MRXCommon.LanguageData;
-using MRXCommon.ExceptionLog;
-using MRXCommon.CommonData;
-using MRXCommon.Utilities;
+using CALVERENCommon.LanguageData;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.CommonData;
+using CALVERENCommon.Utilities;
 
-using MRXCommon.MRXData;
-using MRXCommon.MRXRegistry;
-using MRXCommon.MRXLoggingData;
+using CALVERENCommon.CALVERENData;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.CALVERENLoggingData;
 using LanmeTix;
 
 using ExcelObj = Microsoft.Office.Interop.Excel;
@@ -36,7 +36,7 @@ using System.Windows;
 using System.Windows.Input;
 
 using Visifire.Charts;
-using LanmeTix.MRXDataTable;
+using LanmeTix.CALVERENDataTable;
 
 using SciChart.Charting.Model.ChartSeries;
 using SciChart.Charting.Visuals;
@@ -46,13 +46,13 @@ using SciChart.Charting.Visuals.Axes;
 
 namespace LanmeTix
 {
-    public partial class MRXDataForm : System.Windows.Forms.Form
+    public partial class CALVERENDataForm : System.Windows.Forms.Form
     {
 
 
         #region Populate.DataGrid
         /// <summary>
-        /// Fills MRXDataTable.MRXDataTable.Instance.mDataTable in place and returns nothing. Any
+        /// Fills CALVERENDataTable.CALVERENDataTable.Instance.mDataTable in place and returns nothing. Any
         /// exception is logged rather than thrown, so a failure part way through leaves the table
         /// holding whatever rows were added before it.
         /// </summary>
@@ -62,84 +62,84 @@ namespace LanmeTix
             {
                 // Date and depth display formats are read once per call. The current formats, by
                 // contrast, are read again for every row further down.
-                DateFormat dateFormat = MRXRegistry.Instance.GetDateFormat();
-                DepthFormat depthFormat = MRXRegistry.Instance.GetDepthFormat();
+                DateFormat dateFormat = CALVERENRegistry.Instance.GetDateFormat();
+                DepthFormat depthFormat = CALVERENRegistry.Instance.GetDepthFormat();
 
                 // Rows are cleared before columns, and the view's sort and row filter are reset.
                 // This way the view of the rebuilt table starts unsorted and unfiltered, whatever
                 // the previous population left behind.
-                MRXDataTable.MRXDataTable.Instance.mDataTable.Clear();
-                MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Clear();
-                MRXDataTable.MRXDataTable.Instance.mDataTable.DefaultView.Sort = string.Empty;
-                MRXDataTable.MRXDataTable.Instance.mDataTable.DefaultView.RowFilter = string.Empty;
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Clear();
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Clear();
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.DefaultView.Sort = string.Empty;
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.DefaultView.RowFilter = string.Empty;
 
                 // Column order here sets the table's column order. Most columns are typed string,
                 // so numbers and enum values assigned below are stored through the column's
                 // conversion. Date is the exception: it is typed CDate so that it holds CDate
                 // objects.
-                DataColumn dataColumnSequence = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Sequence.ToString(), typeof(string));
-                MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.SerialNumber.ToString(), typeof(string));
-                MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.LogSchema.ToString(), typeof(string));
+                DataColumn dataColumnSequence = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Sequence.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.SerialNumber.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.LogSchema.ToString(), typeof(string));
 
-                DataColumn dataColumnTime = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Time.ToString(), typeof(string));
+                DataColumn dataColumnTime = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Time.ToString(), typeof(string));
 
-                DataColumn dataColumndDate = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Date.ToString(), typeof(CDate));
-                DataColumn dataColumnTimeOffset = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.TimeOffset.ToString(), typeof(string));
-                DataColumn dataColumnRtcUpdated = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.RtcUpdated.ToString(), typeof(string));
-                MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.MasterMode.ToString(), typeof(string));
+                DataColumn dataColumndDate = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Date.ToString(), typeof(CDate));
+                DataColumn dataColumnTimeOffset = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.TimeOffset.ToString(), typeof(string));
+                DataColumn dataColumnRtcUpdated = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.RtcUpdated.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.MasterMode.ToString(), typeof(string));
 
-                DataColumn dataColumnAccessory = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Accessory.ToString(), typeof(string));
-                DataColumn dataColumnTxMode = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.TxMode.ToString(), typeof(string));
-                DataColumn dataColumnOverload = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Overload.ToString(), typeof(string));
-                DataColumn dataColumnVol = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Vol.ToString(), typeof(string));
-                DataColumn dataColumnBat = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Bat.ToString(), typeof(string));
-                DataColumn dataColumnALine = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.ALine.ToString(), typeof(string));
-                DataColumn dataColumnAcc = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Acc.ToString(), typeof(string));
-                DataColumn dataColumnAnt = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Ant.ToString(), typeof(string));
-                DataColumn dataColumnArr = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Arr.ToString(), typeof(string));
-                DataColumn dataColumnCmp = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Cmp.ToString(), typeof(string));
-                DataColumn dataColumnProc = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Proc.ToString(), typeof(string));
-                DataColumn dataColumnFreq = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Freq.ToString(), typeof(string));
-                MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Code.ToString(), typeof(string));
-                DataColumn dataColumnS = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.S.ToString(), typeof(string));
-                MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Depth.ToString(), typeof(string));
-                DataColumn dataColumnCurrent = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Current.ToString(), typeof(string));
-                DataColumn dataColumnCDPhase = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CD_Phase.ToString(), typeof(string));
-                DataColumn dataColumnFFindArrow = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFArrow.ToString(), typeof(string));
-                DataColumn dataColumnFfdPhase = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFPhase.ToString(), typeof(string));
-                DataColumn dataColumnFfdSignal = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFSignal.ToString(), typeof(string));
-                DataColumn dataColumnWarn = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Warn.ToString(), typeof(string));
-                DataColumn dataColumnSinging = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Sound.ToString(), typeof(string));
-                DataColumn dataColumnGain = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Gain.ToString(), typeof(string));
-                MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Temp.ToString(), typeof(string));
-                DataColumn dataColumnGpsd = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Gpsd.ToString(), typeof(string));
-                DataColumn dataColumnDicat = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Dicat.ToString(), typeof(string));
-                DataColumn dataColumnGpsMode = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsMode.ToString(), typeof(string));
-                DataColumn dataColumnCDReset = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CDReset.ToString(), typeof(string));
-                DataColumn dataColumnKey = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Key.ToString(), typeof(string));
-                DataColumn dataColumnMenu = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Menu.ToString(), typeof(string));
-                DataColumn dataColumnBTooth = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.BTooth.ToString(), typeof(string));
-                DataColumn dataColumnSideStep = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.SideStep.ToString(), typeof(string));
-                DataColumn dataColumnSystemLanguage = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.SystemLanguage.ToString(), typeof(string));
-                DataColumn dataColumnDepthUnits = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.DepthUnits.ToString(), typeof(string));
-                DataColumn dataColumnPowerSetting = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PowerSetting.ToString(), typeof(string));
-                DataColumn dataColumnCompassActive = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CompassActive.ToString(), typeof(string));
-                DataColumn dataColumnHDop = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.HDop.ToString(), typeof(string));
-                DataColumn dataColumnAltitude = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Altitude.ToString(), typeof(string));
-                DataColumn dataColumnGpsFlag = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsFlag.ToString(), typeof(string));
-                DataColumn dataColumnGpsSatellite = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsSatellite.ToString(), typeof(string));
-                DataColumn dataColumnGpsLat = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsLat.ToString(), typeof(string));
-                DataColumn dataColumnGpsLon = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsLon.ToString(), typeof(string));
-                DataColumn dataColumnAcvgMe = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.AcvgMag.ToString(), typeof(string));
-                DataColumn dataColumnPcmCurrent = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PcmCurrent4Hz.ToString(), typeof(string));
-                DataColumn dataColumnPcmPhase = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PcmPhase4Hz.ToString(), typeof(string));
+                DataColumn dataColumnAccessory = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Accessory.ToString(), typeof(string));
+                DataColumn dataColumnTxMode = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.TxMode.ToString(), typeof(string));
+                DataColumn dataColumnOverload = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Overload.ToString(), typeof(string));
+                DataColumn dataColumnVol = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Vol.ToString(), typeof(string));
+                DataColumn dataColumnBat = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Bat.ToString(), typeof(string));
+                DataColumn dataColumnALine = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.ALine.ToString(), typeof(string));
+                DataColumn dataColumnAcc = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Acc.ToString(), typeof(string));
+                DataColumn dataColumnAnt = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Ant.ToString(), typeof(string));
+                DataColumn dataColumnArr = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Arr.ToString(), typeof(string));
+                DataColumn dataColumnCmp = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Cmp.ToString(), typeof(string));
+                DataColumn dataColumnProc = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Proc.ToString(), typeof(string));
+                DataColumn dataColumnFreq = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Freq.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Code.ToString(), typeof(string));
+                DataColumn dataColumnS = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.S.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Depth.ToString(), typeof(string));
+                DataColumn dataColumnCurrent = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Current.ToString(), typeof(string));
+                DataColumn dataColumnCDPhase = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CD_Phase.ToString(), typeof(string));
+                DataColumn dataColumnFFindArrow = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFArrow.ToString(), typeof(string));
+                DataColumn dataColumnFfdPhase = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFPhase.ToString(), typeof(string));
+                DataColumn dataColumnFfdSignal = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFSignal.ToString(), typeof(string));
+                DataColumn dataColumnWarn = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Warn.ToString(), typeof(string));
+                DataColumn dataColumnSinging = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Sound.ToString(), typeof(string));
+                DataColumn dataColumnGain = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Gain.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Temp.ToString(), typeof(string));
+                DataColumn dataColumnGpsd = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Gpsd.ToString(), typeof(string));
+                DataColumn dataColumnDicat = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Dicat.ToString(), typeof(string));
+                DataColumn dataColumnGpsMode = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsMode.ToString(), typeof(string));
+                DataColumn dataColumnCDReset = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CDReset.ToString(), typeof(string));
+                DataColumn dataColumnKey = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Key.ToString(), typeof(string));
+                DataColumn dataColumnMenu = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Menu.ToString(), typeof(string));
+                DataColumn dataColumnBTooth = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.BTooth.ToString(), typeof(string));
+                DataColumn dataColumnSideStep = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.SideStep.ToString(), typeof(string));
+                DataColumn dataColumnSystemLanguage = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.SystemLanguage.ToString(), typeof(string));
+                DataColumn dataColumnDepthUnits = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.DepthUnits.ToString(), typeof(string));
+                DataColumn dataColumnPowerSetting = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PowerSetting.ToString(), typeof(string));
+                DataColumn dataColumnCompassActive = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CompassActive.ToString(), typeof(string));
+                DataColumn dataColumnHDop = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.HDop.ToString(), typeof(string));
+                DataColumn dataColumnAltitude = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Altitude.ToString(), typeof(string));
+                DataColumn dataColumnGpsFlag = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsFlag.ToString(), typeof(string));
+                DataColumn dataColumnGpsSatellite = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsSatellite.ToString(), typeof(string));
+                DataColumn dataColumnGpsLat = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsLat.ToString(), typeof(string));
+                DataColumn dataColumnGpsLon = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsLon.ToString(), typeof(string));
+                DataColumn dataColumnAcvgMe = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.AcvgMag.ToString(), typeof(string));
+                DataColumn dataColumnPcmCurrent = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PcmCurrent4Hz.ToString(), typeof(string));
+                DataColumn dataColumnPcmPhase = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PcmPhase4Hz.ToString(), typeof(string));
 
 
                 // The registry holds a time zone display name. It must match a system zone's
                 // DisplayName exactly, compared case-sensitively. If nothing matches, the
                 // machine's local zone stays in use.
                 String strTimeZone = String.Empty;
-                MRXRegistry.Instance.GetTimeZone(out strTimeZone);
+                CALVERENRegistry.Instance.GetTimeZone(out strTimeZone);
                 TimeZoneInfo timeZoneInfo = TimeZoneInfo.Local;
 
                 foreach (TimeZoneInfo t in TimeZoneInfo.GetSystemTimeZones())
@@ -161,7 +161,7 @@ namespace LanmeTix
 
                 // One path per unit's logging file. Globals.MGR11_IS_PCM is passed through, and
                 // the same flag also decides the Sequence and Time formats below.
-                String[] files = MRXData.Instance.LoggingData.SerialNumberFiles(Globals.MGR11_IS_PCM);
+                String[] files = CALVERENData.Instance.LoggingData.SerialNumberFiles(Globals.MGR11_IS_PCM);
 
 
                 // loopIndex counts files for the progress text, including files that are skipped.
@@ -191,13 +191,13 @@ namespace LanmeTix
                     if (selection != null)
                     {
                         // After the file is read, its records are taken from
-                        // MRXData.Instance.LoggingData.UnitLoggingData. nLogTotal sets the
+                        // CALVERENData.Instance.LoggingData.UnitLoggingData. nLogTotal sets the
                         // denominator of the progress text.
-                        bool bRetVal = MRXData.Instance.ReadLoggingFile(item);
+                        bool bRetVal = CALVERENData.Instance.ReadLoggingFile(item);
                         int nLogIndex = 0;
-                        int nLogTotal = MRXData.Instance.LoggingData.UnitLoggingData.Count;
+                        int nLogTotal = CALVERENData.Instance.LoggingData.UnitLoggingData.Count;
 
-                        foreach (UnitLoggingData loggingData in MRXData.Instance.LoggingData.UnitLoggingData)
+                        foreach (UnitLoggingData loggingData in CALVERENData.Instance.LoggingData.UnitLoggingData)
                         {
                             ++nLogIndex;
                             ++nLogRecordIndex;
@@ -228,7 +228,7 @@ namespace LanmeTix
                                 // the Date column.
                                 if (selection.Dates.Contains(loggingData.RtcData.Date.ConvertDateToString(DateFormat.ddMMMyy)))
                                 {
-                                    var dataRow = MRXDataTable.MRXDataTable.Instance.mDataTable.NewRow();
+                                    var dataRow = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.NewRow();
                                     // Sequence uses the record's own logRecordNumber when
                                     // MGR11_IS_PCM is set. Otherwise it uses the running count
                                     // across all files, so it keeps increasing from one unit's
@@ -325,7 +325,7 @@ namespace LanmeTix
                                     // The locate-current format is read from the registry again
                                     // for each row. Current.GetFormat turns the stored string into
                                     // a CurrentFormat.
-                                    bool bResult = MRXRegistry.Instance.GetLocateCurrent(out strCurrent);
+                                    bool bResult = CALVERENRegistry.Instance.GetLocateCurrent(out strCurrent);
                                     CurrentFormat formatLocCurrent = Current.GetFormat(strCurrent);
 
                                     // The stored current is multiplied by 1000. In decibel format
@@ -391,7 +391,7 @@ namespace LanmeTix
                                     // the locate current. The same ×1000 and 20·log10 rule applies
                                     // as above. There is no sign check here, so a negative value
                                     // in decibel format gives NaN.
-                                    bool bPcmResult = MRXRegistry.Instance.GetPcmCurrent(out strPcmCurrent);
+                                    bool bPcmResult = CALVERENRegistry.Instance.GetPcmCurrent(out strPcmCurrent);
                                     CurrentFormat formatPcmCurrent = Current.GetFormat(strPcmCurrent);
 
                                     dataRow[cMRXColumnData.PcmCurrent4Hz.ToString()] = (formatPcmCurrent == CurrentFormat.Decibel ? 20 * Math.Log10(loggingData.PcmData.PcmCurrent4Hz * 1000) : loggingData.PcmData.PcmCurrent4Hz * 1000);
@@ -404,7 +404,7 @@ namespace LanmeTix
                                     // Rows are added one at a time to the live table. The new row
                                     // does not exist in the table until this call, so any row
                                     // abandoned by an exception before this point is lost.
-                                    MRXDataTable.MRXDataTable.Instance.mDataTable.Rows.Add(dataRow);
+                                    CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Rows.Add(dataRow);
 
                                     // The inner loop stops at the limit only on a record that
                                     // produced a row. If the limit is crossed on a filtered-out
@@ -441,8 +441,8 @@ namespace LanmeTix
 
                 // The final row and column counts are stored on the singleton for other code to
                 // read. They are set only when population completes without an exception.
-                MRXDataTable.MRXDataTable.Instance.mRows = MRXDataTable.MRXDataTable.Instance.mDataTable.Rows.Count;
-                MRXDataTable.MRXDataTable.Instance.mColumns = MRXDataTable.MRXDataTable.Instance.mDataTable.Columns.Count;
+                CALVERENDataTable.CALVERENDataTable.Instance.mRows = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Rows.Count;
+                CALVERENDataTable.CALVERENDataTable.Instance.mColumns = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Count;
             }
             catch (Exception ex)
             {

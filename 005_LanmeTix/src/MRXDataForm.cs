@@ -2,7 +2,7 @@
  * Builds the description text for one grid row that goes with a placemark in a KML export, adding
  * the parts in a fixed order. The parts are a heading with the place name, an optional position
  * line, the date and time, an optional Survey Log block and an optional Data Log block. Every
- * choice is read from saved settings through MRXRegistry.Instance on each call: the tag format,
+ * choice is read from saved settings through CALVERENRegistry.Instance on each call: the tag format,
  * three RGB colours, one flag per survey field, one flag per data-log field and the unit formats.
  * The format flag and packed colours are passed to GetMultiLineString, GetParam and the
  * PreFiveLocateTableBegin and PreFiveLocateTableEnd pair, which produce the markup for each piece.
@@ -10,16 +10,16 @@
  */
 using System;
 using System.Windows.Forms;
-using MRXCommon;
-using MRXCommon.MRXRegistry;
-using MRXCommon.MRXMySqlData;
-using MRXCommon.CommonData;
-using MRXCommon.ExceptionLog;
+using CALVERENCommon;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.MRXMySqlData;
+using CALVERENCommon.CommonData;
+using CALVERENCommon.ExceptionLog;
 using SyteVik;
 
 namespace LanmeTix
 {
-    public partial class MRXDataForm : Form
+    public partial class CALVERENDataForm : Form
     {
 
         /// <summary>
@@ -49,16 +49,16 @@ namespace LanmeTix
                 int GreenVal = 0;
                 bool RetVal;
 
-                RetVal = MRXRegistry.Instance.GetKmlTagFormat(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlTagFormat(ref KmlTagFormatEnum);
                 // string.Compare here is case-sensitive, so only the exact stored text "PreFive"
                 // sets bPreJavascript; any other stored value makes it false and selects the other
                 // tag format in every helper call.
                 bool bPreJavascript = (string.Compare(KmlTagFormatEnum, "PreFive") == 0);
 
                 // Header colour channels are read as text and converted below.
-                RetVal = MRXRegistry.Instance.GetKmlTagHeaderColourRed(ref KmlTagHeaderColourRed);
-                RetVal = MRXRegistry.Instance.GetKmlTagHeaderColourGreen(ref KmlTagHeaderColourGreen);
-                RetVal = MRXRegistry.Instance.GetKmlTagHeaderColourBlue(ref KmlTagHeaderColourBlue);
+                RetVal = CALVERENRegistry.Instance.GetKmlTagHeaderColourRed(ref KmlTagHeaderColourRed);
+                RetVal = CALVERENRegistry.Instance.GetKmlTagHeaderColourGreen(ref KmlTagHeaderColourGreen);
+                RetVal = CALVERENRegistry.Instance.GetKmlTagHeaderColourBlue(ref KmlTagHeaderColourBlue);
                 // Convert.ToInt32 turns a null setting into 0 and throws FormatException for
                 // non-numeric text. The catch below logs that, and the caller's string is left as
                 // passed in because nothing has been written yet.
@@ -73,9 +73,9 @@ namespace LanmeTix
 
                 // The same buffers now receive the locate-data colour, which every heading and
                 // entry in both the survey and data-log blocks uses.
-                RetVal = MRXRegistry.Instance.GetKmlTagLocateDataColourRed(ref KmlTagHeaderColourRed);
-                RetVal = MRXRegistry.Instance.GetKmlTagLocateDataColourGreen(ref KmlTagHeaderColourGreen);
-                RetVal = MRXRegistry.Instance.GetKmlTagLocateDataColourBlue(ref KmlTagHeaderColourBlue);
+                RetVal = CALVERENRegistry.Instance.GetKmlTagLocateDataColourRed(ref KmlTagHeaderColourRed);
+                RetVal = CALVERENRegistry.Instance.GetKmlTagLocateDataColourGreen(ref KmlTagHeaderColourGreen);
+                RetVal = CALVERENRegistry.Instance.GetKmlTagLocateDataColourBlue(ref KmlTagHeaderColourBlue);
                 RedVal = (Convert.ToInt32(KmlTagHeaderColourRed));
                 GreenVal = (Convert.ToInt32(KmlTagHeaderColourGreen));
                 BlueVal = (Convert.ToInt32(KmlTagHeaderColourBlue));
@@ -84,9 +84,9 @@ namespace LanmeTix
                 string KmlTagLocateDataRgbValue = RedVal.ToString("X2") + GreenVal.ToString("X2") + BlueVal.ToString("X2");
 
                 // The marker-data colour is read and packed with the same steps.
-                RetVal = MRXRegistry.Instance.GetKmlTagMarkerDataColourRed(ref KmlTagHeaderColourRed);
-                RetVal = MRXRegistry.Instance.GetKmlTagMarkerDataColourGreen(ref KmlTagHeaderColourGreen);
-                RetVal = MRXRegistry.Instance.GetKmlTagMarkerDataColourBlue(ref KmlTagHeaderColourBlue);
+                RetVal = CALVERENRegistry.Instance.GetKmlTagMarkerDataColourRed(ref KmlTagHeaderColourRed);
+                RetVal = CALVERENRegistry.Instance.GetKmlTagMarkerDataColourGreen(ref KmlTagHeaderColourGreen);
+                RetVal = CALVERENRegistry.Instance.GetKmlTagMarkerDataColourBlue(ref KmlTagHeaderColourBlue);
                 RedVal = (Convert.ToInt32(KmlTagHeaderColourRed));
                 GreenVal = (Convert.ToInt32(KmlTagHeaderColourGreen));
                 BlueVal = (Convert.ToInt32(KmlTagHeaderColourBlue));
@@ -95,100 +95,100 @@ namespace LanmeTix
                 //
                 // Survey Log Data
                 //
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyLogRecord(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyLogRecord(ref KmlTagFormatEnum);
                 // Convert.ToBoolean accepts "True" or "False" in any letter case and maps a null
                 // setting to false. Any other text throws FormatException, so one malformed flag
                 // setting aborts the whole description before any text is written.
                 bool bSurveyLogRecord = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyMasterMode(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyMasterMode(ref KmlTagFormatEnum);
                 // Each survey flag below decides whether its own line appears in the Survey Log
                 // block. Most of them are also tested together to decide whether that block is
                 // written at all.
                 bool bSyrveyMasterMode = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyAccessoryEnabled(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyAccessoryEnabled(ref KmlTagFormatEnum);
                 bool bSurveyAccessoryEnabled = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyFFArrow(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyFFArrow(ref KmlTagFormatEnum);
                 bool bSurveyFFArrow = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyUserWarnings(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyUserWarnings(ref KmlTagFormatEnum);
                 bool bSurveyUserWarnings = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyBattery(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyBattery(ref KmlTagFormatEnum);
                 bool bSurveyBattery = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyStrikeAlertSounding(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyStrikeAlertSounding(ref KmlTagFormatEnum);
                 bool bSurveyStrikeAlertSounding = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyAccessoryType(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyAccessoryType(ref KmlTagFormatEnum);
                 bool bSurveyAccessoryType = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyTemperature(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyTemperature(ref KmlTagFormatEnum);
                 bool bSurveyTemperature = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyLeftRightArrows(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyLeftRightArrows(ref KmlTagFormatEnum);
                 bool bSurveyLeftRightArrows = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyDOPStatus(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyDOPStatus(ref KmlTagFormatEnum);
                 bool bSurveyDopStatus = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyDepth(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyDepth(ref KmlTagFormatEnum);
                 bool bSurveyDepth = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyFaultFindSignal(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyFaultFindSignal(ref KmlTagFormatEnum);
                 bool bSurveyFaultFindSignal = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyFaultFindPhase(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyFaultFindPhase(ref KmlTagFormatEnum);
                 bool bSurveyFaultFindPhase = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyCurrent(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyCurrent(ref KmlTagFormatEnum);
                 bool bSurveyCurrent = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyCdPhase(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyCdPhase(ref KmlTagFormatEnum);
                 bool bSurveyCdPhase = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveySignalStrength(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveySignalStrength(ref KmlTagFormatEnum);
                 bool bSurveySignalStrength = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyGain(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyGain(ref KmlTagFormatEnum);
                 bool bSurveyGain = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportSurveyGpsMode(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportSurveyGpsMode(ref KmlTagFormatEnum);
                 bool bSurveyGpsMode = Convert.ToBoolean(KmlTagFormatEnum);
                 
                 //
                 //Data Log
                 //
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogMasterMode(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogMasterMode(ref KmlTagFormatEnum);
                 // Data-log flags are read the same way and control the Data Log block and its
                 // lines.
                 bool bDataLogMasterMode = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogAccessoryEnabled(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogAccessoryEnabled(ref KmlTagFormatEnum);
                 bool bDataLogAccessoryEnabled = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogFfArrow(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogFfArrow(ref KmlTagFormatEnum);
                 bool bDataLogFfArrow = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogUserWarning(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogUserWarning(ref KmlTagFormatEnum);
                 bool bDataLogUserWarning = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogStrikeAlertSounding(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogStrikeAlertSounding(ref KmlTagFormatEnum);
                 bool bDataLogStrikeAlertSounding = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogTemperature(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogTemperature(ref KmlTagFormatEnum);
                 bool bDataLogTemperature = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogDopStatus(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogDopStatus(ref KmlTagFormatEnum);
                 bool bDataLogDopStatus = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogOverloadWarning(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogOverloadWarning(ref KmlTagFormatEnum);
                 bool bDataLogOverloadWarning = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogAudioIndication(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogAudioIndication(ref KmlTagFormatEnum);
                 bool bDataLogAudioIndication = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogCdReset(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogCdReset(ref KmlTagFormatEnum);
                 bool bDataLogCdReset = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogKeyStroke(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogKeyStroke(ref KmlTagFormatEnum);
                 bool bDataLogKeyStroke = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogMenuActive(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogMenuActive(ref KmlTagFormatEnum);
                 bool bDataLogMenuActive = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogBluetoothEnabled(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogBluetoothEnabled(ref KmlTagFormatEnum);
                 bool bDataLogBluetoothEnabled = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogSideStepActive(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogSideStepActive(ref KmlTagFormatEnum);
                 bool bDataLogSideStep = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogLanguage(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogLanguage(ref KmlTagFormatEnum);
                 bool bDataLogLanguage = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogDepthUnits(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogDepthUnits(ref KmlTagFormatEnum);
                 bool bDataLogDepthUnits = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogPowerSetting(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogPowerSetting(ref KmlTagFormatEnum);
                 bool bDataLogPowerSetting = Convert.ToBoolean(KmlTagFormatEnum);
-                RetVal = MRXRegistry.Instance.GetKmlExportDataLogCompassEnabled(ref KmlTagFormatEnum);
+                RetVal = CALVERENRegistry.Instance.GetKmlExportDataLogCompassEnabled(ref KmlTagFormatEnum);
                 bool bDataLogCompassEnabled = Convert.ToBoolean(KmlTagFormatEnum);
 
                 //Get Units of Queries Needed to build up the Description.
                 string PcmTagCurrent = string.Empty;
                 // Unit settings are read once per call, before any text is written, so a failure
                 // here also leaves the caller's string unchanged.
-                RetVal = MRXRegistry.Instance.GetPcmCurrent(ref PcmTagCurrent);
+                RetVal = CALVERENRegistry.Instance.GetPcmCurrent(ref PcmTagCurrent);
                 CurrentFormat fm = Current.GetFormat(PcmTagCurrent);
-                DepthFormat fm1 = MRXRegistry.Instance.GetDepthFormat();
+                DepthFormat fm1 = CALVERENRegistry.Instance.GetDepthFormat();
                 // sDepth is the unit text passed with the survey Depth value. GetParam receives
                 // the value and its unit as separate arguments.
                 string sDepth = Depth.GetUnits(fm1);

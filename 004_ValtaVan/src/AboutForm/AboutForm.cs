@@ -1,16 +1,13 @@
 using System;
 using System.Windows.Forms;
-using MRXCommon.MRXRegistry;
-using MRXCommon.ExtensionMethods;
-using MRXCommon.LanguageData;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.LanguageData;
 using ValtaVan;
 using ValtaVan.SystemMessageData;
-using MRXCommon.SoundTypes;
-using MRXCommon.Utilities;
-using MRXCommon.ExceptionLog;
-using MRXCommon.CommonData;
+using CALVERENCommon.Utilities;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.CommonData;
 using System.IO;
-using MRXCommon.MRXCultureInfo;
 using System.Diagnostics;
 
 namespace ValtaVan.AboutForm
@@ -72,7 +69,7 @@ namespace ValtaVan.AboutForm
       try
       {
         string storePath = String.Empty;
-        bool recordFound = MRXRegistry.Instance.GetDataFolder(ref storePath);
+        bool recordFound = CALVERENRegistry.Instance.GetDataFolder(ref storePath);
         string[] foundPath;
         try
         {
@@ -86,17 +83,17 @@ namespace ValtaVan.AboutForm
           SytemMessageData.Instance.Divider(ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
           return;
         }
-        DateFormat dateFormat = MRXRegistry.Instance.GetDateFormat();
+        DateFormat dateFormat = CALVERENRegistry.Instance.GetDateFormat();
 
         foreach (string file in foundPath)
         {
-          MRXCommon.CommonData.Version bundledVersion = new MRXCommon.CommonData.Version();
+          CALVERENCommon.CommonData.Version bundledVersion = new CALVERENCommon.CommonData.Version();
           bundledVersion.Read(file);
 
           ListViewItem item = new ListViewItem(bundledVersion.Product);
           if (bundledVersion.Product != "MRX")
           {
-            item.SubItems.Add(Convert.ToString(bundledVersion.Major) +
+            item.SubItems.Add(Convert.ToString(bundledVersion.Major) + "." +
                               Convert.ToString(bundledVersion.Minor));
           }
           else if (bundledVersion.Product == "MRX")
@@ -122,7 +119,7 @@ namespace ValtaVan.AboutForm
       try
       {
         string storePath = String.Empty;
-        bool recordFound = MRXRegistry.Instance.GetDataFolder(ref storePath);
+        bool recordFound = CALVERENRegistry.Instance.GetDataFolder(ref storePath);
         string diagramPath = storePath
                      + @"help/"
                      + LanguageData.Instance.CurrentLanguage

@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Forms;
-using MRXCommon;
-using MRXCommon.ExceptionLog;
-using MRXCommon.LanguageData;
-using MRXCommon.Utilities;
+using CALVERENCommon;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.LanguageData;
+using CALVERENCommon.Utilities;
 using ValtaVan.Event;
 using ValtaVan.SystemMessageData;
 
@@ -148,7 +148,7 @@ namespace ValtaVan.CancelThreadForm
                 {
                     if (e.KeyCode == Keys.F2)
                     {
-                        MRXCommon.Utilities.Utilities.LaunchHelp(Tag.ToString());
+                        CALVERENCommon.Utilities.Utilities.LaunchHelp(Tag.ToString());
                         e.Handled = true;
                     }
                     else if (e.KeyCode == Keys.F3)

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-using ValtaVan.MRXMessage;
-using ValtaVan.MRXData;
-using MRXCommon.CommonData;
-using MRXCommon.MRXLoggingData;
+using ValtaVan.CALVERENMessage;
+using ValtaVan.CALVERENData;
+using CALVERENCommon.CommonData;
+using CALVERENCommon.CALVERENLoggingData;
 
 namespace ValtaVan.ConnectionManager
 {
@@ -142,7 +142,7 @@ namespace ValtaVan.ConnectionManager
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("Clear Data: ", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("Clear Data: ", ex);
             }
         }
 

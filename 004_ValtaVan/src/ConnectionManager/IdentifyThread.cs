@@ -4,21 +4,21 @@ using System.IO;
 using System.Management;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using MRXCommon.Args;
-using MRXCommon.CommonData;
-using MRXCommon.ExceptionLog;
-using MRXCommon.LanguageData;
-using MRXCommon.MRXData;
-using MRXCommon.MRXLoggingData;
-using MRXCommon.MRXRegistry;
-using MRXCommon.USBInterface;
-using MRXCommon.WebServiceInterface;
+using CALVERENCommon.Args;
+using CALVERENCommon.CommonData;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.LanguageData;
+using CALVERENCommon.CALVERENData;
+using CALVERENCommon.CALVERENLoggingData;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.USBInterface;
+using CALVERENCommon.WebServiceInterface;
 using ValtaVan.CalibrationController;
-using ValtaVan.MRXData;
-using ValtaVan.MRXMessage;
-using ValtaVan.MRXThread;
+using ValtaVan.CALVERENData;
+using ValtaVan.CALVERENMessage;
+using ValtaVan.CALVERENThread;
 using ValtaVan.SystemMessageData;
-using CustomFrequency = ValtaVan.MRXThread.CustomFrequency;
+using CustomFrequency = ValtaVan.CALVERENThread.CustomFrequency;
 
 namespace ValtaVan.ConnectionManager
 {
@@ -85,7 +85,7 @@ namespace ValtaVan.ConnectionManager
 				// Read Factory Configuration
 				Thread.Sleep(100);
 				ConfigurationMessage cfgMsg = new ConfigurationMessage();
-				ValtaVan.MRXData.ConfigurationHeader AppHdr = new ValtaVan.MRXData.ConfigurationHeader();
+				ValtaVan.CALVERENData.ConfigurationHeader AppHdr = new ValtaVan.CALVERENData.ConfigurationHeader();
 				error = cfgMsg.ReadSector(SectorMessage.Sector.FactoryConfiguration, ref AppHdr);
 				if (error != 0)
 				{
@@ -180,11 +180,11 @@ namespace ValtaVan.ConnectionManager
 						return;
 					}
 				}
-				DateFormat mLabelDateFormatDefault = MRXRegistry.Instance.GetDateFormat();
+				DateFormat mLabelDateFormatDefault = CALVERENRegistry.Instance.GetDateFormat();
 				var MRX_BaseTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 				DateTime tempTime = new DateTime();
 				tempTime = MRX_BaseTime.Date.AddSeconds(cCertDetails.CalibrationValidToDate);
-				var CommonDate = new MRXCommon.CommonData.Date(tempTime);
+				var CommonDate = new CALVERENCommon.CommonData.Date(tempTime);
 				lText = LanguageData.Instance.GetTagFromName("PRODUCT_CAL_SAFE_VALID_TO", "Calibration Valid To: ");
 				SytemMessageData.Instance.Text(lText + CommonDate.ConvertDateToString(mLabelDateFormatDefault), SytemMessageData.Message.Information);
 
@@ -239,7 +239,7 @@ namespace ValtaVan.ConnectionManager
 				SytemMessageData.Instance.Text(lText, SytemMessageData.Message.Information);
 
 				// Read Settings from Data File
-				bool Status = MRXCommon.MRXData.MRXData.Instance.ReadConfigFile();
+				bool Status = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
 
 				// Update menu
 				mForm.Invoke(mForm.mIdentifyThreadFinished, (object[])null);
@@ -385,7 +385,7 @@ namespace ValtaVan.ConnectionManager
 
 				string filePath = string.Empty;
 
-				bool Okay = MRXRegistry.Instance.GetDataFolder(ref filePath);
+				bool Okay = CALVERENRegistry.Instance.GetDataFolder(ref filePath);
 				string[] files;
 				// Look for version files
 				try
@@ -542,7 +542,7 @@ namespace ValtaVan.ConnectionManager
 						error = -5;
 					}
 
-					DateFormat mLabelDateFormatDefault = MRXRegistry.Instance.GetDateFormat();
+					DateFormat mLabelDateFormatDefault = CALVERENRegistry.Instance.GetDateFormat();
 					int count = 0;
 					while (count < 4 * log_marker_length)
 					{
@@ -942,7 +942,7 @@ namespace ValtaVan.ConnectionManager
 			}
 			catch (System.Exception ex)
 			{
-				MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("Identify][ThreadMethod()", ex);
+				CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("Identify][ThreadMethod()", ex);
 				return false;
 			}
 		}

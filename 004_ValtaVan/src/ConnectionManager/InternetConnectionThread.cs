@@ -1,8 +1,8 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
-using MRXCommon.WebServiceInterface;
-using MRXCommon.ExceptionLog;
+using CALVERENCommon.WebServiceInterface;
+using CALVERENCommon.ExceptionLog;
 
 namespace ValtaVan.ConnectionManager
 {

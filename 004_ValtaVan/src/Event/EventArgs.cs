@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using MRXCommon.CommonData;
-using MRXCommon.MRXOptionData;
+using CALVERENCommon.CommonData;
+using CALVERENCommon.CALVERENOptionData;
 
 namespace ValtaVan.Event
 {

@@ -1,9 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
-using MRXCommon.ExceptionLog;
-using MRXCommon.Utilities;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.Utilities;
 
-namespace ValtaVan.MRXData
+namespace ValtaVan.CALVERENData
 {
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public class ConfigurationMode

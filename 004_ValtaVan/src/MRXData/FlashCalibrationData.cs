@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Xml.XPath;
-using MRXCommon.ExceptionLog;
+using CALVERENCommon.ExceptionLog;
 
-namespace ValtaVan.MRXData
+namespace ValtaVan.CALVERENData
 {
     public class FlashCalibrationData
     {

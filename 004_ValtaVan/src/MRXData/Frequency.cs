@@ -4,7 +4,7 @@ using System;
 
 #endregion
 
-namespace ValtaVan.MRXData
+namespace ValtaVan.CALVERENData
 {
     public class Frequency
     {

@@ -4,7 +4,7 @@ using System;
 
 #endregion
 
-namespace ValtaVan.MRXData
+namespace ValtaVan.CALVERENData
 {
     public class Instrument
     {
@@ -74,7 +74,7 @@ namespace ValtaVan.MRXData
             }
             catch (Exception e)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("Error Writing Instrument Entry", e);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("Error Writing Instrument Entry", e);
                 return String.Empty;
             }
             return strXMLout;

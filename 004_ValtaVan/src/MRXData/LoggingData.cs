@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using MRXCommon.Parameters;
-using MRXCommon.MRXLoggingData;
-using MRXCommon.ExceptionLog;
+using CALVERENCommon.Parameters;
+using CALVERENCommon.CALVERENLoggingData;
+using CALVERENCommon.ExceptionLog;
 
-namespace ValtaVan.MRXData
+namespace ValtaVan.CALVERENData
 {
     public class LoggingData
     {

@@ -1,8 +1,8 @@
 using System;
-using MRXCommon.ExceptionLog;
-using MRXCommon.USBInterface;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.USBInterface;
 
-namespace ValtaVan.MRXMessage
+namespace ValtaVan.CALVERENMessage
 {
     public class CancelMessage
     {

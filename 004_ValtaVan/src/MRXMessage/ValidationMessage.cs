@@ -1,14 +1,14 @@
-namespace ValtaVan.MRXMessage
+namespace ValtaVan.CALVERENMessage
 {
     using System;
     using System.Collections.Generic;
     using ValtaVan.SystemMessageData;
-    using MRXCommon.LanguageData;
-    using MRXCommon.MRXCalibrationData;
-    using MRXCommon.USBInterface;
-    using MRXCommon.ExceptionLog;
+    using CALVERENCommon.LanguageData;
+    using CALVERENCommon.CALVERENCalibrationData;
+    using CALVERENCommon.USBInterface;
+    using CALVERENCommon.ExceptionLog;
     using System.Threading;
-    using MRXCommon.WebServiceInterface;
+    using CALVERENCommon.WebServiceInterface;
     using System.Globalization;
 
     public class ValidationMessage
@@ -1196,4 +1196,4 @@ namespace ValtaVan.MRXMessage
             return 0;
         }
     } // Perform ValidationMessage
-} // Perform ValtaVan.MRXMessage
+} // Perform ValtaVan.CALVERENMessage

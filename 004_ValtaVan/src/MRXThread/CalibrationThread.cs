@@ -2,17 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Threading;
-using MRXCommon.CommonData;
-using MRXCommon.USBInterface;
-using MRXCommon.Utilities;
-using MRXCommon.ExceptionLog;
-using MRXCommon.MRXCalibrationData;
-using ValtaVan.MRXMessage;
+using CALVERENCommon.CommonData;
+using CALVERENCommon.USBInterface;
+using CALVERENCommon.Utilities;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.CALVERENCalibrationData;
+using ValtaVan.CALVERENMessage;
 using ValtaVan.SystemMessageData;
-using MRXCommon.LanguageData;
+using CALVERENCommon.LanguageData;
 using ValtaVan.ValidationForm;
 
-namespace ValtaVan.MRXThread
+namespace ValtaVan.CALVERENThread
 {
     public class CalibrationThread
     {
@@ -36,8 +36,8 @@ namespace ValtaVan.MRXThread
                 SytemMessageData.Instance.Text(mszMessage, SytemMessageData.Message.Information);
 
                 // Clear down the calibration data ready for a fresh validation run.
-                ValtaVan.MRXData.CalibrationData.Instance.Clear();
-                ValtaVan.MRXData.CalibrationData.Instance.Status = true;
+                ValtaVan.CALVERENData.CalibrationData.Instance.Clear();
+                ValtaVan.CALVERENData.CalibrationData.Instance.Status = true;
 
                 if (DeviceState.Unit.BoardState == DeviceState.BoardStateEnum.MainUnit)
                 {
@@ -47,7 +47,7 @@ namespace ValtaVan.MRXThread
                     SytemMessageData.Instance.Text(m2, SytemMessageData.Message.Error);
                     SytemMessageData.Instance.Divider(SytemMessageData.Message.Error);
 
-                    ValtaVan.MRXData.CalibrationData.Instance.Status = false;
+                    ValtaVan.CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
@@ -55,7 +55,7 @@ namespace ValtaVan.MRXThread
                 mszMessage = LanguageData.Instance.GetTagFromName("Reports", "ReadingCalibration");
                 SytemMessageData.Instance.Text(mszMessage, SytemMessageData.Message.Information);
 
-                if (MRXCommon.WebServiceInterface.WebServiceInterface.WebServiceConnected != MRXCommon.WebServiceInterface.WebServiceInterface.WebServiceConnectedEnum.Connected)
+                if (CALVERENCommon.WebServiceInterface.WebServiceInterface.WebServiceConnected != CALVERENCommon.WebServiceInterface.WebServiceInterface.WebServiceConnectedEnum.Connected)
                 {
                     mszMessage = LanguageData.Instance.GetTagFromName("ValidationTexts", "ComputerNotConnectedToInternet");
                     SytemMessageData.Instance.Text(mszMessage, SytemMessageData.Message.Information);
@@ -71,7 +71,7 @@ namespace ValtaVan.MRXThread
                     SytemMessageData.Instance.Text(m2, SytemMessageData.Message.Warning);
                     SytemMessageData.Instance.Divider(SytemMessageData.Message.Warning);
 
-                    ValtaVan.MRXData.CalibrationData.Instance.Status = false;
+                    ValtaVan.CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
@@ -87,7 +87,7 @@ namespace ValtaVan.MRXThread
                 {
                     mszMessage = LanguageData.Instance.GetTagFromName("Reports", "ReadFlashCsvFileError");
                     SytemMessageData.Instance.Text(mszMessage, SytemMessageData.Message.Error);
-                    ValtaVan.MRXData.CalibrationData.Instance.Status = false;
+                    ValtaVan.CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
@@ -101,11 +101,11 @@ namespace ValtaVan.MRXThread
                 // The parsed string contains the content of the comma seperated values file, to ensure
                 // the data is to be used and okay to use, perform checks on the parsed data:
 
-                if (MRXData.CalibrationData.Instance.UnitCalibrationData.FlashCalibrationData.ParseCommaSeparatedString(szString) == false)
+                if (CALVERENData.CalibrationData.Instance.UnitCalibrationData.FlashCalibrationData.ParseCommaSeparatedString(szString) == false)
                 {
                     mszMessage = LanguageData.Instance.GetTagFromName("Reports", "ParseReadFlashCsvFileError");
                     SytemMessageData.Instance.Text(mszMessage, SytemMessageData.Message.Error);
-                    ValtaVan.MRXData.CalibrationData.Instance.Status = false;
+                    ValtaVan.CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
               
@@ -117,7 +117,7 @@ namespace ValtaVan.MRXThread
                 {
                     mszMessage = LanguageData.Instance.GetTagFromName("Reports", "ReadMarkerFrequencyError");
                     SytemMessageData.Instance.Text(mszMessage, SytemMessageData.Message.Error);
-                    ValtaVan.MRXData.CalibrationData.Instance.Status = false;
+                    ValtaVan.CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
@@ -129,7 +129,7 @@ namespace ValtaVan.MRXThread
                 objCalibrationMessage.ReadMagnetometerCalibration(ref fMagCalib);
                 iResult = objCalibrationMessage.ReadMagnetometerCalibrationPassFail(ref uiMagCalibPassFail);
 
-                ValtaVan.MRXData.CalibrationData.Instance.UnitCalibrationData.MarkerCalibrationData = objMarkerCalibList;
+                ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.MarkerCalibrationData = objMarkerCalibList;
 
                 // Obtain the user name and address from the web service using the current user name and password.
                 // To get information of the client to put on certificate.
@@ -140,11 +140,11 @@ namespace ValtaVan.MRXThread
 
                 bool UserOk = false;
 
-                MRXCommon.WebServiceInterface.WebServiceInterface.Instance.UserExists(User.UserName, User.Password, ref UserOk, ref szQueryResponse, false);
+                CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.UserExists(User.UserName, User.Password, ref UserOk, ref szQueryResponse, false);
                 
                 if (UserOk)
                 {
-                  MRXCommon.WebServiceInterface.WebServiceInterface.Instance.GetUserRecord(
+                  CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.GetUserRecord(
                                        User.mszUserName,
                                        User.mszPassword,
 
@@ -166,7 +166,7 @@ namespace ValtaVan.MRXThread
                 }
 
                 // Put the user name into the calibration data.
-                ValtaVan.MRXData.CalibrationData.Instance.UnitCalibrationData.Customer = User.UserName;
+                ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.Customer = User.UserName;
 
                 // Put the certificate scripts of the user's address into the customer address.
                 string sCustomerAddress = string.Empty;
@@ -179,7 +179,7 @@ namespace ValtaVan.MRXThread
                 if (!string.IsNullOrEmpty(User.Country))      sCustomerAddress += ":" + User.Country;
                 if (!string.IsNullOrEmpty(User.PostCode))     sCustomerAddress += ":" + User.PostCode;           
 
-                ValtaVan.MRXData.CalibrationData.Instance.UnitCalibrationData.CustomerAddress = sCustomerAddress;
+                ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.CustomerAddress = sCustomerAddress;
 
                 // Add the dispatch date to the calibration data variable.
                 // Add the re-calibration date to the calibration data variable.
@@ -195,10 +195,10 @@ namespace ValtaVan.MRXThread
                 // Convert the 2 dates into the correct format for printing: 
                 // _______________________________________________________________________________________
                 Date Dispatch = new Date(dtDispatch);
-                ValtaVan.MRXData.CalibrationData.Instance.UnitCalibrationData.IssueDate = Dispatch.ConvertDateToString(DateFormat.DDMMMYYYY);
+                ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.IssueDate = Dispatch.ConvertDateToString(DateFormat.DDMMMYYYY);
 
                 Date Recalibration = new Date(dtRecalibration);
-                ValtaVan.MRXData.CalibrationData.Instance.UnitCalibrationData.ExpiryDate = Recalibration.ConvertDateToString(DateFormat.DDMMMYYYY);
+                ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.ExpiryDate = Recalibration.ConvertDateToString(DateFormat.DDMMMYYYY);
             }
 
             catch (Exception Ex)

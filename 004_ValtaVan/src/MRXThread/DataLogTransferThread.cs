@@ -1,19 +1,19 @@
 using System;
-using MRXCommon.CommonData;
+using CALVERENCommon.CommonData;
 using System.Threading;
-using MRXCommon.ExceptionLog;
+using CALVERENCommon.ExceptionLog;
 using ValtaVan.LanguageText;
 using ValtaVan.DataLogForm;
-using ValtaVan.MRXData;
-using MRXCommon.LanguageData;
+using ValtaVan.CALVERENData;
+using CALVERENCommon.LanguageData;
 using ValtaVan.SystemMessageData;
-using MRXCommon.WebServiceInterface;
-using MRXCommon.MRXRegistry;
-using MRXCommon.MRXData;
-using MRXCommon.MRXLoggingData;
-using MRXCommon.USBInterface;
+using CALVERENCommon.WebServiceInterface;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.CALVERENData;
+using CALVERENCommon.CALVERENLoggingData;
+using CALVERENCommon.USBInterface;
 
-namespace ValtaVan.MRXThread
+namespace ValtaVan.CALVERENThread
 {
     public class DataLogTransferThread
     {
@@ -48,10 +48,10 @@ namespace ValtaVan.MRXThread
                 mMessageText = (mDataLogForm != null) ? LanguageData.Instance.GetTagFromName("Datalog_Transfer_Message", "DataLog Transfer in progress....") :
                                                         LanguageData.Instance.GetTagFromName("Datalog_Transfer_Message_PCM", "DataLog Transfer in progress....");
                 SytemMessageData.Instance.Text(mMessageText, SytemMessageData.Message.Information);
-                MRXData.LoggingData.Instance.DataLog.MRXUnitLoggingDataList.Clear();
-                MRXData.LoggingData.Instance.Status = true;
+                CALVERENData.LoggingData.Instance.DataLog.MRXUnitLoggingDataList.Clear();
+                CALVERENData.LoggingData.Instance.Status = true;
                 i = 0;
-                if (MRXData.MRXData.Instance.OldUnitCode == MRXData.MRXData.OldUnitCodeList.Version1)
+                if (CALVERENData.CALVERENData.Instance.OldUnitCode == CALVERENData.CALVERENData.OldUnitCodeList.Version1)
                 {
                     String txt_03 = LanguageData.Instance.GetTagFromName("Error_Old_Unit_Code_Text0_DataLog", "This is a Version 1.0 MRX.You need Manager 1.0 Rev 111");
                     String txt_04 = LanguageData.Instance.GetTagFromName("Error_Old_Unit_Code_Text1_DataLog", "to transfer a datalog.");
@@ -60,7 +60,7 @@ namespace ValtaVan.MRXThread
                     SytemMessageData.Instance.Text(txt_04, SytemMessageData.Message.Error);
                     SytemMessageData.Instance.Divider(SytemMessageData.Message.Error);
 
-                    MRXData.LoggingData.Instance.Status = false;
+                    CALVERENData.LoggingData.Instance.Status = false;
 
                     return;
                 }
@@ -82,7 +82,7 @@ namespace ValtaVan.MRXThread
                     SytemMessageData.Instance.Text(txt_01, SytemMessageData.Message.Warning);
                     SytemMessageData.Instance.Divider(SytemMessageData.Message.Warning);
 
-                    MRXData.LoggingData.Instance.Status = false;
+                    CALVERENData.LoggingData.Instance.Status = false;
 
                     return;
                 }
@@ -93,23 +93,23 @@ namespace ValtaVan.MRXThread
                 {
                     String folder = string.Empty;
 
-                    MRXRegistry.Instance.GetDataFolder(ref folder);
-                    MRXCommon.MRXData.MRXData.Instance.LogFileCheck(MRXData.MRXData.Instance.UnitData.SerialNumber, (mDataLogFormPcm != null) ? true : false);
+                    CALVERENRegistry.Instance.GetDataFolder(ref folder);
+                    CALVERENCommon.CALVERENData.CALVERENData.Instance.LogFileCheck(CALVERENData.CALVERENData.Instance.UnitData.SerialNumber, (mDataLogFormPcm != null) ? true : false);
 
                     bool isPCM = (mDataLogFormPcm != null) ? true : false;
-                    String file = MRXLoggingData.FileName(MRXData.MRXData.Instance.UnitData.SerialNumber, isPCM);
-                    String fileIndex = MRXLoggingIndexData.FileName(MRXData.MRXData.Instance.UnitData.SerialNumber, isPCM);
+                    String file = CALVERENLoggingData.FileName(CALVERENData.CALVERENData.Instance.UnitData.SerialNumber, isPCM);
+                    String fileIndex = MRXLoggingIndexData.FileName(CALVERENData.CALVERENData.Instance.UnitData.SerialNumber, isPCM);
 
-                    bool status = MRXCommon.MRXData.MRXData.Instance.ReadLoggingFile(file);
-                    bool result = MRXCommon.MRXData.MRXData.Instance.ReadLoggingIndexFile(fileIndex);
+                    bool status = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadLoggingFile(file);
+                    bool result = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadLoggingIndexFile(fileIndex);
 
-                    foreach (MRXCommon.MRXLoggingData.UnitLoggingData localUnitLoggingData in MRXData.LoggingData.Instance.DataLog.MRXUnitLoggingDataList)
+                    foreach (CALVERENCommon.CALVERENLoggingData.UnitLoggingData localUnitLoggingData in CALVERENData.LoggingData.Instance.DataLog.MRXUnitLoggingDataList)
                     {
-                        MRXCommon.MRXData.MRXData.Instance.LoggingData.Add(localUnitLoggingData);
-                        MRXCommon.MRXData.MRXData.Instance.LoggingIndexData.Add(localUnitLoggingData.RtcData.Date);
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingData.Add(localUnitLoggingData);
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingIndexData.Add(localUnitLoggingData.RtcData.Date);
                     }
-                    MRXCommon.MRXData.MRXData.Instance.LoggingData.Write(file);
-                    MRXCommon.MRXData.MRXData.Instance.LoggingIndexData.Write(fileIndex);
+                    CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingData.Write(file);
+                    CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingIndexData.Write(fileIndex);
                 }
             }
             catch (Exception e)
@@ -150,18 +150,18 @@ namespace ValtaVan.MRXThread
                 DateFormat format;
 
                 Schema schema = new Schema(1);
-                format = MRXRegistry.Instance.GetDateFormat();
+                format = CALVERENRegistry.Instance.GetDateFormat();
                 /* Determine number of missing dailog files and total number of sect3 to be read for all missing datalog files */
 
-                if ( MRXData.MRXData.Instance.LoggingControlData.Count == 0)
+                if ( CALVERENData.CALVERENData.Instance.LoggingControlData.Count == 0)
                 {
-                    if (MRXData.MRXData.Instance.LoggingControlDataPcm.Count == 0)
+                    if (CALVERENData.CALVERENData.Instance.LoggingControlDataPcm.Count == 0)
                         return Status;
                 }
 
-                MRXData.LoggingData.Instance.DataLog.MRXUnitLoggingDataList.Clear();
+                CALVERENData.LoggingData.Instance.DataLog.MRXUnitLoggingDataList.Clear();
 
-                foreach (MRXCommon.MRXLoggingData.MRXLoggingControlData localMRXLoggingControlData in ((mDataLogFormPcm != null) ? MRXData.MRXData.Instance.LoggingControlDataPcm : MRXData.MRXData.Instance.LoggingControlData))
+                foreach (CALVERENCommon.CALVERENLoggingData.MRXLoggingControlData localMRXLoggingControlData in ((mDataLogFormPcm != null) ? CALVERENData.CALVERENData.Instance.LoggingControlDataPcm : CALVERENData.CALVERENData.Instance.LoggingControlData))
                 {
                     if (localMRXLoggingControlData.IsValid() == false)
                     {
@@ -169,9 +169,9 @@ namespace ValtaVan.MRXThread
                         SytemMessageData.Instance.Text(mMessageText, SytemMessageData.Message.Information);
                         continue;
                     }
-                    if (MRXData.LoggingData.Instance.DataLog.TransferMode == MRXData.LoggingData.TransferModes.DragAndDrop)
+                    if (CALVERENData.LoggingData.Instance.DataLog.TransferMode == CALVERENData.LoggingData.TransferModes.DragAndDrop)
                     {
-                        if (MRXData.LoggingData.Instance.DataLog.MRXDragAndDropList.Exists(delegate(String tagname) { return String.Compare(tagname, localMRXLoggingControlData.DateRTC.ConvertDateToString(format)) == 0; }) == false)
+                        if (CALVERENData.LoggingData.Instance.DataLog.MRXDragAndDropList.Exists(delegate(String tagname) { return String.Compare(tagname, localMRXLoggingControlData.DateRTC.ConvertDateToString(format)) == 0; }) == false)
                             continue;
                     }
                     System.Console.WriteLine("DataLog  -------- DataLog : Date :: " + localMRXLoggingControlData.DateRTC.Day.ToString() + "-" + localMRXLoggingControlData.DateRTC.Month.ToString() + "-" + localMRXLoggingControlData.DateRTC.Year.ToString());
@@ -265,13 +265,13 @@ DateTime startTime;
 
                     DateFormat format;
 
-                    format = MRXRegistry.Instance.GetDateFormat();
+                    format = CALVERENRegistry.Instance.GetDateFormat();
                     String dataText = rtcData.ConvertDateToString(format);
                     DateTime logTimeCompare = new DateTime((int)rtcData.Year, (int)rtcData.Month, (int)rtcData.Day, 0, 0, 0);
                     int repeats = 0;
                     String modifiedModeText = String.Empty;
 
-                    MRXRegistry.Instance.GetSessionIdentify(ref modifiedModeText);
+                    CALVERENRegistry.Instance.GetSessionIdentify(ref modifiedModeText);
 
                     bool modifiedMode = false;
 
@@ -316,7 +316,7 @@ DateTime startTime;
 
                                 logData.logRecordNumber = Convert.ToUInt32((index3 / 512) + 1 + (sectorStart - EE_ADR_EVENT10000DATALOG));
                                 
-                                MRXData.LoggingData.Instance.DataLog.MRXUnitLoggingDataList.Add(logData);
+                                CALVERENData.LoggingData.Instance.DataLog.MRXUnitLoggingDataList.Add(logData);
 
                                 logTimeCompare = logTime;
                             }

@@ -1,16 +1,16 @@
 using System;
-using MRXCommon.CommonData;
-using MRXCommon.ExceptionLog;
-using MRXCommon.MRXRegistry;
-using MRXCommon.WebServiceInterface;
-using ValtaVan.MRXData;
+using CALVERENCommon.CommonData;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.WebServiceInterface;
+using ValtaVan.CALVERENData;
 using ValtaVan.SystemMessageData;
 using ValtaVan.UserAccountForm;
 using System.Data;
 using System.Threading;
-using MRXCommon.LanguageData;
+using CALVERENCommon.LanguageData;
 
-namespace ValtaVan.MRXThread
+namespace ValtaVan.CALVERENThread
 {
     //==============================================================================
     // Main Class
@@ -84,7 +84,7 @@ namespace ValtaVan.MRXThread
                 DataTable historyDataTable = new DataTable();
                 historyDataTable.TableName = "SerialNumberList";
                 int ret = WebServiceInterface.Instance.GetAllExtendedWarrantyRecords(ref historyDataTable, ref errorMessage);
-                DateFormat dateFormat = MRXRegistry.Instance.GetDateFormat();
+                DateFormat dateFormat = CALVERENRegistry.Instance.GetDateFormat();
 
                 foreach (DataRow historyDataRow in historyDataTable.Rows)
                 {

@@ -1,20 +1,20 @@
 using System;
 using System.Data;
-using MRXCommon;
-using MRXCommon.CommonData;
+using CALVERENCommon;
+using CALVERENCommon.CommonData;
 using ValtaVan.SystemMessageData;
 using ValtaVan.MenuForm;
-using MRXCommon.MRXData;
-using MRXCommon.LanguageData;
-using MRXCommon.ExceptionLog;
+using CALVERENCommon.CALVERENData;
+using CALVERENCommon.LanguageData;
+using CALVERENCommon.ExceptionLog;
 using ValtaVan.ProductSelectionForm;
-using MRXCommon.WebServiceInterface;
-using MRXCommon.MRXConfigData;
+using CALVERENCommon.WebServiceInterface;
+using CALVERENCommon.CALVERENConfigData;
 using ValtaVan.Utilities;
-using MRXCommon.MRXWebServerClass;
+using CALVERENCommon.MRXWebServerClass;
 using System.Threading;
 
-namespace ValtaVan.MRXThread
+namespace ValtaVan.CALVERENThread
 {
     public class MRXConfigLoadThread
     {
@@ -37,7 +37,7 @@ namespace ValtaVan.MRXThread
             try
             {
                 // Clear MRX Config Data
-                MRXData.Instance.ConfigData.Clear();
+                CALVERENData.Instance.ConfigData.Clear();
 
                 // Load Version
                 LoadVersion();
@@ -46,11 +46,11 @@ namespace ValtaVan.MRXThread
                 LoadMenuData();
 
                 // Write Config Data
-                MRXData.Instance.ConfigData.Write();
+                CALVERENData.Instance.ConfigData.Write();
             }
             catch (Exception exception)
             {
-                ExceptionLog.Instance.Write("Error in MRXThread-MRXConfigLoadThread-Run.", exception);
+                ExceptionLog.Instance.Write("Error in CALVERENThread-MRXConfigLoadThread-Run.", exception);
             }
             finally
             {
@@ -113,11 +113,11 @@ namespace ValtaVan.MRXThread
                     return -1;
                 }
 
-                MRXCommon.CommonData.Version version = new MRXCommon.CommonData.Version(Convert.ToByte(index), Convert.ToByte(sort), Convert.ToInt16(build),
+                CALVERENCommon.CommonData.Version version = new CALVERENCommon.CommonData.Version(Convert.ToByte(index), Convert.ToByte(sort), Convert.ToInt16(build),
                     Convert.ToInt16(TreeVersion), Convert.ToInt16(TotalVersions),
                     time, display, filter, string.Empty);
 
-                MRXData.Instance.ConfigData.Version = version;
+                CALVERENData.Instance.ConfigData.Version = version;
             }
             catch (Exception exception)
             {
@@ -149,7 +149,7 @@ namespace ValtaVan.MRXThread
                         data.OptionID = Convert.ToInt32(row[2]);
                         data.WidgetID = Convert.ToInt32(row[3]);
 
-                        MRXData.Instance.ConfigData.AddMenuData(data);
+                        CALVERENData.Instance.ConfigData.AddMenuData(data);
                     }
 
                     result = 1;
@@ -183,7 +183,7 @@ namespace ValtaVan.MRXThread
                         data.Marker = row[1].ToString();
                         data.Value = Convert.ToInt32(row[2]);
 
-                        MRXData.Instance.ConfigData.AddMarkerData(data);
+                        CALVERENData.Instance.ConfigData.AddMarkerData(data);
                     }
 
                     result = 1;
@@ -218,7 +218,7 @@ namespace ValtaVan.MRXThread
                         data.MarkerID = Convert.ToInt32(row[2]);
                         data.AdcSample = Convert.ToInt32(row[2]);
                         data.RepeatControl = Convert.ToInt32(row[2]);
-                        MRXData.Instance.ConfigData.AddMarkerModeData(data);
+                        CALVERENData.Instance.ConfigData.AddMarkerModeData(data);
                     }
 
                     result = 1;

@@ -1,17 +1,17 @@
 using System;
 using System.Windows.Forms;
 using System.Threading;
-using ValtaVan.MRXData;
-using ValtaVan.MRXMessage;
+using ValtaVan.CALVERENData;
+using ValtaVan.CALVERENMessage;
 using ValtaVan.SystemMessageData;
 using ValtaVan.SoftwareForm;
-using MRXCommon.Parameters;
-using MRXCommon.ExceptionLog;
-using MRXCommon.LanguageData;
-using MRXCommon.USBInterface;
-using MRXCommon.WebServiceInterface;
+using CALVERENCommon.Parameters;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.LanguageData;
+using CALVERENCommon.USBInterface;
+using CALVERENCommon.WebServiceInterface;
 
-namespace ValtaVan.MRXThread
+namespace ValtaVan.CALVERENThread
 {
     public class SoftwareWriteThread
     {

@@ -1,9 +1,9 @@
 using System;
 using System.Threading;
 using ValtaVan.SurveyForm;
-using MRXCommon.ExceptionLog;
+using CALVERENCommon.ExceptionLog;
 
-namespace ValtaVan.MRXThread
+namespace ValtaVan.CALVERENThread
 {
     public class SurveyExportThread
     {

@@ -4,20 +4,20 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 
-using MRXUSB = MRXCommon.USBInterface;
-using MRXComms = MRXCommon.CommonInterface;
-using MRXSystem = MRXCommon.MRXSystem;
-using MRXData = ValtaVan.MRXData;
-using MRXRegistry = MRXCommon.MRXRegistry;
-using MRXWebService = MRXCommon.WebServiceInterface;
-using MRXUtility = MRXCommon.Utilities;
-using MRXLine = MRXCommon.LineData;
-using MRXMessage = ValtaVan.MRXMessage;
-using ExceptionLog = MRXCommon.ExceptionLog;
-using MRXLanguage = MRXCommon.LanguageData;
+using MRXUSB = CALVERENCommon.USBInterface;
+using MRXComms = CALVERENCommon.CommonInterface;
+using CALVERENSystem = CALVERENCommon.CALVERENSystem;
+using CALVERENData = ValtaVan.CALVERENData;
+using CALVERENRegistry = CALVERENCommon.CALVERENRegistry;
+using MRXWebService = CALVERENCommon.WebServiceInterface;
+using MRXUtility = CALVERENCommon.Utilities;
+using MRXLine = CALVERENCommon.LineData;
+using CALVERENMessage = ValtaVan.CALVERENMessage;
+using ExceptionLog = CALVERENCommon.ExceptionLog;
+using MRXLanguage = CALVERENCommon.LanguageData;
 using SystemMessage = ValtaVan.SystemMessageData;
 
-namespace ValtaVan.MRXThread
+namespace ValtaVan.CALVERENThread
 {
     public class ValidationThread
     {
@@ -41,35 +41,35 @@ namespace ValtaVan.MRXThread
             {
                 message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "information_identification_000001");
                 SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Information);
-                ValtaVan.MRXData.CalibrationData.Instance.Clear();
-                MRXData.CalibrationData.Instance.Status = true;
+                ValtaVan.CALVERENData.CalibrationData.Instance.Clear();
+                CALVERENData.CalibrationData.Instance.Status = true;
                 errCode = 0;
 
                 // calibration license check
-                if (MRXCommon.LicenseRegistry.LicenseData.LicensedFeatures.HasFlag(MRXCommon.LicenseRegistry.LicenseData.Feature.Calibration) == false)
+                if (CALVERENCommon.LicenseRegistry.LicenseData.LicensedFeatures.HasFlag(CALVERENCommon.LicenseRegistry.LicenseData.Feature.Calibration) == false)
                 {
                     string caption = MRXLanguage.LanguageData.Instance.GetTagFromName("Menu", "main_009000");
                     string mssg = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "information_identification_000077");
                     SystemMessage.SytemMessageData.Instance.Text(caption, ValtaVan.SystemMessageData.SytemMessageData.Message.Warning);
                     SystemMessage.SytemMessageData.Instance.Text(mssg, ValtaVan.SystemMessageData.SytemMessageData.Message.Warning);
                     SystemMessage.SytemMessageData.Instance.Divider(ValtaVan.SystemMessageData.SytemMessageData.Message.Warning);
-                    MRXData.CalibrationData.Instance.Status = false;
+                    CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
 
                 // checking operator name, id, title
                 string operatorName = string.Empty;
-                MRXRegistry.MRXRegistry.Instance.GetOperatorName(ref operatorName);
-                MRXData.CalibrationData.Instance.UnitValidationData.OperatorName = operatorName;
+                CALVERENRegistry.CALVERENRegistry.Instance.GetOperatorName(ref operatorName);
+                CALVERENData.CalibrationData.Instance.UnitValidationData.OperatorName = operatorName;
 
                 string operatorTitle = string.Empty;
-                bool resultoperatorTitle = MRXRegistry.MRXRegistry.Instance.GetOperatorTitle(ref operatorTitle);
-                MRXData.CalibrationData.Instance.UnitValidationData.OperatorTitle = operatorTitle;
+                bool resultoperatorTitle = CALVERENRegistry.CALVERENRegistry.Instance.GetOperatorTitle(ref operatorTitle);
+                CALVERENData.CalibrationData.Instance.UnitValidationData.OperatorTitle = operatorTitle;
 
                 string operatorId = string.Empty;
-                bool resultoperatorId = MRXRegistry.MRXRegistry.Instance.GetOperatorID(ref operatorId);
-                MRXData.CalibrationData.Instance.UnitValidationData.OperatorID = operatorId;
+                bool resultoperatorId = CALVERENRegistry.CALVERENRegistry.Instance.GetOperatorID(ref operatorId);
+                CALVERENData.CalibrationData.Instance.UnitValidationData.OperatorID = operatorId;
 
                 message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "information_identification_000008");
                 SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Information);
@@ -90,7 +90,7 @@ namespace ValtaVan.MRXThread
                     SystemMessage.SytemMessageData.Instance.Text(caption, ValtaVan.SystemMessageData.SytemMessageData.Message.Warning);
                     SystemMessage.SytemMessageData.Instance.Text(message2, ValtaVan.SystemMessageData.SytemMessageData.Message.Warning);
                     SystemMessage.SytemMessageData.Instance.Divider(ValtaVan.SystemMessageData.SytemMessageData.Message.Warning);
-                    MRXData.CalibrationData.Instance.Status = false;
+                    CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
@@ -101,7 +101,7 @@ namespace ValtaVan.MRXThread
                     System.Windows.Forms.DialogResult result2 = System.Windows.Forms.MessageBox.Show(mssg, title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 }
 
-                MRXMessage.CalibrationMessage calMsg = new MRXMessage.CalibrationMessage();
+                CALVERENMessage.CalibrationMessage calMsg = new CALVERENMessage.CalibrationMessage();
 
                 var flashData = new uint[2048];
                 errCode = calMsg.ReadFlashCSVFile(ref flashData, false);
@@ -109,7 +109,7 @@ namespace ValtaVan.MRXThread
                 {
                     message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "calibration_009002");
                     SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
-                    MRXData.CalibrationData.Instance.Status = false;
+                    CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
                 
@@ -119,29 +119,29 @@ namespace ValtaVan.MRXThread
                 string result333 = Encoding.ASCII.GetString(flashByteData);
                  
                 
-                if (MRXData.CalibrationData.Instance.UnitValidationData.FlashCalibrationData.ParseCommaSeparatedString(result333) == false)
+                if (CALVERENData.CalibrationData.Instance.UnitValidationData.FlashCalibrationData.ParseCommaSeparatedString(result333) == false)
                 {
                     message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "calibration_009003");
                     SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
-                    MRXData.CalibrationData.Instance.Status = false;
+                    CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
-                var cmd = new List<MRXCommon.MRXCalibrationData.MarkerCalibrationData>();
+                var cmd = new List<CALVERENCommon.CALVERENCalibrationData.MarkerCalibrationData>();
                 errCode = calMsg.ReadMarkerCalibration(ref cmd);
                 if (errCode != 0)
                 {
                     message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "general_009000");
                     SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
-                    MRXData.CalibrationData.Instance.Status = false;
+                    CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
-                MRXData.CalibrationData.Instance.UnitValidationData.MarkerCalibrationData = cmd;
+                CALVERENData.CalibrationData.Instance.UnitValidationData.MarkerCalibrationData = cmd;
 
                 string error = string.Empty;
 
-                var user = new MRXCommon.CommonData.User();
+                var user = new CALVERENCommon.CommonData.User();
                 var readFromRegistryResult = user.ReadFromRegistry();
 
                 bool userExists = false;
@@ -154,7 +154,7 @@ namespace ValtaVan.MRXThread
                                                                                             ref user.mszPrivilege, ref user.mszNotification, ref user.mszMarketingNotification, ref error);
                 }
 
-                MRXData.CalibrationData.Instance.UnitValidationData.Customer = user.UserName;
+                CALVERENData.CalibrationData.Instance.UnitValidationData.Customer = user.UserName;
 
                 string address = string.Empty;
                 address = user.Company;
@@ -183,7 +183,7 @@ namespace ValtaVan.MRXThread
                     address = address + ", " + user.PostCode;
                 }
 
-                MRXData.CalibrationData.Instance.UnitValidationData.CustomerAddress = address;
+                CALVERENData.CalibrationData.Instance.UnitValidationData.CustomerAddress = address;
 
                 message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "information_identification_000011");
                 SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Information);
@@ -192,7 +192,7 @@ namespace ValtaVan.MRXThread
                 DateTime unixSecondsDate = new DateTime();
                 DateTime unixBaseDate = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
-                unixSecondsDate = unixBaseDate.Date.AddSeconds(MRXData.CalibrationData.Instance.FlashData.ExtendedCalExpiryDate);
+                unixSecondsDate = unixBaseDate.Date.AddSeconds(CALVERENData.CalibrationData.Instance.FlashData.ExtendedCalExpiryDate);
                 
                 if (DateTime.Now.Date > unixSecondsDate.Date)
                 {
@@ -201,12 +201,12 @@ namespace ValtaVan.MRXThread
                     SystemMessage.SytemMessageData.Instance.Text(caption, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
                     SystemMessage.SytemMessageData.Instance.Text(message2, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
                     SystemMessage.SytemMessageData.Instance.Divider(ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
-                    MRXData.CalibrationData.Instance.Status = false;
+                    CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
 
-                MRXData.CalibrationData.Instance.FlashData.EcertValidityPeriod = 366;
+                CALVERENData.CalibrationData.Instance.FlashData.EcertValidityPeriod = 366;
 
                 if (errCode != 0)
                 {
@@ -215,32 +215,32 @@ namespace ValtaVan.MRXThread
                     SystemMessage.SytemMessageData.Instance.Text(caption, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
                     SystemMessage.SytemMessageData.Instance.Text(message2, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
                     SystemMessage.SytemMessageData.Instance.Divider(ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
-                    MRXData.CalibrationData.Instance.Status = false;
+                    CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
-                MRXMessage.ValidationMessage valMsg = new MRXMessage.ValidationMessage();
-                MRXData.CalibrationData.Instance.UnitValidationData.FlashCalibrationData.SerialNumber = MRXData.CalibrationData.Instance.FlashData.SerialNumber;
-                MRXData.CalibrationData.Instance.UnitValidationData.IssueDate = DateTime.Now.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
-                var valData = new MRXCommon.MRXCalibrationData.ValidationFrequencyData();
+                CALVERENMessage.ValidationMessage valMsg = new CALVERENMessage.ValidationMessage();
+                CALVERENData.CalibrationData.Instance.UnitValidationData.FlashCalibrationData.SerialNumber = CALVERENData.CalibrationData.Instance.FlashData.SerialNumber;
+                CALVERENData.CalibrationData.Instance.UnitValidationData.IssueDate = DateTime.Now.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                var valData = new CALVERENCommon.CALVERENCalibrationData.ValidationFrequencyData();
 
-                errCode = valMsg.Send(MRXMessage.ValidationMessage.Frequency.High, ref valData);
+                errCode = valMsg.Send(CALVERENMessage.ValidationMessage.Frequency.High, ref valData);
                 if (errCode != 0)
                 {
                     message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "validation_141001");
                     SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
-                    MRXData.CalibrationData.Instance.Status = false;
+                    CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
-                MRXData.CalibrationData.Instance.UnitValidationData.HighFrequencyData.Copy(valData);
+                CALVERENData.CalibrationData.Instance.UnitValidationData.HighFrequencyData.Copy(valData);
                 
-                var valLowFreq = new MRXCommon.MRXCalibrationData.ValidationFrequencyData();
-                errCode = valMsg.Send(MRXMessage.ValidationMessage.Frequency.Low, ref valLowFreq);
+                var valLowFreq = new CALVERENCommon.CALVERENCalibrationData.ValidationFrequencyData();
+                errCode = valMsg.Send(CALVERENMessage.ValidationMessage.Frequency.Low, ref valLowFreq);
                 if (errCode != 0)
                 {
                     message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "validation_141001");
                     SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
-                    MRXData.CalibrationData.Instance.Status = false;
+                    CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
@@ -249,29 +249,29 @@ namespace ValtaVan.MRXThread
                 UInt32 sensor_ok = 0;
                 bool is_super_pulse = false;
 
-                bool resultSensor = MRXMessage.ValidationMessage.ReadWord(0x04, ref sensor_ok);
+                bool resultSensor = CALVERENMessage.ValidationMessage.ReadWord(0x04, ref sensor_ok);
                 if (sensor_ok == 0xAAAAAAAA)
                 {
                     is_super_pulse = true;
                 }
 
 
-                MRXData.CalibrationData.Instance.UnitValidationData.LowFrequencyData.Copy(valLowFreq);
+                CALVERENData.CalibrationData.Instance.UnitValidationData.LowFrequencyData.Copy(valLowFreq);
 
                 double magValue = 0;
                 bool magBoolResult = false;
                 double magValLowLimit = 0;
                 double magvalHighLimit = 0;
                 errCode = valMsg.MagnetometerSelfTesting(out magBoolResult, out magValue, out magValLowLimit, out magvalHighLimit, is_super_pulse);
-                MRXData.CalibrationData.Instance.UnitValidationData.MagnetometerValidationLowLimit = magValLowLimit;
-                MRXData.CalibrationData.Instance.UnitValidationData.MagnetometerValidationHightLimit = magvalHighLimit;
-                MRXData.CalibrationData.Instance.UnitValidationData.MagnetometerValidationResult = magBoolResult;
+                CALVERENData.CalibrationData.Instance.UnitValidationData.MagnetometerValidationLowLimit = magValLowLimit;
+                CALVERENData.CalibrationData.Instance.UnitValidationData.MagnetometerValidationHightLimit = magvalHighLimit;
+                CALVERENData.CalibrationData.Instance.UnitValidationData.MagnetometerValidationResult = magBoolResult;
 
                 if (errCode != 0)
                 {
                     message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "validation_141001");
                     SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
-                    MRXData.CalibrationData.Instance.Status = false;
+                    CALVERENData.CalibrationData.Instance.Status = false;
                     return;
                 }
 
@@ -281,10 +281,10 @@ namespace ValtaVan.MRXThread
                     SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
                 }
 
-                MRXData.CalibrationData.Instance.UnitValidationData.MagnetometerValidationValue = magValue;
+                CALVERENData.CalibrationData.Instance.UnitValidationData.MagnetometerValidationValue = magValue;
 
-                MRXMessage.EmsValidationMessage emsValMsg = new MRXMessage.EmsValidationMessage();
-                MRXCommon.MRXCalibrationData.EmsValidationData emsValData = new MRXCommon.MRXCalibrationData.EmsValidationData();
+                CALVERENMessage.EmsValidationMessage emsValMsg = new CALVERENMessage.EmsValidationMessage();
+                CALVERENCommon.CALVERENCalibrationData.EmsValidationData emsValData = new CALVERENCommon.CALVERENCalibrationData.EmsValidationData();
                 if (MRXWebService.WebServiceInterface.WebServiceConnected == MRXWebService.WebServiceInterface.WebServiceConnectedEnum.ConnectedInternetNotAvailable)
                 {
                     errCode = emsValMsg.Send(ref emsValData);
@@ -292,7 +292,7 @@ namespace ValtaVan.MRXThread
                     {
                         message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "validation_141001");
                         SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
-                        MRXData.CalibrationData.Instance.Status = false;
+                        CALVERENData.CalibrationData.Instance.Status = false;
                         return; 
                     }
                 }
@@ -303,7 +303,7 @@ namespace ValtaVan.MRXThread
                 }
 
 
-                MRXData.CalibrationData.Instance.UnitValidationData.EmsValidationData.Copy(emsValData);
+                CALVERENData.CalibrationData.Instance.UnitValidationData.EmsValidationData.Copy(emsValData);
 
                 if (IsConnectedInternetNotAvailable())
                 {
@@ -345,7 +345,7 @@ namespace ValtaVan.MRXThread
             {
                 string message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "calibration_009002");
                 SystemMessage.SytemMessageData.Instance.Text(message, ValtaVan.SystemMessageData.SytemMessageData.Message.Error);
-                MRXData.CalibrationData.Instance.Status = false;
+                CALVERENData.CalibrationData.Instance.Status = false;
                 return true;
             }
 
@@ -365,16 +365,16 @@ namespace ValtaVan.MRXThread
             {
                 var values = flashCsvFileLines[8].Split(',');
 
-                var instrument = new MRXCommon.MRXCalibrationData.Instrument
+                var instrument = new CALVERENCommon.CALVERENCalibrationData.Instrument
                     {
-                        Model = values[(int)MRXCommon.LineData.Calibration_Line1.Model],
-                        Description = values[(int)MRXCommon.LineData.Calibration_Line1.Description],
-                        Serial = values[(int)MRXCommon.LineData.Calibration_Line1.Serial],
-                        CalDate = values[(int)MRXCommon.LineData.Calibration_Line1.CalDate],
-                        CalDue = values[(int)MRXCommon.LineData.Calibration_Line1.CalDue]
+                        Model = values[(int)CALVERENCommon.LineData.Calibration_Line1.Model],
+                        Description = values[(int)CALVERENCommon.LineData.Calibration_Line1.Description],
+                        Serial = values[(int)CALVERENCommon.LineData.Calibration_Line1.Serial],
+                        CalDate = values[(int)CALVERENCommon.LineData.Calibration_Line1.CalDate],
+                        CalDue = values[(int)CALVERENCommon.LineData.Calibration_Line1.CalDue]
                     };
 
-                MRXData.CalibrationData.Instance.UnitValidationData.FlashCalibrationData.Instrument.Add(instrument);
+                CALVERENData.CalibrationData.Instance.UnitValidationData.FlashCalibrationData.Instrument.Add(instrument);
             }
         }
         

@@ -4,13 +4,13 @@ using System.Windows.Forms;
 using ValtaVan.Event;
 using ValtaVan;
 using System.Drawing;
-using MRXCommon;
-using MRXCommon.MRXOptionData;
-using MRXCommon.LanguageData;
-using ValtaVan.MRXData;
+using CALVERENCommon;
+using CALVERENCommon.CALVERENOptionData;
+using CALVERENCommon.LanguageData;
+using ValtaVan.CALVERENData;
 using ValtaVan.SystemMessageData;
-using MRXCommon.MRXData;
-using MRXCommon.ExceptionLog;
+using CALVERENCommon.CALVERENData;
+using CALVERENCommon.ExceptionLog;
 
 namespace ValtaVan.MenuEditorForm
 {
@@ -396,11 +396,11 @@ namespace ValtaVan.MenuEditorForm
             try
             {
                 // We are ready to read the option file.
-                bool tempBoolRead = MRXCommon.MRXData.MRXData.Instance.ReadOptionFile();
+                bool tempBoolRead = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
                 // Remember the RDM display.
                 outputRdmDisplay = szRDMDisplay;
                 // We need to iterate through each menu entry.
-                foreach (MenuConfigurationValue currentMenuConfigurationValue in MRXCommon.MRXData.MRXData.Instance.OptionData.MenuData)
+                foreach (MenuConfigurationValue currentMenuConfigurationValue in CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.MenuData)
                 {
                     // Does this entry belong to our RDM display?
                     if (string.Compare(currentMenuConfigurationValue.RDMDisplay, outputRdmDisplay) == 0)
@@ -732,7 +732,7 @@ namespace ValtaVan.MenuEditorForm
                 if (textBoxName.Text.Length > 0)
                 {
                     // We are in some text.
-                    if (MRXCommon.MRXData.MRXData.Instance.OptionData.NameExists(textBoxName.Text))
+                    if (CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.NameExists(textBoxName.Text))
                     {
                         // If it exists we don't want to allow the duplicate name to remain
                         // so we disable the okay button until the name is altered sufficiently.
@@ -780,7 +780,7 @@ namespace ValtaVan.MenuEditorForm
                 {
                     case MenuEditorModeEnum.Add:
                         // We are ready to read the current file.
-                        bool tempBoolAdd = MRXCommon.MRXData.MRXData.Instance.ReadOptionFile();
+                        bool tempBoolAdd = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
                         // We don't need to blank the global data here as adding
                         // a new option doesn't effect settings in our page form.
                         // Prepare the option data.
@@ -789,9 +789,9 @@ namespace ValtaVan.MenuEditorForm
                         // Copy the custom frequencies in ready for save.
                         UpdateCustomFreqenciesToMenu();
                         // Add a new option name.
-                        MRXCommon.MRXData.MRXData.Instance.OptionData.AddMenuData(MenuEditorData.Instance.MenuConfigurationValue);
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.AddMenuData(MenuEditorData.Instance.MenuConfigurationValue);
                         // We are ready to write the option file.
-                        MRXCommon.MRXData.MRXData.Instance.OptionData.Write();
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.Write();
                         // Send a message to the system messages.
                         string stringSystemMessageAdd = stringEditorEnabled + ControlChars.Tab + textBoxName.Text + ControlChars.Tab + stringEditorAddedSettingMessage;
                         SytemMessageData.Instance.Text(stringSystemMessageAdd, SytemMessageData.Message.Information);
@@ -803,9 +803,9 @@ namespace ValtaVan.MenuEditorForm
                         break;
                     case MenuEditorModeEnum.Update:
                         // We are ready to read the option file.
-                        bool tempBoolUpdate = MRXCommon.MRXData.MRXData.Instance.ReadOptionFile();
+                        bool tempBoolUpdate = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
                         // We are ready to delete the named item.
-                        MRXCommon.MRXData.MRXData.Instance.OptionData.DeleteSetting(nameOfMenuItem, outputRdmDisplay);
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.DeleteSetting(nameOfMenuItem, outputRdmDisplay);
                         // Prepare the MenuEditoData class member.
                         // Name
                         MenuEditorData.Instance.MenuConfigurationValue.Name = nameOfMenuItem;
@@ -814,9 +814,9 @@ namespace ValtaVan.MenuEditorForm
                         // Copy the custom frequencies in ready for save.
                         UpdateCustomFreqenciesToMenu();
                         // We do need to add this entry there afterall.
-                        MRXCommon.MRXData.MRXData.Instance.OptionData.AddMenuData(MenuEditorData.Instance.MenuConfigurationValue);
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.AddMenuData(MenuEditorData.Instance.MenuConfigurationValue);
                         // We are ready to commit our changes to file.
-                        MRXCommon.MRXData.MRXData.Instance.OptionData.Write();
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.Write();
                         // Log the message.
                         string stringSystemMessageUpdate = stringEditorEnabled + ControlChars.Tab + nameOfMenuItem + ControlChars.Tab + stringEditorDeletedSettingMessage;
                         SytemMessageData.Instance.Text(stringSystemMessageUpdate, SytemMessageData.Message.Information);
@@ -831,7 +831,7 @@ namespace ValtaVan.MenuEditorForm
                             // We have a valid open setting delegate.
                             // Retrieve the configuration.
                             MenuConfigurationValue tempMenuConfigurationValue =
-                                MRXCommon.MRXData.MRXData.Instance.OptionData.MenuData.Find(delegate(MenuConfigurationValue compareMenuConfigurationValue)
+                                CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.MenuData.Find(delegate(MenuConfigurationValue compareMenuConfigurationValue)
                                 {
                                     if ((compareMenuConfigurationValue.Name == listView.SelectedItems[0].Text) && (compareMenuConfigurationValue.RDMDisplay == outputRdmDisplay))
                                     {
@@ -859,11 +859,11 @@ namespace ValtaVan.MenuEditorForm
                         // Retrieve the new name.
                         string stringNewName = textBoxName.Text;
                         // We are ready to read the option file.
-                        bool tempBoolRename = MRXCommon.MRXData.MRXData.Instance.ReadOptionFile();
+                        bool tempBoolRename = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
                         // We are ready to rename the named item.
-                        MRXCommon.MRXData.MRXData.Instance.OptionData.RenameSetting(nameOfMenuItem, outputRdmDisplay, stringNewName);
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.RenameSetting(nameOfMenuItem, outputRdmDisplay, stringNewName);
                         // We are ready to commit our changes to file.
-                        MRXCommon.MRXData.MRXData.Instance.OptionData.Write();
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.Write();
                         // Log the message.
                         string stringSystemMessageRename = stringEditorEnabled + ControlChars.Tab + stringOldName + ControlChars.Tab + stringEditorSelectedByMessage + ControlChars.Tab + stringNewName;
                         SytemMessageData.Instance.Text(stringSystemMessageRename, SytemMessageData.Message.Information);
@@ -873,11 +873,11 @@ namespace ValtaVan.MenuEditorForm
                         break;
                     case MenuEditorModeEnum.Delete:
                         // We are ready to read the option file.
-                        MRXCommon.MRXData.MRXData.Instance.ReadOptionFile();
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
                         // We are ready to delete the named item.
-                        MRXCommon.MRXData.MRXData.Instance.OptionData.DeleteSetting(nameOfMenuItem, outputRdmDisplay);
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.DeleteSetting(nameOfMenuItem, outputRdmDisplay);
                         // We are ready to commit our changes to file.
-                        MRXCommon.MRXData.MRXData.Instance.OptionData.Write();
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.Write();
                         // Log the message.
                         string stringSystemMessageDelete = stringEditorEnabled + ControlChars.Tab + nameOfMenuItem + ControlChars.Tab + stringEditorRenamedSettingMessage;
                         SytemMessageData.Instance.Text(stringSystemMessageDelete, SytemMessageData.Message.Information);
@@ -923,7 +923,7 @@ namespace ValtaVan.MenuEditorForm
             // Clear data first.
             MenuEditorData.Instance.MenuConfigurationValue.CustomFrequencies.Clear();
             // We need to iterate through each configuration setting.
-            foreach (ValtaVan.MRXThread.CustomFrequency currentCustomFrequency in Configuration.Instance.CustomFrequencies)
+            foreach (ValtaVan.CALVERENThread.CustomFrequency currentCustomFrequency in Configuration.Instance.CustomFrequencies)
             {
                 // Prepare for the copy.
                 CustomFrequency ourCustomFrequency = new CustomFrequency();

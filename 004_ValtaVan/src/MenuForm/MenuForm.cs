@@ -4,18 +4,18 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
-using ValtaVan.MRXThread;
-using MRXCommon;
+using ValtaVan.CALVERENThread;
+using CALVERENCommon;
 using CustomFrequenciesControl;
-using LanguageData = MRXCommon.LanguageData;
-using MRXRegistry = MRXCommon.MRXRegistry;
+using LanguageData = CALVERENCommon.LanguageData;
+using CALVERENRegistry = CALVERENCommon.CALVERENRegistry;
 #endregion
 #region "USER Reference Header"
-using ValtaVan.MRXData;
+using ValtaVan.CALVERENData;
 using ValtaVan.MarkerDisclaimerForm;
 using ValtaVan.PleaseWaitForm;
-using ValtaVan.MRXData;
-using MRXCommon.MRXOptionData;
+using ValtaVan.CALVERENData;
+using CALVERENCommon.CALVERENOptionData;
 using ValtaVan.SystemMessageData;
 using ValtaVan.MenuEditorForm;
 using ValtaVan.Event;
@@ -60,7 +60,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception e)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("SetupForm.cs - constructor", e);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("SetupForm.cs - constructor", e);
             }
         }
         #endregion
@@ -120,7 +120,7 @@ namespace ValtaVan.MenuForm
 
                 // check the registry to see if an update to the config file is required
                 string upgradeCfg = string.Empty;
-                bool ret = MRXRegistry.MRXRegistry.Instance.GetConfigurationUpgrade(ref upgradeCfg);
+                bool ret = CALVERENRegistry.CALVERENRegistry.Instance.GetConfigurationUpgrade(ref upgradeCfg);
 
                 //get the configuration file from the web service
                 if (String.Compare(upgradeCfg, bool.TrueString, true) == 0)
@@ -130,7 +130,7 @@ namespace ValtaVan.MenuForm
                 else
                 {
                     //read config.xml
-                    bool readData = MRXCommon.MRXData.MRXData.Instance.ReadConfigFile();
+                    bool readData = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
                     //create the data structure
                     CreateMenuEditorDataStructure();
                     //create the model list
@@ -140,24 +140,24 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - MenuForm_Load", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - MenuForm_Load", ex);
             }
         }
         public void Open()
         {
             try
             {
-                if (SetupFormData.Instance.Agency == MRXCommon.MRXData.AgencyEnum.Catex)
+                if (SetupFormData.Instance.Agency == CALVERENCommon.CALVERENData.AgencyEnum.Catex)
                 {
                     string modelInputOld = string.Empty;
                     if (MenuEditorSelectModelComboBox.SelectedIndex != -1)
                     {
                         modelInputOld = MenuEditorSelectModelComboBox.SelectedItem.ToString();
                     }
-                    MenuEditorSelectModelComboBox.SelectedItem = ValtaVan.MRXData.MenuEditorData.Instance.MenuSettingValue.RDMDisplay;
+                    MenuEditorSelectModelComboBox.SelectedItem = ValtaVan.CALVERENData.MenuEditorData.Instance.MenuSettingValue.RDMDisplay;
                     MenuEditorSelectModelComboBox.SelectedItem = 0;
                     MenuEditorSelectModelComboBox.SelectedItem = 1;
-                    if (String.Compare(modelInputOld, ValtaVan.MRXData.MenuEditorData.Instance.MenuSettingValue.RDMDisplay, false) == 0)
+                    if (String.Compare(modelInputOld, ValtaVan.CALVERENData.MenuEditorData.Instance.MenuSettingValue.RDMDisplay, false) == 0)
                     {
                         MenuEditorSelectModelComboBox_SelectedIndexChanged(this, new EventArgs());
                     }
@@ -165,7 +165,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception e)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - Open", e);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - Open", e);
             }
         }
         public void Close()
@@ -192,7 +192,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - SetLanguages", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - SetLanguages", ex);
             }
         }
         /// <summary>
@@ -209,7 +209,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - WriteSettings_Click", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - WriteSettings_Click", ex);
             }
         }
         /// <summary>
@@ -230,7 +230,7 @@ namespace ValtaVan.MenuForm
             }
             catch (ObjectDisposedException ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - WriteSettingsToMRX", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - WriteSettingsToMRX", ex);
                 mPleaseWaitForm2 = new PleaseWaitForm.PleaseWaitForm();
                 string pleaseWaitMessage = LanguageData.LanguageData.Instance.GetTagFromName("LanguageMenuEditor", "LanguageMenuEditorPleaseWaitMessage");
                 mPleaseWaitForm2.SetText(pleaseWaitMessage);
@@ -238,7 +238,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - WriteSettingsToMRX", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - WriteSettingsToMRX", ex);
             }
         }
 
@@ -256,7 +256,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - MenuEditorSelectModelComboBox1_SelectedIndexChanged", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - MenuEditorSelectModelComboBox1_SelectedIndexChanged", ex);
             }
         }
 
@@ -268,16 +268,16 @@ namespace ValtaVan.MenuForm
         {
             try
             {
-                ValtaVan.MRXData.MenuEditorData.Instance.Clear();
+                ValtaVan.CALVERENData.MenuEditorData.Instance.Clear();
 
-                foreach (MRXCommon.MRXConfigData.ConfigData ceData in MRXCommon.MRXData.MRXData.Instance.ConfigData.ConfigData)
+                foreach (CALVERENCommon.CALVERENConfigData.ConfigData ceData in CALVERENCommon.CALVERENData.CALVERENData.Instance.ConfigData.ConfigData)
                 {
                     MenuConfiguration menuConfiguration = new MenuConfiguration();
                     menuConfiguration.ID = ceData.ID;
                     menuConfiguration.Product = ceData.Product;
                     menuConfiguration.RDMDisplay = ceData.RDMDisplay;
 
-                    foreach (MRXCommon.MRXConfigData.ConfigFeatureLinkData cfData in MRXCommon.MRXData.MRXData.Instance.ConfigData.ConfigFeatureLinkData)
+                    foreach (CALVERENCommon.CALVERENConfigData.ConfigFeatureLinkData cfData in CALVERENCommon.CALVERENData.CALVERENData.Instance.ConfigData.ConfigFeatureLinkData)
                     {
                         if (ceData.ID == cfData.ConfigID)
                         {
@@ -312,7 +312,7 @@ namespace ValtaVan.MenuForm
                         }
                     }
 
-                    foreach (MRXCommon.MRXConfigData.ConfigMarkerLinkData cmData in MRXCommon.MRXData.MRXData.Instance.ConfigData.ConfigMarkerLinkData)
+                    foreach (CALVERENCommon.CALVERENConfigData.ConfigMarkerLinkData cmData in CALVERENCommon.CALVERENData.CALVERENData.Instance.ConfigData.ConfigMarkerLinkData)
                     {
                         if (ceData.ID == cmData.ConfigID)
                         {
@@ -348,11 +348,11 @@ namespace ValtaVan.MenuForm
                         }
                     }
 
-                    foreach (MRXCommon.MRXConfigData.ConfigModeLinkData cmData in MRXCommon.MRXData.MRXData.Instance.ConfigData.ConfigModeLinkData)
+                    foreach (CALVERENCommon.CALVERENConfigData.ConfigModeLinkData cmData in CALVERENCommon.CALVERENData.CALVERENData.Instance.ConfigData.ConfigModeLinkData)
                     {
                         if (ceData.ID == cmData.ConfigID)
                         {
-                            foreach (MRXCommon.MRXConfigData.ConfigModeData comeData in MRXCommon.MRXData.MRXData.Instance.ConfigData.ConfigModeData)
+                            foreach (CALVERENCommon.CALVERENConfigData.ConfigModeData comeData in CALVERENCommon.CALVERENData.CALVERENData.Instance.ConfigData.ConfigModeData)
                             {
                                 if (cmData.ModeID == comeData.ID)
                                 {
@@ -389,12 +389,12 @@ namespace ValtaVan.MenuForm
                         }
                     }
 
-                    ValtaVan.MRXData.MenuEditorData.Instance.MenuConfiguration.Add(menuConfiguration);
+                    ValtaVan.CALVERENData.MenuEditorData.Instance.MenuConfiguration.Add(menuConfiguration);
                 }
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateMenuEditorDataStructure", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateMenuEditorDataStructure", ex);
             }
         }
 
@@ -416,7 +416,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception e)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("SetupForm.cs - PresentCTXxxOptions", e);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("SetupForm.cs - PresentCTXxxOptions", e);
             }
         }
 
@@ -447,7 +447,7 @@ namespace ValtaVan.MenuForm
             try
             {
                 //find config details from menu option id
-                MRXCommon.MRXData.MRXData.Instance.ConfigData.FindMenuDetails(    menuOptionID,
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.ConfigData.FindMenuDetails(    menuOptionID,
                                                                         ref page,
                                                                         ref pageName,
                                                                         ref pageLanguageTag,
@@ -462,7 +462,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception e)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - FindConfig", e);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - FindConfig", e);
             }
         }
 
@@ -472,14 +472,14 @@ namespace ValtaVan.MenuForm
             {
                 LinkLabel disclaimerLinkLabel = (LinkLabel)sender;
                 MenuOption menuOption = (MenuOption)disclaimerLinkLabel.Tag;
-                string disclaimerText = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName(menuOption.DisclaimerLanguageTag, menuOption.DefaultDisclaimerText);
+                string disclaimerText = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName(menuOption.DisclaimerLanguageTag, menuOption.DefaultDisclaimerText);
 
                 ValtaVan.SystemMessageData.SytemMessageData.Instance.Text(disclaimerText, ValtaVan.SystemMessageData.SytemMessageData.Message.Warning);
                 ValtaVan.SystemMessageData.SytemMessageData.Instance.Divider(ValtaVan.SystemMessageData.SytemMessageData.Message.Warning);
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - DisclaimerLinkLabel_LinkClicked", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - DisclaimerLinkLabel_LinkClicked", ex);
             }
         }
 
@@ -489,14 +489,14 @@ namespace ValtaVan.MenuForm
             {
                 PictureBox disclaimerPictureBox = (PictureBox)sender;
                 MenuOption menuOption = (MenuOption)disclaimerPictureBox.Tag;
-                string disclaimerText = MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName(menuOption.DisclaimerLanguageTag, menuOption.DefaultDisclaimerText);
+                string disclaimerText = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName(menuOption.DisclaimerLanguageTag, menuOption.DefaultDisclaimerText);
 
                 ValtaVan.SystemMessageData.SytemMessageData.Instance.Text(disclaimerText, ValtaVan.SystemMessageData.SytemMessageData.Message.Warning);
                 ValtaVan.SystemMessageData.SytemMessageData.Instance.Divider(ValtaVan.SystemMessageData.SytemMessageData.Message.Warning);
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - DisclaimerLinkPictureBox_Click", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - DisclaimerLinkPictureBox_Click", ex);
             }
         }
 
@@ -514,13 +514,13 @@ namespace ValtaVan.MenuForm
                 {
                     MenuOption menuOption = (MenuOption)radioButton.Tag;
 
-                    int index = MRXCommon.Utilities.Utilities.FindTokenIndex(radioButton.Text, menuOption.DefaultOptionsText);
+                    int index = CALVERENCommon.Utilities.Utilities.FindTokenIndex(radioButton.Text, menuOption.DefaultOptionsText);
                     MenuEditorData.Instance.MenuConfigurationValue.SetOptionValue(menuOption.ID, index);
                 }
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - Radio_CheckedChanged", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - Radio_CheckedChanged", ex);
             }
         }
 
@@ -562,7 +562,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - Checkbox_Click", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - Checkbox_Click", ex);
             }
         }
 
@@ -629,7 +629,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - Checkbox2_Click", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - Checkbox2_Click", ex);
             }
         }
 
@@ -649,7 +649,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - ComboBox_SelectedIndexChanged", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - ComboBox_SelectedIndexChanged", ex);
             }
         }
 
@@ -669,7 +669,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - LoadSettingsToolStripButton_Click", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - LoadSettingsToolStripButton_Click", ex);
             }
         }
 
@@ -704,7 +704,7 @@ namespace ValtaVan.MenuForm
                 }
 
                 int customFreqIndex = 1;
-                foreach (MRXCommon.MRXOptionData.CustomFrequency customFrequency in e.mMenuConfigurationValue.CustomFrequencies)
+                foreach (CALVERENCommon.CALVERENOptionData.CustomFrequency customFrequency in e.mMenuConfigurationValue.CustomFrequencies)
                 {
                     customFrequenciesControl.Enable(customFreqIndex, customFrequency.enabled);
                     bool setFrequency = customFrequenciesControl.SetFrequency(customFreqIndex, customFrequency.frequency);
@@ -721,7 +721,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - loadSettingsForm_LoadCompletedEvent", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - loadSettingsForm_LoadCompletedEvent", ex);
             }
         }
 
@@ -751,7 +751,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateConnectionThread", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateConnectionThread", ex);
             }
         }
 
@@ -775,14 +775,14 @@ namespace ValtaVan.MenuForm
         {
             try
             {
-                SettingWriteThread writeSettingThreadObj = new ValtaVan.MRXThread.SettingWriteThread( mWriteSettingThreadFinishedSignalEvent,
+                SettingWriteThread writeSettingThreadObj = new ValtaVan.CALVERENThread.SettingWriteThread( mWriteSettingThreadFinishedSignalEvent,
                                                                                                         mDisconnectedSignalEvent,
                                                                                                         this);
                 writeSettingThreadObj.Run();
             }
             catch (Exception e)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - RunConnectionThread", e);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - RunConnectionThread", e);
             }
         }
 
@@ -805,7 +805,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - WriteSettingThreadProcessingCompleted", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - WriteSettingThreadProcessingCompleted", ex);
             }
         }
 
@@ -826,7 +826,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - SetupThreadSignalingLoadMRXConfig", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - SetupThreadSignalingLoadMRXConfig", ex);
             }
         }
 
@@ -856,7 +856,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception e)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - RunConnectionThread", e);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - RunConnectionThread", e);
             }
         }
 
@@ -875,12 +875,12 @@ namespace ValtaVan.MenuForm
                 mPleaseWaitForm1.Close(true);
 
                 //read config.xml
-                bool readData = MRXCommon.MRXData.MRXData.Instance.ReadConfigFile();
+                bool readData = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
                 CreateMenuEditorDataStructure();
                 //create the model list
                 CreateModelList();
 
-                if (SetupFormData.Instance.Agency == MRXCommon.MRXData.AgencyEnum.Catex)
+                if (SetupFormData.Instance.Agency == CALVERENCommon.CALVERENData.AgencyEnum.Catex)
                 {
                     if (SetupFormData.Instance.mConnectionDataObj.SerialNumber != string.Empty)
                     {
@@ -890,7 +890,7 @@ namespace ValtaVan.MenuForm
                             string product = SetupFormData.Instance.mConnectionDataObj.SerialNumber.Substring(0, index);
 
                             //find the name of the combobox from RDM product string from /config
-                            MRXCommon.MRXConfigData.ConfigData configData = MRXCommon.MRXData.MRXData.Instance.ConfigData.ConfigData.Find(delegate(MRXCommon.MRXConfigData.ConfigData m) { return m.Product == product; });
+                            CALVERENCommon.CALVERENConfigData.ConfigData configData = CALVERENCommon.CALVERENData.CALVERENData.Instance.ConfigData.ConfigData.Find(delegate(CALVERENCommon.CALVERENConfigData.ConfigData m) { return m.Product == product; });
                             string comboBoxName = (configData != null) ? configData.RDMDisplay : string.Empty;
                             if (!string.IsNullOrEmpty(comboBoxName))
                             {
@@ -903,11 +903,11 @@ namespace ValtaVan.MenuForm
                     }
                 }
 
-                MRXCommon.MRXRegistry.MRXRegistry.Instance.SetConfigurationUpgrade(bool.FalseString);
+                CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.SetConfigurationUpgrade(bool.FalseString);
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - LoadMRXConfigThreadProcessingCompleted", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - LoadMRXConfigThreadProcessingCompleted", ex);
             }
             
         }
@@ -929,7 +929,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - WebServiceDownloadToolStripLabel_Click", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - WebServiceDownloadToolStripLabel_Click", ex);
             }
         }
 
@@ -942,13 +942,13 @@ namespace ValtaVan.MenuForm
         {
             if (mMenuEditorSelectProductComboBox.Text == "Offline")
             {
-                MRXCommon.WebServiceInterface.WebServiceInterface.WebServiceConnected = MRXCommon.WebServiceInterface.WebServiceInterface.WebServiceConnectedEnum.NotConnected;
+                CALVERENCommon.WebServiceInterface.WebServiceInterface.WebServiceConnected = CALVERENCommon.WebServiceInterface.WebServiceInterface.WebServiceConnectedEnum.NotConnected;
             }
             else
             {
-                MRXCommon.WebServiceInterface.WebServiceInterface.WebServiceConnected = MRXCommon.WebServiceInterface.WebServiceInterface.WebServiceConnectedEnum.Connected;
+                CALVERENCommon.WebServiceInterface.WebServiceInterface.WebServiceConnected = CALVERENCommon.WebServiceInterface.WebServiceInterface.WebServiceConnectedEnum.Connected;
             }
-            bool readData = MRXCommon.MRXData.MRXData.Instance.ReadConfigFile();
+            bool readData = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
             CreateMenuEditorDataStructure();
             CreateModelList();
             Open();
@@ -972,7 +972,7 @@ namespace ValtaVan.MenuForm
             }
             catch (ObjectDisposedException ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - ReadConfigFromWebservice", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - ReadConfigFromWebservice", ex);
                 mPleaseWaitForm1 = new PleaseWaitForm.PleaseWaitForm();
                 string pleaseWaitMessage = LanguageData.LanguageData.Instance.GetTagFromName("LanguageMenuEditor", "LanguageMenuEditorPleaseWaitMessage");
                 mPleaseWaitForm1.SetText(pleaseWaitMessage);
@@ -980,7 +980,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - ReadConfigFromWebservice", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - ReadConfigFromWebservice", ex);
             }
         }
         private void CreateWigetControls()
@@ -991,7 +991,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateWigetControls", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateWigetControls", ex);
             }
         }
 
@@ -1086,7 +1086,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateControls", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateControls", ex);
             }
         }
 
@@ -1099,7 +1099,7 @@ namespace ValtaVan.MenuForm
             {
                 SettingNameToolStripLabel.Text = string.Empty;
                 MenuEditorData.Instance.MenuConfigurationValue.Clear();
-                bool readData = MRXCommon.MRXData.MRXData.Instance.ReadConfigFile();
+                bool readData = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
                 CreateMenuEditorDataStructure();
                 MenuConfiguration menuConfiguration = MenuEditorData.Instance.MenuConfiguration.Find(delegate(MenuConfiguration m) { return m.RDMDisplay == MenuEditorSelectModelComboBox1.SelectedItem.ToString(); });
 
@@ -1164,7 +1164,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateCTXXControls", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateCTXXControls", ex);
             }
         }
 
@@ -1192,7 +1192,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreatePageHeader", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreatePageHeader", ex);
             }
         }
 
@@ -1258,7 +1258,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateRadioButton", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateRadioButton", ex);
             }
         }
 
@@ -1345,7 +1345,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateRadioButton3", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateRadioButton3", ex);
             }
         }
 
@@ -1395,7 +1395,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateCheckbox", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateCheckbox", ex);
             }
         }
 
@@ -1492,7 +1492,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateCheckbox2", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateCheckbox2", ex);
             }
         }
 
@@ -1546,7 +1546,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex) 
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateCustomFrequenciesControl", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateCustomFrequenciesControl", ex);
             }
         }
 
@@ -1566,7 +1566,7 @@ namespace ValtaVan.MenuForm
         private void ShowCustomFrequencyValues()
         {
             int custom_freq_num = 1;
-            foreach (ValtaVan.MRXThread.CustomFrequency cf in SetupFormData.Instance.mCustomFrequenciesSection.CustomFrequencies)
+            foreach (ValtaVan.CALVERENThread.CustomFrequency cf in SetupFormData.Instance.mCustomFrequenciesSection.CustomFrequencies)
             {
                 if (customFrequenciesControl.SetFrequency(custom_freq_num, cf.frequency))
                 {
@@ -1596,7 +1596,7 @@ namespace ValtaVan.MenuForm
         private void UpdateCustomFrequencyValues()
         {
             SetupFormData.Instance.mCustomFrequenciesSection.CustomFrequencies.Clear();
-            ValtaVan.MRXThread.CustomFrequency cf = new ValtaVan.MRXThread.CustomFrequency();
+            ValtaVan.CALVERENThread.CustomFrequency cf = new ValtaVan.CALVERENThread.CustomFrequency();
             for (int cf_index = 1; cf_index <= 5; cf_index++)
             {
                 cf.enabled = customFrequenciesControl.IsEnabled(cf_index);
@@ -1668,7 +1668,7 @@ namespace ValtaVan.MenuForm
             }
             catch (Exception ex)
             {
-                MRXCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateCombobox", ex);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("MenuForm.cs - CreateCombobox", ex);
             }
         }
 

@@ -2,11 +2,8 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Reflection;
-using CALVERENCommon.DatabaseAccess;
 using CALVERENCommon.ExceptionLog;
-using CALVERENCommon.SystemParameters;
 using ValtaVan.Event;
-using CALVERENCommon.Language;
 using CALVERENCommon.Constants;
 using System.Drawing;
 

@@ -6,11 +6,11 @@ using System.Globalization;
 using System.Text;
 
 
-using MRXCommon.Database;
-using MRXCommon.RegionalSetting;
-using MRXCommon.MRXRegistry;
-using MRXCommon.ExceptionLog;
-using MRXCommon.ApplicationInfo;
+using CALVERENCommon.Database;
+using CALVERENCommon.RegionalSetting;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.ApplicationInfo;
 
 using Settings;
 using ValtaVan;
@@ -41,7 +41,7 @@ namespace ValtaVan.SurveyForm
                 // Get the icon scale settings and multiply up.
                 float fIconScale = 0.0f;
                 string strIconScale = string.Empty;
-                MRXRegistry.Instance.GetKmlIconScale(ref strIconScale);
+                CALVERENRegistry.Instance.GetKmlIconScale(ref strIconScale);
                 fIconScale = (float)Convert.ToInt32(strIconScale) / 10.0f;
 
                 // Get Colour of the icons normal state
@@ -50,68 +50,68 @@ namespace ValtaVan.SurveyForm
                 string colourBlue = string.Empty;
                 int red = 0, green = 0, blue = 0;
 
-                MRXRegistry.Instance.GetKmlIconColourNormalRed(ref colourRed);
+                CALVERENRegistry.Instance.GetKmlIconColourNormalRed(ref colourRed);
                 red = (Int32)Convert.ToInt32(colourRed);
-                MRXRegistry.Instance.GetKmlIconColourNormalGreen(ref colourGreen);
+                CALVERENRegistry.Instance.GetKmlIconColourNormalGreen(ref colourGreen);
                 green = (Int32)Convert.ToInt32(colourGreen);
-                MRXRegistry.Instance.GetKmlIconColourNormalBlue(ref colourBlue);
+                CALVERENRegistry.Instance.GetKmlIconColourNormalBlue(ref colourBlue);
                 blue = (Int32)Convert.ToInt32(colourBlue);
                 string fStyleIconColourNormal = "bb" + blue.ToString("X2") + green.ToString("X2") + red.ToString("X2");
 
                 // Get the colour of the icons highlighted state.
-                MRXRegistry.Instance.GetKmlIconColourHighlightRed(ref colourRed);
+                CALVERENRegistry.Instance.GetKmlIconColourHighlightRed(ref colourRed);
                 red = (Int32)Convert.ToInt32(colourRed);
-                MRXRegistry.Instance.GetKmlIconColourHighlightGreen(ref colourGreen);
+                CALVERENRegistry.Instance.GetKmlIconColourHighlightGreen(ref colourGreen);
                 green = (Int32)Convert.ToInt32(colourGreen);
-                MRXRegistry.Instance.GetKmlIconColourHighlightBlue(ref colourBlue);
+                CALVERENRegistry.Instance.GetKmlIconColourHighlightBlue(ref colourBlue);
                 blue = (Int32)Convert.ToInt32(colourBlue);
                 string fStyleIconColourHighlight = "bb" + blue.ToString("X2") + green.ToString("X2") + red.ToString("X2");
 
                 // Get the label scale settings and multiply up
                 float fLabelScale = 0.0f;
                 string strLabelScale = string.Empty;
-                MRXRegistry.Instance.GetKmlLabelScale(ref strLabelScale);
+                CALVERENRegistry.Instance.GetKmlLabelScale(ref strLabelScale);
                 fLabelScale = (float)Convert.ToInt32(strLabelScale) / 10.0f;
 
                 // Get the opacity of the labels.
                 string labelOpacity = string.Empty;
                 int iLabelOpacity = 0;
-                MRXRegistry.Instance.GetKmlLabelColourOpacity(ref labelOpacity);
+                CALVERENRegistry.Instance.GetKmlLabelColourOpacity(ref labelOpacity);
                 iLabelOpacity = (Int32)Convert.ToInt32(labelOpacity);
 
                 // Get the colour of the labels normal state
-                MRXRegistry.Instance.GetKmlLabelColourNormalRed(ref colourRed);
+                CALVERENRegistry.Instance.GetKmlLabelColourNormalRed(ref colourRed);
                 red = (Int32)Convert.ToInt32(colourRed);
-                MRXRegistry.Instance.GetKmlLabelColourNormalGreen(ref colourGreen);
+                CALVERENRegistry.Instance.GetKmlLabelColourNormalGreen(ref colourGreen);
                 green = (Int32)Convert.ToInt32(colourGreen);
-                MRXRegistry.Instance.GetKmlLabelColourNormalBlue(ref colourBlue);
+                CALVERENRegistry.Instance.GetKmlLabelColourNormalBlue(ref colourBlue);
                 blue = (Int32)Convert.ToInt32(colourBlue);
                 string fStyleLabelNormalColour = iLabelOpacity.ToString("X2") + blue.ToString("X2") + green.ToString("X2") + red.ToString("X2");
 
                 // Get the colour pf the labels highlight state
-                MRXRegistry.Instance.GetKmlLabelColourHighlightRed(ref colourRed);
+                CALVERENRegistry.Instance.GetKmlLabelColourHighlightRed(ref colourRed);
                 red = (Int32)Convert.ToInt32(colourRed);
-                MRXRegistry.Instance.GetKmlLabelColourHighlightGreen(ref colourGreen);
+                CALVERENRegistry.Instance.GetKmlLabelColourHighlightGreen(ref colourGreen);
                 green = (Int32)Convert.ToInt32(colourGreen);
-                MRXRegistry.Instance.GetKmlLabelColourHighlightBlue(ref colourBlue);
+                CALVERENRegistry.Instance.GetKmlLabelColourHighlightBlue(ref colourBlue);
                 blue = (Int32)Convert.ToInt32(colourBlue);
                 string fStyleLabelHighlightColour = iLabelOpacity.ToString("X2") + blue.ToString("X2") + green.ToString("X2") + red.ToString("X2");
 
                 string drawLineString = string.Empty;
                 bool bDrawLine = false;
-                MRXRegistry.Instance.GetKmlDisplayLine(ref drawLineString);
+                CALVERENRegistry.Instance.GetKmlDisplayLine(ref drawLineString);
                 bDrawLine = Convert.ToBoolean(drawLineString);
 
                 // Line stuff
-                MRXRegistry.Instance.GetKmlLineColourRed(ref colourRed);
+                CALVERENRegistry.Instance.GetKmlLineColourRed(ref colourRed);
                 red = (Int32)Convert.ToInt32(colourRed);
-                MRXRegistry.Instance.GetKmlLineColourGreen(ref colourGreen);
+                CALVERENRegistry.Instance.GetKmlLineColourGreen(ref colourGreen);
                 green = (Int32)Convert.ToInt32(colourGreen);
-                MRXRegistry.Instance.GetKmlLineColourBlue(ref colourBlue);
+                CALVERENRegistry.Instance.GetKmlLineColourBlue(ref colourBlue);
                 blue = (Int32)Convert.ToInt32(colourBlue);
                 string lineWidthString = string.Empty;
                 int iLineWidth;
-                MRXRegistry.Instance.GetKmlLineWidth(ref lineWidthString);
+                CALVERENRegistry.Instance.GetKmlLineWidth(ref lineWidthString);
                 iLineWidth = Convert.ToInt32(lineWidthString);
                 string fStyleLineColour = "bb" + blue.ToString("X2") + green.ToString("X2") + red.ToString("X2");
 
@@ -120,25 +120,25 @@ namespace ValtaVan.SurveyForm
                 int iPrecisionFilter;
                 string KmlIconPath = string.Empty;
 
-                MRXRegistry.Instance.GetKmlIconPath(ref KmlIconPath);
+                CALVERENRegistry.Instance.GetKmlIconPath(ref KmlIconPath);
 
 
-                MRXRegistry.Instance.GetKmlFilterPrecision(ref precisionString);
+                CALVERENRegistry.Instance.GetKmlFilterPrecision(ref precisionString);
                 iPrecisionFilter = Convert.ToInt32(precisionString);
 
                 string surveyFilterString = string.Empty;
                 bool bSurveyFilter;
-                MRXRegistry.Instance.GetKmlFilterSurveyMeasurements(ref surveyFilterString);
+                CALVERENRegistry.Instance.GetKmlFilterSurveyMeasurements(ref surveyFilterString);
                 bSurveyFilter = Convert.ToBoolean(surveyFilterString);
 
                 string satelliteFilterString = string.Empty;
                 int iSatelliteFilter;
-                MRXRegistry.Instance.GetKmlFilterSatellites(ref satelliteFilterString);
+                CALVERENRegistry.Instance.GetKmlFilterSatellites(ref satelliteFilterString);
                 iSatelliteFilter = Convert.ToInt32(satelliteFilterString);
 
                 string sampleString = string.Empty;
                 int iSample;
-                MRXRegistry.Instance.GetKmlFilterSample(ref sampleString);
+                CALVERENRegistry.Instance.GetKmlFilterSample(ref sampleString);
                 iSample = Convert.ToInt32(sampleString);
 
 
@@ -230,7 +230,7 @@ namespace ValtaVan.SurveyForm
                 xml.WriteStartElement("Folder");
 
                 string szExportLength = string.Empty;
-                MRXRegistry.Instance.GetKmlLabelFormat(ref szExportLength);
+                CALVERENRegistry.Instance.GetKmlLabelFormat(ref szExportLength);
                 int SiteNumber = 1;
                 int ValueCounter = 0;
                 int numberSelected = dataGridViewSurveyEntries.SelectedRows.Count;

@@ -1,15 +1,15 @@
-using MRXCommon;
-using MRXCommon.CommonData;
-using MRXCommon.ExceptionLog;
-using MRXCommon.MRXRegistry;
+using CALVERENCommon;
+using CALVERENCommon.CommonData;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.CALVERENRegistry;
 using MRXComponents;
-using MRXCommon.LocatingComponent;
+using CALVERENCommon.LocatingComponent;
 using ValtaVan.Common;
-using MRXCommon.NewFFTask;
+using CALVERENCommon.NewFFTask;
 using ValtaVan.SurveyForm;
-using MRXCommon.SurveyMaster;
+using CALVERENCommon.SurveyMaster;
 using ValtaVan.Dialogs;
-using MRXCommon.FFLocationSupervisor;
+using CALVERENCommon.FFLocationSupervisor;
 using System;
 using System.Windows.Forms;
 using System.Management;
@@ -32,12 +32,12 @@ namespace ValtaVan.SurveyForm
 				int iGreenTag = 0;
 				int iBlueTag = 0;
 
-				bool bRegistryRead = MRXRegistry.Instance.GetKmlTagFormat(ref strValue);
+				bool bRegistryRead = CALVERENRegistry.Instance.GetKmlTagFormat(ref strValue);
 				bool bProgramMode = String.Compare(strValue, "EXTERNAL") == 0;
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlTagHeaderColourRed(ref strColourStatus);				
-				bRegistryRead = MRXRegistry.Instance.GetKmlTagHeaderColourGreen(ref strColourResult);				
-				bRegistryRead = MRXRegistry.Instance.GetKmlTagHeaderColourBlue(ref strColourDetail);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlTagHeaderColourRed(ref strColourStatus);				
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlTagHeaderColourGreen(ref strColourResult);				
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlTagHeaderColourBlue(ref strColourDetail);
 
 				iRedTag = Convert.ToInt32(strColourStatus);
 				iGreenTag = Convert.ToInt32(strColourResult);
@@ -45,9 +45,9 @@ namespace ValtaVan.SurveyForm
 
 				String sColourHeaders = iRedTag.ToString("x2") + iGreenTag.ToString("x2") + iBlueTag.ToString("x2");
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlTagLocateDataColourRed(ref strColourStatus);				
-				bRegistryRead = MRXRegistry.Instance.GetKmlTagLocateDataColourGreen(ref strColourResult);				
-				bRegistryRead = MRXRegistry.Instance.GetKmlTagLocateDataColourBlue(ref strColourDetail);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlTagLocateDataColourRed(ref strColourStatus);				
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlTagLocateDataColourGreen(ref strColourResult);				
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlTagLocateDataColourBlue(ref strColourDetail);
 
 				iRedTag = Convert.ToInt32(strColourStatus);
 				iGreenTag = Convert.ToInt32(strColourResult);
@@ -55,9 +55,9 @@ namespace ValtaVan.SurveyForm
 
 				String sDataHeaders = iRedTag.ToString("x2") + iGreenTag.ToString("x2") + iBlueTag.ToString("x2");
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlTagMarkerDataColourRed(ref strColourStatus);				
-				bRegistryRead = MRXRegistry.Instance.GetKmlTagMarkerDataColourGreen(ref strColourResult);				
-				bRegistryRead = MRXRegistry.Instance.GetKmlTagMarkerDataColourBlue(ref strColourDetail);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlTagMarkerDataColourRed(ref strColourStatus);				
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlTagMarkerDataColourGreen(ref strColourResult);				
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlTagMarkerDataColourBlue(ref strColourDetail);
 
 				iRedTag = Convert.ToInt32(strColourStatus);
 				iGreenTag = Convert.ToInt32(strColourResult);
@@ -65,73 +65,73 @@ namespace ValtaVan.SurveyForm
 
 				String sValueDataHeaders = iRedTag.ToString("x2") + iGreenTag.ToString("x2") + iBlueTag.ToString("x2");
 				
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyMasterMode(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyMasterMode(ref strValue);
 				bool bMasterMode = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyAccessoryEnabled(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyAccessoryEnabled(ref strValue);
 				bool bAccessoryEnabled = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyFFArrow(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyFFArrow(ref strValue);
 				bool bFFArrow = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyUserWarnings(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyUserWarnings(ref strValue);
 				bool bUserWarning = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyBattery(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyBattery(ref strValue);
 				bool bBattery = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyStrikeAlertSounding(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyStrikeAlertSounding(ref strValue);
 				bool bSoundingStrikeAlert = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyAccessoryType(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyAccessoryType(ref strValue);
 				bool bAccessoryType = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyTemperature(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyTemperature(ref strValue);
 				bool bTemperature = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyLeftRightArrows(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyLeftRightArrows(ref strValue);
 				bool bLeftRightArrows = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyDOPStatus(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyDOPStatus(ref strValue);
 				bool bDOPStatus = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyProtocolID(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyProtocolID(ref strValue);
 				bool bLocatorFreq = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveySignalStrength(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveySignalStrength(ref strValue);
 				bool bSignal = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyDepth(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyDepth(ref strValue);
 				bool bDepth = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyCurrent(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyCurrent(ref strValue);
 				bool bCurrent = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportDataLogUserWarning(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportDataLogUserWarning(ref strValue);
 				bool bUserWarningLog = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportDataLogStrikeAlertSounding(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportDataLogStrikeAlertSounding(ref strValue);
 				bool bStrikeAlertSoundingLog = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyCdPhase(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyCdPhase(ref strValue);
 				bool bCDPhase = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyFaultFindSignal(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyFaultFindSignal(ref strValue);
 				bool bFFSignal = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyFaultFindPhase(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyFaultFindPhase(ref strValue);
 				bool bFFPhase = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyGain(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyGain(ref strValue);
 				bool bMarkerGain = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyGpsMode(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyGpsMode(ref strValue);
 				bool bSmartSense = Convert.ToBoolean(strValue);
 
-				bRegistryRead = MRXRegistry.Instance.GetKmlExportSurveyStrikeAlert(ref strValue);
+				bRegistryRead = CALVERENRegistry.Instance.GetKmlExportSurveyStrikeAlert(ref strValue);
 				bool bStrikeAlert = Convert.ToBoolean(strValue);                
 
-				DepthFormat eDepthFormat = MRXRegistry.Instance.GetDepthFormat();
+				DepthFormat eDepthFormat = CALVERENRegistry.Instance.GetDepthFormat();
 				String sDepthUnit = Depth.GetUnits(eDepthFormat);
                 
 				sKmlOutput = start_k_m_l_file(bProgramMode, sColourHeaders, sSurveySerialNumber); 

@@ -2,18 +2,18 @@ using System;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using MRXCommon;
+using CALVERENCommon;
 using System.ComponentModel;
 using ValtaVan;
 using MRXDataSet;
 using System.Reflection;
-using MRXCommon.ExceptionLog;
-using MRXCommon.MRXData;
-using MRXCommon.CommonData;
-using MRXCommon.MRXRegistry;
-using MRXCommon.MRXSurveyData;
-using MRXCommon.Utilities;
-using ValtaVan.MRXData;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.CALVERENData;
+using CALVERENCommon.CommonData;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.CALVERENSurveyData;
+using CALVERENCommon.Utilities;
+using ValtaVan.CALVERENData;
 using CollectionExtensions;
 using PropertyGridControl;
 
@@ -31,7 +31,7 @@ namespace ValtaVan.SurveyForm
             {
 
                 string strTimeZone = string.Empty;
-                bool bRet = MRXRegistry.Instance.GetTimeZone(ref strTimeZone);
+                bool bRet = CALVERENRegistry.Instance.GetTimeZone(ref strTimeZone);
 
                 TimeZoneInfo tzInfo = TimeZoneInfo.Local;
                 foreach (TimeZoneInfo tzi in TimeZoneInfo.GetSystemTimeZones())
@@ -44,67 +44,67 @@ namespace ValtaVan.SurveyForm
                 }
 
                 // Clear the Measurements Data Table.
-                MRXDataTable.Instance.mDataTable.Clear();
+                CALVERENDataTable.Instance.mDataTable.Clear();
 
                 // Remove all the columns in the DataTable.
-                MRXDataTable.Instance.mDataTable.Columns.Clear();
-                MRXDataTable.Instance.mDataTable.DefaultView.Sort = string.Empty;
-                MRXDataTable.Instance.mDataTable.DefaultView.RowFilter = string.Empty;
+                CALVERENDataTable.Instance.mDataTable.Columns.Clear();
+                CALVERENDataTable.Instance.mDataTable.DefaultView.Sort = string.Empty;
+                CALVERENDataTable.Instance.mDataTable.DefaultView.RowFilter = string.Empty;
 
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrIndexID0026, typeof(UInt32));
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFileName);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTypeID0013, typeof(UInt32));
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDescription);
-                DataColumn dtcDate = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDate);
-                DataColumn dtcTime = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTime);
-                DataColumn dtcRtcMode = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrRTCModeID0002);
-                DataColumn dtcMasterMode = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrMasterModeID0002);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAccessoryModeID0002, typeof(string));
-                DataColumn dtcOperatingMode = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrOperatingModeID0008, typeof(string));
-                DataColumn dtcWarning = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrWarning);
-                DataColumn dtcVolume = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrVolume);
-                DataColumn dtcBattery = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrBattery);
-                DataColumn dtcSondeLine = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSondeLine);
-                DataColumn dtcAccessoryType = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAccessoryType);
-                DataColumn dtcAntennaMode = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAntennaMode);
-                DataColumn dtcLeftRightArrows = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLeftRightArrows);
-                DataColumn dtcCompassAngle = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCompassAngle);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrProtocolId);
-                DataColumn dtcSondeFrequency = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSondeFrequency);
-                DataColumn dtcLogID = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLogID, typeof(string));
-                DataColumn dtcSignalStrength = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSignalStrength);
-                DataColumn dtcDepth = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDepth);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCurrent);
-                DataColumn dtcCdPhase = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCdPhase);
-                DataColumn dtcFaultFindArrow = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindArrow);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindPhase);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindSignal);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLowStrength, typeof(string));
-                DataColumn dtcStrikeAlert = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrStrikeAlert, typeof(string));
-                DataColumn dtcDop = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDOP, typeof(string));
-                DataColumn dtcAudio = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAudio, typeof(string));
-                DataColumn dtcGain = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGain);
-                DataColumn dtcTemperature = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTemperature, typeof(string));
-                DataColumn dtcGpsLink = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsLinkID0001);
-                DataColumn dtcCdReset = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCdReset);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrKeysReceived);
-                DataColumn dtcMenuActive = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrMenuActive);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrBluetoothID0003);
-                DataColumn dtcSideStep = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSideStep);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLanguageID0008);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDepthUnits);
-                DataColumn dtcPower = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPowerID0006);
-                DataColumn dtcCompass = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCompass);
-                DataColumn dtcDopStatus = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDopStatusID0008);
-                DataColumn dtcAltitude = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAltitude);
-                DataColumn dtcGpsFix = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsFixID0007);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrNumberOfSatellitesID0034);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLatitude);
-                MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLongitude);
-                DataColumn dtcAcvg = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAcvg);
-                DataColumn dtcPcm4Hz = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCM_4Hz);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrIndexID0026, typeof(UInt32));
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFileName);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTypeID0013, typeof(UInt32));
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDescription);
+                DataColumn dtcDate = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDate);
+                DataColumn dtcTime = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTime);
+                DataColumn dtcRtcMode = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrRTCModeID0002);
+                DataColumn dtcMasterMode = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrMasterModeID0002);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAccessoryModeID0002, typeof(string));
+                DataColumn dtcOperatingMode = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrOperatingModeID0008, typeof(string));
+                DataColumn dtcWarning = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrWarning);
+                DataColumn dtcVolume = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrVolume);
+                DataColumn dtcBattery = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrBattery);
+                DataColumn dtcSondeLine = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSondeLine);
+                DataColumn dtcAccessoryType = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAccessoryType);
+                DataColumn dtcAntennaMode = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAntennaMode);
+                DataColumn dtcLeftRightArrows = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLeftRightArrows);
+                DataColumn dtcCompassAngle = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCompassAngle);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrProtocolId);
+                DataColumn dtcSondeFrequency = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSondeFrequency);
+                DataColumn dtcLogID = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLogID, typeof(string));
+                DataColumn dtcSignalStrength = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSignalStrength);
+                DataColumn dtcDepth = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDepth);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCurrent);
+                DataColumn dtcCdPhase = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCdPhase);
+                DataColumn dtcFaultFindArrow = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindArrow);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindPhase);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindSignal);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLowStrength, typeof(string));
+                DataColumn dtcStrikeAlert = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrStrikeAlert, typeof(string));
+                DataColumn dtcDop = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDOP, typeof(string));
+                DataColumn dtcAudio = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAudio, typeof(string));
+                DataColumn dtcGain = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGain);
+                DataColumn dtcTemperature = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTemperature, typeof(string));
+                DataColumn dtcGpsLink = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsLinkID0001);
+                DataColumn dtcCdReset = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCdReset);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrKeysReceived);
+                DataColumn dtcMenuActive = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrMenuActive);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrBluetoothID0003);
+                DataColumn dtcSideStep = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSideStep);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLanguageID0008);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDepthUnits);
+                DataColumn dtcPower = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPowerID0006);
+                DataColumn dtcCompass = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCompass);
+                DataColumn dtcDopStatus = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDopStatusID0008);
+                DataColumn dtcAltitude = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAltitude);
+                DataColumn dtcGpsFix = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsFixID0007);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrNumberOfSatellitesID0034);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLatitude);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLongitude);
+                DataColumn dtcAcvg = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAcvg);
+                DataColumn dtcPcm4Hz = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCM_4Hz);
 
-                DataColumn dtcPcmPhase = MRXDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCMPhase);
+                DataColumn dtcPcmPhase = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCMPhase);
 
                 // Clear the survey file path.
                 string surveyFilePath = string.Empty;
@@ -113,21 +113,21 @@ namespace ValtaVan.SurveyForm
                 Object returnValue = Invoke(new MethodInvoker(() => surveyFilePath = SurveyFilePath));
 
                 string strDataFolder = string.Empty;
-                bool bRetDataFolder = MRXRegistry.Instance.GetDataFolder(ref strDataFolder);
+                bool bRetDataFolder = CALVERENRegistry.Instance.GetDataFolder(ref strDataFolder);
 
-                string fileName = MRXCommon.MRXSurveyData.MRXSurveyData.FileName(surveyFilePath);
-                bool bRet1 = MRXCommon.MRXData.MRXData.Instance.ReadSurveyFile(fileName);
-                DateFormat dr = MRXRegistry.Instance.GetDateFormat();
-                DepthFormat de = MRXRegistry.Instance.GetDepthFormat();
-                foreach (MRXCommon.MRXSurveyData.UnitSurveyData uitem in MRXCommon.MRXData.MRXData.Instance.SurveyData.UnitSurveyData)
+                string fileName = CALVERENCommon.CALVERENSurveyData.CALVERENSurveyData.FileName(surveyFilePath);
+                bool bRet1 = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadSurveyFile(fileName);
+                DateFormat dr = CALVERENRegistry.Instance.GetDateFormat();
+                DepthFormat de = CALVERENRegistry.Instance.GetDepthFormat();
+                foreach (CALVERENCommon.CALVERENSurveyData.UnitSurveyData uitem in CALVERENCommon.CALVERENData.CALVERENData.Instance.SurveyData.UnitSurveyData)
                 {
                     Date dt = new Date();
                     Time tim = new Time();
                     Utilities.ConvertUTCtoTZ(uitem.RtcData.Date, uitem.RtcData.Time, tzInfo, ref dt, ref tim );
 
                     string dat = dt.ConvertDateToString(dr);
-                    DataRow rw = MRXDataTable.Instance.mDataTable.NewRow();
-                    MRXCommon.MRXSurveyData.UnitSurveyAdditionalData ad = new MRXCommon.MRXSurveyData.UnitSurveyAdditionalData();
+                    DataRow rw = CALVERENDataTable.Instance.mDataTable.NewRow();
+                    CALVERENCommon.CALVERENSurveyData.UnitSurveyAdditionalData ad = new CALVERENCommon.CALVERENSurveyData.UnitSurveyAdditionalData();
                     ad.ConvertToStructure(uitem.LocatorData.AdditionalData);
                     rw[Resources.StringResources.StrIndexID0026] = uitem.LogIndex;
                     rw[Resources.StringResources.StrFileName] = surveyFilePath;
@@ -225,11 +225,11 @@ namespace ValtaVan.SurveyForm
                     rw[Resources.StringResources.StrDepthUnits] = (UnitSurveyData.DepthUnits)uitem.LocatorData.DepthUnits;
                     rw[Resources.StringResources.StrPowerID0006] = (UnitSurveyData.PowerSetting)uitem.LocatorData.PowerSetting;
                     rw[Resources.StringResources.StrCompass] = (UnitSurveyData.DisabledEnabled)uitem.LocatorData.CompassEnabled;
-                    MRXDataTable.Instance.mDataTable.Rows.Add(rw);
+                    CALVERENDataTable.Instance.mDataTable.Rows.Add(rw);
                 }
                 this.ApplySurveyMeasurementsFieldSelection();
-                MRXDataTable.Instance.mRows = MRXDataTable.Instance.mDataTable.Rows.Count;
-                MRXDataTable.Instance.mColumns = MRXDataTable.Instance.mDataTable.Columns.Count;
+                CALVERENDataTable.Instance.mRows = CALVERENDataTable.Instance.mDataTable.Rows.Count;
+                CALVERENDataTable.Instance.mColumns = CALVERENDataTable.Instance.mDataTable.Columns.Count;
             }
             catch (Exception e)
             {

@@ -1,10 +1,9 @@
 using System;
 using System.Drawing;
 using ValtaVan.SystemMessageLog;
-using ValtaVan.MRXMessage;
 using ValtaVan.Event;
-using MRXCommon.ExceptionLog;
-using MRXCommon.MRXRegistry;
+using CALVERENCommon.ExceptionLog;
+using CALVERENCommon.CALVERENRegistry;
 
 namespace ValtaVan.SystemMessageData
 {
@@ -49,21 +48,21 @@ namespace ValtaVan.SystemMessageData
                 switch (message)
                 {
                     case Message.Information:
-                        bool informationRedRetOk = MRXRegistry.Instance.GetMessagePadInformationColourRed(ref szRed);
-                        bool informationGreenRetOk = MRXRegistry.Instance.GetMessagePadInformationColourGreen(ref szGreen);
-                        bool informationBlueRetOk = MRXRegistry.Instance.GetMessagePadInformationColourBlue(ref szBlue);
+                        bool informationRedRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourRed(ref szRed);
+                        bool informationGreenRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourGreen(ref szGreen);
+                        bool informationBlueRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourBlue(ref szBlue);
                         break;
 
                     case Message.Warning:
-                        bool warningRedRetOk = MRXRegistry.Instance.GetMessagePadWarningColourRed(ref szRed);
-                        bool warningGreenRetOk = MRXRegistry.Instance.GetMessagePadWarningColourGreen(ref szGreen);
-                        bool warningBlueRetOk = MRXRegistry.Instance.GetMessagePadWarningColourBlue(ref szBlue);
+                        bool warningRedRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourRed(ref szRed);
+                        bool warningGreenRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourGreen(ref szGreen);
+                        bool warningBlueRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourBlue(ref szBlue);
                         break;
 
                     case Message.Error:
-                        bool errorRedRetOk = MRXRegistry.Instance.GetMessagePadErrorColourRed(ref szRed);
-                        bool errorGreenRetOk = MRXRegistry.Instance.GetMessagePadErrorColourGreen(ref szGreen);
-                        bool errorBlueRetOk = MRXRegistry.Instance.GetMessagePadErrorColourBlue(ref szBlue);
+                        bool errorRedRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourRed(ref szRed);
+                        bool errorGreenRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourGreen(ref szGreen);
+                        bool errorBlueRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourBlue(ref szBlue);
                         break;
 
                     default:
@@ -106,21 +105,21 @@ namespace ValtaVan.SystemMessageData
                 switch (message)
                 {
                     case Message.Information:
-                        bool informationRedRetOk = MRXRegistry.Instance.GetMessagePadInformationColourRed(ref szRed);
-                        bool informationGreenRetOk = MRXRegistry.Instance.GetMessagePadInformationColourGreen(ref szGreen);
-                        bool informationBlueRetOk = MRXRegistry.Instance.GetMessagePadInformationColourBlue(ref szBlue);
+                        bool informationRedRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourRed(ref szRed);
+                        bool informationGreenRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourGreen(ref szGreen);
+                        bool informationBlueRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourBlue(ref szBlue);
                         break;
 
                     case Message.Warning:
-                        bool warningRedRetOk = MRXRegistry.Instance.GetMessagePadWarningColourRed(ref szRed);
-                        bool warningGreenRetOk = MRXRegistry.Instance.GetMessagePadWarningColourGreen(ref szGreen);
-                        bool warningBlueRetOk = MRXRegistry.Instance.GetMessagePadWarningColourBlue(ref szBlue);
+                        bool warningRedRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourRed(ref szRed);
+                        bool warningGreenRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourGreen(ref szGreen);
+                        bool warningBlueRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourBlue(ref szBlue);
                         break;
 
                     case Message.Error:
-                        bool errorRedRetOk = MRXRegistry.Instance.GetMessagePadErrorColourRed(ref szRed);
-                        bool errorGreenRetOk = MRXRegistry.Instance.GetMessagePadErrorColourGreen(ref szGreen);
-                        bool errorBlueRetOk = MRXRegistry.Instance.GetMessagePadErrorColourBlue(ref szBlue);
+                        bool errorRedRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourRed(ref szRed);
+                        bool errorGreenRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourGreen(ref szGreen);
+                        bool errorBlueRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourBlue(ref szBlue);
                         break;
 
                     default:

@@ -2,7 +2,6 @@
  * Single-method login contract taking an email and a password and returning an int; implementers
  * decide what the int means.
  */
-using ValtaVan.CALVERENDatabase;
 using System.Data.OleDb;
 
 namespace UnitTests

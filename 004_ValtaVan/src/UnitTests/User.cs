@@ -1,5 +1,5 @@
 using System.Management;
-using MRXCommon.CommonData;
+using CALVERENCommon.CommonData;
 
 namespace UnitTests
 {

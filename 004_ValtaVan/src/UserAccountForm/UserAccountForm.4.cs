@@ -5,20 +5,20 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 
-using MRXCommon;
-using MRXCommon.CommonData;
-using MRXCommon.MRXConfigData;
-using MRXCommon.Registry;
-using MRXCommon.Digest;
-using MRXCommon.SystemGlobals;
+using CALVERENCommon;
+using CALVERENCommon.CommonData;
+using CALVERENCommon.CALVERENConfigData;
+using CALVERENCommon.Registry;
+using CALVERENCommon.Digest;
+using CALVERENCommon.SystemGlobals;
 
-using ExceptionLog = MRXCommon.ExceptionLog;
-using WebServiceInterface = MRXCommon.WebServiceInterface;
+using ExceptionLog = CALVERENCommon.ExceptionLog;
+using WebServiceInterface = CALVERENCommon.WebServiceInterface;
 
 using ValtaVan.Event;
 using ValtaVan.GlobalVariables;
-using ValtaVan.MRXData;
-using ValtaVan.MRXThread;
+using ValtaVan.CALVERENData;
+using ValtaVan.CALVERENThread;
 using ValtaVan.SessionData;
 using ValtaVan.ProdManager;
 using ValtaVan.ExternalBrowser;
@@ -59,8 +59,8 @@ namespace ValtaVan.UserAccountForm
 
                     if (bRegistrationExists)
                     {
-                        string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
-                        string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.SerialNumberExistsMessage");
+                        string sszTitle = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                        string sszMessage = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.SerialNumberExistsMessage");
 
                         SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Warning);
                         SytemMessageData.Instance.Text(sszMessage, SytemMessageData.Message.Warning);
@@ -75,7 +75,7 @@ namespace ValtaVan.UserAccountForm
                         if (user.GetUserRecord())
                         {
 
-                            string sszSubject = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Email.RegisterExtendedWarrantyTitle");
+                            string sszSubject = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Email.RegisterExtendedWarrantyTitle");
 
                             string sszText = user.UserName + Environment.NewLine + Environment.NewLine +
                                              user.RealName + Environment.NewLine + Environment.NewLine +
@@ -85,14 +85,14 @@ namespace ValtaVan.UserAccountForm
                                              user.County + Environment.NewLine +
                                              user.Country + Environment.NewLine +
                                              user.PostCode + Environment.NewLine + Environment.NewLine +
-                                             global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Data.Serial") + ":\t\t" + Environment.NewLine + sszSerialNumber + Environment.NewLine +
-                                             global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Data.Purchased") + ":\t\t" + Environment.NewLine + sszPurchaseDate + Environment.NewLine +
-                                             global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Data.Registered") + ":\t\t" + Environment.NewLine + sszRegistrationDate + Environment.NewLine;
+                                             global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Data.Serial") + ":\t\t" + Environment.NewLine + sszSerialNumber + Environment.NewLine +
+                                             global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Data.Purchased") + ":\t\t" + Environment.NewLine + sszPurchaseDate + Environment.NewLine +
+                                             global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Data.Registered") + ":\t\t" + Environment.NewLine + sszRegistrationDate + Environment.NewLine;
 
                             SendRegistrationEmail(user, sszSubject, sszText);
 
 
-                            string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.RegsiteredForExtendedWarrntyTitle");
+                            string sszTitle = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.RegsiteredForExtendedWarrntyTitle");
                             SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Information);
                             SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
 
@@ -114,8 +114,8 @@ namespace ValtaVan.UserAccountForm
             {
                 if (String.IsNullOrEmpty(_sszSerialNumber_))
                 {
-                    string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
-                    string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.EnterSerialNumberMessage");
+                    string sszTitle = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                    string sszMessage = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.EnterSerialNumberMessage");
 
                     SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Error);
                     SytemMessageData.Instance.Text(sszMessage, SytemMessageData.Message.Error);
@@ -143,7 +143,7 @@ namespace ValtaVan.UserAccountForm
                         sszProduct = sszBase.Substring(0, sszBase.ToUpper().LastIndexOf("-Pro".ToUpper()));
                     }
 
-                    foreach (ConfigData _cConfigData in global::MRXCommon.MRXData.MRXData.Instance.ConfigData.ConfigData)
+                    foreach (ConfigData _cConfigData in global::CALVERENCommon.CALVERENData.CALVERENData.Instance.ConfigData.ConfigData)
                     {
                         if (String.Compare(sszProduct.ToUpper(), _cConfigData.Product.ToUpper()) == 0)
                         {
@@ -197,8 +197,8 @@ namespace ValtaVan.UserAccountForm
 
                 if (!bProductOk)
                 {
-                    string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
-                    string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.InvalidProductMessage");
+                    string sszTitle = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                    string sszMessage = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.InvalidProductMessage");
 
                     SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Error);
                     SytemMessageData.Instance.Text(sszMessage, SytemMessageData.Message.Error);
@@ -206,8 +206,8 @@ namespace ValtaVan.UserAccountForm
                 }
                 else if (!bDivider)
                 {
-                    string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
-                    string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.NoSerialNumberDividerMessage");
+                    string sszTitle = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                    string sszMessage = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.NoSerialNumberDividerMessage");
 
                     SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Error);
                     SytemMessageData.Instance.Text(sszMessage, SytemMessageData.Message.Error);
@@ -215,8 +215,8 @@ namespace ValtaVan.UserAccountForm
                 }
                 else if (!bSerialOk)
                 {
-                    string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
-                    string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.InvalidSerialNumberMessage");
+                    string sszTitle = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                    string sszMessage = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.InvalidSerialNumberMessage");
 
                     SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Error);
                     SytemMessageData.Instance.Text(sszMessage, SytemMessageData.Message.Error);
@@ -224,8 +224,8 @@ namespace ValtaVan.UserAccountForm
                 }
                 else if (bFound)
                 {
-                    string sszTitle = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.RegisterExtendedWarrantyTitle");
-                    string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.SerialNumberIsOkMessage");
+                    string sszTitle = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.RegisterExtendedWarrantyTitle");
+                    string sszMessage = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.SerialNumberIsOkMessage");
 
                     SytemMessageData.Instance.Text(sszTitle, SytemMessageData.Message.Information);
                     SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
@@ -260,19 +260,19 @@ namespace ValtaVan.UserAccountForm
             }
         }
 
-        void error_Event(object source, MRXCommon.Event.MessageEventArgs e)
+        void error_Event(object source, CALVERENCommon.Event.MessageEventArgs e)
         {
             try
             {
                 if (e.mbSuccess)
                 {
-                    string sszSendMessageSucceeded = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Email.RegisterExtendedWarrantyTitle");
+                    string sszSendMessageSucceeded = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Email.RegisterExtendedWarrantyTitle");
                     SytemMessageData.Instance.Text(sszSendMessageSucceeded, SytemMessageData.Message.Information);
                     SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
                 }
                 else
                 {
-                    string sszSendMessageFailed = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
+                    string sszSendMessageFailed = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Error.RegisterExtendedWarrantyTitle");
                     SytemMessageData.Instance.Text(sszSendMessageFailed, SytemMessageData.Message.Error);
                     SytemMessageData.Instance.Divider(SytemMessageData.Message.Error);
                 }
@@ -290,13 +290,13 @@ namespace ValtaVan.UserAccountForm
             {
                 string sszMessage = string.Empty;
                 string sszSerialNumber = string.Empty;
-                int iSystem = WebServiceInterface.WebServiceInterface.Instance.GetSystemRecord(MRXSystem.SERIAL_NUMBER_SENDER, ref sszSerialNumber, ref sszMessage);
+                int iSystem = WebServiceInterface.WebServiceInterface.Instance.GetSystemRecord(CALVERENSystem.SERIAL_NUMBER_SENDER, ref sszSerialNumber, ref sszMessage);
                 string[] sszBCCMesageList =
                     {
                           _cUser_.UserName
                     };
 
-                MRXCommon.WebServiceInterface.MessageWorker.Send(_cUser_.RealName, sszSerialNumber, sszBCCMesageList, _sszSubject_, _sszBody_, new MRXCommon.Event.MessageEventHandler(error_Event));
+                CALVERENCommon.WebServiceInterface.MessageWorker.Send(_cUser_.RealName, sszSerialNumber, sszBCCMesageList, _sszSubject_, _sszBody_, new CALVERENCommon.Event.MessageEventHandler(error_Event));
             }
             catch (Exception _eException)
             {
@@ -315,7 +315,7 @@ namespace ValtaVan.UserAccountForm
 
                 cd670efe79dc59687956e209bc65956ee = new PleaseWaitForm.PleaseWaitForm();
 
-                string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.DownlaodingMessageListTitle");
+                string sszMessage = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.DownlaodingMessageListTitle");
                 this.cd670efe79dc59687956e209bc65956ee.SetText(sszMessage);
             }
             catch (Exception _eException)
@@ -458,7 +458,7 @@ namespace ValtaVan.UserAccountForm
 
                 c1f06aa86cdd2e6300940b2b64fe661a6 = new PleaseWaitForm.PleaseWaitForm();
 
-                string sszMessage = global::MRXCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.DownlaodingExtendedWarrantyListTitle");
+                string sszMessage = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.DownlaodingExtendedWarrantyListTitle");
                 this.c1f06aa86cdd2e6300940b2b64fe661a6.SetText(sszMessage);
             }
             catch (Exception _eException)

@@ -18,7 +18,7 @@ using CALVERENCommon.Utilities;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
 using LanmeTix.Event;
-using LanmeTix.ExtCheckedListBox;
+using ValtaVan.ExtCheckedListBox;
 
 namespace LanmeTix.FieldChooserForm
 {
@@ -36,7 +36,7 @@ namespace LanmeTix.FieldChooserForm
 		private Button buttonRestoreDefaults;
 		private ToolTip toolTip;
 		private ImageList imageList;
-		private LanmeTix.ExtCheckedListBox.ExtCheckedListBox extCheckedListBoxFields;
+		private ValtaVan.ExtCheckedListBox.ExtCheckedListBox extCheckedListBoxFields;
         private ToolStrip toolStrip;
         private ToolStripButton toolStripMoveTop;
         private ToolStripSeparator toolStripSeparator3;
@@ -230,7 +230,7 @@ namespace LanmeTix.FieldChooserForm
 		{
 			try
 			{
-				this.extCheckedListBoxFields.MoveSelectedItem(LanmeTix.ExtCheckedListBox.ExtCheckedListBox.Direction.TOP);
+				this.extCheckedListBoxFields.MoveSelectedItem(ValtaVan.ExtCheckedListBox.ExtCheckedListBox.Direction.TOP);
 			}
 			catch (Exception ex)
 			{
@@ -242,7 +242,7 @@ namespace LanmeTix.FieldChooserForm
 		{
 			try
 			{
-				this.extCheckedListBoxFields.MoveSelectedItem(LanmeTix.ExtCheckedListBox.ExtCheckedListBox.Direction.UP);
+				this.extCheckedListBoxFields.MoveSelectedItem(ValtaVan.ExtCheckedListBox.ExtCheckedListBox.Direction.UP);
 			}
 			catch (Exception ex)
 			{
@@ -254,7 +254,7 @@ namespace LanmeTix.FieldChooserForm
 		{
 			try
 			{
-				this.extCheckedListBoxFields.MoveSelectedItem(LanmeTix.ExtCheckedListBox.ExtCheckedListBox.Direction.DOWN);
+				this.extCheckedListBoxFields.MoveSelectedItem(ValtaVan.ExtCheckedListBox.ExtCheckedListBox.Direction.DOWN);
 			}
 			catch (Exception ex)
 			{
@@ -266,7 +266,7 @@ namespace LanmeTix.FieldChooserForm
 		{
 			try
 			{
-				this.extCheckedListBoxFields.MoveSelectedItem(LanmeTix.ExtCheckedListBox.ExtCheckedListBox.Direction.BOTTOM);
+				this.extCheckedListBoxFields.MoveSelectedItem(ValtaVan.ExtCheckedListBox.ExtCheckedListBox.Direction.BOTTOM);
 			}
 			catch (Exception ex)
 			{
@@ -415,7 +415,7 @@ namespace LanmeTix.FieldChooserForm
 			this.buttonRestoreDefaults = new System.Windows.Forms.Button();
 			this.imageList = new System.Windows.Forms.ImageList(this.components);
 			this.toolTip = new System.Windows.Forms.ToolTip(this.components);
-			this.extCheckedListBoxFields = new LanmeTix.ExtCheckedListBox.ExtCheckedListBox();
+			this.extCheckedListBoxFields = new ValtaVan.ExtCheckedListBox.ExtCheckedListBox();
 			this.toolStrip = new System.Windows.Forms.ToolStrip();
 			this.toolStripMoveTop = new System.Windows.Forms.ToolStripButton();
 			this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();

@@ -1,0 +1,11 @@
+namespace CALVERENCommon.Constants
+{
+    //==============================================================================
+    // Values the suite's programs share
+    //==============================================================================
+    public static class Constants
+    {
+        public const string szTrue = "True";
+        public const string szFalse = "False";
+    }
+}
