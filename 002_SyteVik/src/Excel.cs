@@ -67,8 +67,8 @@ namespace SyteVik
                                         XlTextQualifier.xlTextQualifierNone,	// TextQualifier
                                         false,								// ConsecutiveDelimiter
                                         Missing.Value,				            // Tab
-                                        bCommaCSV,							// Semicolon
-                                        bSemiColonCSV,							// Comma
+                                        bSemiColonCSV,							// Semicolon
+                                        bCommaCSV,							// Comma
                                         Missing.Value,								// Space
                                         Missing.Value,						// Other
                                         Missing.Value,						// OtherChar
@@ -123,7 +123,7 @@ namespace SyteVik
                 int iRow = 1; // Only 1 line csv
                 for (int iColumn = 1; iColumn <= oRange.Columns.Count; iColumn++)
                 {
-                    string szText = ((oRange.Cells[iRow, iColumn] as Range).Value2).ToString();
+                    string szText = Convert.ToString((oRange.Cells[iRow, iColumn] as Range).Value2); // blank header: "" matches no name
 
                     if (Array.IndexOf(szDate, szText) > -1)
                     {

@@ -9,7 +9,7 @@ namespace CALVERENCommon.CALVERENRegistry
     // Singleton over the suite's settings in HKEY_CURRENT_USER\Software\CALVEREN.
     // Every getter falls back to a working default when the value is not there.
     //==============================================================================
-    public class CALVERENRegistry
+    public partial class CALVERENRegistry
     {
         public const string szKeyPath = @"Software\CALVEREN";
 
