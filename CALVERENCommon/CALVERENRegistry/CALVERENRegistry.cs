@@ -138,6 +138,16 @@ namespace CALVERENCommon.CALVERENRegistry
         }
         #endregion
 
+        #region Device
+        //===========================================================================
+        // The port on 127.0.0.1 where the unit (or its stand-in) answers
+        //===========================================================================
+        public bool GetDevicePort(ref string szPort)
+        {
+            return GetValue("DevicePort", "5750", ref szPort);
+        }
+        #endregion
+
         #region Message pad colours
         public bool GetMessagePadInformationColourRed(ref string szValue) { return GetValue("MessagePadInformationColourRed", "0", ref szValue); }
         public bool GetMessagePadInformationColourGreen(ref string szValue) { return GetValue("MessagePadInformationColourGreen", "0", ref szValue); }

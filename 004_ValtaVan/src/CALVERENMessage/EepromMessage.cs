@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.Utilities;
-using LANGUAGE_MANAGER;
+using CALVERENCommon.LanguageData;
 using System.Windows.Forms;
 using CALVERENCommon.USBInterface;
 
@@ -49,7 +49,7 @@ namespace ValtaVan.CALVERENMessage
             }
             catch (Exception e)
             {
-                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write(LanguageManager.Instance.GetText("EXCPT_READEEPROM"), e);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write(LanguageData.Instance.GetTagFromName("EXCPT_READEEPROM"), e);
             }
 
             return nResult;
@@ -102,7 +102,7 @@ namespace ValtaVan.CALVERENMessage
             }
             catch (Exception e)
             {
-                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write(LanguageManager.Instance.GetText("EXCPT_READEEPROM"), e);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write(LanguageData.Instance.GetTagFromName("EXCPT_READEEPROM"), e);
             }
 
             return nResult;
@@ -134,7 +134,7 @@ namespace ValtaVan.CALVERENMessage
             }
             catch (Exception e)
             {
-                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write(LanguageManager.Instance.GetText("EXCPT_READEEPROM"), e);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write(LanguageData.Instance.GetTagFromName("EXCPT_READEEPROM"), e);
             }
 
             return nResult;
@@ -185,7 +185,7 @@ namespace ValtaVan.CALVERENMessage
             }
             catch (Exception e)
             {
-                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write(LanguageManager.Instance.GetText("EXCPT_READEEPROM"), e);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write(LanguageData.Instance.GetTagFromName("EXCPT_READEEPROM"), e);
             }
 
             return nResult;

@@ -3,9 +3,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.IO;
 using CALVERENCommon.USBInterface;
-using PCM_Manager;
 using CALVERENCommon.ExceptionLog;
-using DeviceDescription;
 using CALVERENCommon.CALVERENRegistry;
 namespace ValtaVan.CALVERENMessage
 {

@@ -37,7 +37,7 @@ namespace ValtaVan.ConnectionManager
             {  
                 CALVERENCommon.USBInterface.USBInterface.New();
                 int iAttached = CALVERENCommon.USBInterface.USBInterface.Initialise();
-                while (true)
+                while (!CheckForStopEvent())
                 {
                     //-------------------------------------------
                     // check for change in USB state

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CALVERENCommon.Parameters;
 using CALVERENCommon.CALVERENLoggingData;
 using CALVERENCommon.ExceptionLog;
 

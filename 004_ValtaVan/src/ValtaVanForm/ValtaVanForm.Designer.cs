@@ -23,6 +23,8 @@ namespace ValtaVan
             this.mMainTabControl = new System.Windows.Forms.TabControl();
             this.mSplitter = new System.Windows.Forms.Splitter();
             this.mMessagePad = new System.Windows.Forms.RichTextBox();
+            this.mStatusStrip = new System.Windows.Forms.StatusStrip();
+            this.mUSBStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.mMenuStrip.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -75,6 +77,18 @@ namespace ValtaVan
             this.mMessagePad.TabIndex = 2;
             this.mMessagePad.Text = "";
             // 
+            // mStatusStrip
+            // 
+            this.mStatusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mUSBStatusLabel});
+            this.mStatusStrip.Name = "mStatusStrip";
+            this.mStatusStrip.TabIndex = 3;
+            // 
+            // mUSBStatusLabel
+            // 
+            this.mUSBStatusLabel.Name = "mUSBStatusLabel";
+            this.mUSBStatusLabel.Text = "USB";
+            // 
             // ValtaVanForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -84,11 +98,13 @@ namespace ValtaVan
             this.Controls.Add(this.mSplitter);
             this.Controls.Add(this.mMessagePad);
             this.Controls.Add(this.mMenuStrip);
+            this.Controls.Add(this.mStatusStrip);
             this.MainMenuStrip = this.mMenuStrip;
             this.Name = "ValtaVanForm";
             this.Tag = "ValtaVanForm";
             this.Text = "ValtaVan";
             this.Load += new System.EventHandler(this.ValtaVanForm_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ValtaVanForm_FormClosing);
             this.mMenuStrip.ResumeLayout(false);
             this.mMenuStrip.PerformLayout();
             this.ResumeLayout(false);
@@ -103,5 +119,7 @@ namespace ValtaVan
         private System.Windows.Forms.TabControl mMainTabControl;
         private System.Windows.Forms.Splitter mSplitter;
         private System.Windows.Forms.RichTextBox mMessagePad;
+        private System.Windows.Forms.StatusStrip mStatusStrip;
+        private System.Windows.Forms.ToolStripStatusLabel mUSBStatusLabel;
     }
 }

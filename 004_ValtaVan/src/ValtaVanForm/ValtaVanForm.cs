@@ -1,7 +1,9 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
+using ValtaVan.ConnectionManager;
 using ValtaVan.Event;
 using ValtaVan.SystemMessageData;
 
@@ -13,6 +15,12 @@ namespace ValtaVan
     //==============================================================================
     public partial class ValtaVanForm : Form
     {
+        private const int ThreadStopTimeout = 5000;
+
+        private ManualResetEvent mUSBConnectionStopEvent = new ManualResetEvent(false);
+        private ManualResetEvent mUSBConnectionStoppedEvent = new ManualResetEvent(false);
+        private Thread mUSBConnectionThread;
+
         public ValtaVanForm()
         {
             InitializeComponent();
@@ -26,12 +34,85 @@ namespace ValtaVan
                 LanguageUpdate();
                 SytemMessageData.Instance.Text(LanguageData.Instance.GetTagFromName("ValtaVanStarted", "ValtaVan started"), SytemMessageData.Message.Information);
                 SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
+                UpdateUSBConnectionStatus();
+                StartConnectionThreads();
             }
             catch (Exception ex)
             {
                 ExceptionLog.Instance.Write("ValtaVanForm.ValtaVanForm_Load", ex);
             }
         }
+
+        private void ValtaVanForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            StopConnectionThreads();
+        }
+
+        #region Connection threads
+        //===========================================================================
+        // Start the threads that watch the unit and the internet
+        //===========================================================================
+        private void StartConnectionThreads()
+        {
+            USBConnectionThread usbConnection = new USBConnectionThread(mUSBConnectionStopEvent, mUSBConnectionStoppedEvent, this);
+            mUSBConnectionThread = new Thread(new ThreadStart(usbConnection.Run));
+            mUSBConnectionThread.Name = "USBConnectionThread";
+            mUSBConnectionThread.IsBackground = true;
+            mUSBConnectionThread.Start();
+        }
+
+        //===========================================================================
+        // Ask each thread to stop and wait for it; a thread waiting for this
+        // window to answer an Invoke is let go by the window's messages
+        //===========================================================================
+        private void StopConnectionThreads()
+        {
+            StopThread(mUSBConnectionThread, mUSBConnectionStopEvent);
+        }
+
+        private void StopThread(Thread thread, ManualResetEvent stopEvent)
+        {
+            try
+            {
+                stopEvent.Set();
+                DateTime deadline = DateTime.Now.AddMilliseconds(ThreadStopTimeout);
+                while (thread != null && thread.IsAlive && DateTime.Now < deadline)
+                {
+                    Application.DoEvents();
+                    thread.Join(50);
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.Instance.Write("ValtaVanForm.StopThread", ex);
+            }
+        }
+
+        //===========================================================================
+        // Show whether the unit is plugged in; USBConnectionThread calls it on
+        // every change
+        //===========================================================================
+        public void UpdateUSBConnectionStatus()
+        {
+            try
+            {
+                if (ConnectionStatusData.USBConnectionStatus == ConnectionStatus.Connected)
+                {
+                    mUSBStatusLabel.Text = LanguageData.Instance.GetTagFromName("USB_CONNECTED", "PCM connected");
+                    SytemMessageData.Instance.Text(mUSBStatusLabel.Text, SytemMessageData.Message.Information);
+                }
+                else
+                {
+                    mUSBStatusLabel.Text = LanguageData.Instance.GetTagFromName("USB_DISCONNECTED", "PCM not connected");
+                    ProductTypeInfo.Instance.InitConnectedState();
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.Instance.Write("ValtaVanForm.UpdateUSBConnectionStatus", ex);
+            }
+        }
+        #endregion
 
         private void LanguageUpdate()
         {
