@@ -6,7 +6,7 @@ namespace CALVERENCommon.CommonData
     //==============================================================================
     // A calendar date that converts to and from the suite's date formats
     //==============================================================================
-    public class Date
+    public partial class Date
     {
         public byte Day;
         public byte Month;

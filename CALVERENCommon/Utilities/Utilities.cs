@@ -8,7 +8,7 @@ namespace CALVERENCommon.Utilities
     //==============================================================================
     // Helpers shared by the suite's programs
     //==============================================================================
-    public static class Utilities
+    public static partial class Utilities
     {
         //===========================================================================
         // Open the help page of a form: <Data>help/<language>/<tag>.pdf

@@ -67,9 +67,9 @@ namespace ValtaVan.ConnectionManager
                             });
                         }
                     }
-                    Thread.Sleep(5000);
+                    _eventStop.WaitOne(5000);
 
-                } while (true);
+                } while (!CheckForStopEvent());
             }
             catch (Exception ex)
             {

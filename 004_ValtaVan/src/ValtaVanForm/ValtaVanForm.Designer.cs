@@ -25,6 +25,7 @@ namespace ValtaVan
             this.mMessagePad = new System.Windows.Forms.RichTextBox();
             this.mStatusStrip = new System.Windows.Forms.StatusStrip();
             this.mUSBStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.mInternetStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.mMenuStrip.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -80,7 +81,8 @@ namespace ValtaVan
             // mStatusStrip
             // 
             this.mStatusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.mUSBStatusLabel});
+            this.mUSBStatusLabel,
+            this.mInternetStatusLabel});
             this.mStatusStrip.Name = "mStatusStrip";
             this.mStatusStrip.TabIndex = 3;
             // 
@@ -88,6 +90,11 @@ namespace ValtaVan
             // 
             this.mUSBStatusLabel.Name = "mUSBStatusLabel";
             this.mUSBStatusLabel.Text = "USB";
+            // 
+            // mInternetStatusLabel
+            // 
+            this.mInternetStatusLabel.Name = "mInternetStatusLabel";
+            this.mInternetStatusLabel.Text = "Internet";
             // 
             // ValtaVanForm
             // 
@@ -121,5 +128,6 @@ namespace ValtaVan
         private System.Windows.Forms.RichTextBox mMessagePad;
         private System.Windows.Forms.StatusStrip mStatusStrip;
         private System.Windows.Forms.ToolStripStatusLabel mUSBStatusLabel;
+        private System.Windows.Forms.ToolStripStatusLabel mInternetStatusLabel;
     }
 }

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Windows.Forms;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
+using CALVERENCommon.WebServiceInterface;
 using ValtaVan.ConnectionManager;
 using ValtaVan.Event;
 using ValtaVan.SystemMessageData;
@@ -20,6 +21,9 @@ namespace ValtaVan
         private ManualResetEvent mUSBConnectionStopEvent = new ManualResetEvent(false);
         private ManualResetEvent mUSBConnectionStoppedEvent = new ManualResetEvent(false);
         private Thread mUSBConnectionThread;
+        private ManualResetEvent mInternetConnectionStopEvent = new ManualResetEvent(false);
+        private ManualResetEvent mInternetConnectionStoppedEvent = new ManualResetEvent(false);
+        private Thread mInternetConnectionThread;
 
         public ValtaVanForm()
         {
@@ -35,6 +39,7 @@ namespace ValtaVan
                 SytemMessageData.Instance.Text(LanguageData.Instance.GetTagFromName("ValtaVanStarted", "ValtaVan started"), SytemMessageData.Message.Information);
                 SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
                 UpdateUSBConnectionStatus();
+                UpdateInternetConnectionStatus();
                 StartConnectionThreads();
             }
             catch (Exception ex)
@@ -59,6 +64,12 @@ namespace ValtaVan
             mUSBConnectionThread.Name = "USBConnectionThread";
             mUSBConnectionThread.IsBackground = true;
             mUSBConnectionThread.Start();
+
+            InternetConnectionThread internetConnection = new InternetConnectionThread(mInternetConnectionStopEvent, mInternetConnectionStoppedEvent, this);
+            mInternetConnectionThread = new Thread(new ThreadStart(internetConnection.Run));
+            mInternetConnectionThread.Name = "InternetConnectionThread";
+            mInternetConnectionThread.IsBackground = true;
+            mInternetConnectionThread.Start();
         }
 
         //===========================================================================
@@ -67,7 +78,9 @@ namespace ValtaVan
         //===========================================================================
         private void StopConnectionThreads()
         {
+            mInternetConnectionStopEvent.Set();
             StopThread(mUSBConnectionThread, mUSBConnectionStopEvent);
+            StopThread(mInternetConnectionThread, mInternetConnectionStopEvent);
         }
 
         private void StopThread(Thread thread, ManualResetEvent stopEvent)
@@ -110,6 +123,31 @@ namespace ValtaVan
             catch (Exception ex)
             {
                 ExceptionLog.Instance.Write("ValtaVanForm.UpdateUSBConnectionStatus", ex);
+            }
+        }
+
+        //===========================================================================
+        // Show whether the web service answers and let the screens that ask
+        // WebServiceConnected know; InternetConnectionThread calls it on every change
+        //===========================================================================
+        public void UpdateInternetConnectionStatus()
+        {
+            try
+            {
+                if (ConnectionData.Instance.InternetConnection == ConnectionData.ChangeStatus.Connected)
+                {
+                    WebServiceInterface.WebServiceConnected = WebServiceInterface.WebServiceConnectedEnum.Connected;
+                    mInternetStatusLabel.Text = LanguageData.Instance.GetTagFromName("INTERNET_CONNECTED", "Online");
+                }
+                else
+                {
+                    WebServiceInterface.WebServiceConnected = WebServiceInterface.WebServiceConnectedEnum.NotConnected;
+                    mInternetStatusLabel.Text = LanguageData.Instance.GetTagFromName("INTERNET_DISCONNECTED", "Offline");
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.Instance.Write("ValtaVanForm.UpdateInternetConnectionStatus", ex);
             }
         }
         #endregion
