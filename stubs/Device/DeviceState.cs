@@ -34,7 +34,7 @@ namespace Device
         }
     }
 
-    public class DeviceState
+    public partial class DeviceState
     {
         #region Constants
         public const int EepromBytes = 4096;

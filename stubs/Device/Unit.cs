@@ -10,7 +10,7 @@ using System.IO;
 
 namespace Device
 {
-    public class Unit
+    public partial class Unit
     {
         #region Constants
         public const uint StatusOk = 0;
@@ -57,7 +57,15 @@ namespace Device
             Add(902, "EEPROM read", (c, r) => ReadEeprom(mState.Eeprom, c, r));
             Add(905, "magnetometer EEPROM read", (c, r) => ReadEeprom(mState.MagnetometerEeprom, c, r));
             Add(1001, "codec control", CodecControl);
+            AddLogCommands();
+            AddCalibrationCommands();
+            AddSurveyCommands();
         }
+
+        // Each kind of transfer adds its commands in a file of its own (Unit.<Kind>.cs)
+        partial void AddLogCommands();
+        partial void AddCalibrationCommands();
+        partial void AddSurveyCommands();
 
         private void Add(uint u32Id, string szName, ReplyHandler handler)
         {
