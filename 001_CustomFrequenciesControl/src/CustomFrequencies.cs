@@ -68,7 +68,7 @@ namespace CustomFrequenciesControl {
             //pouze v pásmu 1-5 nastavujeme indexy
             for (int i = 1; i < 6; i++) EnableCD(i, false);
 
-            this.toolTip1.SetToolTip(checkBox1, "Zapnutí VN používaného v druhém frekvenčním pásmu. Zadej požadovanou frekvenci.");
+            this.toolTip1.SetToolTip(checkBox1, "Zapnutí VN používaného v prvním frekvenčním pásmu. Zadej požadovanou frekvenci.");
             this.toolTip1.SetToolTip(checkBox2, "Zapnutí VN používaného v druhém frekvenčním pásmu. Zadej požadovanou frekvenci.");
             this.toolTip1.SetToolTip(checkBox3, "Zapnutí VN používaného v třetím frekvenčním pásmu. Zadej požadovanou frekvenci.");
             this.toolTip1.SetToolTip(checkBox4, "Zapnutí VN používaného ve čtvrtém frekvenčním pásmu. Zadej požadovanou frekvenci.");
@@ -488,22 +488,27 @@ namespace CustomFrequenciesControl {
         private void checkBoxCheckAll_CheckedChanged(object sender, EventArgs e)
         {
             UpdateCD(1); 
+            if (FrequencyDataChanged != null) FrequencyDataChanged(this, e);
         }
         private void checkBoxCheckAllCD4_CheckedChanged(object sender, EventArgs e)
         {
             UpdateCD(5);
+            if (FrequencyDataChanged != null) FrequencyDataChanged(this, e);
         }
         private void checkBoxCheckAllCD1_CheckedChanged(object sender, EventArgs e)
         {
             UpdateCD(2);
+            if (FrequencyDataChanged != null) FrequencyDataChanged(this, e);
         }
         private void checkBoxCheckAllCD2_CheckedChanged(object sender, EventArgs e)
         {
             UpdateCD(3);
+            if (FrequencyDataChanged != null) FrequencyDataChanged(this, e);
         }
         private void checkBoxCheckAllCD3_CheckedChanged(object sender, EventArgs e)
         {
             UpdateCD(4);
+            if (FrequencyDataChanged != null) FrequencyDataChanged(this, e);
         }
 
     }

@@ -307,7 +307,7 @@ namespace LanguageForm
 				}
 
 				// Update the window title
-				this.Text = "TranslatorMaintenanceTitle" + CALVERENCommon.LanguageData.LanguageData.Instance.CurrentLanguage;
+				this.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName( "TranslatorMaintenanceTitle", "Translator maintenance - " ) + CALVERENCommon.LanguageData.LanguageData.Instance.CurrentLanguage;
 
 				// Rebuilds the combos from the lists LanguageData holds after the load and
 				// restores the chosen selections.
@@ -593,8 +593,8 @@ namespace LanguageForm
 			{			
 				// The answer only decides whether to save; the close is never cancelled, and
 				// answering No leaves grid edits unsaved.
-				if( MessageBox.Show( "SaveChangesOnExit",
-					"TranslatorMaintenance", MessageBoxButtons.YesNo ) == DialogResult.Yes )
+				if( MessageBox.Show( CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName( "SaveChangesOnExit", "Save the changes?" ),
+					CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName( "TranslatorMaintenance", "Translator maintenance" ), MessageBoxButtons.YesNo ) == DialogResult.Yes )
 				{					
 					SaveMenuOnClick( sender, ea );
 				}			
@@ -617,7 +617,7 @@ namespace LanguageForm
 				// sender is a drop-down item built in PopulateFilterList, and
 				// ToolStripItem.ToString returns its Text, the language name; the choice is
 				// written to XML immediately rather than at Save.
-				this.Text = "TranslatorMaintenanceTitle" + sender.ToString();
+				this.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName( "TranslatorMaintenanceTitle", "Translator maintenance - " ) + sender.ToString();
 				CALVERENCommon.LanguageData.LanguageData.Instance.CurrentLanguage = sender.ToString();
 				CALVERENCommon.LanguageData.LanguageData.Instance.WriteXML();
 			}
@@ -1062,7 +1062,7 @@ namespace LanguageForm
 						// F3 key shows the form description
 						//
 						DialogResult result = MessageBox.Show( this.Tag.ToString(),
-							"FormDescription",
+							CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName( "FormDescription", "Form description" ),
 							MessageBoxButtons.OK,
 							MessageBoxIcon.Information);
 

@@ -6,7 +6,8 @@ namespace CALVERENCommon.CALVERENLoggingData
     //==============================================================================
     // One logging marker of the unit: the day a log was started. On the unit it
     // is 8 words: a marker word, year, month, day, first log sector, number of
-    // records, flags and a spare word.
+    // records, flags and a spare word. The day's records follow one per sector
+    // from SectorStart to SectorEnd.
     //==============================================================================
     public class MRXLoggingControlData
     {
@@ -14,7 +15,8 @@ namespace CALVERENCommon.CALVERENLoggingData
 
         public uint MarkerWord;
         public Date DateRTC = new Date(1, 1, 1);
-        public uint FirstSector;
+        public uint SectorStart;
+        public uint SectorEnd;
         public uint Records;
         public uint Flags;
 
@@ -36,8 +38,9 @@ namespace CALVERENCommon.CALVERENLoggingData
             uint uYear = BitConverter.ToUInt32(data, iOffset + 4);
             uint uMonth = BitConverter.ToUInt32(data, iOffset + 8);
             uint uDay = BitConverter.ToUInt32(data, iOffset + 12);
-            markers.FirstSector = BitConverter.ToUInt32(data, iOffset + 16);
+            markers.SectorStart = BitConverter.ToUInt32(data, iOffset + 16);
             markers.Records = BitConverter.ToUInt32(data, iOffset + 20);
+            markers.SectorEnd = markers.SectorStart + markers.Records - 1;
             markers.Flags = BitConverter.ToUInt32(data, iOffset + 24);
             if (uYear >= 1 && uYear <= 9999 && uMonth >= 1 && uMonth <= 12 && uDay >= 1 && uDay <= DateTime.DaysInMonth((int)uYear, (int)uMonth))
             {

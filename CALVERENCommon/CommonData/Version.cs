@@ -7,7 +7,7 @@ namespace CALVERENCommon.CommonData
     // The contents of a *.version file: one "Name=Value" line for each of
     // Product, Major, Minor, Date (yyyy-MM-dd) and Description
     //==============================================================================
-    public class Version
+    public partial class Version
     {
         public string Product = string.Empty;
         public int Major;

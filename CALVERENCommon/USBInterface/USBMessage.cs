@@ -7,6 +7,13 @@ namespace CALVERENCommon.USBInterface
     //==============================================================================
     public static class USBMessage
     {
+        public enum MRXStatusCode
+        {
+            StatusOK = 0,
+            StatusChecksumError = 1,
+            StatusCancelled = 2
+        }
+
         public const uint BatteryTestCommand = 202;
         public const uint BatteryMinimumMillivolts = 3600;
 

@@ -1,6 +1,6 @@
 // Stand-in for the USB locator/PCM unit, answering its command protocol over TCP on 127.0.0.1:
 // what the unit keeps (EEPROM, magnetometer EEPROM, flash, encrypted sectors, CFI, real-time
-// clock, battery, codec and the log markers of its eMMC), in one plain text state file of
+// clock, battery, codec and the log markers and log records of its eMMC), in one plain text state file of
 // key=value lines. The file is made with a fresh unit's contents on first start and written
 // back after every command that changed something; a person may edit it while the stand-in is
 // stopped.
@@ -45,6 +45,7 @@ namespace Device
         public const uint FirmwareMarkerAddress = 0x3000;
         public const uint EcertSector = 3;
         public const int SectorWords = 48;
+        public const int PacketWords = 128;
         public const int NumberOfModes = 4;
         private const int EepromRowBytes = 64;
         #endregion
@@ -55,6 +56,10 @@ namespace Device
         public byte[] CFI = new byte[8];
         public Dictionary<uint, uint[]> Sectors = new Dictionary<uint, uint[]>();
         public List<LogMarker> Markers = new List<LogMarker>();
+        // the log records of the eMMC by sector, one record (128 words) a sector
+        public Dictionary<uint, uint[]> LogSectors = new Dictionary<uint, uint[]>();
+        // a log sector the unit sends damaged (a word changed after the block's sum is taken); 0 = none
+        public uint BadLogSector = 0;
         public long RtcOffset = 0;
         public bool RtcRunning = true;
         public uint BatteryMillivolts = 4200;
@@ -242,12 +247,61 @@ namespace Device
             }
             Sectors[EcertSector] = EncryptEcert(record, random);
 
-            // two log markers on different days at 0x3A0000, none at 0x610000
+            // two log markers on different days at 0x3A0000, none at 0x610000; the days' records
+            // (3 and 4) one a sector from the marker's first sector
             DateTime first = DateTime.Now.Date.AddDays(-20);
             DateTime second = DateTime.Now.Date.AddDays(-3);
-            Markers.Add(new LogMarker { Address = 0x3A0000, Year = (uint)first.Year, Month = (uint)first.Month, Day = (uint)first.Day, FirstSector = 0x700000 });
-            Markers.Add(new LogMarker { Address = 0x3A0000, Year = (uint)second.Year, Month = (uint)second.Month, Day = (uint)second.Day, FirstSector = 0x700400 });
+            Markers.Add(new LogMarker { Address = 0x3A0000, Year = (uint)first.Year, Month = (uint)first.Month, Day = (uint)first.Day, FirstSector = 0x700000, Records = 3 });
+            Markers.Add(new LogMarker { Address = 0x3A0000, Year = (uint)second.Year, Month = (uint)second.Month, Day = (uint)second.Day, FirstSector = 0x700400, Records = 4 });
+            foreach (LogMarker day in Markers)
+            {
+                for (uint i = 0; i < day.Records; i++)
+                {
+                    LogSectors[day.FirstSector + i] = LogRecord(new DateTime((int)day.Year, (int)day.Month, (int)day.Day, 9, 0, 0).AddSeconds(37 * i), (int)i);
+                }
+            }
             mbChanged = true;
+        }
+
+        //===========================================================================
+        // A log record as the unit logs it (a sector of 128 words, see
+        // CALVERENCommon.CALVERENLoggingData.UnitLoggingReadData): the readings of a
+        // walk along a line, the n-th record of its day at the given UTC time
+        //===========================================================================
+        public static uint[] LogRecord(DateTime time, int n)
+        {
+            uint[] words = new uint[PacketWords];
+            Func<float, uint> f = v => BitConverter.ToUInt32(BitConverter.GetBytes(v), 0);
+            uint[] head =
+            {
+                2, (uint)time.Year, (uint)time.Month, (uint)time.Day, (uint)time.Hour, (uint)time.Minute, (uint)time.Second,
+                n == 0 ? 1u : 0u, 0,
+                // locator: mode, accessory, packed settings (compass, antenna, arrows, accessory,
+                // sonde/line, battery, volume, overload, protocol), fault-find arrow, phase, signal
+                1, 0, (uint)(45 * n % 360) | ((uint)n % 8 << 9) | (1u << 12) | (3u << 18) | (2u << 20) | (1u << 24), 0x01, f(12.5f), f(0.4f),
+                // temperature, frequency, log ID, signal, depth, current, CD phase
+                (uint)(21 + n), 33000, BitConverter.ToUInt32(Encoding.ASCII.GetBytes("LG" + n % 10 + "A"), 0), f(0.5f + 0.05f * n), f(1.2f + 0.1f * n), f(0.05f + 0.01f * n), f(10f),
+                // warnings, strike alert, gain, DOP, audio, GPS mode, CD reset, keys, menu, bluetooth,
+                // side-step, language, depth units, power, compass
+                0, 0, n == 0 ? 255u : (uint)(40 + n), 1, 3, 1, 0, 1u << n, 0, 1, 0, 0, 0, 1, 1
+            };
+            head.CopyTo(words, 0);
+            byte[] gps = new byte[16];
+            BitConverter.GetBytes(51.5 + 0.0001 * n).CopyTo(gps, 0);
+            BitConverter.GetBytes(-0.12 - 0.0001 * n).CopyTo(gps, 8);
+            Buffer.BlockCopy(gps, 0, words, 37 * 4, 16);
+            uint[] tail = { 1, 8, f(1.1f), f(35.2f), f(n == 0 ? -1f : 12.5f), f(0.2f), f(45f) };
+            tail.CopyTo(words, 41);
+            // the last two bytes: the 16-bit sum of the bytes before them
+            byte[] bytes = new byte[PacketWords * 4];
+            Buffer.BlockCopy(words, 0, bytes, 0, bytes.Length);
+            uint u32Sum = 0;
+            for (int i = 0; i < bytes.Length - 2; i++)
+            {
+                u32Sum += bytes[i];
+            }
+            words[PacketWords - 1] |= (u32Sum & 0xFFFF) << 16;
+            return words;
         }
 
         //===========================================================================
@@ -329,6 +383,9 @@ namespace Device
                         Markers.Add(new LogMarker { Address = u32Index, Year = uint.Parse(fields[0]), Month = uint.Parse(fields[1]), Day = uint.Parse(fields[2]),
                             FirstSector = uint.Parse(fields[3], NumberStyles.HexNumber), Records = uint.Parse(fields[4]), Flags = uint.Parse(fields[5]) });
                         break;
+                    case "log": LogSectors[u32Index] = WordsFromHex(szValue); break;
+                    case "bad_log_sector": BadLogSector = uint.Parse(szValue, NumberStyles.HexNumber); break;
+                    case "cal_csv": case "marker_cal": case "mag_cal": case "ram": LoadCalibration(szName, u32Index, szValue); break;
                 }
             }
             mStoppedTime = DateTime.Now.AddSeconds(RtcOffset);
@@ -374,6 +431,19 @@ namespace Device
             {
                 text.AppendLine(string.Format("marker.{0:X}={1} {2} {3} {4:X} {5} {6}", marker.Address, marker.Year, marker.Month, marker.Day, marker.FirstSector, marker.Records, marker.Flags));
             }
+            text.AppendLine("# log records by eMMC sector, 128 words of 8 hex digits; bad_log_sector (hex, 0 = none) is sent damaged");
+            keys = new List<uint>(LogSectors.Keys);
+            keys.Sort();
+            foreach (uint u32Sector in keys)
+            {
+                StringBuilder words = new StringBuilder();
+                foreach (uint u32Word in LogSectors[u32Sector])
+                {
+                    words.Append(u32Word.ToString("X8"));
+                }
+                text.AppendLine(string.Format("log.{0:X}={1}", u32Sector, words));
+            }
+            text.AppendLine("bad_log_sector=" + BadLogSector.ToString("X"));
             text.AppendLine("# flash pages of 256 16-bit words by word address, 4 hex digits a word; pages not listed are erased");
             keys = new List<uint>(mFlash.Keys);
             keys.Sort();
@@ -392,6 +462,7 @@ namespace Device
                 }
                 text.AppendLine(szPage);
             }
+            SaveCalibration(text);
             File.WriteAllText(mszFile, text.ToString());
             mbChanged = false;
         }

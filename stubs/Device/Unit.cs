@@ -42,7 +42,7 @@ namespace Device
             Add(201, "read RTC", ReadRTC);
             Add(202, "battery", Battery);
             Add(301, "eMMC initialise", (c, r) => StatusOk);
-            Add(304, "read log markers", ReadLogMarkers);
+            Add(304, "read eMMC", ReadEmmc);
             Add(305, "eMMC erase", EraseEmmc);
             Add(306, "eMMC erase poll", (c, r) => StatusOk);
             Add(404, "flash erase", EraseFlash);
@@ -209,9 +209,12 @@ namespace Device
         #endregion
 
         #region eMMC
-        // 304, raw: [3] address, [4] sectors; streams the markers kept at that address, 32 bytes
-        // each, then in the last sector the sum of the words before it
-        private string ReadLogMarkers(uint[] command, Stream stream)
+        // 304, raw: [3] address (sector), [4] sectors; streams sectors-1 sectors of the eMMC, then
+        // one whose first word is the sum of the words before it. At a marker address they hold
+        // the markers kept there, 32 bytes each; elsewhere the log records kept by sector (zeros
+        // where there is none). The state's bad log sector goes out with a word changed after
+        // the sum is taken.
+        private string ReadEmmc(uint[] command, Stream stream)
         {
             uint u32Address = command[3];
             uint u32Sectors = command[4];
@@ -230,18 +233,47 @@ namespace Device
                     nIndex += 8;
                 }
             }
+            int nRecords = 0;
+            for (uint i = 0; nIndex == 0 && i + 1 < u32Sectors; i++)
+            {
+                uint[] record;
+                if (mState.LogSectors.TryGetValue(u32Address + i, out record))
+                {
+                    record.CopyTo(words, i * PacketBytes / 4);
+                    nRecords++;
+                }
+            }
             words[nMarkerWords] = Sum(words, 0, nMarkerWords);
+            string szDamaged = string.Empty;
+            if (mState.BadLogSector != 0 && mState.BadLogSector >= u32Address && mState.BadLogSector - u32Address + 1 < u32Sectors)
+            {
+                words[(mState.BadLogSector - u32Address) * PacketBytes / 4 + 15] ^= 0x10;
+                szDamaged = string.Format(", sector 0x{0:X} damaged", mState.BadLogSector);
+            }
             Send(stream, words);
-            return string.Format("{0} markers at 0x{1:X}, {2} bytes", nIndex / 8, u32Address, words.Length * 4);
+            if (nIndex > 0)
+            {
+                return string.Format("{0} markers at 0x{1:X}, {2} bytes", nIndex / 8, u32Address, words.Length * 4);
+            }
+            return string.Format("{0} log records from 0x{1:X}, {2} bytes{3}", nRecords, u32Address, words.Length * 4, szDamaged);
         }
 
-        // 305: [3] start sector, [4] count; erases at once (the markers kept in those sectors)
+        // 305: [3] start sector, [4] count; erases at once (the markers and log records kept in
+        // those sectors)
         private uint EraseEmmc(uint[] command, uint[] reply)
         {
             ulong u64End = (ulong)command[3] + command[4];
             if (mState.Markers.RemoveAll(m => m.Address >= command[3] && m.Address < u64End) > 0)
             {
                 mState.mbChanged = true;
+            }
+            foreach (uint u32Sector in new List<uint>(mState.LogSectors.Keys))
+            {
+                if (u32Sector >= command[3] && u32Sector < u64End)
+                {
+                    mState.LogSectors.Remove(u32Sector);
+                    mState.mbChanged = true;
+                }
             }
             return StatusOk;
         }

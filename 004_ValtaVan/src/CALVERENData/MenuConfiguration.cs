@@ -127,10 +127,10 @@ namespace ValtaVan.CALVERENData
                 int n = 0;
                 foreach (MenuOption o in mlMenuOption)
                 {
-                    if (String.Compare(o.Page, CALVERENCommon.Constants.MainMenuPage) != 0 &&
-                        String.Compare(o.Page, CALVERENCommon.Constants.TrackingMenuPage) != 0 &&
-                        String.Compare(o.Page, CALVERENCommon.Constants.OscillatorMenuPage) != 0 &&
-                        String.Compare(o.Page, CALVERENCommon.Constants.OtherMenuPage) != 0)
+                    if (String.Compare(o.Page, CALVERENCommon.Constants.Constants.MainMenuPage) != 0 &&
+                        String.Compare(o.Page, CALVERENCommon.Constants.Constants.TrackingMenuPage) != 0 &&
+                        String.Compare(o.Page, CALVERENCommon.Constants.Constants.OscillatorMenuPage) != 0 &&
+                        String.Compare(o.Page, CALVERENCommon.Constants.Constants.OtherMenuPage) != 0)
                     {
                         continue;
                     }

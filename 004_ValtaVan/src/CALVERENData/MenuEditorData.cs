@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using ValtaVan.MenuForm;
-using ValtaVan.Classes.Hardware.Debug;
 using ValtaVan.Classes.Hardware.Locator;
 using ValtaVan.CALVERENThread;
 using CALVERENCommon.ExceptionLog;
@@ -19,6 +18,8 @@ namespace ValtaVan.CALVERENData
     public class MenuEditorData
     {
         public static MenuForm.MenuForm mForm;
+        // The word in a model's product name that marks a pipe and cable locator
+        public static string Pipe_CableKeyword = "PCM";
         static MenuEditorData instance = null;
         static MenuEditorData instanceWs = null;
 
@@ -127,7 +128,7 @@ namespace ValtaVan.CALVERENData
                     uint value = 0;
                     for (int index = 0; index < LocatorSetting.Instance.CustomFrequencies.Count; index++)
                     {
-                        value = mForm.customFrequenciesControl.IsEnabled(index + 1) ? (uint)0x01 : (uint)0x00;
+                        value = LocatorSetting.Instance.CustomFrequencies[index].enabled ? (uint)0x01 : (uint)0x00;
                         LocatorSetting.Instance.ModeEnabledFlags.Add(value);
                     }
                 }

@@ -8,7 +8,7 @@ using CALVERENCommon.USBInterface;
 
 namespace ValtaVan.CALVERENMessage
 {
-    public class EepromMessage
+    public partial class EepromMessage
     {
         public const UInt32 EE_ADR_ENABLEMENT = 0x0580;
         public const UInt32 EE_ADR_AERIAL_EN = 0x0080;

@@ -126,11 +126,11 @@ namespace ValtaVan.CALVERENMessage
                 string thresholdType = string.Empty;
                 //Get the LS depth probe threshold values for the emergency response system from the database.
                 int queryResult = WebServiceInterface.Instance.GetSystemRecord("ls_threshold_standard", ref thresholdValue, ref thresholdType);
-                selfTestLowThreshold = Convert.ToSingle(thresholdValue, System.Globalization.CultureInfo.InvariantCulture);
+                if (queryResult != -1) selfTestLowThreshold = Convert.ToSingle(thresholdValue, System.Globalization.CultureInfo.InvariantCulture);
                 queryResult = WebServiceInterface.Instance.GetSystemRecord("ls_threshold_marginal", ref thresholdValue, ref thresholdType);
-                selfTestMediumThreshold = Convert.ToSingle(thresholdValue, System.Globalization.CultureInfo.InvariantCulture);
+                if (queryResult != -1) selfTestMediumThreshold = Convert.ToSingle(thresholdValue, System.Globalization.CultureInfo.InvariantCulture);
                 queryResult = WebServiceInterface.Instance.GetSystemRecord("ls_threshold_premium", ref thresholdValue, ref thresholdType);
-                selfTestHighThreshold = Convert.ToSingle(thresholdValue, System.Globalization.CultureInfo.InvariantCulture);               
+                if (queryResult != -1) selfTestHighThreshold = Convert.ToSingle(thresholdValue, System.Globalization.CultureInfo.InvariantCulture);               
 
                 System.Threading.Thread.Sleep(1000);
 

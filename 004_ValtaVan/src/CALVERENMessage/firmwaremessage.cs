@@ -43,32 +43,32 @@ namespace ValtaVan.CALVERENMessage
 
                 //2. writes tsk file 2 to memory
                 szFileName = string.Format(@"{0}/{1}/{1}_PCMTSK2_240.bin", szCalverenRegistryDataFolder, szProductType);
-                nReturn = WriteFile(szFileName, 196608, ref u32AppCRC, ref u32AppNo16BitWords, true, true);
+                if (0 == nReturn) nReturn = WriteFile(szFileName, 196608, ref u32AppCRC, ref u32AppNo16BitWords, true, true);
 
                 //3. do JVM
                 szFileName = string.Format(@"{0}/{1}/{1}_I2MCLASSES_240.bin", szCalverenRegistryDataFolder, szProductType);
                 uint u32Jvm24CRC = 0;
                 uint u32Jvm24NoOf16BitWords = 0;
-                nReturn = WriteFile(szFileName, 720896, ref u32Jvm24CRC, ref u32Jvm24NoOf16BitWords, true, true);
+                if (0 == nReturn) nReturn = WriteFile(szFileName, 720896, ref u32Jvm24CRC, ref u32Jvm24NoOf16BitWords, true, true);
 
                 //4. Now Write the task 2 & task list files
                 uint u32Tsk2CRC = 0;
                 uint u32Tsk2No16BitWords = 0;
                 szFileName = string.Format(@"{0}/{1}/{1}_PCMTSK2_240.bin", szCalverenRegistryDataFolder, szProductType);
-                nReturn = WriteFile(szFileName, 196608, ref u32Tsk2CRC, ref u32Tsk2No16BitWords, true, true);
+                if (0 == nReturn) nReturn = WriteFile(szFileName, 196608, ref u32Tsk2CRC, ref u32Tsk2No16BitWords, true, true);
 
 
                 //5. Now write the taskList file
                 uint u32TaskListCRC = 0;
                 uint u32TaskListNo16BitWords = 0;
                 szFileName = string.Format(@"{0}/{1}/{1}_PCM_TASK_LIST.data", szCalverenRegistryDataFolder, szProductType);
-                nReturn = WriteFile(szFileName, 557056, ref u32TaskListCRC, ref u32TaskListNo16BitWords, true, true);
+                if (0 == nReturn) nReturn = WriteFile(szFileName, 557056, ref u32TaskListCRC, ref u32TaskListNo16BitWords, true, true);
 
                 //6. Now write the I18N.bin file, this contains the names of the languages available in the PCM
                 string szLanguageFile = string.Format(@"{0}/{1}/{1}_I18N_240.bin", szCalverenRegistryDataFolder, szProductType);
                 uint u32LanguageCRC = 0;
                 uint u32LanguageNo16BitWords = 0;
-                nReturn = WriteFile(szLanguageFile, 983040, ref u32LanguageCRC, ref u32LanguageNo16BitWords, false, false);
+                if (0 == nReturn) nReturn = WriteFile(szLanguageFile, 983040, ref u32LanguageCRC, ref u32LanguageNo16BitWords, false, false);
 
                 uint u32MarkerCRC = 0;
                 uint u32MarkerNo16BitWords = 0;
@@ -656,6 +656,7 @@ namespace ValtaVan.CALVERENMessage
                         else
                         {
                             Console.WriteLine("Error in retaining CS and Wrds from PCM");
+                            nReturn = -5;
                         }
 
                     }

@@ -3,7 +3,7 @@ namespace ValtaVan.CALVERENThread
     using CALVERENCommon;
     using CALVERENCommon.ExceptionLog;
     using CALVERENCommon.LanguageData;
-    using CALVERENCommon.Peeker;
+    using ValtaVan.Classes.Hardware.Locator;
     using CALVERENCommon.USBInterface;
     using CALVERENCommon.WebServiceInterface;
     using ValtaVan.MenuForm;
@@ -24,6 +24,8 @@ namespace ValtaVan.CALVERENThread
         private const uint CUSTOM_FREQUENCIES_INDEX = 0x900;
         private const uint CUSTOM_FREQUENCIES_COUNT = 5;
         private const uint CUSTOM_FREQUENCIES_COUNT_INDEX = 2328;
+        private const uint MARKERS_INDEX = 0x600;
+        private const uint SECOND_MARKERS_INDEX = 0x610;
         private const byte MODE_COUNT_PDC = 7;
         private const byte MODE_COUNT_PDA = 6;
         private ManualResetEvent m_stopping;
@@ -49,7 +51,7 @@ namespace ValtaVan.CALVERENThread
                 MenuEditorData.Instance.Status = true;
                 int res;
                 res = 0;
-                if(USBInterface.USBConnected != USBInterface.USBConnectedEnum.NotConnected)
+                if(USBInterface.GetConnected())
                 {
                     text = LanguageData.Instance.GetTagFromName("MenuEditorForm", "STRING_27");
                     SytemMessageData.Instance.Text(text, SytemMessageData.Message.Information);
@@ -110,7 +112,7 @@ namespace ValtaVan.CALVERENThread
             {
 
                 List<MenuConfiguration> list = MenuEditorData.Instance.MenuConfiguration;
-                MenuConfiguration mc = list.Find(delegate(MenuConfiguration m) { return m.ID == MenuEditorData.Instance.ProductType; });
+                MenuConfiguration mc = list.Find(delegate(MenuConfiguration m) { return m.ID == ValtaVan.ConnectionManager.ProductTypeInfo.Instance.UnitHeader.ProductType; });
 
                 if (MenuEditorData.Instance.MenuConfigurationValue.RDMDisplay == mc.RDMDisplay)
                 {
@@ -119,7 +121,7 @@ namespace ValtaVan.CALVERENThread
 
                         bool writeGlobal = false;
 
-                        if (MenuEditorData.Instance.AnyModeEnabled == false)
+                        if (LocatorSetting.Instance.AnyModeEnabled == false)
                         {
                             string text = LanguageData.Instance.GetTagFromName("MenuEditorForm", "STRING_25");
                             SytemMessageData.Instance.Text(text, SytemMessageData.Message.Error);
@@ -129,7 +131,7 @@ namespace ValtaVan.CALVERENThread
                             writeGlobal = true;
                         }
 
-                        if (MenuEditorData.Instance.MarkerEnabledData.AnyMarkerEnabled == false
+                        if (LocatorSetting.Instance.MarkerEnabledData.AnyMarkerEnabled == false
                             && (WebServiceInterface.WebServiceConnected == WebServiceInterface.WebServiceConnectedEnum.NotConnected))
                         {
                             if (writeGlobal == false)
@@ -145,27 +147,29 @@ namespace ValtaVan.CALVERENThread
 
                         if (writeGlobal == false)
                         {
-                            if (mc.Product.StartsWith("Tracker"))
+                            if (mc.Product.StartsWith("Tracker") && WebServiceInterface.WebServiceConnected == WebServiceInterface.WebServiceConnectedEnum.Connected)
                             {
-                                int setToZero = MenuEditorData.Instance.MarkerEnabledData.ModeEnabledFlags.Count;
-                                MenuEditorData.Instance.MarkerEnabledData.ModeEnabledFlags.RemoveRange(setToZero - 5, 5);
+                                int setToZero = LocatorSetting.Instance.ModeEnabledFlags.Count;
+                                LocatorSetting.Instance.ModeEnabledFlags.RemoveRange(setToZero - LocatorSetting.Instance.CustomFrequencies.Count, LocatorSetting.Instance.CustomFrequencies.Count);
                             }
 
-                            WriteModes01(MenuEditorData.Instance.MarkerEnabledData.ModeEnabledFlags);
-                            WriteAntenna01(MenuEditorData.Instance.MarkerEnabledData.AntennaEnabledFlags);
+                            WriteModes01(LocatorSetting.Instance.ModeEnabledFlags);
+                            WriteAntenna01(LocatorSetting.Instance.AntennaEnabledFlags);
+                            WriteMarkers01(LocatorSetting.Instance.MarkerEnabledData);
+                            WriteSecondMarkers01(LocatorSetting.Instance.MarkerEnabledEnabledData);
 
-                                WriteRadio01(MenuEditorData.Instance.MarkerEnabledData.GlobalModeData);
-                                MenuEditorData.Instance.MarkerEnabledData.MenuAndLogData.GpsMode = MenuEditorData.Instance.MarkerEnabledData.GlobalModeData.GpsMode;
+                                WriteRadio01(LocatorSetting.Instance.GlobalModeData);
+                                LocatorSetting.Instance.MenuAndLogData.GpsMode = LocatorSetting.Instance.GlobalModeData.GpsMode;
                                 if (mc.Product.StartsWith("LGT") || mc.Product.StartsWith("Tracker") || mc.Product.StartsWith("Navigator"))
                                 {
-                                    MenuEditorData.Instance.MarkerEnabledData.MenuAndLogData.CompassState = MenuEditorData.Instance.MarkerEnabledData.GlobalModeData.Compass;
-                                    MenuEditorData.Instance.MarkerEnabledData.MenuAndLogData.ArrowType = MenuEditorData.Instance.MarkerEnabledData.GlobalModeData.PeakPlusArrowType;
-                                    WriteMenuAndLogSettings01Pdc(MenuEditorData.Instance.MarkerEnabledData.MenuAndLogData);
+                                    LocatorSetting.Instance.MenuAndLogData.CompassState = LocatorSetting.Instance.GlobalModeData.Compass;
+                                    LocatorSetting.Instance.MenuAndLogData.ArrowType = LocatorSetting.Instance.GlobalModeData.PeakPlusArrowType;
+                                    WriteMenuAndLogSettings01Pdc(LocatorSetting.Instance.MenuAndLogData);
                                 }
                                 else
                                 {
-                                    WriteCompass01(MenuEditorData.Instance.MarkerEnabledData.GlobalModeData.Compass);
-                                    WriteMenuAndLogSettings01Pda(MenuEditorData.Instance.MarkerEnabledData.MenuAndLogData);
+                                    WriteMenuAndLogSettings01Pda(LocatorSetting.Instance.MenuAndLogData);
+                                    WriteCompass01(LocatorSetting.Instance.GlobalModeData.Compass);
                                 }
                                 SaveCustomFrequenciesConfiguration();
                             
@@ -225,6 +229,8 @@ namespace ValtaVan.CALVERENThread
                 num += primary.NonPotable;
                 list.Add(primary.PFRPower);
                 num += primary.PFRPower;
+                list.Add(num);
+                EepromMessage.Write(MARKERS_INDEX, list);
             }
             catch (Exception exception)
             {
@@ -256,6 +262,8 @@ namespace ValtaVan.CALVERENThread
                 num += secondary.NonPotable;
                 list.Add(secondary.PFRPower);
                 num += secondary.PFRPower;
+                list.Add(num);
+                EepromMessage.Write(SECOND_MARKERS_INDEX, list);
             }
             catch (Exception exception)
             {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Management;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using CALVERENCommon.Args;
 using CALVERENCommon.CommonData;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
@@ -13,7 +12,6 @@ using CALVERENCommon.CALVERENLoggingData;
 using CALVERENCommon.CALVERENRegistry;
 using CALVERENCommon.USBInterface;
 using CALVERENCommon.WebServiceInterface;
-using ValtaVan.CalibrationController;
 using ValtaVan.CALVERENData;
 using ValtaVan.CALVERENMessage;
 using ValtaVan.CALVERENThread;
@@ -267,7 +265,7 @@ namespace ValtaVan.ConnectionManager
 					List<uint> temp2 = new List<uint>();
 					this.ReadCustomFrequency2304(ref temp2);
 					ProductTypeInfo.Instance.ConfigureSettings.CustomFrequencies.Clear();
-					int index1 = 0;
+					int index1 = modes;
 					foreach (uint preferredFrequency in temp2)
 					{
 						CustomFrequency cf = new CustomFrequency();
@@ -675,6 +673,25 @@ namespace ValtaVan.ConnectionManager
 			{
 				uint combined_data = 0;
 				uint calculated_data = 0;
+				uint[] values = new uint[9];
+
+				// addr=0x0610 Marker flags (Power, Water, PDEPower, Sanitary, Telephone, Gas, CATV, NonPotable, PFRPower) followed by Checksum
+				for (uint index = 0; index < values.Length; index++)
+				{
+					EepromMessage.Read(0x0610 + index, ref values[index], false);
+					calculated_data += values[index];
+				}
+				EepromMessage.Read(0x0610 + (uint)values.Length, ref combined_data, false);
+				Markers.Power = values[0];
+				Markers.Water = values[1];
+				Markers.PDEPower = values[2];
+				Markers.Sanitary = values[3];
+				Markers.Telephone = values[4];
+				Markers.Gas = values[5];
+				Markers.Catv = values[6];
+				Markers.NonPotable = values[7];
+				Markers.PFRPower = values[8];
+				calculated_data &= 0xFF;
 
 				// Carry local copy over
 				if (combined_data != calculated_data)

@@ -42,14 +42,32 @@ namespace ValtaVan.ConnectionManager
         private static readonly object padlock = new object();
 
         public ProductType.eProductType ProductType;
-        public UnitHeader UnitHeader;
         public TimeDate RTC;
         public EcertData CertData;
         public FirmwareVersion Version;
         public FirmwareVersion LatestVersion;
-        public List<MRXLoggingControlData> LoggingMarker;
-        public List<MRXLoggingControlData> LoggingMarkerAdd;
         public LocatorSettingData ConfigureSettings;
+
+        //===========================================================================
+        // The unit and its logging markers are the ones the data files work on
+        //===========================================================================
+        public UnitHeader UnitHeader
+        {
+            get { return CALVERENCommon.CALVERENData.CALVERENData.Instance.UnitData; }
+            set { CALVERENCommon.CALVERENData.CALVERENData.Instance.UnitData = value; }
+        }
+
+        public List<MRXLoggingControlData> LoggingMarker
+        {
+            get { return CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingControlData; }
+            set { CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingControlData = value; }
+        }
+
+        public List<MRXLoggingControlData> LoggingMarkerAdd
+        {
+            get { return CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingControlDataPcm; }
+            set { CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingControlDataPcm = value; }
+        }
 
         private ProductTypeInfo()
         {

@@ -171,7 +171,9 @@ namespace ValtaVan.EcertDisclaimerForm
         {
           try
           {
-            // Save operator information
+            // Save operator information, unless cancelled
+            if ( DialogResult == DialogResult.Cancel )
+              return;
             string operatorName = this.OperatorNameTextBox.Text;
             bool bRet1 = CALVERENRegistry.Instance.SetOperatorName( operatorName );
 

@@ -130,6 +130,9 @@ namespace ValtaVan.CALVERENThread
                 iResult = objCalibrationMessage.ReadMagnetometerCalibrationPassFail(ref uiMagCalibPassFail);
 
                 ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.MarkerCalibrationData = objMarkerCalibList;
+                ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.MagnetometerFrequency = fMagFreq;
+                ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.MagnetometerCalibration = fMagCalib;
+                ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.MagnetometerCalibrationPassFail = uiMagCalibPassFail;
 
                 // Obtain the user name and address from the web service using the current user name and password.
                 // To get information of the client to put on certificate.
@@ -173,11 +176,11 @@ namespace ValtaVan.CALVERENThread
 
                 sCustomerAddress = User.Company;
 
-                if (!string.IsNullOrEmpty(User.AddressLine1)) sCustomerAddress += ":" + User.AddressLine1;
-                if (!string.IsNullOrEmpty(User.AddressLine2)) sCustomerAddress += ":" + User.AddressLine2;
-                if (!string.IsNullOrEmpty(User.County))       sCustomerAddress += ":" + User.County;
-                if (!string.IsNullOrEmpty(User.Country))      sCustomerAddress += ":" + User.Country;
-                if (!string.IsNullOrEmpty(User.PostCode))     sCustomerAddress += ":" + User.PostCode;           
+                if (!string.IsNullOrEmpty(User.AddressLine1)) sCustomerAddress += ", " + User.AddressLine1;
+                if (!string.IsNullOrEmpty(User.AddressLine2)) sCustomerAddress += ", " + User.AddressLine2;
+                if (!string.IsNullOrEmpty(User.County))       sCustomerAddress += ", " + User.County;
+                if (!string.IsNullOrEmpty(User.Country))      sCustomerAddress += ", " + User.Country;
+                if (!string.IsNullOrEmpty(User.PostCode))     sCustomerAddress += ", " + User.PostCode;           
 
                 ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.CustomerAddress = sCustomerAddress;
 
@@ -195,7 +198,7 @@ namespace ValtaVan.CALVERENThread
                 // Convert the 2 dates into the correct format for printing: 
                 // _______________________________________________________________________________________
                 Date Dispatch = new Date(dtDispatch);
-                ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.IssueDate = Dispatch.ConvertDateToString(DateFormat.DDMMMYYYY);
+                ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.IssueDate = Dispatch.ConvertDateToString(DateFormat.YearMonthDay);
 
                 Date Recalibration = new Date(dtRecalibration);
                 ValtaVan.CALVERENData.CalibrationData.Instance.UnitCalibrationData.ExpiryDate = Recalibration.ConvertDateToString(DateFormat.DDMMMYYYY);
@@ -204,6 +207,7 @@ namespace ValtaVan.CALVERENThread
             catch (Exception Ex)
             {
                 ExceptionLog.Instance.Write("ValtaVan.CalibrationThread.Run", Ex);
+                ValtaVan.CALVERENData.CalibrationData.Instance.Status = false;
             }
 
             finally

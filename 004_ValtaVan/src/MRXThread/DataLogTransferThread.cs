@@ -2,7 +2,6 @@ using System;
 using CALVERENCommon.CommonData;
 using System.Threading;
 using CALVERENCommon.ExceptionLog;
-using ValtaVan.LanguageText;
 using ValtaVan.DataLogForm;
 using ValtaVan.CALVERENData;
 using CALVERENCommon.LanguageData;
@@ -51,7 +50,7 @@ namespace ValtaVan.CALVERENThread
                 CALVERENData.LoggingData.Instance.DataLog.MRXUnitLoggingDataList.Clear();
                 CALVERENData.LoggingData.Instance.Status = true;
                 i = 0;
-                if (CALVERENData.CALVERENData.Instance.OldUnitCode == CALVERENData.CALVERENData.OldUnitCodeList.Version1)
+                if (CALVERENCommon.CALVERENData.CALVERENData.Instance.OldUnitCode == CALVERENCommon.CALVERENData.CALVERENData.OldUnitCodeList.Version1)
                 {
                     String txt_03 = LanguageData.Instance.GetTagFromName("Error_Old_Unit_Code_Text0_DataLog", "This is a Version 1.0 MRX.You need Manager 1.0 Rev 111");
                     String txt_04 = LanguageData.Instance.GetTagFromName("Error_Old_Unit_Code_Text1_DataLog", "to transfer a datalog.");
@@ -94,11 +93,11 @@ namespace ValtaVan.CALVERENThread
                     String folder = string.Empty;
 
                     CALVERENRegistry.Instance.GetDataFolder(ref folder);
-                    CALVERENCommon.CALVERENData.CALVERENData.Instance.LogFileCheck(CALVERENData.CALVERENData.Instance.UnitData.SerialNumber, (mDataLogFormPcm != null) ? true : false);
+                    CALVERENCommon.CALVERENData.CALVERENData.Instance.LogFileCheck(CALVERENCommon.CALVERENData.CALVERENData.Instance.UnitData.SerialNumber, (mDataLogFormPcm != null) ? true : false);
 
                     bool isPCM = (mDataLogFormPcm != null) ? true : false;
-                    String file = CALVERENLoggingData.FileName(CALVERENData.CALVERENData.Instance.UnitData.SerialNumber, isPCM);
-                    String fileIndex = MRXLoggingIndexData.FileName(CALVERENData.CALVERENData.Instance.UnitData.SerialNumber, isPCM);
+                    String file = CALVERENLoggingData.FileName(CALVERENCommon.CALVERENData.CALVERENData.Instance.UnitData.SerialNumber, isPCM);
+                    String fileIndex = CALVERENLoggingIndexData.FileName(CALVERENCommon.CALVERENData.CALVERENData.Instance.UnitData.SerialNumber, isPCM);
 
                     bool status = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadLoggingFile(file);
                     bool result = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadLoggingIndexFile(fileIndex);
@@ -110,6 +109,10 @@ namespace ValtaVan.CALVERENThread
                     }
                     CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingData.Write(file);
                     CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingIndexData.Write(fileIndex);
+                }
+                else
+                {
+                    CALVERENData.LoggingData.Instance.Status = false;
                 }
             }
             catch (Exception e)
@@ -153,30 +156,42 @@ namespace ValtaVan.CALVERENThread
                 format = CALVERENRegistry.Instance.GetDateFormat();
                 /* Determine number of missing dailog files and total number of sect3 to be read for all missing datalog files */
 
-                if ( CALVERENData.CALVERENData.Instance.LoggingControlData.Count == 0)
+                if ( CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingControlData.Count == 0)
                 {
-                    if (CALVERENData.CALVERENData.Instance.LoggingControlDataPcm.Count == 0)
+                    if (CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingControlDataPcm.Count == 0)
                         return Status;
                 }
 
                 CALVERENData.LoggingData.Instance.DataLog.MRXUnitLoggingDataList.Clear();
 
-                foreach (CALVERENCommon.CALVERENLoggingData.MRXLoggingControlData localMRXLoggingControlData in ((mDataLogFormPcm != null) ? CALVERENData.CALVERENData.Instance.LoggingControlDataPcm : CALVERENData.CALVERENData.Instance.LoggingControlData))
+                foreach (CALVERENCommon.CALVERENLoggingData.MRXLoggingControlData localMRXLoggingControlData in ((mDataLogFormPcm != null) ? CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingControlDataPcm : CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingControlData))
                 {
+                    if (DataLogFinished())
+                    {
+                        Status = (int)USBMessage.MRXStatusCode.StatusCancelled;
+                        break;
+                    }
                     if (localMRXLoggingControlData.IsValid() == false)
                     {
                         string mMessageText = LanguageData.Instance.GetTagFromName("Message_Data_Index", "Invalid Data Index ") + " ::: " + localMRXLoggingControlData.DateRTC.ConvertDateToString(format);
                         SytemMessageData.Instance.Text(mMessageText, SytemMessageData.Message.Information);
                         continue;
                     }
-                    if (CALVERENData.LoggingData.Instance.DataLog.TransferMode == CALVERENData.LoggingData.TransferModes.DragAndDrop)
+                    if (CALVERENData.LoggingData.Instance.DataLog.TransferMode == CALVERENData.TransferMode.Selected)
                     {
                         if (CALVERENData.LoggingData.Instance.DataLog.MRXDragAndDropList.Exists(delegate(String tagname) { return String.Compare(tagname, localMRXLoggingControlData.DateRTC.ConvertDateToString(format)) == 0; }) == false)
                             continue;
                     }
                     System.Console.WriteLine("DataLog  -------- DataLog : Date :: " + localMRXLoggingControlData.DateRTC.Day.ToString() + "-" + localMRXLoggingControlData.DateRTC.Month.ToString() + "-" + localMRXLoggingControlData.DateRTC.Year.ToString());
 
-                    Status = MRXTransferDataLog(localMRXLoggingControlData.DateRTC, (uint)localMRXLoggingControlData.SectorStart, (uint)(localMRXLoggingControlData.SectorEnd - localMRXLoggingControlData.SectorStart + 1 + 1));
+                    SytemMessageData.Instance.Text(LanguageData.Instance.GetTagFromName("Datalog_Transfer_Day", "Transferring the data log of ") + localMRXLoggingControlData.DateRTC.ConvertDateToString(format), SytemMessageData.Message.Information);
+
+                    int dayStatus = MRXTransferDataLog(localMRXLoggingControlData.DateRTC, (uint)localMRXLoggingControlData.SectorStart, (uint)(localMRXLoggingControlData.SectorEnd - localMRXLoggingControlData.SectorStart + 1 + 1));
+                    if (dayStatus != (int)USBMessage.MRXStatusCode.StatusOK)
+                    {
+                        Status = dayStatus;
+                        SytemMessageData.Instance.Text(LanguageData.Instance.GetTagFromName("Datalog_Transfer_Day_Error", "The data log of this day did not transfer: ") + localMRXLoggingControlData.DateRTC.ConvertDateToString(format), SytemMessageData.Message.Error);
+                    }
                 }
             }
             catch (Exception e)
@@ -278,7 +293,7 @@ DateTime startTime;
                     if (String.Compare(modifiedModeText, bool.TrueString, true) == 0)
                         modifiedMode = true;
 
-                    for (int index3 = 0; (uint)index3 < (checksumIndex * 4); index3 += (int)UnitLoggingReadData.Length)
+                    for (int index3 = 0; (Status == (int)USBMessage.MRXStatusCode.StatusOK) && ((uint)index3 < (checksumIndex * 4)); index3 += (int)UnitLoggingReadData.Length)
                     {
                         UnitLoggingReadData logRecord = new UnitLoggingReadData();
 

@@ -7,15 +7,14 @@ using ValtaVan.MenuForm;
 using CALVERENCommon.CALVERENData;
 using CALVERENCommon.LanguageData;
 using CALVERENCommon.ExceptionLog;
-using ValtaVan.ProductSelectionForm;
 using CALVERENCommon.WebServiceInterface;
 using CALVERENCommon.CALVERENConfigData;
-using ValtaVan.Utilities;
-using CALVERENCommon.MRXWebServerClass;
+using CALVERENCommon.CALVERENWebServerClass;
 using System.Threading;
 
 namespace ValtaVan.CALVERENThread
 {
+    using CALVERENData = CALVERENCommon.CALVERENData.CALVERENData;
     public class MRXConfigLoadThread
     {
         private ManualResetEvent mEventStop = null;

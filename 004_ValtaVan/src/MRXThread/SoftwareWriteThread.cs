@@ -68,6 +68,7 @@ namespace ValtaVan.CALVERENThread
 
                 FirmwareMessage ins = new FirmwareMessage();
                 returnCode = ins.WriteFirmware(DataManager.Instance.SoftwareFile, FileTypes.FileTypeFirmware);
+                SoftwareData.Instance.Status = returnCode == 0;
                 returnCode = CheckVersion(FileTypes.FileTypeFirmware);
                 text = LanguageData.Instance.GetTagFromName("MRXMan", "WRSoft_SeqCompString");
                 SytemMessageData.Instance.Text(text, SytemMessageData.Message.Information);
@@ -97,7 +98,7 @@ namespace ValtaVan.CALVERENThread
             {
                 FirmwareMessage ins = new FirmwareMessage();
                 FirmwareVersion ver = new FirmwareVersion();
-                int readCode = ins.ReadFirmwareVersion(ref ver);
+                returnCode = ins.ReadFirmwareVersion(ref ver);
                 DataManager.Instance.MRXDevice.OverallVersion = ver.OverallVersion;
                 DataManager.Instance.MRXDevice.PRD1_PCM_App_Version = ver.PRD1_PCM_App_Version;
                 DataManager.Instance.MRXDevice.USB1Version = ver.USB1Version;

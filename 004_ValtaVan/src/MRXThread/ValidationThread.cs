@@ -5,8 +5,6 @@ using System.Text;
 using System.Threading;
 
 using MRXUSB = CALVERENCommon.USBInterface;
-using MRXComms = CALVERENCommon.CommonInterface;
-using CALVERENSystem = CALVERENCommon.CALVERENSystem;
 using CALVERENData = ValtaVan.CALVERENData;
 using CALVERENRegistry = CALVERENCommon.CALVERENRegistry;
 using MRXWebService = CALVERENCommon.WebServiceInterface;
@@ -221,7 +219,7 @@ namespace ValtaVan.CALVERENThread
 
                 CALVERENMessage.ValidationMessage valMsg = new CALVERENMessage.ValidationMessage();
                 CALVERENData.CalibrationData.Instance.UnitValidationData.FlashCalibrationData.SerialNumber = CALVERENData.CalibrationData.Instance.FlashData.SerialNumber;
-                CALVERENData.CalibrationData.Instance.UnitValidationData.IssueDate = DateTime.Now.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                CALVERENData.CalibrationData.Instance.UnitValidationData.IssueDate = DateTime.Now.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
                 var valData = new CALVERENCommon.CALVERENCalibrationData.ValidationFrequencyData();
 
                 errCode = valMsg.Send(CALVERENMessage.ValidationMessage.Frequency.High, ref valData);
@@ -319,6 +317,7 @@ namespace ValtaVan.CALVERENThread
             catch (Exception exception)
             {
                 ExceptionLog.ExceptionLog.Instance.Write("An exception was thrown in validation thread", exception);
+                CALVERENData.CalibrationData.Instance.Status = false;
             }
             finally
             {

@@ -11,6 +11,7 @@ using ValtaVan.CALVERENData;
 using ValtaVan.SystemMessageData;
 using CALVERENCommon.CALVERENData;
 using CALVERENCommon.ExceptionLog;
+using ControlChars = Microsoft.VisualBasic.ControlChars;
 
 namespace ValtaVan.MenuEditorForm
 {
@@ -818,7 +819,7 @@ namespace ValtaVan.MenuEditorForm
                         // We are ready to commit our changes to file.
                         CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.Write();
                         // Log the message.
-                        string stringSystemMessageUpdate = stringEditorEnabled + ControlChars.Tab + nameOfMenuItem + ControlChars.Tab + stringEditorDeletedSettingMessage;
+                        string stringSystemMessageUpdate = stringEditorEnabled + ControlChars.Tab + nameOfMenuItem + ControlChars.Tab + stringEditorAddedSettingMessage;
                         SytemMessageData.Instance.Text(stringSystemMessageUpdate, SytemMessageData.Message.Information);
                         SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
                         // We need to close this form.
@@ -865,7 +866,7 @@ namespace ValtaVan.MenuEditorForm
                         // We are ready to commit our changes to file.
                         CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.Write();
                         // Log the message.
-                        string stringSystemMessageRename = stringEditorEnabled + ControlChars.Tab + stringOldName + ControlChars.Tab + stringEditorSelectedByMessage + ControlChars.Tab + stringNewName;
+                        string stringSystemMessageRename = stringEditorEnabled + ControlChars.Tab + stringOldName + ControlChars.Tab + stringEditorRenamedSettingMessage + ControlChars.Tab + stringNewName;
                         SytemMessageData.Instance.Text(stringSystemMessageRename, SytemMessageData.Message.Information);
                         SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
                         // Update the list view item to show the new name.
@@ -879,7 +880,7 @@ namespace ValtaVan.MenuEditorForm
                         // We are ready to commit our changes to file.
                         CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.Write();
                         // Log the message.
-                        string stringSystemMessageDelete = stringEditorEnabled + ControlChars.Tab + nameOfMenuItem + ControlChars.Tab + stringEditorRenamedSettingMessage;
+                        string stringSystemMessageDelete = stringEditorEnabled + ControlChars.Tab + nameOfMenuItem + ControlChars.Tab + stringEditorDeletedSettingMessage;
                         SytemMessageData.Instance.Text(stringSystemMessageDelete, SytemMessageData.Message.Information);
                         SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
                         // Remove the deleted item from the list view.
@@ -932,7 +933,7 @@ namespace ValtaVan.MenuEditorForm
                 ourCustomFrequency.sonde_line = currentCustomFrequency.sonde_line;
                 if (ourCustomFrequency.sonde_line == false)
                 {
-                    ourCustomFrequency.frequency = currentCustomFrequency.frequency;
+                    ourCustomFrequency.frequency = currentCustomFrequency.frequency | (currentCustomFrequency.cd_enabled ? 0x20000000U : 0U);
                 }
                 else
                 {

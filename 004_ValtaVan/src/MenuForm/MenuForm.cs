@@ -125,7 +125,8 @@ namespace ValtaVan.MenuForm
                 //get the configuration file from the web service
                 if (String.Compare(upgradeCfg, bool.TrueString, true) == 0)
                 {
-                    ReadConfigFromWebservice();
+                    // after the load: the thread's Invoke must find the page made
+                    BeginInvoke(new MethodInvoker(ReadConfigFromWebservice));
                 }
                 else
                 {
@@ -154,9 +155,7 @@ namespace ValtaVan.MenuForm
                     {
                         modelInputOld = MenuEditorSelectModelComboBox.SelectedItem.ToString();
                     }
-                    MenuEditorSelectModelComboBox.SelectedItem = ValtaVan.CALVERENData.MenuEditorData.Instance.MenuSettingValue.RDMDisplay;
-                    MenuEditorSelectModelComboBox.SelectedItem = 0;
-                    MenuEditorSelectModelComboBox.SelectedItem = 1;
+                    MenuEditorSelectModelComboBox.Text = ValtaVan.CALVERENData.MenuEditorData.Instance.MenuSettingValue.RDMDisplay;
                     if (String.Compare(modelInputOld, ValtaVan.CALVERENData.MenuEditorData.Instance.MenuSettingValue.RDMDisplay, false) == 0)
                     {
                         MenuEditorSelectModelComboBox_SelectedIndexChanged(this, new EventArgs());
@@ -514,7 +513,7 @@ namespace ValtaVan.MenuForm
                 {
                     MenuOption menuOption = (MenuOption)radioButton.Tag;
 
-                    int index = CALVERENCommon.Utilities.Utilities.FindTokenIndex(radioButton.Text, menuOption.DefaultOptionsText);
+                    int index = CALVERENCommon.Utilities.Utilities.FindTokenIndex(radioButton.Text, LanguageData.LanguageData.Instance.GetTagFromName(menuOption.OptionsLanguageTag, menuOption.DefaultOptionsText));
                     MenuEditorData.Instance.MenuConfigurationValue.SetOptionValue(menuOption.ID, index);
                 }
             }
@@ -710,11 +709,12 @@ namespace ValtaVan.MenuForm
                     bool setFrequency = customFrequenciesControl.SetFrequency(customFreqIndex, customFrequency.frequency);
                     if ((customFrequency.frequency & 0xC0000000) == 0)
                     {
-                        customFrequenciesControl.SetLineOrSonde(customFreqIndex, CustomFrequenciesControl.CustomFrequencies.LineOrSonde.Line);
+                        customFrequenciesControl.SetLineOrSonde(customFreqIndex, CustomFrequenciesControl.CustomFrequencies.LineOrSonde.line);
+                        customFrequenciesControl.EnableCD(customFreqIndex, (customFrequency.frequency & 0x20000000) != 0);
                     }
                     else
                     {
-                        customFrequenciesControl.SetLineOrSonde(customFreqIndex, CustomFrequenciesControl.CustomFrequencies.LineOrSonde.Sonde);
+                        customFrequenciesControl.SetLineOrSonde(customFreqIndex, CustomFrequenciesControl.CustomFrequencies.LineOrSonde.sonde);
                     }
                     customFreqIndex++;
                 }
@@ -1048,17 +1048,17 @@ namespace ValtaVan.MenuForm
                                     CreateCombobox(mo, yAdd, value);
                                     yAdd += Y_ADDITION_WIDGET;
                                 }
-                                else if (String.Compare(mo.Widget, "Checkbox", true) == 0)
+                                else if (String.Compare(mo.Widget, "RadioButton", true) == 0)
                                 {
                                     CreateRadioButton(mo, yAdd, value);
                                     yAdd += Y_ADDITION_WIDGET;
                                 }
-                                else if (string.Compare(mo.Widget, "RadioButton", true) == 0)
+                                else if (string.Compare(mo.Widget, "Checkbox", true) == 0)
                                 {
                                     CreateCheckbox(mo, yAdd, value);
                                     yAdd += Y_ADDITION_WIDGET;
                                 }
-                                else if (string.Compare(mo.Widget, "RadioButton3", true) == 0)
+                                else if (string.Compare(mo.Widget, "Checkbox2", true) == 0)
                                 {
                                     CreateCheckbox2(mo, yAdd, value, available);
                                     yAdd += Y_ADDITION_WIDGET;
@@ -1068,7 +1068,7 @@ namespace ValtaVan.MenuForm
                                     CreateCustomFrequenciesControl(mo, yAdd, value);
                                     yAdd += Y_ADDTIONAL_CUSTOMFR_WIDGET;
                                 }
-                                else if (string.Compare(mo.Widget, "Checkbox2", true) == 0)
+                                else if (string.Compare(mo.Widget, "RadioButton3", true) == 0)
                                 {
                                     CreateRadioButton3(mo, yAdd, value, true);
                                     yAdd += Y_ADDITION_WIDGET;
@@ -1127,17 +1127,17 @@ namespace ValtaVan.MenuForm
                                 CreateCombobox(mo, yAdd, value);
                                 yAdd += Y_ADDITION_WIDGET;
                             }
-                            else if (String.Compare(mo.Widget, "Checkbox", true) == 0)
+                            else if (String.Compare(mo.Widget, "RadioButton", true) == 0)
                             {
                                 CreateRadioButton(mo, yAdd, value);
                                 yAdd += Y_ADDITION_WIDGET;
                             }
-                            else if (string.Compare(mo.Widget, "RadioButton", true) == 0)
+                            else if (string.Compare(mo.Widget, "Checkbox", true) == 0)
                             {
                                 CreateCheckbox(mo, yAdd, value);
                                 yAdd += Y_ADDITION_WIDGET;
                             }
-                            else if (string.Compare(mo.Widget, "RadioButton3", true) == 0)
+                            else if (string.Compare(mo.Widget, "Checkbox2", true) == 0)
                             {
                                 CreateCheckbox2(mo, yAdd, value, available);
                                 yAdd += Y_ADDITION_WIDGET;
@@ -1147,7 +1147,7 @@ namespace ValtaVan.MenuForm
                                 CreateCustomFrequenciesControl(mo, yAdd, value);
                                 yAdd += Y_ADDTIONAL_CUSTOMFR_WIDGET;
                             }
-                            else if (string.Compare(mo.Widget, "Checkbox2", true) == 0)
+                            else if (string.Compare(mo.Widget, "RadioButton3", true) == 0)
                             {
                                 CreateRadioButton3(mo, yAdd, value, menuConfiguration.Product.Contains(MenuEditorData.Pipe_CableKeyword));
                                 yAdd += Y_ADDITION_WIDGET;
@@ -1573,12 +1573,12 @@ namespace ValtaVan.MenuForm
                     customFrequenciesControl.Enable(custom_freq_num, cf.enabled);
                     if ((cf.frequency & 0xC0000000) == 0)
                     {
-                        customFrequenciesControl.SetLineOrSonde(custom_freq_num, CustomFrequenciesControl.CustomFrequencies.LineOrSonde.Line);
+                        customFrequenciesControl.SetLineOrSonde(custom_freq_num, CustomFrequenciesControl.CustomFrequencies.LineOrSonde.line);
                         customFrequenciesControl.EnableCD(custom_freq_num, cf.cd_enabled);
                     }
                     else
                     {
-                        customFrequenciesControl.SetLineOrSonde(custom_freq_num, CustomFrequenciesControl.CustomFrequencies.LineOrSonde.Sonde);
+                        customFrequenciesControl.SetLineOrSonde(custom_freq_num, CustomFrequenciesControl.CustomFrequencies.LineOrSonde.sonde);
                     }
                 }
                 else
@@ -1601,6 +1601,7 @@ namespace ValtaVan.MenuForm
             {
                 cf.enabled = customFrequenciesControl.IsEnabled(cf_index);
                 cf.sonde_line = customFrequenciesControl.IsSonde(cf_index);
+                cf.cd_enabled = customFrequenciesControl.IsCheckedCD(cf_index);
                 if (cf.sonde_line == true)
                 {
                     cf.frequency = customFrequenciesControl.GetFrequency(cf_index) | 0xC0000000;

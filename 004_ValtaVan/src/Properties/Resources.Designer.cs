@@ -38,5 +38,55 @@ namespace ValtaVan.Properties
         {
             get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("RENTADEX_LOGO_R_Horizontal_RGB"); }
         }
+
+        internal static global::System.Drawing.Bitmap WriteSetup3
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("WriteSetup3"); }
+        }
+
+        internal static global::System.Drawing.Bitmap Settings
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Settings"); }
+        }
+
+        internal static global::System.Drawing.Bitmap New
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("New"); }
+        }
+
+        internal static global::System.Drawing.Bitmap Open
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Open"); }
+        }
+
+        internal static global::System.Drawing.Bitmap Rename
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Rename"); }
+        }
+
+        internal static global::System.Drawing.Bitmap Delete
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Delete"); }
+        }
+
+        internal static global::System.Drawing.Bitmap Exit
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Exit"); }
+        }
+
+        internal static global::System.Drawing.Bitmap Close
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Close"); }
+        }
+
+        internal static global::System.Drawing.Bitmap QuikView
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("QuikView"); }
+        }
+
+        internal static global::System.Drawing.Bitmap WriteSoftware
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("WriteSoftware"); }
+        }
     }
 }

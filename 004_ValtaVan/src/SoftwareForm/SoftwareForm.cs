@@ -345,6 +345,7 @@ namespace ValtaVan.SoftwareForm
                 SoftwareUpgradeVersionValueLabel.Text = SWString;
 
                 //Only save enabled if a software upgrade is available
+                tsbtnWriteSoftware.Enabled = false;
                 if (DeviceCommunication.Instance.NewSoftware.OverallVersion > DeviceCommunication.Instance.ExistingSoftware.OverallVersion)
                 {
                     //Enable the write button

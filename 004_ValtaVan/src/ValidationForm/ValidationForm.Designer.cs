@@ -182,6 +182,7 @@ namespace ValtaVan.ValidationForm
             this.CalibrationListView.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
+            this.CalibrationListView.ContextMenuStrip = this.CalibrationContextMenuStrip;
             this.CalibrationListView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.ItemNameColumnHeader,
             this.ValueColumnHeader,

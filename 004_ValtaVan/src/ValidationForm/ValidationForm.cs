@@ -241,7 +241,7 @@ namespace ValtaVan.ValidationForm
                 mUser = user;
                 mEcertCount = Convert.ToUInt32(mUser.EcertCount);
                 CalibrationRunEcertToolStripButton.Enabled = mEcertCount > 0 &&
-                                                             MainForm.CommsMenu.ConnectionStatus == MainForm.ConnectionStatusEnum.Connected;
+                                                             ValtaVanForm.CommsMenu.ConnectionStatus == ConnectionManager.ConnectionStatus.Connected;
                 CalibrationRecordToolStripLabel.Text = mEcertCount.ToString();
             }
             catch (Exception ex)
@@ -268,7 +268,7 @@ namespace ValtaVan.ValidationForm
                 WebServiceInterface.WebServiceConnected = WebServiceConnected;
 
                 CalibrationRunEcertToolStripButton.Enabled = mEcertCount > 0 &&
-                                                             MainForm.CommsMenu.ConnectionStatus == MainForm.ConnectionStatusEnum.Connected;
+                                                             ValtaVanForm.CommsMenu.ConnectionStatus == ConnectionManager.ConnectionStatus.Connected;
 
                 CalibrationRecordToolStripLabel.Text = mEcertCount.ToString();
                 mFilterText = string.Empty;
@@ -276,9 +276,9 @@ namespace ValtaVan.ValidationForm
                 FilterClearToolStripButton.Visible = false;
                 LoadData();
 
-                if (MainForm.CommsMenu.ConnectionStatus == MainForm.ConnectionStatusEnum.Connected)
+                if (ValtaVanForm.CommsMenu.ConnectionStatus == ConnectionManager.ConnectionStatus.Connected)
                 {
-                    String selectedItem = MainForm.CommsMenu.CALVERENType.SerialNumber;
+                    String selectedItem = ValtaVanForm.CommsMenu.CALVERENType.SerialNumber;
 
                     if (CalibrationSerialNumberToolStripComboBox.Items.Contains(selectedItem))
                     {
@@ -507,7 +507,7 @@ namespace ValtaVan.ValidationForm
                     foreach (UnitCalibrationData calibration in unitCalibrationData)
                     {
                         string strDate = CALVERENCommon.CommonData.Date.ConvertStringDateFormat(
-                            calibration.IssueDate, DateFormat.YEAR_MONTH_DAY, dateFormat);
+                            calibration.IssueDate, DateFormat.YearMonthDay, dateFormat);
                         ListViewItem listViewItem = CalibrationListView.Items.Add(strDate);
 
                         listViewItem.ForeColor = System.Drawing.Color.Black;
@@ -536,7 +536,7 @@ namespace ValtaVan.ValidationForm
                     var uvd = validation;
 
                     string strDate = CALVERENCommon.CommonData.Date.ConvertStringDateFormat(
-                       uvd.IssueDate, DateFormat.YEAR_MONTH_DAY, dateFormat);
+                       uvd.IssueDate, DateFormat.YearMonthDay, dateFormat);
 
                     ListViewItem listViewItem = CalibrationListView.Items.Add(strDate);
                     listViewItem.ForeColor = System.Drawing.Color.FromArgb(63,156,53);
@@ -711,7 +711,7 @@ namespace ValtaVan.ValidationForm
                 string serialNumber = CalibrationSerialNumberToolStripComboBox.SelectedItem.ToString();
 
                 DateFormat dateFormat = CALVERENRegistry.Instance.GetDateFormat();
-                string date = CALVERENCommon.CommonData.Date.ConvertStringDateFormat(CalibrationListView.SelectedItems[0].Text, dateFormat, DateFormat.YEAR_MONTH_DAY);
+                string date = CALVERENCommon.CommonData.Date.ConvertStringDateFormat(CalibrationListView.SelectedItems[0].Text, dateFormat, DateFormat.YearMonthDay);
                 string type = CalibrationListView.SelectedItems[0].SubItems[1].Text;
                 string calibration = LanguageData.Instance.GetTagFromName(
                     "CALIBRATIONFORM_CALIBRATION_LIVEVIEW_ITEM_CALIBRATION_TEXT_IDS",
@@ -799,7 +799,7 @@ namespace ValtaVan.ValidationForm
 
                     foreach (int item in CalibrationListView.SelectedIndices)
                     {
-                        string date = CALVERENCommon.CommonData.Date.ConvertStringDateFormat(CalibrationListView.Items[item].Text, dateFormat, DateFormat.YEAR_MONTH_DAY);
+                        string date = CALVERENCommon.CommonData.Date.ConvertStringDateFormat(CalibrationListView.Items[item].Text, dateFormat, DateFormat.YearMonthDay);
                         string type = CalibrationListView.Items[item].SubItems[1].Text;
 
                         if (string.Compare(type, calibration, true) == 0)
@@ -936,7 +936,7 @@ namespace ValtaVan.ValidationForm
                     return;
                 }
 
-                if (MainForm.CommsMenu.ConfigState == ApplicationConfig.ConfigStateEnum.CONFIG_STATE_PLatform)
+                if (ValtaVanForm.CommsMenu.ConfigState == ApplicationConfig.ConfigStateEnum.CONFIG_STATE_PLatform)
                 {
                     User user = new User();
                     bool readUser = user.ReadFromRegistry();
@@ -944,7 +944,7 @@ namespace ValtaVan.ValidationForm
 
                     string message = string.Format(
                         "Carried out a factory calibration on the serial number {0} at {1}.",
-                        MainForm.CommsMenu.CALVERENType.SerialNumber,
+                        ValtaVanForm.CommsMenu.CALVERENType.SerialNumber,
                         CALVERENData.CalibrationData.Instance.UnitCalibrationData.IssueDate);
 
                     LogWorker.Send(user.UserName + " " + message);
@@ -953,7 +953,7 @@ namespace ValtaVan.ValidationForm
 
                 bool read = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
 
-                CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.Add(MainForm.CommsMenu.CALVERENType, CALVERENData.CalibrationData.Instance.UnitCalibrationData);
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.Add(ValtaVanForm.CommsMenu.CALVERENType, CALVERENData.CalibrationData.Instance.UnitCalibrationData);
                 CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.Write();
 
                 LoadData();
@@ -964,9 +964,9 @@ namespace ValtaVan.ValidationForm
                     previousSerialNumber = CalibrationSerialNumberToolStripComboBox.SelectedItem.ToString();
                 }
 
-                CalibrationSerialNumberToolStripComboBox.SelectedItem = MainForm.CommsMenu.CALVERENType.SerialNumber;
+                CalibrationSerialNumberToolStripComboBox.SelectedItem = ValtaVanForm.CommsMenu.CALVERENType.SerialNumber;
 
-                if(String.Compare(previousSerialNumber, MainForm.CommsMenu.CALVERENType.SerialNumber, false) == 0)
+                if(String.Compare(previousSerialNumber, ValtaVanForm.CommsMenu.CALVERENType.SerialNumber, false) == 0)
                 {
                     CalibrationSerialNumberToolStripComboBox_SelectedIndexChanged(this, new System.EventArgs());
                 }
@@ -997,7 +997,7 @@ namespace ValtaVan.ValidationForm
             catch (Exception ex)
             {
                 ExceptionLog.Instance.Write(
-                       "EVLAVOForm::InitialiseValidationThread",
+                       "ValidationForm::InitialiseValidationThread",
                     ex);
             }
 
@@ -1049,11 +1049,11 @@ namespace ValtaVan.ValidationForm
                 string data = string.Empty;
 
 
-                if (MainForm.CommsMenu.ConfigState == ApplicationConfig.ConfigStateEnum.CONFIG_STATE_PLatform)
+                if (ValtaVanForm.CommsMenu.ConfigState == ApplicationConfig.ConfigStateEnum.CONFIG_STATE_PLatform)
                 {
                     string message = string.Format(
                     "Carried out an online eCert on the serial number {0}, overall status {1}.",
-                    MainForm.CommsMenu.CALVERENType.SerialNumber,
+                    ValtaVanForm.CommsMenu.CALVERENType.SerialNumber,
                     validationStatus);
 
                     LogWorker.Send(user.UserName + " " + message);
@@ -1079,10 +1079,11 @@ namespace ValtaVan.ValidationForm
                             string text = LanguageData.Instance.GetTagFromName(
                                 "CALIBRATIONFORM_CALIBRATION_LIVEVIEW_ECERT_COUNT_ZERO_TEXT_IDS",
                                 "Not enough Ecerts available.");
-                            SytemMessageData.Instance.Text(text + " Remaining Ecerts : " + mEcertCount.ToString(),
+                            SytemMessageData.Instance.Text(text + " Remaining Ecerts : " + ecertCount.ToString(),
                             SytemMessageData.Message.Information);
                             SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
 
+                            WebServiceInterface.WebServiceConnected = WebServiceConnected;
                             return;
                         }
 
@@ -1111,6 +1112,7 @@ namespace ValtaVan.ValidationForm
 
                         if (value == -1)
                         {
+                            WebServiceInterface.WebServiceConnected = WebServiceConnected;
                             return;
                         }
                     }
@@ -1125,31 +1127,31 @@ namespace ValtaVan.ValidationForm
                 TimeDate dateTime = new TimeDate();
                 CommonMessage.ReadRTC(ref dateTime);
 
-                MainForm.CommsMenu.deviceDateTime = dateTime;
+                ValtaVanForm.CommsMenu.deviceDateTime = dateTime;
 
                 int RTCValue = CommonMessage.CheckRTC();
 
                 if (validationStatus)
                 {
-                    CALVERENData.CalibrationData.Instance.UnitValidationData.ExpiryDate = DateTime.Now.Date.AddDays(MainForm.CommsMenu.displayEcertData.EcertValidityPeriod).ToString(
+                    ValtaVanForm.CommsMenu.displayEcertData.EcertValidityPeriod = 366;
+                    CALVERENData.CalibrationData.Instance.UnitValidationData.ExpiryDate = DateTime.Now.Date.AddDays(ValtaVanForm.CommsMenu.displayEcertData.EcertValidityPeriod).ToString(
                         "yyyy-MM-dd");
 
                     DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                     TimeSpan currenttimeSpan = (System.DateTime.Now.Date - epoch);
-                    TimeSpan expirytimeSpan = (System.DateTime.Now.AddDays(MainForm.CommsMenu.displayEcertData.EcertValidityPeriod).Date - epoch);
+                    TimeSpan expirytimeSpan = (System.DateTime.Now.AddDays(ValtaVanForm.CommsMenu.displayEcertData.EcertValidityPeriod).Date - epoch);
 
-                    MainForm.CommsMenu.displayEcertData.EcertValidityPeriod = 366;
-                    MainForm.CommsMenu.displayEcertData.EcertDate = (uint)currenttimeSpan.TotalSeconds;
-                    MainForm.CommsMenu.displayEcertData.CalSafeDate = (uint)expirytimeSpan.TotalSeconds;
-                    MainForm.CommsMenu.displayEcertData.CalibrationValidToDate = (uint)expirytimeSpan.TotalSeconds;
+                    ValtaVanForm.CommsMenu.displayEcertData.EcertDate = (uint)currenttimeSpan.TotalSeconds;
+                    ValtaVanForm.CommsMenu.displayEcertData.CalSafeDate = (uint)expirytimeSpan.TotalSeconds;
+                    ValtaVanForm.CommsMenu.displayEcertData.CalibrationValidToDate = (uint)expirytimeSpan.TotalSeconds;
 
-                    int status = CommonMessage.WriteCalSafe(MainForm.CommsMenu.displayEcertData);
+                    int status = CommonMessage.WriteCalSafe(ValtaVanForm.CommsMenu.displayEcertData);
                 }
 
 
                 bool read = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
 
-                CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.Add(MainForm.CommsMenu.CALVERENType, CALVERENData.CalibrationData.Instance.UnitValidationData);
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.Add(ValtaVanForm.CommsMenu.CALVERENType, CALVERENData.CalibrationData.Instance.UnitValidationData);
                 CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.Write();
 
                 LoadData();
@@ -1160,9 +1162,9 @@ namespace ValtaVan.ValidationForm
                     previousSerialNumber = CalibrationSerialNumberToolStripComboBox.SelectedItem.ToString();
                 }
 
-                CalibrationSerialNumberToolStripComboBox.SelectedItem = MainForm.CommsMenu.CALVERENType.SerialNumber;
+                CalibrationSerialNumberToolStripComboBox.SelectedItem = ValtaVanForm.CommsMenu.CALVERENType.SerialNumber;
 
-                if (String.Compare(previousSerialNumber, MainForm.CommsMenu.CALVERENType.SerialNumber, false) == 0)
+                if (String.Compare(previousSerialNumber, ValtaVanForm.CommsMenu.CALVERENType.SerialNumber, false) == 0)
                 {
                     CalibrationSerialNumberToolStripComboBox_SelectedIndexChanged(this, new System.EventArgs());
                 }

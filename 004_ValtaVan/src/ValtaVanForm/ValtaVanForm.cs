@@ -24,12 +24,90 @@ namespace ValtaVan
         private ManualResetEvent mInternetConnectionStopEvent = new ManualResetEvent(false);
         private ManualResetEvent mInternetConnectionStoppedEvent = new ManualResetEvent(false);
         private Thread mInternetConnectionThread;
+        private ManualResetEvent mIdentifyStopEvent = new ManualResetEvent(false);
+        private ManualResetEvent mIdentifyStoppedEvent = new ManualResetEvent(false);
+        private Thread mIdentifyThread;
+
+        public delegate void IdentifyThreadFinished();
+        public IdentifyThreadFinished mIdentifyThreadFinished;
+
+        private MenuForm.MenuForm mMenuForm;
+        private DataLogForm.DataLogForm mDataLogForm;
+        private DataLogForm.DataLogFormPcm mDataLogFormPcm;
 
         public ValtaVanForm()
         {
             InitializeComponent();
             SytemMessageData.Instance.SetMessageEvent(new MessageTextEventHandler(MessageTextEvent));
+            mIdentifyThreadFinished = new IdentifyThreadFinished(IdentifyThreadFinishedMethod);
+            CreatePages();
         }
+
+        #region Pages
+        //===========================================================================
+        // The screens the program hosts, one page each
+        //===========================================================================
+        private void CreatePages()
+        {
+            mMenuForm = new MenuForm.MenuForm();
+            AddPage(mMenuForm, "MenuPage", "Menu");
+            mDataLogForm = new DataLogForm.DataLogForm();
+            AddPage(mDataLogForm, "DataLogPage", "Data Log");
+            mDataLogFormPcm = new DataLogForm.DataLogFormPcm();
+            AddPage(mDataLogFormPcm, "DataLogPcmPage", "PCM Data Log");
+        }
+
+        private TabPage AddPage(Control page, string szTag, string szText)
+        {
+            TabPage tabPage = new TabPage(LanguageData.Instance.GetTagFromName(szTag, szText));
+            tabPage.Name = szTag;
+            page.Dock = DockStyle.Fill;
+            tabPage.Controls.Add(page);
+            mMainTabControl.TabPages.Add(tabPage);
+            return tabPage;
+        }
+
+        //===========================================================================
+        // Let every page load once, so each has read its data before the unit
+        // is identified
+        //===========================================================================
+        private void LoadPages()
+        {
+            TabPage current = mMainTabControl.SelectedTab;
+            foreach (TabPage tabPage in mMainTabControl.TabPages)
+            {
+                mMainTabControl.SelectedTab = tabPage;
+            }
+            mMainTabControl.SelectedTab = current;
+        }
+
+        //===========================================================================
+        // The identification calls this when it has read the configuration and
+        // again when it is done: first the menu data is rebuilt, then the unit's
+        // settings are shown
+        //===========================================================================
+        private void IdentifyThreadFinishedMethod()
+        {
+            try
+            {
+                if (ValtaVan.Classes.Hardware.Locator.LocatorSetting.Instance.ReadLocatorSetting)
+                {
+                    mMenuForm.Open();
+                    mDataLogForm.Open();
+                    mDataLogFormPcm.Open();
+                }
+                else
+                {
+                    mMenuForm.CreateMenuEditorDataStructure();
+                    mMenuForm.CreateModelList();
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.Instance.Write("ValtaVanForm.IdentifyThreadFinishedMethod", ex);
+            }
+        }
+        #endregion
 
         private void ValtaVanForm_Load(object sender, EventArgs e)
         {
@@ -38,6 +116,7 @@ namespace ValtaVan
                 LanguageUpdate();
                 SytemMessageData.Instance.Text(LanguageData.Instance.GetTagFromName("ValtaVanStarted", "ValtaVan started"), SytemMessageData.Message.Information);
                 SytemMessageData.Instance.Divider(SytemMessageData.Message.Information);
+                LoadPages();
                 UpdateUSBConnectionStatus();
                 UpdateInternetConnectionStatus();
                 StartConnectionThreads();
@@ -51,6 +130,9 @@ namespace ValtaVan
         private void ValtaVanForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             StopConnectionThreads();
+            mMenuForm.Close();
+            mDataLogForm.Close();
+            mDataLogFormPcm.Close();
         }
 
         #region Connection threads
@@ -81,6 +163,25 @@ namespace ValtaVan
             mInternetConnectionStopEvent.Set();
             StopThread(mUSBConnectionThread, mUSBConnectionStopEvent);
             StopThread(mInternetConnectionThread, mInternetConnectionStopEvent);
+            StopThread(mIdentifyThread, mIdentifyStopEvent);
+        }
+
+        //===========================================================================
+        // Identify the unit that was plugged in
+        //===========================================================================
+        private void StartIdentifyThread()
+        {
+            if (mIdentifyThread != null && mIdentifyThread.IsAlive)
+            {
+                return;
+            }
+            mIdentifyStopEvent.Reset();
+            mIdentifyStoppedEvent.Reset();
+            IdentifyThread identify = new IdentifyThread(mIdentifyStopEvent, mIdentifyStoppedEvent, this);
+            mIdentifyThread = new Thread(new ThreadStart(identify.Run));
+            mIdentifyThread.Name = "IdentifyThread";
+            mIdentifyThread.IsBackground = true;
+            mIdentifyThread.Start();
         }
 
         private void StopThread(Thread thread, ManualResetEvent stopEvent)
@@ -113,11 +214,15 @@ namespace ValtaVan
                 {
                     mUSBStatusLabel.Text = LanguageData.Instance.GetTagFromName("USB_CONNECTED", "PCM connected");
                     SytemMessageData.Instance.Text(mUSBStatusLabel.Text, SytemMessageData.Message.Information);
+                    StartIdentifyThread();
                 }
                 else
                 {
                     mUSBStatusLabel.Text = LanguageData.Instance.GetTagFromName("USB_DISCONNECTED", "PCM not connected");
+                    mIdentifyStopEvent.Set();
                     ProductTypeInfo.Instance.InitConnectedState();
+                    mDataLogForm.Open();
+                    mDataLogFormPcm.Open();
                 }
             }
             catch (Exception ex)
@@ -157,6 +262,9 @@ namespace ValtaVan
             Text = LanguageData.Instance.GetTagFromName("ValtaVanTitle", "ValtaVan");
             mHelpMenuItem.Text = LanguageData.Instance.GetTagFromName("HelpMenu", "&Help");
             mAboutMenuItem.Text = LanguageData.Instance.GetTagFromName("AboutMenu", "&About");
+            mMenuForm.SetLanguages(this, EventArgs.Empty);
+            mDataLogForm.SetLanguages(this, EventArgs.Empty);
+            mDataLogFormPcm.SetLanguages(this, EventArgs.Empty);
         }
 
         #region Message pad
