@@ -1118,6 +1118,7 @@ namespace LanguageForm
 				if( iRow < 0 || iColumn < 0 )
 					return;
 
+				m_dataGridViewTranslations.EndEdit();	// an in-grid edit left open would write its text over the editor's
 				string szCellText = m_dataGridViewTranslations.Rows[ iRow ].Cells[ iColumn ].Value.ToString();
 
 				BrariVel.CellEditorForm.CellEditorForm dlg = new BrariVel.CellEditorForm.CellEditorForm();
@@ -1154,6 +1155,7 @@ namespace LanguageForm
 				if( iRow < 0 || iColumn < 0 )
 					return;
 				
+				m_dataGridViewTranslations.EndEdit();	// an in-grid edit left open would write its text over the editor's
 				string szCellText = m_dataGridViewTranslations.Rows[ iRow ].Cells[ iColumn ].Value.ToString();
 
 				BrariVel.CellEditorForm.CellEditorForm dlg = new BrariVel.CellEditorForm.CellEditorForm();

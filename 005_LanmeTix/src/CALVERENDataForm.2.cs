@@ -29,7 +29,7 @@ namespace LanmeTix
             this.tbUnits = new System.Windows.Forms.ToolStripDropDownButton();
             this.tbSI = new System.Windows.Forms.ToolStripMenuItem();
             this.tbCGS = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
             this.tbAllBlocksOption = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.tsbFMC = new System.Windows.Forms.ToolStripButton();
@@ -76,7 +76,6 @@ namespace LanmeTix
             this.tsSpreadSheet.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
             this.tsSpreadSheet.Size = new System.Drawing.Size(1390, 30);
             this.tsSpreadSheet.TabIndex = 0;
-            this.tsSpreadSheet.MouseEnter += new System.EventHandler(this.tsSpreadSheet_MouseEnter);
             // 
             // tbogeraciListing
             // 
@@ -88,8 +87,6 @@ namespace LanmeTix
             this.tbogeraciListing.Size = new System.Drawing.Size(95, 27);
             this.tbogeraciListing.Text = "PCM file";
             this.tbogeraciListing.Visible = false;
-            this.tbogeraciListing.DropDownOpening += new System.EventHandler(this.tbogeraciListing_DropDownOpening);
-            this.tbogeraciListing.DropDownOpened += new System.EventHandler(this.tbogeraciListing_DropDownOpened);
             // 
             // tbTools
             // 
@@ -101,7 +98,7 @@ namespace LanmeTix
             this.tbTools.Text = "Block list";
             this.tbTools.ToolTipText = "This button opens a dialog window where you can \r\nselect block to be shown in spr" +
     "eadsheet as coloumns.";
-            this.tbTools.Click += new System.EventHandler(this.tbTools_Click);
+            this.tbTools.Click += new System.EventHandler(this.buttonFieldChooserForm_Click);
             // 
             // tbFilter
             // 
@@ -110,7 +107,7 @@ namespace LanmeTix
             this.tbFilter.Name = "tbFilter";
             this.tbFilter.Size = new System.Drawing.Size(53, 27);
             this.tbFilter.Text = "Filter";
-            this.tbFilter.Click += new System.EventHandler(this.tbFilter_Click);
+            this.tbFilter.Click += new System.EventHandler(this.buttonDataFilterForm_Click);
             // 
             // toolStripSeparator3
             // 
@@ -124,7 +121,7 @@ namespace LanmeTix
             this.tbInfo.Name = "tbInfo";
             this.tbInfo.Size = new System.Drawing.Size(88, 27);
             this.tbInfo.Text = "Advanced";
-            this.tbInfo.Click += new System.EventHandler(this.tbAdvanced_Click);
+            this.tbInfo.Click += new System.EventHandler(this.buttonOptions_Click);
             // 
             // tbHelp
             // 
@@ -133,7 +130,6 @@ namespace LanmeTix
             this.tbHelp.Name = "tbHelp";
             this.tbHelp.Size = new System.Drawing.Size(96, 27);
             this.tbHelp.Text = "Load manual";
-            this.tbHelp.Click += new System.EventHandler(this.tbHelp_Click);
             // 
             // toolStripSeparator2
             // 
@@ -146,7 +142,7 @@ namespace LanmeTix
             this.tbUnits.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tbSI,
             this.tbCGS,
-            this.toolStripMenuItem1,
+            this.toolStripSeparator4,
             this.tbAllBlocksOption});
             this.tbUnits.Image = ((System.Drawing.Image)(resources.GetObject("tbUnits.Image")));
             this.tbUnits.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
@@ -161,7 +157,6 @@ namespace LanmeTix
             this.tbSI.Name = "tbSI";
             this.tbSI.Size = new System.Drawing.Size(141, 22);
             this.tbSI.Text = "Convert to SI";
-            this.tbSI.Click += new System.EventHandler(this.tbSI_Click);
             // 
             // tbCGS
             // 
@@ -169,12 +164,11 @@ namespace LanmeTix
             this.tbCGS.Name = "tbCGS";
             this.tbCGS.Size = new System.Drawing.Size(141, 22);
             this.tbCGS.Text = "Convert to CGS";
-            this.tbCGS.Click += new System.EventHandler(this.tbCGS_Click);
             // 
-            // toolStripMenuItem1
+            // toolStripSeparator4
             // 
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(138, 6);
+            this.toolStripSeparator4.Name = "toolStripSeparator4";
+            this.toolStripSeparator4.Size = new System.Drawing.Size(138, 6);
             // 
             // tbAllBlocksOption
             // 
@@ -182,7 +176,6 @@ namespace LanmeTix
             this.tbAllBlocksOption.Name = "tbAllBlocksOption";
             this.tbAllBlocksOption.Size = new System.Drawing.Size(141, 22);
             this.tbAllBlocksOption.Text = "Blocks By Col";
-            this.tbAllBlocksOption.Click += new System.EventHandler(this.tbAllBlocksOption_Click);
             // 
             // toolStripSeparator1
             // 
@@ -198,7 +191,6 @@ namespace LanmeTix
             this.tsbFMC.Size = new System.Drawing.Size(162, 27);
             this.tsbFMC.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("FMC_export");
             this.tsbFMC.ToolTipText = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Export_overlay_diagnostics_for_FreeMaster_Compare");
-            this.tsbFMC.Click += new System.EventHandler(this.tsbFMC_Click);
             // 
             // tsbPlot
             // 
@@ -211,7 +203,6 @@ namespace LanmeTix
             this.tsbPlot.ToolTipText = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Plots_all_values_from_file_in_graphs_for_all_diagnostic_blocks_separately._Th" +
         "e_graphs_contain_information_about_min.,_avg._and_max._values_in_the_block._(*not" +
         "e_message)");
-            this.tsbPlot.Click += new System.EventHandler(this.tsbPlot_Click);
             // 
             // dgvDataSpreadSheet
             // 
@@ -230,11 +221,11 @@ namespace LanmeTix
             this.dgvDataSpreadSheet.ReadOnly = true;
             this.dgvDataSpreadSheet.RowTemplate.Resizable = System.Windows.Forms.DataGridViewTriState.False;
             this.dgvDataSpreadSheet.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
-            this.dgvDataSpreadSheet.Size = new System.Drawing.Size(1390, 403);
+            this.dgvDataSpreadSheet.Size = new System.Drawing.Size(1390, 373);
             this.dgvDataSpreadSheet.TabIndex = 1;
-            this.dgvDataSpreadSheet.RowStateChanged += new System.Windows.Forms.DataGridViewRowStateChangedEventHandler(this.dgvDataSpreadSheet_RowStateChanged);
-            this.dgvDataSpreadSheet.Scroll += new System.Windows.Forms.ScrollEventHandler(this.dgvDataSpreadSheet_Scroll);
-            this.dgvDataSpreadSheet.SelectionChanged += new System.EventHandler(this.dgvDataSpreadSheet_SelectionChanged);
+            this.dgvDataSpreadSheet.RowStateChanged += new System.Windows.Forms.DataGridViewRowStateChangedEventHandler(this.mDataGridView_RowStateChanged);
+            this.dgvDataSpreadSheet.Scroll += new System.Windows.Forms.ScrollEventHandler(this.mDataGridView_Scroll);
+            this.dgvDataSpreadSheet.SelectionChanged += new System.EventHandler(this.mDataGridView_SelectionChanged);
             // 
             // tSpSelectRows
             // 
@@ -258,7 +249,7 @@ namespace LanmeTix
             this.cbFilterOn.MaxDropDownItems = 20;
             this.cbFilterOn.Name = "cbFilterOn";
             this.cbFilterOn.Size = new System.Drawing.Size(160, 30);
-            this.cbFilterOn.SelectedIndexChanged += new System.EventHandler(this.cbFilterOn_SelectedIndexChanged);
+            this.cbFilterOn.SelectedIndexChanged += new System.EventHandler(this.mFilterFieldComboBox_SelectedIndexChanged);
             // 
             // tbFilterValue
             // 
@@ -266,8 +257,8 @@ namespace LanmeTix
             this.tbFilterValue.MaxLength = 20;
             this.tbFilterValue.Name = "tbFilterValue";
             this.tbFilterValue.Size = new System.Drawing.Size(140, 30);
-            this.tbFilterValue.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbFilterValue_KeyPress);
-            this.tbFilterValue.TextChanged += new System.EventHandler(this.tbFilterValue_TextChanged);
+            this.tbFilterValue.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.mFilterTextBox_KeyPress);
+            this.tbFilterValue.TextChanged += new System.EventHandler(this.mFilteredTextBox_TextChanged);
             // 
             // btResetFilter
             // 
@@ -279,7 +270,7 @@ namespace LanmeTix
             this.btResetFilter.Name = "btResetFilter";
             this.btResetFilter.Size = new System.Drawing.Size(28, 28);
             this.btResetFilter.Text = "Clear";
-            this.btResetFilter.Click += new System.EventHandler(this.btResetFilter_Click);
+            this.btResetFilter.Click += new System.EventHandler(this.mApplyFilterStyleButton_Click);
             // 
             // btClearFilter
             // 
@@ -291,7 +282,7 @@ namespace LanmeTix
             this.btClearFilter.Name = "btClearFilter";
             this.btClearFilter.Size = new System.Drawing.Size(28, 28);
             this.btClearFilter.Text = "Clear";
-            this.btClearFilter.Click += new System.EventHandler(this.btclearFilter_Click);
+            this.btClearFilter.Click += new System.EventHandler(this.mRemoveFilterStyleButton_Click);
             // 
             // ofdPCMFileInput
             // 
@@ -307,7 +298,6 @@ namespace LanmeTix
             this.tbFMC.Size = new System.Drawing.Size(173, 27);
             this.tbFMC.Text = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("FMC_export");
             this.tbFMC.ToolTipText = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Export_overlay_diagnostics_for_FreeMaster_Compare");
-            this.tbFMC.Click += new System.EventHandler(this.tbFMC_Click);
             // 
             // tbPlot
             // 
@@ -320,7 +310,6 @@ namespace LanmeTix
             this.tbPlot.ToolTipText = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Plots_all_values_from_file_in_graphs_for_all_diagnostic_blocks_separately._Th" +
         "e_graphs_contain_information_about_min.,_avg._and_max._values_in_the_block._(*not" +
         "e_message)");
-            this.tbPlot.Click += new System.EventHandler(this.tbPlot_Click);
             // 
             // CALVERENDataForm
             // 
@@ -336,9 +325,8 @@ namespace LanmeTix
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Tag = "";
             this.Text = "PCM Data Collector";
-            this.Load += new System.EventHandler(this.Form1_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form1_KeyDown);
-            this.MouseEnter += new System.EventHandler(this.CALVERENDataForm_MouseEnter);
+            this.Load += new System.EventHandler(this.CALVERENDataForm_Load);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.CALVERENDataForm_KeyDown);
             this.tsSpreadSheet.ResumeLayout(false);
             this.tsSpreadSheet.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvDataSpreadSheet)).EndInit();

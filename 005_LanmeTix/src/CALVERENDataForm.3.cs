@@ -2,9 +2,9 @@
  * Loads station data into a grid, fetches reference data and exports results to spreadsheet files,
  * keeping the form responsive by running each job on a worker thread. Each job follows the same
  * order: clear its pair of wait handles, start a named thread that builds a process object with
- * those handles and this form, then block on the modal progressForm. A completion method on the
+ * those handles and this form, then block on the modal mPleaseWaitForm. A completion method on the
  * form (CALVERENPopulateCompleted, UpdateGridWithReferenceData or ExportCompleted) binds or opens
- * the result and closes progressForm, which lets the blocked caller return. The shared
+ * the result and closes mPleaseWaitForm, which lets the blocked caller return. The shared
  * CALVERENDataTable singleton holds the rows and counters that the grid, the console menu and the
  * export read.
  */
@@ -19,6 +19,7 @@ using System.Windows.Forms;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
 using CALVERENCommon.CALVERENRegistry;
+using LanmeTix.Properties;
 
 namespace LanmeTix
 {
@@ -52,13 +53,9 @@ namespace LanmeTix
                 //Append admin text                
                 this.Text += m_IsAdminUser ? (" " + Resources.TitleTextAdmin) : (" " + Resources.TitleTextUser);
 
-                //Disable in visual designer
-                toolStripComboBox1.Visible = false;
-                // These filter and status controls stay in the form but are hidden at run time,
-                // whatever the designer sets.
-                toolStripTextBox1.Visible = false;
-                toolStripProgressBar1.Visible = false;
-                statusStrip1.Visible = false;
+                // Watch the logging files for new records from now on.
+                BeginWatchdogProcess();
+
             }
             catch (System.Exception exceptionObj)
             {
@@ -89,11 +86,11 @@ namespace LanmeTix
                 resetSelectToolStripButton.Text = LanguageData.Instance.GetTagFromName("MenuResetSelect", Resources.ResetSelectionText);
                 resetSelectToolStripButton.ToolTipText = LanguageData.Instance.GetTagFromName("TooltipResetSelect", Resources.ResetSelectionToolTip);
                 //CALVERENResult                        
-                dataGridView1.TopLeftHeaderCell.Value = LanguageData.Instance.GetTagFromName("CALVERENResult", Resources.CalverenSequenceCheckText);
-                dataGridView1.TopLeftHeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                dgvDataSpreadSheet.TopLeftHeaderCell.Value = LanguageData.Instance.GetTagFromName("CALVERENResult", Resources.CalverenSequenceCheckText);
+                dgvDataSpreadSheet.TopLeftHeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                 // A regular-weight copy of the grid font is built so the top-left caption does not
                 // take the header's default styling.
-                dataGridView1.TopLeftHeaderCell.Style.Font = new Font(dataGridView1.Font, FontStyle.Regular);
+                dgvDataSpreadSheet.TopLeftHeaderCell.Style.Font = new Font(dgvDataSpreadSheet.Font, FontStyle.Regular);
                 //Export Reference Data 
                 exportReferenceDataToolStripMenuItem.Text = LanguageData.Instance.GetTagFromName("MenuExportReferenceExcel", Resources.ExportReferenceExcelText) + " ...";
                 // Only the console tooltips are set here; their Text values are rebuilt in
@@ -116,10 +113,10 @@ namespace LanmeTix
             try
             {
                 //reset
-                toolStripComboBox1.Items.Clear();
+                cbFilterOn.Items.Clear();
                 // Clearing both filter fields makes CALVERENPopulateCompleted take its unfiltered
                 // branch and bind the whole table.
-                toolStripTextBox1.Clear();
+                tbFilterValue.Clear();
                 m_FilterValue = string.Empty;
                 m_FilterModule = string.Empty;
                 DCGetData();
@@ -145,20 +142,20 @@ namespace LanmeTix
                 CALVERENDataTable.CALVERENDataTable.Instance.mColumns = 0;
                 // Unbinding before Rows.Clear is required, because a data-bound DataGridView does
                 // not allow its rows to be cleared directly.
-                dataGridView1.DataSource = null;
-                dataGridView1.Rows.Clear();
+                dgvDataSpreadSheet.DataSource = null;
+                dgvDataSpreadSheet.Rows.Clear();
 
                 // Both handles are reset before the thread starts, so the worker begins
                 // unsignalled and cannot see a signal left over from an earlier run.
-                bool populate = m_Populate.Reset();
-                bool populateCompl = m_PopulateCompleted.Reset();
+                bool populate = mPopulateThreadSignal.Reset();
+                bool populateCompl = mPopulateCancelSignal.Reset();
 
-                m_GetDataThread = new Thread(new ThreadStart(DoPopulate));
-                m_GetDataThread.Name = "FetchDataThread";
+                mPopulateThread = new Thread(new ThreadStart(DoPopulate));
+                mPopulateThread.Name = "FetchDataThread";
                 // The thread is started before ShowDialog because ShowDialog does not return until
                 // the dialog is closed.
-                m_GetDataThread.Start();
-                DialogResult result = progressForm.ShowDialog();
+                mPopulateThread.Start();
+                DialogResult result = mPleaseWaitForm.ShowDialog();
             }
             catch (Exception exceptionObj)
             {
@@ -177,8 +174,8 @@ namespace LanmeTix
             {
                 // The process receives both wait handles and this form, which is how it reaches
                 // the completion method.
-                LanmeTix.PopulateProcess.PopulateProcess populateProcess = new LanmeTix.PopulateProcess.PopulateProcess(m_Populate,
-                                                                                m_PopulateCompleted, this);
+                LanmeTix.PopulateProcess.PopulateProcess populateProcess = new LanmeTix.PopulateProcess.PopulateProcess(mPopulateThreadSignal,
+                                                                                mPopulateCancelSignal, this);
                 populateProcess.Run();
             }
             catch (System.Exception exceptionObj)
@@ -222,17 +219,17 @@ namespace LanmeTix
                     int i = 0;
                     strFilter = string.Empty;
                     // Single quotes are doubled so the value stays inside the quoted filter
-                    // literal, for example a'b becomes a''b.
-                    string filterValue = m_FilterValue.Replace("'", "''");
+                    // literal, for example a'b becomes a''b; the wildcards % and * and brackets are bracketed.
+                    string filterValue = System.Text.RegularExpressions.Regex.Replace(m_FilterValue.Replace("'", "''"), @"[\[\]%*]", "[$0]");
                     // Numeric or not, the value is matched as a substring: column Port with value
-                    // 12 gives "Port like '%12%'".
+                    // 12 gives "Convert([Port], 'System.String') like '%12%'".
                     if (int.TryParse(m_FilterValue, out i))
                     {
-                        strFilter = string.Format("{0} like '%{1}%'", m_FilterModule, filterValue);
+                        strFilter = string.Format("Convert([{0}], 'System.String') like '%{1}%'", m_FilterModule, filterValue);
                     }
                     else
                     {
-                        strFilter = string.Format("{0} like '%{1}%'", m_FilterModule, filterValue);
+                        strFilter = string.Format("Convert([{0}], 'System.String') like '%{1}%'", m_FilterModule, filterValue);
                     }
 
                     DataView tempDataView = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.DefaultView;
@@ -240,16 +237,16 @@ namespace LanmeTix
                     // sort, so both apply to what the grid shows.
                     tempDataView.RowFilter = strFilter;
 
-                    dataGridView1.DataSource = tempDataView;
+                    dgvDataSpreadSheet.DataSource = tempDataView;
                 }
                 else
                 {
-                    dataGridView1.DataSource = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable; 
+                    dgvDataSpreadSheet.DataSource = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable; 
                 }
                 
                 // Binding can bring in frozen columns, so every column is unfrozen to let all of
                 // them scroll sideways.
-                foreach (DataGridViewColumn column in dataGridView1.Columns)
+                foreach (DataGridViewColumn column in dgvDataSpreadSheet.Columns)
                 {
                     column.Frozen = false;
                 }
@@ -258,7 +255,7 @@ namespace LanmeTix
                 CreateFilter();
                 // Closing the modal progress dialog lets the pending ShowDialog in DCGetData
                 // return.
-                progressForm.Close();
+                mPleaseWaitForm.Close();
                 #endregion
             }
             catch (Exception exceptionObj)
@@ -280,14 +277,14 @@ namespace LanmeTix
                 CALVERENDataTable.CALVERENDataTable.Instance.mRows = 0;
                 CALVERENDataTable.CALVERENDataTable.Instance.mColumns = 0;
 
-                bool referencePopulate = m_ReferencePopulate.Reset();
-                bool referencePopulateCompleted = m_ReferencePopulationCompleted.Reset();
+                bool referencePopulate = mReferenceGenerateSignal.Reset();
+                bool referencePopulateCompleted = mReferenceGenerateCancelSignal.Reset();
 
-                m_ReferenceThread = new Thread(new ThreadStart(DoReferencePopulate));
-                m_ReferenceThread.Name = "FetchReferencedataThread";
-                m_ReferenceThread.Start();
+                mReferenceThread = new Thread(new ThreadStart(DoReferencePopulate));
+                mReferenceThread.Name = "FetchReferencedataThread";
+                mReferenceThread.Start();
                 // Blocks until UpdateGridWithReferenceData closes the dialog.
-                DialogResult result = progressForm.ShowDialog();
+                DialogResult result = mPleaseWaitForm.ShowDialog();
             }
             catch (Exception exceptionObj)
             {
@@ -304,8 +301,8 @@ namespace LanmeTix
             // reference process.
             try
             {
-                LanmeTix.ReferenceProcess.ReferenceProcess populateProcess = new LanmeTix.ReferenceProcess.ReferenceProcess(m_ReferencePopulate,
-                                                                                m_ReferencePopulationCompleted, this);
+                LanmeTix.ReferenceProcess.ReferenceProcess populateProcess = new LanmeTix.ReferenceProcess.ReferenceProcess(mReferenceGenerateSignal,
+                                                                                mReferenceGenerateCancelSignal, this);
                 populateProcess.Run();
             }
             catch (System.Exception exceptionObj)
@@ -323,14 +320,14 @@ namespace LanmeTix
             try
             {                
                 //Populate the grid                
-                dataGridView1.DataSource = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable;
-                foreach (DataGridViewColumn column in dataGridView1.Columns)
+                dgvDataSpreadSheet.DataSource = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable;
+                foreach (DataGridViewColumn column in dgvDataSpreadSheet.Columns)
                 {
                     column.Frozen = false;
                 }
 
                 // Releases the ShowDialog waiting in DoGetReferenceData.
-                progressForm.Close();
+                mPleaseWaitForm.Close();
             }
             catch (Exception exceptionObj)
             {
@@ -378,7 +375,7 @@ namespace LanmeTix
                         // visible and selected and whose user-type cell matches one of the three
                         // known types; the scan stops at the first match.
                         bool bFound = false;
-                        foreach (DataGridViewRow row in dataGridView1.Rows)
+                        foreach (DataGridViewRow row in dgvDataSpreadSheet.Rows)
                         {
                             if (row.Visible && row.Selected)
                             {
@@ -439,18 +436,18 @@ namespace LanmeTix
                 string strDataFolder = string.Empty;
                 bool found = CALVERENRegistry.Instance.GetDataFolder(ref strDataFolder);
 
-                saveFileDialog1.InitialDirectory = strDataFolder;
-                saveFileDialog1.OverwritePrompt = true;
-                saveFileDialog1.FileName = DateTime.Now.ToString("yyyy-MM-dd_hh-mm-ss", System.Globalization.CultureInfo.InvariantCulture);
+                sfdPCMFileOutput.InitialDirectory = strDataFolder;
+                sfdPCMFileOutput.OverwritePrompt = true;
+                sfdPCMFileOutput.FileName = DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss", System.Globalization.CultureInfo.InvariantCulture);
                 // The console export always offers the standard filter, whatever the row count.
-                saveFileDialog1.Filter = Resources.FileFilterModemExport;
+                sfdPCMFileOutput.Filter = Resources.FileFilterModemExport;
 
                 // show save file dialog box
-                DialogResult selected = saveFileDialog1.ShowDialog();
+                DialogResult selected = sfdPCMFileOutput.ShowDialog();
 
                 if (selected == DialogResult.OK)
                 {
-                    m_ConfigurationFilename = saveFileDialog1.FileName;
+                    m_ConfigurationFilename = sfdPCMFileOutput.FileName;
                     ExportToExcelData();
                 }
             }
@@ -473,27 +470,27 @@ namespace LanmeTix
                 string strDataFolder = string.Empty;
                 bool found = CALVERENRegistry.Instance.GetDataFolder(ref strDataFolder);
 
-                saveFileDialog1.InitialDirectory = strDataFolder;
-                saveFileDialog1.OverwritePrompt = true;
-                saveFileDialog1.FileName = DateTime.Now.ToString("yyyy-MM-dd_hh-mm-ss", System.Globalization.CultureInfo.InvariantCulture);
+                sfdPCMFileOutput.InitialDirectory = strDataFolder;
+                sfdPCMFileOutput.OverwritePrompt = true;
+                sfdPCMFileOutput.FileName = DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss", System.Globalization.CultureInfo.InvariantCulture);
 
                 // More than 65535 grid rows switches to the extended filter, for example 70000
                 // rows gives the extended list and exactly 65535 gives the standard one.
-                if (dataGridView1.RowCount > 65535)
+                if (dgvDataSpreadSheet.RowCount > 65535)
                 {
-                    saveFileDialog1.Filter =  Resources.FileFilterModemExportExtended;
+                    sfdPCMFileOutput.Filter =  Resources.FileFilterModemExportExtended;
                 }
                 else
                 {
-                    saveFileDialog1.Filter = Resources.FileFilterModemExport;
+                    sfdPCMFileOutput.Filter = Resources.FileFilterModemExport;
                 }
 
                 // show save file dialog box
-                DialogResult selected = saveFileDialog1.ShowDialog();
+                DialogResult selected = sfdPCMFileOutput.ShowDialog();
 
                 if (selected == DialogResult.OK)
                 {
-                    m_ConfigurationFilename = saveFileDialog1.FileName;
+                    m_ConfigurationFilename = sfdPCMFileOutput.FileName;
 
                     ExportToExcelData();
                 }
@@ -521,7 +518,7 @@ namespace LanmeTix
                 SaveFileDialog saveFileDialog1 = new SaveFileDialog();
                 saveFileDialog1.InitialDirectory = strDataFolder;
                 saveFileDialog1.OverwritePrompt = true;
-                saveFileDialog1.FileName = DateTime.Now.ToString("yyyy-MM-dd_hh-mm-ss", System.Globalization.CultureInfo.InvariantCulture);
+                saveFileDialog1.FileName = DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss", System.Globalization.CultureInfo.InvariantCulture);
                 saveFileDialog1.Filter = Resources.FileFilterModemExportExtended;
 
                 // show save file dialog box
@@ -549,13 +546,13 @@ namespace LanmeTix
             try
             {
                 // The export handles are reset so the worker starts unsignalled for this run.
-                bool bReset1 = m_ExportDone.Reset();
-                bool bReset2 = m_ExportDoneCompleted.Reset();
+                bool bReset1 = mExportThreadSignal.Reset();
+                bool bReset2 = mExportCancelSignal.Reset();
 
-                m_ExportLogicThread = new Thread(new ThreadStart(ExportThread));
-                m_ExportLogicThread.Name = "ExportThread";
-                m_ExportLogicThread.Start();
-                DialogResult result = progressForm.ShowDialog();
+                mExportThread = new Thread(new ThreadStart(ExportThread));
+                mExportThread.Name = "ExportThread";
+                mExportThread.Start();
+                DialogResult result = mPleaseWaitForm.ShowDialog();
             }
             catch (Exception exceptionObj)
             {
@@ -572,8 +569,8 @@ namespace LanmeTix
             // form.
             try
             {
-                LanmeTix.Export.ExportThread exportProcess = new LanmeTix.Export.ExportThread(m_ExportDone,
-                                                                                m_ExportDoneCompleted, this);
+                LanmeTix.Export.ExportThread exportProcess = new LanmeTix.Export.ExportThread(mExportThreadSignal,
+                                                                                mExportCancelSignal, this);
                 exportProcess.Run();
 
             }
@@ -592,7 +589,7 @@ namespace LanmeTix
             // opening the file fails.
             try
             {
-                progressForm.Close();
+                mPleaseWaitForm.Close();
                 // The file is opened only when an application is found for it; Process.Start on a
                 // file path opens it with that associated program.
                 string exeApplication = CALVERENCommon.Utilities.Utilities.FindExecutable(m_ConfigurationFilename);

@@ -43,20 +43,20 @@ namespace LanmeTix
             try
             {
                 //  event reset
-                bool bResult = mWatchdogProcessObject.Reset();
-                bResult = mPleaseWaitFormActiveObject.Reset();
+                bool bResult = mLoggAnalysisThreadSignal.Reset();
+                bResult = mLoggAnalysisCancelSignal.Reset();
 
                 //  create thread object
-                mWatchdogProcessThread = new Thread(new ThreadStart(WatchdogProcess));
+                mLoggAnalysisThread = new Thread(new ThreadStart(WatchdogProcess));
 
                 //  set thread property
-                mWatchdogProcessThread.Name = "LanmeTix.WatchdogProcess";
+                mLoggAnalysisThread.Name = "LanmeTix.WatchdogProcess";
                 // As a background thread, the worker does not keep the process alive once all
                 // foreground threads, such as the UI thread, have ended.
-                mWatchdogProcessThread.IsBackground = true;
+                mLoggAnalysisThread.IsBackground = true;
 
                 //  start thread
-                mWatchdogProcessThread.Start();
+                mLoggAnalysisThread.Start();
             }
             catch (Exception ex)
             {
@@ -76,10 +76,10 @@ namespace LanmeTix
                 // This runs on the worker thread and receives the same two objects that
                 // BeginWatchdogProcess reset. It also gets this form and the group-view flag as
                 // read at this moment.
-                WatchdogProcess apWatchdogProcess = new WatchdogProcess(mWatchdogProcessObject,
-                                                                        mPleaseWaitFormActiveObject,
+                WatchdogProcess.WatchdogProcess apWatchdogProcess = new WatchdogProcess.WatchdogProcess(mLoggAnalysisThreadSignal,
+                                                                        mLoggAnalysisCancelSignal,
                                                                         this,
-                                                                        mbGroupViewFlag);
+                                                                        m_bIsPcmXMode);
                 apWatchdogProcess.Run();
             }
             catch (Exception ex)
@@ -111,7 +111,7 @@ namespace LanmeTix
                 if (MessageBox.Show(this, szMessage, szCption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     //  update process
-                    ExecuteUpdate();
+                    DCGetData();
                 }
             }
             catch (Exception ex)
@@ -129,9 +129,9 @@ namespace LanmeTix
             {
                 // The same event args carry the work file path to whichever writer is chosen
                 // below.
-                OutputEventArgs oe = new OutputEventArgs(mszWorkFile);
+                OutputEventArgs oe = new OutputEventArgs(m_ConfigurationFilename);
 
-                string szExtension = Path.GetExtension(mszWorkFile);
+                string szExtension = Path.GetExtension(m_ConfigurationFilename);
                 // String.Compare here is case-sensitive, so an extension that differs in case from
                 // the constant does not match and falls through to the XML branch.
                 if (0 == String.Compare(szExtension, ImportDataImageFile.SemiFile))
@@ -145,12 +145,6 @@ namespace LanmeTix
                     //  comma & tab format 
                     OutputCommaTab(this, oe);
 
-                    //  convert of date datetime format.
-                    string[] aszSrcFormat = {mszDateTimeKey, mszDateTimeKey};
-                    string[] aszDstFormat = {mszConvertDateFormat};
-                    // This runs only after OutputCommaTab returns. It rewrites the date values in
-                    // the final file from mszDateTimeKey to mszConvertDateFormat.
-                    Excel.ExcelDateFormatConversion(mszWorkFile, aszSrcFormat, aszDstFormat);
                 }
                 else
                 {
@@ -180,12 +174,12 @@ namespace LanmeTix
                 // Each visible header is followed by the current culture's list separator, which
                 // may be a comma rather than a semicolon. With headers A and B and separator ";",
                 // the loop builds "A;B;" and StripEnd trims it to "A;B".
-                for (int i = 0; i < mDataGridView.Columns.Count; i++)
+                for (int i = 0; i < dgvDataSpreadSheet.Columns.Count; i++)
                 {
                     //  Use only visible columns.
-                    if (true == mDataGridView.Columns[i].Visible)
+                    if (true == dgvDataSpreadSheet.Columns[i].Visible)
                     {
-                        szOutputString += mDataGridView.Columns[i].HeaderText +
+                        szOutputString += dgvDataSpreadSheet.Columns[i].HeaderText +
                                           Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator;
                     }
                 }
@@ -197,13 +191,13 @@ namespace LanmeTix
                 string szMessage = String.Empty;
                 // RowCount includes hidden and unselected rows, so progress counts rows scanned,
                 // not rows written.
-                int iTargetProgress = mDataGridView.RowCount;
+                int iTargetProgress = dgvDataSpreadSheet.RowCount;
 
                 //  get date format
                 DateFormat aeDateFormat = CALVERENRegistry.Instance.GetDateFormat();
 
                 //  Create an output string.
-                for (int i = 0; i < mDataGridView.RowCount; i++)
+                for (int i = 0; i < dgvDataSpreadSheet.RowCount; i++)
                 {
                     // The message is refreshed every tenth row. With 25 rows it shows "/25" first,
                     // because "#,###" formats 0 as an empty string, then "10/25" and "20/25". The
@@ -218,26 +212,26 @@ namespace LanmeTix
                     }
 
                     //  Output a visible row.
-                    if (mDataGridView.Rows[i].Visible)
+                    if (dgvDataSpreadSheet.Rows[i].Visible)
                     {
                         //  Output the selected row.
-                        if (mDataGridView.Rows[i].Selected)
+                        if (dgvDataSpreadSheet.Rows[i].Selected)
                         {
                             // Each written row starts from an empty string, so nothing carries
                             // over from the header or from earlier rows.
                             szOutputString = String.Empty;
                             // Cells are walked by index and matched to Columns[j], so each cell
                             // index must line up with its column index.
-                            for (int j = 0; j < mDataGridView.Rows[i].Cells.Count; j++)
+                            for (int j = 0; j < dgvDataSpreadSheet.Rows[i].Cells.Count; j++)
                             {
                                 //  Output only visible columns.
-                                if (mDataGridView.Columns[j].Visible)
+                                if (dgvDataSpreadSheet.Columns[j].Visible)
                                 {
                                     // A cell whose Value is null makes ToString throw, and the
                                     // catch below then ends the whole export.
-                                    string szValue = mDataGridView.Rows[i].Cells[j].Value.ToString();
+                                    string szValue = dgvDataSpreadSheet.Rows[i].Cells[j].Value.ToString();
 
-                                    string szDateTime = mDataGridView.Columns[j].HeaderText;
+                                    string szDateTime = dgvDataSpreadSheet.Columns[j].HeaderText;
                                     // The date column is found by its header text, compared
                                     // without regard to case with mszDateTimeKey.
                                     if (0 == String.Compare(szDateTime, mszDateTimeKey, true))
@@ -320,11 +314,11 @@ namespace LanmeTix
 
                 //  Convert a semicolon into a tab or comma.
                 string szExtension = Path.GetExtension(oe.mszFile);
-                // The flag is true only for the CSV extension and false for TXT, which selects
-                // comma or tab as the target separator.
-                Excel.ReFormatCSV(szTempFile, 0 == String.Compare(szExtension, ImportDataImageFile.CSVFile) ? true : false);
+                // The CSV extension selects a comma and TXT a tab as the separator that replaces
+                // the list separator of the temporary file, written to the target file.
+                File.WriteAllText(oe.mszFile, File.ReadAllText(szTempFile, Encoding.Default).Replace(Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator, 0 == String.Compare(szExtension, ImportDataImageFile.CSVFile) ? "," : "\t"), Encoding.Default);
 
-                // The temporary file is removed only when ReFormatCSV returns normally; if it
+                // The temporary file is removed only when the conversion returns normally; if it
                 // throws, the catch below leaves the file on disk.
                 File.Delete(szTempFile);
             }

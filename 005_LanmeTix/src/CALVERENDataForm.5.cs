@@ -14,8 +14,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Globalization;
 
-using SciChart.Charting;
-using SciChart.Charting.Visuals.RenderableSeries;
 
 using CALVERENCommon;
 using CALVERENCommon.CALVERENRegistry;
@@ -32,7 +30,7 @@ namespace LanmeTix
         /// document name written below. The whole export runs in this one call, and nothing is
         /// returned to the sender.
         /// </summary>
-        private void gcOutputEvent(object sender, OutputEventArgs oOutputEventArgs)
+        private void OutputXML(object sender, OutputEventArgs oOutputEventArgs)
         {
             try
             {
@@ -68,9 +66,9 @@ namespace LanmeTix
                 Boolean bIconBlueValue = CALVERENRegistry.Instance.GetKmlIconColourNormalBlue(ref sIconBlue);
                 iIconBlueValue = Convert.ToInt32(sIconBlue);
                 // Colour text is the translated prefix followed by blue, green and red, each as
-                // uppercase hex with no zero padding. For example blue 50, green 100 and red 200
-                // give "32", "64" and "C8", so the result is the prefix plus "3264C8".
-                string csIconNormalColour = CALVERENCommon.LanguageText.CALVERENLanguageText.Instance.Translate("50") + iIconBlueValue.ToString("X") + iIconGreenValue.ToString("X") + iIconRedValue.ToString("X");
+                // two uppercase hex digits. For example blue 50, green 100 and red 200
+                // give "32", "64" and "C8", so the result is the prefix plus "3264C8"; 5 gives "05".
+                string csIconNormalColour = CALVERENCommon.LanguageText.CALVERENLanguageText.Instance.Translate("50") + iIconBlueValue.ToString("X2") + iIconGreenValue.ToString("X2") + iIconRedValue.ToString("X2");
 
                 //Highlight icon colour
                 Boolean bIconRedValue2 = CALVERENRegistry.Instance.GetKmlIconColourHighlightRed(ref sIconRed);
@@ -81,7 +79,7 @@ namespace LanmeTix
                 iIconBlueValue = Convert.ToInt32(sIconBlue);
                 // Same blue-green-red layout and prefix as the normal icon colour, built from the
                 // highlight settings.
-                string csIconHighlightColour = CALVERENCommon.LanguageText.CALVERENLanguageText.Instance.Translate("50") + iIconBlueValue.ToString("X") + iIconGreenValue.ToString("X") + iIconRedValue.ToString("X");
+                string csIconHighlightColour = CALVERENCommon.LanguageText.CALVERENLanguageText.Instance.Translate("50") + iIconBlueValue.ToString("X2") + iIconGreenValue.ToString("X2") + iIconRedValue.ToString("X2");
 
                 //Normal label colour
                 string sLabelOpacity = string.Empty;
@@ -97,8 +95,8 @@ namespace LanmeTix
                 iIconBlueValue = Convert.ToInt32(sIconBlue);
 
                 // Opacity comes first, then blue, green and red in hex. For example opacity 255
-                // with blue 0, green 255 and red 255 gives "FF" + "0" + "FF" + "FF" = "FF0FFFF".
-                string csLabelNormalColour = iLabelOpacity.ToString("X") + iIconBlueValue.ToString("X") + iIconGreenValue.ToString("X") + iIconRedValue.ToString("X");
+                // with blue 0, green 255 and red 255 gives "FF" + "00" + "FF" + "FF" = "FF00FFFF".
+                string csLabelNormalColour = iLabelOpacity.ToString("X2") + iIconBlueValue.ToString("X2") + iIconGreenValue.ToString("X2") + iIconRedValue.ToString("X2");
 
                 //Highlight label colour
                 Boolean bLabelRedValue2 = CALVERENRegistry.Instance.GetKmlLabelColourHighlightRed(ref sIconRed);
@@ -110,7 +108,7 @@ namespace LanmeTix
 
                 // Reuses iLabelOpacity read above, so both label styles share the same first hex
                 // part.
-                string csLabelHighlightColour = iLabelOpacity.ToString("X") + iIconBlueValue.ToString("X") + iIconGreenValue.ToString("X") + iIconRedValue.ToString("X");
+                string csLabelHighlightColour = iLabelOpacity.ToString("X2") + iIconBlueValue.ToString("X2") + iIconGreenValue.ToString("X2") + iIconRedValue.ToString("X2");
 
                 //display line
                 string csStringOption = string.Empty;
@@ -135,7 +133,7 @@ namespace LanmeTix
                 // The line colour uses the same translated prefix and blue-green-red order as the
                 // icon colours; the same string is written for both line and polygon colour in the
                 // line style.
-                string csLineColour = CALVERENCommon.LanguageText.CALVERENLanguageText.Instance.Translate("50") + iIconBlueValue.ToString("X") + iIconGreenValue.ToString("X") + iIconRedValue.ToString("X");
+                string csLineColour = CALVERENCommon.LanguageText.CALVERENLanguageText.Instance.Translate("50") + iIconBlueValue.ToString("X2") + iIconGreenValue.ToString("X2") + iIconRedValue.ToString("X2");
 
                 //label scale
                 string sLabelScale = string.Empty;
@@ -310,7 +308,7 @@ namespace LanmeTix
                 // for having no signal.
                 int iIndex = 0; //-------for sample-------
                 // Rows are visited in grid order, not in the order they were selected.
-                foreach (DataGridViewRow oRow in this.c471804459a398c326448cad68449fba0.Rows)
+                foreach (DataGridViewRow oRow in this.dgvDataSpreadSheet.Rows)
                 {
                     if (oRow.Selected)
                     {
@@ -323,16 +321,16 @@ namespace LanmeTix
 
                             // Satellite count and precision are converted for every selected
                             // visible row, even those the status test then skips.
-                            int iFilterSatellites2 = Convert.ToInt32(oRow.Cells[cc38e8065bf6b166124df018c33dd676f].Value);
+                            int iFilterSatellites2 = Convert.ToInt32(oRow.Cells[mszSatellitesColumn].Value);
                             // A row is skipped when its status cell text equals key 116. With
                             // filtering on, a row passes only if the count is a multiple of the
                             // step, satellites are at least the threshold, and precision is at
                             // most the threshold. For example step 2, satellites 6 against 4,
                             // precision 2.5 against 3 passes on an even count.
-                            float fFilterPrecision2 = Convert.ToSingle(oRow.Cells[cb71e9a77253a0b1ab6e0434b2b9096b2].Value);
+                            float fFilterPrecision2 = Convert.ToSingle(oRow.Cells[mszPrecisionColumn].Value);
                             
                             //has GPS signal
-                            if (string.Compare(oRow.Cells[c708200acf701b9fbb31bc8e1fb7f4fad].Value.ToString(), CALVERENLanguageText.Instance.Translate("116")) != 0)
+                            if (string.Compare(oRow.Cells[mszGpsQualityColumn].Value.ToString(), CALVERENLanguageText.Instance.Translate("116")) != 0)
                             {
                                 //parameter filter
                                 if (ciFilterDataLogs == false || (iIndex % iOutputSample == 0 && iFilterSatellites2 >= iFilterSatellites && fFilterPrecision2 <= iFilterPrecision))
@@ -344,11 +342,11 @@ namespace LanmeTix
                                         // and any other value uses the running number.
                                         if (string.Compare(csIndexValue, CALVERENLanguageText.Instance.Translate("118")) == 0)
                                         {
-                                            oXmlWriter.WriteElementString(CALVERENLanguageText.Instance.Translate("60"), oRow.Cells[cc282073aea10d8e3952f89fab4926c02].Value + CALVERENLanguageText.Instance.Translate("119") + oRow.Cells[c459133b97b11084528f28cea0db80fc4].Value);
+                                            oXmlWriter.WriteElementString(CALVERENLanguageText.Instance.Translate("60"), oRow.Cells[mszUnitIdColumn].Value + CALVERENLanguageText.Instance.Translate("119") + oRow.Cells[mszReferenceColumn].Value);
                                         }
                                         else if (string.Compare(csIndexValue, CALVERENLanguageText.Instance.Translate("120")) == 0)
                                         {
-                                            oXmlWriter.WriteElementString(CALVERENLanguageText.Instance.Translate("60"), oRow.Cells[c8585d811b1e5d184567c3e956d5c7179].Value.ToString());
+                                            oXmlWriter.WriteElementString(CALVERENLanguageText.Instance.Translate("60"), oRow.Cells[mszSequenceColumn].Value.ToString());
                                         }
                                         else
                                         {
@@ -361,25 +359,25 @@ namespace LanmeTix
                                         // The same two cells used in the first name format are
                                         // also written as their own elements, whatever the label
                                         // format.
-                                        oXmlWriter.WriteElementString(CALVERENLanguageText.Instance.Translate("17"), oRow.Cells[cc282073aea10d8e3952f89fab4926c02].Value.ToString());
-                                        oXmlWriter.WriteElementString(CALVERENLanguageText.Instance.Translate("126"), oRow.Cells[c459133b97b11084528f28cea0db80fc4].Value.ToString());
-                                        oXmlWriter.WriteElementString(CALVERENLanguageText.Instance.Translate("127"), oRow.Cells[cc38e8065bf6b166124df018c33dd676f].Value.ToString()); //GPS satellites
+                                        oXmlWriter.WriteElementString(CALVERENLanguageText.Instance.Translate("17"), oRow.Cells[mszUnitIdColumn].Value.ToString());
+                                        oXmlWriter.WriteElementString(CALVERENLanguageText.Instance.Translate("126"), oRow.Cells[mszReferenceColumn].Value.ToString());
+                                        oXmlWriter.WriteElementString(CALVERENLanguageText.Instance.Translate("127"), oRow.Cells[mszSatellitesColumn].Value.ToString()); //GPS satellites
                                         //GPS status
                                         string csGPSStatusValue = string.Empty;
-                                        // EvaluateGpsStatus fills the status text through its ref
+                                        // GetKmlDescriptionInformation fills the row description through its ref
                                         // parameter; the result is written as is.
-                                        EvaluateGpsStatus(oRow, ref csGPSStatusValue);
+                                        GetKmlDescriptionInformation(oRow, ref csGPSStatusValue);
                                         oXmlWriter.WriteElementString(CALVERENLanguageText.Instance.Translate("128"), csGPSStatusValue);
 
                                         //value of latitude, longitude and altitude
-                                        double dLatitude = Double.Parse(oRow.Cells[c7a39d9494e127deadf3608130c25a201].Value.ToString(), CultureInfo.CurrentCulture);
+                                        double dLatitude = Double.Parse(oRow.Cells[mszLatitudeColumn].Value.ToString(), CultureInfo.CurrentCulture);
                                         // Coordinates are parsed with the current culture and
                                         // rewritten with InvariantCulture; under a comma-decimal
                                         // culture "51,5" becomes "51.5".
                                         string str_Lat = dLatitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
-                                        double dLongitude = Double.Parse(oRow.Cells[c941f38f09e6164426d92ae1469dc9ceb].Value.ToString(), CultureInfo.CurrentCulture);
+                                        double dLongitude = Double.Parse(oRow.Cells[mszLongitudeColumn].Value.ToString(), CultureInfo.CurrentCulture);
                                         string str_Long = dLongitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
-                                        double dAltitude = Double.Parse(oRow.Cells[c6f63a9c099b3ac3dc67daf20f7241ffc].Value.ToString(), CultureInfo.CurrentCulture);
+                                        double dAltitude = Double.Parse(oRow.Cells[mszAltitudeColumn].Value.ToString(), CultureInfo.CurrentCulture);
                                         string str_Alt = dAltitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                                         // The element opened with key 129 holds latitude,

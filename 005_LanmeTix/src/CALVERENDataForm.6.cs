@@ -4,12 +4,13 @@
  * visible field list, keeps the text filter, and builds voltage and current series against
  * accumulated distance for a WPF chart. Most handlers catch and log their own exceptions, so a
  * failure abandons the rest of that step without reaching the user. Filter state lives in
- * mszFilter and mszFilterSelectedItem and is applied only when RefreshData runs.
+ * m_FilterValue and m_FilterModule and is applied only when DCGetData loads the data again.
  */
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 
 using SciChart.Charting.Model.DataSeries;
@@ -63,7 +64,7 @@ namespace LanmeTix
                 // visible row; empty until then.
                 string tszDateTimeZone = string.Empty;
 
-                foreach ( DataGridViewRow vRow in this.mDataGridView.Rows )
+                foreach ( DataGridViewRow vRow in this.dgvDataSpreadSheet.Rows )
                 {
                     // Hidden rows are skipped even when selected, so a filtered-out row never gets
                     // the new reference.
@@ -254,6 +255,9 @@ namespace LanmeTix
 		private void CALVERENDataForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			this.Focus();
+
+			// the watchdog stops with the form
+			mLoggAnalysisThreadSignal.Set();
 		}
 
 		/// <summary>
@@ -308,7 +312,7 @@ namespace LanmeTix
 					{
 						case Keys.F5:
 						{
-							RefreshData();
+							DCGetData();
 
 							e.Handled = true;
 							break;
@@ -323,20 +327,20 @@ namespace LanmeTix
 		}
 
         /// <summary>
-        /// mszReference must be set before UpdateReference runs; PopulateDataGridWithReference
+        /// mszReference must be set before DoGetReferenceData runs; PopulateDataGridWithReference
         /// writes this same field into the rows and log files.
         /// </summary>
-        private void mReferenceDropDownButton_DropDownReferenceSelectedEvent(object sender, ReferenceEventArgs e)
+        private void mReferenceDropDownButton_DropDownReferenceSelectedEvent(object sender, ValtaVan.Event.ReferenceEventArgs e)
         {
             try
             {
-                mReferenceDropDownButton.HideDropDown();
+                tbogeraciListing.HideDropDown();
 
                 // set reference for datalog file(s)
                 mszReference = e.mszReference;
 
                 // update reference for datalog files
-                UpdateReference();
+                DoGetReferenceData();
             }
             catch (Exception exception)
             {
@@ -350,7 +354,7 @@ namespace LanmeTix
             {
                 // Restores the text box from the reference cell of the first entry in
                 // SelectedRows; with no selection the index throws and the text stays as typed.
-                mReferenceTextBox.Text = mDataGridView.SelectedRows[ 0 ].Cells[ mszReferenceColumn ].Value.ToString();
+                referenceControl.Text = dgvDataSpreadSheet.SelectedRows[ 0 ].Cells[ mszReferenceColumn ].Value.ToString();
             }
             catch ( Exception exception )
             {
@@ -360,7 +364,7 @@ namespace LanmeTix
 
         private void mReferenceTextBox_GotFocus( object sender, EventArgs e )
         {
-            mReferenceTextBox.SetFocus();
+            referenceControl.SetFocus();
         }
 
 		private void mDataGridView_SelectionChanged(object sender, EventArgs e)
@@ -369,18 +373,18 @@ namespace LanmeTix
             {
                 // Both captions join a localized tag, falling back to the English text, with the
                 // selected count, e.g. three rows give ": 3 rows selected" after the tag.
-                mReferenceDropDownButton.Text = LanguageData.Instance.GetTagFromName("iViewMapLocations",
-                    "View Map Locations") + ": " + this.mDataGridView.SelectedRows.Count +
+                tbogeraciListing.Text = LanguageData.Instance.GetTagFromName("iViewMapLocations",
+                    "View Map Locations") + ": " + this.dgvDataSpreadSheet.SelectedRows.Count +
                     " rows selected";
 
                 mToolStripExportSelectedLocationMessage.Text = LanguageData.Instance.GetTagFromName("iExportSelected",
-                    "Export Selected") + ": " + this.mDataGridView.SelectedRows.Count +
+                    "Export Selected") + ": " + this.dgvDataSpreadSheet.SelectedRows.Count +
                     " rows selected";
 
                 // PopulateDataSet runs before the saved offset is put back, so the restore undoes
                 // the horizontal reset that the refresh causes.
                 PopulateDataSet();
-                mDataGridView.HorizontalScrollingOffset = mHorizontalScrollingOffset;
+                dgvDataSpreadSheet.HorizontalScrollingOffset = mHorizontalScrollingOffset;
             }
             catch (Exception exception)
             {
@@ -476,7 +480,7 @@ namespace LanmeTix
 			{
 				// Filter field and text are already stored by the change handlers; applying only
 				// reloads the data with them.
-				RefreshData();
+				DCGetData();
 			}
 			catch (Exception exception)
 			{
@@ -492,12 +496,12 @@ namespace LanmeTix
 				// which empty the same fields again, so the result does not depend on the order of
 				// these lines. An empty combo box throws on the index, and the refresh is then
 				// skipped.
-				mszFilterSelectedItem = string.Empty;
-				mszFilter = string.Empty;
-				mFilteredTextBox.Clear();
-				mFilterComboBox.SelectedIndex = 0;
+				m_FilterModule = string.Empty;
+				m_FilterValue = string.Empty;
+				tbFilterValue.Clear();
+				cbFilterOn.SelectedIndex = 0;
 
-				RefreshData();
+				DCGetData();
 			}
 			catch (Exception exception)
 			{
@@ -509,8 +513,8 @@ namespace LanmeTix
 		{
 			try
 			{
-				// Only stores the text; nothing is filtered until RefreshData runs.
-				mszFilter = mFilteredTextBox.Text;
+				// Only stores the text; nothing is filtered until DCGetData runs.
+				m_FilterValue = tbFilterValue.Text;
 			}
 			catch (Exception exception)
 			{
@@ -524,15 +528,15 @@ namespace LanmeTix
 			{
 				// Index 0 is the none entry that CreateFilter adds first, so choosing it clears
 				// both field and text; other indexes store a grid column's header text.
-				if (0 == mFilterComboBox.SelectedIndex)
+				if (0 == cbFilterOn.SelectedIndex)
 				{
-					mszFilterSelectedItem = string.Empty;
+					m_FilterModule = string.Empty;
 
-					mFilteredTextBox.Clear();
+					tbFilterValue.Clear();
 				}
 				else
 				{
-					mszFilterSelectedItem = mFilterComboBox.SelectedItem.ToString();
+					m_FilterModule = cbFilterOn.SelectedItem.ToString();
 				}
 			}
 			catch (Exception exception)
@@ -550,23 +554,23 @@ namespace LanmeTix
 			{
 				// The list is built once, when it is empty; later calls keep the existing entries
 				// even if the grid's columns change.
-				if (0 == mFilterComboBox.Items.Count)
+				if (0 == cbFilterOn.Items.Count)
 				{
-					mFilterComboBox.Items.Clear();
+					cbFilterOn.Items.Clear();
 
 					string tszItem = LanguageData.Instance.GetTagFromName("iNone", "[None]");
-					int vIndex = mFilterComboBox.Items.Add(tszItem);
+					int vIndex = cbFilterOn.Items.Add(tszItem);
 
 					// Headers are added in column index order, not display order, so entry k names
 					// grid column k - 1.
-					for (int vColumnIndex = 0; vColumnIndex < mDataGridView.Columns.Count; vColumnIndex++)
+					for (int vColumnIndex = 0; vColumnIndex < dgvDataSpreadSheet.Columns.Count; vColumnIndex++)
 					{
-						mFilterComboBox.Items.Add(mDataGridView.Columns[vColumnIndex].HeaderText);
+						cbFilterOn.Items.Add(dgvDataSpreadSheet.Columns[vColumnIndex].HeaderText);
 					}
 
 					// Selecting index 0 also fires the selection handler, which clears the filter
 					// field and text.
-					mFilterComboBox.SelectedIndex = 0;
+					cbFilterOn.SelectedIndex = 0;
 				}
 			}
 			catch (Exception exception)
@@ -616,16 +620,15 @@ namespace LanmeTix
         }
 
 		/// <summary>
-		/// Starts at the first selected visible row, accumulates distance between consecutive table
-		/// rows, and fills voltage and current series keyed by that distance. Grid row i is read as
-		/// table row i, so the grid must list the table rows in the same order. Nothing here
-		/// catches exceptions, so an empty table, a sender that is not a ToolStripButton, or an
+		/// Starts at the first selected visible row, accumulates distance between consecutive grid
+		/// rows, and fills voltage and current series keyed by that distance. The rows are taken in the
+		/// grid's order, as shown. Nothing here
+		/// catches exceptions, so a sender that is not a ToolStripButton, or an
 		/// unparsable latitude or longitude throws to the caller.
 		/// </summary>
 		private void ShowBatteryChart(object sender, EventArgs e)
 		{
-			DataRowCollection mDataRowCollection = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Rows;
-			DataRow row = mDataRowCollection[0];
+			List<DataRow> mDataRowCollection = dgvDataSpreadSheet.Rows.Cast<DataGridViewRow>().Select(r => ((DataRowView)r.DataBoundItem).Row).ToList();
 
 			//create the data series you want to plot
 			dataSeriesCurrent = new XyDataSeries<double, double>();
@@ -652,7 +655,7 @@ namespace LanmeTix
             //get the starting row
             for (int i = selectedrow; i < mDataRowCollection.Count; i++)
             {
-                DataGridViewRow dataGridViewRow = mDataGridView.Rows[i];
+                DataGridViewRow dataGridViewRow = dgvDataSpreadSheet.Rows[i];
                 if ((dataGridViewRow.Visible) && (dataGridViewRow.Selected))
                 {
                     break;
@@ -687,17 +690,17 @@ namespace LanmeTix
 				}
 			}
 
-            // The first current point always comes from the battery current column, whereas later
-            // points use the discharge column for the two D buttons. A TryParse failure skips that
+            // The first current point comes from the battery current column, or the discharge
+            // column for the two D buttons, as later points do. A TryParse failure skips that
             // point, so the two series can end up with different x values.
-            if (Double.TryParse(mDataRowCollection[selectedrow][mszBatteryCurrentColumn].ToString(),out current))
+            if (Double.TryParse(mDataRowCollection[selectedrow][(((ToolStripButton)sender).Name == "mDVoltageStyleButton" || ((ToolStripButton)sender).Name == "mDTotalVoltageStyleButton") ? mszBatteryCurrentDischargeColumn : mszBatteryCurrentColumn].ToString(),out current))
             {
                 dataSeriesCurrent.Append(mile, current);
             }
 
             for (int i = selectedrow + 1; i < mDataRowCollection.Count; i++)
             {
-                DataGridViewRow dataGridViewRow = mDataGridView.Rows[i];
+                DataGridViewRow dataGridViewRow = dgvDataSpreadSheet.Rows[i];
                 if (dataGridViewRow.Visible)
                 {
                     if (dataGridViewRow.Selected)
@@ -804,12 +807,8 @@ namespace LanmeTix
 					chart.Properties.Add("TotalVoltage", dataSeriesVoltage);
 				}
 
-                // Once the chart app is created, these controls are disabled and BNow is set to
-                // false; nothing in this method turns them back on.
-                mAutoNumericUpDown.BNow = false;
-                autoStyleButton.Enabled = false;
-                densityStyleButton.Enabled = false;
-                currentStyleButton.Enabled = false;
+                // Once the chart app is created, the voltage button is disabled;
+                // nothing in this method turns it back on.
                 mVoltageStyleButton.Enabled = false;
 			}
 		}

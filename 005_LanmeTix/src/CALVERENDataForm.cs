@@ -17,15 +17,12 @@ using System.Windows.Forms;
 using SciChart.Charting.Model.DataSeries;
 
 using CALVERENCommon;
-using CALVERENCommon.Model.Data;
 using CALVERENCommon.Utilities;
 using CALVERENCommon.ExceptionLog;
 
 using LanmeTix.DataFilterForm;
 using LanmeTix.Event;
-using LanmeTix.AboutForm;
 using LanmeTix.FieldChooserForm;
-using LanmeTix.HelpForm;
 using LanmeTix.OptionsForm;
 using ValtaVan.PleaseWaitForm;
 
@@ -43,36 +40,35 @@ namespace LanmeTix
         private const String ATOM_NAMESPACE = "http://www.w3.org/2005/Atom";
 
         private System.ComponentModel.IContainer components;
-        private System.Windows.Controls.Button wpfButton;
-        private ToolStrip toolStrip1;
-        private ToolStripButton toolStripButton1;
-        private DataGridView dataGridView1;
-        private StatusStrip statusStrip1;
-        private ToolStripButton toolStripButton2;
-        private OpenFileDialog openFileDialog1;
-        private SaveFileDialog saveFileDialog1;
-        private ToolStripDropDownButton toolStripDropDownButton1;
-        private ToolStripMenuItem toolStripMenuItem1;
-        private ToolStripMenuItem toolStripMenuItem2;
-        private ToolStripDropDownButton referenceButton;
-        private ToolStripMenuItem toolStripMenuItem3;
+        private ToolStrip tsSpreadSheet;
+        private ToolStripButton tbTools;
+        private DataGridView dgvDataSpreadSheet;
+        private StatusStrip tSpSelectRows;
+        private ToolStripButton tbFilter;
+        private OpenFileDialog ofdPCMFileInput;
+        private SaveFileDialog sfdPCMFileOutput;
+        private ToolStripDropDownButton tbUnits;
+        private ToolStripMenuItem tbSI;
+        private ToolStripMenuItem tbCGS;
+        private ToolStripDropDownButton tbogeraciListing;
+        private ToolStripMenuItem tbAllBlocksOption;
         private ToolStripSeparator toolStripSeparator1;
-        private ToolStripButton toolStripButton3;
-        private ToolStripButton toolStripButton4;
+        private ToolStripButton tbInfo;
+        private ToolStripButton tbHelp;
         private ToolStripSeparator toolStripSeparator2;
         private ToolStripSeparator toolStripSeparator3;
-        private ToolStripComboBox toolStripComboBox1;
-        private ToolStripTextBox toolStripTextBox1;
-        private ToolStripButton toolStripButton5;
-        private ToolStripButton toolStripButton6;
-        private ToolStripButton objectManagerButton;
-        private ToolStripButton bitResultsManagerButton;
-        private System.Windows.Forms.ToolTip toolTip1;
-        private System.Windows.Forms.ToolTip toolTip2;
-        private System.Windows.Forms.ToolTip toolTip3;
+        private ToolStripComboBox cbFilterOn;
+        private ToolStripTextBox tbFilterValue;
+        private ToolStripButton btResetFilter;
+        private ToolStripButton btClearFilter;
+        private ToolStripButton tsbFMC;
+        private ToolStripButton tsbPlot;
+        private System.Windows.Forms.ToolTip tTipToUseTools;
+        private System.Windows.Forms.ToolTip tTipManual;
+        private System.Windows.Forms.ToolTip tTipFilter;
         private ToolStripSeparator toolStripSeparator4;
-        private ToolStripButton toolStripButton7;
-        private ToolStripButton toolStripButton8;
+        private ToolStripButton tbFMC;
+        private ToolStripButton tbPlot;
 
         /// <summary>
         /// Set from the constructor argument before the try block, so it keeps the requested mode
@@ -95,8 +91,8 @@ namespace LanmeTix
         private FieldChooserForm.FieldChooserForm mFieldChooserForm;
         private DataFilterForm.DataFilterForm mDataFilterForm;
         private OptionsForm.OptionsForm mOptionsForm;
-        private PleaseWaitForm.PleaseWaitForm mPleaseWaitForm;
-        private ReferenceControl.ReferenceControl referenceControl;
+        private ValtaVan.PleaseWaitForm.PleaseWaitForm mPleaseWaitForm;
+        private ValtaVan.ReferenceControl.ReferenceControl referenceControl;
         private ToolStripControlHost referenceControlHost;
         private ToolStripDropDown toolStripDropDown1;
         private string mDataFileName;
@@ -202,20 +198,21 @@ namespace LanmeTix
 				// Required for Windows Form Designer support
 				//
 				InitializeComponent();
+				InitializeViewerComponent();
 
                 // ManualResetEvent(false) starts reset, so a wait on any of these signals blocks
                 // until something calls Set.
                 mPopulateThreadSignal = new ManualResetEvent(false);
                 mPopulateCancelSignal = new ManualResetEvent(false);
-                mPopulateThreadFinished = new PopulateThreadFinished(CALVERENDataForm_PopulateThreadFinished);
+                mPopulateThreadFinished = new PopulateThreadFinished(CALVERENPopulateCompleted);
 
                 mReferenceGenerateSignal = new ManualResetEvent(false);
                 mReferenceGenerateCancelSignal = new ManualResetEvent(false);
-                mReferenceThreadFinished = new ReferenceThreadFinished(CALVERENDataForm_ReferenceThreadFinished);
+                mReferenceThreadFinished = new ReferenceThreadFinished(UpdateGridWithReferenceData);
 
                 mExportThreadSignal = new ManualResetEvent(false);
                 mExportCancelSignal = new ManualResetEvent(false);
-                mExportThreadFinished = new FilterThreadFinished(CALVERENDataForm_ExportThreadFinished);
+                mExportThreadFinished = new FilterThreadFinished(ExportCompleted);
 
                 mLoggAnalysisThreadSignal = new ManualResetEvent(false);
                 mLoggAnalysisCancelSignal = new ManualResetEvent(false);
@@ -231,7 +228,7 @@ namespace LanmeTix
 				mOptionsForm = new OptionsForm.OptionsForm();
 				mOptionsForm.SetDisplayEvent( new DisplayEventHandler( FormManager_EventHandler ) );
 
-                mPleaseWaitForm = new PleaseWaitForm.PleaseWaitForm();
+                mPleaseWaitForm = new ValtaVan.PleaseWaitForm.PleaseWaitForm();
 
 				mAssemblyChecksum = string.Empty;
                 mDataFileName = string.Empty;
@@ -242,19 +239,19 @@ namespace LanmeTix
                 // a new ToolStripDropDown, and that drop-down becomes referenceButton's menu, so
                 // pressing the button pops the control up under it; the host must exist before it
                 // can be added to the drop-down.
-                referenceControl = new ReferenceControl.ReferenceControl();
+                referenceControl = new ValtaVan.ReferenceControl.ReferenceControl();
                 referenceControlHost = new ToolStripControlHost(referenceControl);
                 toolStripDropDown1 = new ToolStripDropDown();
-                referenceControl.SetReferenceEvent(new ReferenceEventHandler(ReferenceControl_EventHandler));
+                referenceControl.SetReferenceEvent(new ValtaVan.Event.ReferenceEventHandler(mReferenceDropDownButton_DropDownReferenceSelectedEvent));
                 toolStripDropDown1.Items.Add(referenceControlHost);
-                referenceButton.DropDown = toolStripDropDown1;
+                tbogeraciListing.DropDown = toolStripDropDown1;
 
 				// For example, with bIsPcmXMode false both manager buttons are hidden and
 				// disabled; with true they are shown and enabled.
-				objectManagerButton.Visible = bIsPcmXMode;
-				objectManagerButton.Enabled = bIsPcmXMode;
-				bitResultsManagerButton.Visible = bIsPcmXMode;
-				bitResultsManagerButton.Enabled = bIsPcmXMode;
+				tsbFMC.Visible = bIsPcmXMode;
+				tsbFMC.Enabled = bIsPcmXMode;
+				tsbPlot.Visible = bIsPcmXMode;
+				tsbPlot.Enabled = bIsPcmXMode;
 			}
 			catch( Exception exception )
 			{

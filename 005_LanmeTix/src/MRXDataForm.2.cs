@@ -6,13 +6,8 @@
  * catches any exception and writes it to the shared ExceptionLog.Instance, and the builders then
  * return an empty string.
  */
-using MRXConnector;
 using CALVERENCommon;
-using CALVERENCommon.ConfigurationProperties;
-using CALVERENCommon.XmlGenerator;
-using CALVERENCommon.MSAccess;
 using CALVERENCommon.ExceptionLog;
-using CALVERENCommon.CommonSplash;
 using CALVERENCommon.KMLOptionsForm;
 
 using System;
@@ -27,10 +22,7 @@ using System.Runtime.ConstrainedExecution;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
 
-using SciChart.Charting.Common.Extensions;
 using SciChart.Charting.Model.DataSeries;
-using SciChart.Charting.Visuals.Axes;
-using SciChart.Charting.Visuals.RenderableSeries;
 
 namespace LanmeTix
 {
@@ -165,8 +157,8 @@ namespace LanmeTix
             {
                 // Populate runs on every click before ShowDialog, so the chooser is refilled each
                 // time it opens, not just once.
-                fieldChooserForm.Populate();
-                DialogResult result = fieldChooserForm.ShowDialog();
+                mFieldChooserForm.Populate();
+                DialogResult result = mFieldChooserForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -179,7 +171,7 @@ namespace LanmeTix
             try
             {
                 // Shows the form held in a field, so the same instance is opened on every click.
-                DialogResult result = dataFilterForm.ShowDialog();
+                DialogResult result = mDataFilterForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -191,7 +183,7 @@ namespace LanmeTix
         {
             try
             {
-                DialogResult result = optionsForm.ShowDialog();
+                DialogResult result = mOptionsForm.ShowDialog();
             }
             catch (Exception ex)
             {

@@ -35,13 +35,8 @@ using SyteVik;
 using System.Windows;
 using System.Windows.Input;
 
-using Visifire.Charts;
 using LanmeTix.CALVERENDataTable;
 
-using SciChart.Charting.Model.ChartSeries;
-using SciChart.Charting.Visuals;
-using SciChart.Examples.ExternalDependencies.Data;
-using SciChart.Charting.Visuals.Axes;
 
 
 namespace LanmeTix
@@ -139,7 +134,7 @@ namespace LanmeTix
                 // DisplayName exactly, compared case-sensitively. If nothing matches, the
                 // machine's local zone stays in use.
                 String strTimeZone = String.Empty;
-                CALVERENRegistry.Instance.GetTimeZone(out strTimeZone);
+                CALVERENRegistry.Instance.GetTimeZone(ref strTimeZone);
                 TimeZoneInfo timeZoneInfo = TimeZoneInfo.Local;
 
                 foreach (TimeZoneInfo t in TimeZoneInfo.GetSystemTimeZones())
@@ -159,9 +154,9 @@ namespace LanmeTix
 
                 string strStatusTextX = String.Empty;
 
-                // One path per unit's logging file. Globals.MGR11_IS_PCM is passed through, and
+                // One path per unit's logging file. The PCM-X mode is passed through, and
                 // the same flag also decides the Sequence and Time formats below.
-                String[] files = CALVERENData.Instance.LoggingData.SerialNumberFiles(Globals.MGR11_IS_PCM);
+                String[] files = CALVERENData.Instance.LoggingData.SerialNumberFiles(m_bIsPcmXMode);
 
 
                 // loopIndex counts files for the progress text, including files that are skipped.
@@ -182,7 +177,7 @@ namespace LanmeTix
                     // population.
                     string strSerialNumber = strFile.Substring(3, 2) + cCustomCharEncoding.Unit + strFile.Substring(5, strFile.Length - 5);
                     strStatusTextX = String.Format(Globals.STATUS_MRX_READ_LOG_FILE, strSerialNumber, loopIndex, nLogFilesToRead);
-                    progressBar.SetText(strStatusTextX);
+                    mPleaseWaitForm.SetText(strStatusTextX);
 
                     // The lookup needs the rebuilt serial number to equal Selection.SerialNumber
                     // exactly. When there is no match, the file is not read at all, but the limit
@@ -206,7 +201,7 @@ namespace LanmeTix
                             if (nLogIndex % 10 == 0)
                             {
                                 strStatusTextX = String.Format(Globals.STATUS_MRX_READ_LOG_RECORDS, strSerialNumber, loopIndex, nLogFilesToRead, nLogIndex, nLogTotal);
-                                progressBar.SetText(strStatusTextX);
+                                mPleaseWaitForm.SetText(strStatusTextX);
                             }
 
                             // A record is used if either its RTC date or its RTC time is valid.
@@ -219,7 +214,7 @@ namespace LanmeTix
                                 Date dateOrg = new Date(loggingData.RtcData.Date.Day, loggingData.RtcData.Date.Month, loggingData.RtcData.Date.Year);
                                 Date dateV = new Date();
                                 Time timeN = new Time();
-                                Utilities.ConvertUTCtoTZ(loggingData.RtcData.Date, loggingData.RtcData.Time, timeZoneInfo, out dateV, out timeN);
+                                Utilities.ConvertUTCtoTZ(loggingData.RtcData.Date, loggingData.RtcData.Time, timeZoneInfo, ref dateV, ref timeN);
                                 string strDate = dateV.ConvertDateToString(dateFormat);
 
                                 // The date filter tests the original UTC date in ddMMMyy form, not
@@ -230,10 +225,10 @@ namespace LanmeTix
                                 {
                                     var dataRow = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.NewRow();
                                     // Sequence uses the record's own logRecordNumber when
-                                    // MGR11_IS_PCM is set. Otherwise it uses the running count
+                                    // the PCM-X mode is set. Otherwise it uses the running count
                                     // across all files, so it keeps increasing from one unit's
                                     // file to the next.
-                                    dataRow[cMRXColumnData.Sequence.ToString()] = Globals.MGR11_IS_PCM ? loggingData.logRecordNumber : (uint)nLogRecordIndex;
+                                    dataRow[cMRXColumnData.Sequence.ToString()] = m_bIsPcmXMode ? loggingData.logRecordNumber : (uint)nLogRecordIndex;
 
                                     dataRow[cMRXColumnData.SerialNumber.ToString()] = strSerialNumber;
                                     dataRow[cMRXColumnData.LogSchema.ToString()] = loggingData.Schema.ToString();
@@ -242,9 +237,9 @@ namespace LanmeTix
                                     // the description is split on Globals.cSEPARATOR and rebuilt
                                     // as piece 0, then Unit, then the converted hour and minute,
                                     // then ":", then piece 1. A description with no separator
-                                    // throws on index 1, which ends the whole population through
-                                    // the outer catch.
-                                    dataRow[cMRXColumnData.Time.ToString()] = Globals.MGR11_IS_PCM == false ? loggingData.UserData.Description : loggingData.UserData.Description.Split(Globals.cSEPARATOR)[0] + cCustomCharEncoding.Unit + timeN.Hour + ":" + timeN.Minute + ":" + loggingData.UserData.Description.Split(Globals.cSEPARATOR)[1];
+                                    // has an empty piece 1 (the separator is added before the
+                                    // split), so it no longer ends the whole population.
+                                    dataRow[cMRXColumnData.Time.ToString()] = m_bIsPcmXMode == false ? loggingData.UserData.Description : loggingData.UserData.Description.Split(Globals.cSEPARATOR)[0] + cCustomCharEncoding.Unit + timeN.Hour + ":" + timeN.Minute + ":" + (loggingData.UserData.Description + Globals.cSEPARATOR).Split(Globals.cSEPARATOR)[1];
 
                                     // If the formatted local date is empty, the Date cell is left
                                     // unset, which shows as DBNull in the CDate column.
@@ -331,9 +326,9 @@ namespace LanmeTix
                                     // The stored current is multiplied by 1000. In decibel format
                                     // it is then shown as 20·log10 of that product. For example,
                                     // 0.05 gives 50, or about 33.98 in decibels. A current of
-                                    // exactly 0 passes this check, and in decibel format
-                                    // Math.Log10 of 0 gives negative infinity.
-                                    if (loggingData.LocatorData.Current >= 0)
+                                    // exactly 0 passes this check only in milliamps, since in
+                                    // decibel format Math.Log10 of 0 gives negative infinity.
+                                    if (loggingData.LocatorData.Current > 0 || (loggingData.LocatorData.Current == 0 && formatLocCurrent != CurrentFormat.Decibel))
                                     {
                                         dataRow[cMRXColumnData.Current.ToString()] = (formatLocCurrent == CurrentFormat.Decibel ? 20 * Math.Log10(loggingData.LocatorData.Current * 1000) : loggingData.LocatorData.Current * 1000);
                                     }
@@ -391,7 +386,7 @@ namespace LanmeTix
                                     // the locate current. The same ×1000 and 20·log10 rule applies
                                     // as above. There is no sign check here, so a negative value
                                     // in decibel format gives NaN.
-                                    bool bPcmResult = CALVERENRegistry.Instance.GetPcmCurrent(out strPcmCurrent);
+                                    bool bPcmResult = CALVERENRegistry.Instance.GetPcmCurrent(ref strPcmCurrent);
                                     CurrentFormat formatPcmCurrent = Current.GetFormat(strPcmCurrent);
 
                                     dataRow[cMRXColumnData.PcmCurrent4Hz.ToString()] = (formatPcmCurrent == CurrentFormat.Decibel ? 20 * Math.Log10(loggingData.PcmData.PcmCurrent4Hz * 1000) : loggingData.PcmData.PcmCurrent4Hz * 1000);

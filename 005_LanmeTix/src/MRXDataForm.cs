@@ -12,7 +12,6 @@ using System;
 using System.Windows.Forms;
 using CALVERENCommon;
 using CALVERENCommon.CALVERENRegistry;
-using CALVERENCommon.MRXMySqlData;
 using CALVERENCommon.CommonData;
 using CALVERENCommon.ExceptionLog;
 using SyteVik;
@@ -291,10 +290,10 @@ namespace LanmeTix
                     if (bSurveyDopStatus)
                     {
                         // A DOP status cell whose text is exactly "None" is left out. Any other
-                        // text, for example "2", is written as that value with "%" as its unit.
+                        // text, for example "2", is written as that value with no unit.
                         if (string.Compare(Row.Cells[ColumnSurveyDopStatus].Value.ToString(), "None") != 0)
                         {
-                            KmlDescrInfo = KmlDescrInfo + GetParam(bPreJavascript, KmlTagLocateDataRgbValue, "DOP Status", Row.Cells[ColumnSurveyDopStatus].Value.ToString(), "%");
+                            KmlDescrInfo = KmlDescrInfo + GetParam(bPreJavascript, KmlTagLocateDataRgbValue, "DOP Status", Row.Cells[ColumnSurveyDopStatus].Value.ToString(), "");
                         }
                     }
                     if(bSurveyDepth)
@@ -312,11 +311,11 @@ namespace LanmeTix
                     {
                         // The remaining entries pass fixed unit texts such as "%", "°" or "dB",
                         // which GetParam receives alongside the value.
-                        KmlDescrInfo = KmlDescrInfo + GetParam(bPreJavascript, KmlTagLocateDataRgbValue, "CD Phase", Row.Cells[ColumnCdPhase].Value.ToString(), "%");
+                        KmlDescrInfo = KmlDescrInfo + GetParam(bPreJavascript, KmlTagLocateDataRgbValue, "CD Phase", Row.Cells[ColumnCdPhase].Value.ToString(), "°");
                     }
                     if (bSurveySignalStrength)
                     {
-                        KmlDescrInfo = KmlDescrInfo + GetParam(bPreJavascript, KmlTagLocateDataRgbValue, "Signal Strength", Row.Cells[ColumnSignalStrength].Value.ToString(), "°");
+                        KmlDescrInfo = KmlDescrInfo + GetParam(bPreJavascript, KmlTagLocateDataRgbValue, "Signal Strength", Row.Cells[ColumnSignalStrength].Value.ToString(), "%");
                     }
                     if (bSurveyFaultFindPhase)
                     {
@@ -329,7 +328,7 @@ namespace LanmeTix
                     }
                     if (bSurveyGain)
                     {
-                        KmlDescrInfo = KmlDescrInfo + GetParam(bPreJavascript, KmlTagLocateDataRgbValue, "Gain", Row.Cells[ColumnGain].Value.ToString(), "°");
+                        KmlDescrInfo = KmlDescrInfo + GetParam(bPreJavascript, KmlTagLocateDataRgbValue, "Gain", Row.Cells[ColumnGain].Value.ToString(), "dB");
                     }
                     if (bSurveyGpsMode)
                     {
@@ -346,7 +345,7 @@ namespace LanmeTix
                 //
                 // If Data Log Record show the DataLog Results.
                 //
-                if (bDataLogAccessoryEnabled || bDataLogFfArrow || bDataLogUserWarning || bDataLogStrikeAlertSounding || 
+                if (bDataLogMasterMode || bDataLogAccessoryEnabled || bDataLogFfArrow || bDataLogUserWarning || bDataLogStrikeAlertSounding || 
                     bDataLogTemperature || bDataLogDopStatus || bDataLogOverloadWarning || bDataLogAudioIndication || 
                     bDataLogCdReset || bDataLogKeyStroke || bDataLogMenuActive || bDataLogBluetoothEnabled || bDataLogSideStep || 
                     bDataLogLanguage || bDataLogDepthUnits || bDataLogPowerSetting || bDataLogCompassEnabled)

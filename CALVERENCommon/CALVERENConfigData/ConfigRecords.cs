@@ -6,12 +6,16 @@ namespace CALVERENCommon.CALVERENConfigData
     //==============================================================================
 
     // A model the editor offers: Product is the start of the unit's serial
-    // number (before '-'), RDMDisplay the name in the model list
+    // number (before '-'), RDMDisplay the name in the model list; LogMenu and
+    // MMCSDHardware (1 = yes) whether the model has the log menu and the
+    // memory card with its clock (the survey certificate import reads them)
     public class ConfigData
     {
         public int ID;
         public string Product = string.Empty;
         public string RDMDisplay = string.Empty;
+        public int LogMenu;
+        public int MMCSDHardware;
     }
 
     // A menu option of a model with its default value

@@ -260,6 +260,7 @@ namespace Device
                     LogSectors[day.FirstSector + i] = LogRecord(new DateTime((int)day.Year, (int)day.Month, (int)day.Day, 9, 0, 0).AddSeconds(37 * i), (int)i);
                 }
             }
+            SeedSurveys();
             mbChanged = true;
         }
 
@@ -386,6 +387,7 @@ namespace Device
                     case "log": LogSectors[u32Index] = WordsFromHex(szValue); break;
                     case "bad_log_sector": BadLogSector = uint.Parse(szValue, NumberStyles.HexNumber); break;
                     case "cal_csv": case "marker_cal": case "mag_cal": case "ram": LoadCalibration(szName, u32Index, szValue); break;
+                    case "survey": LoadSurvey(u32Index, szValue); break;
                 }
             }
             mStoppedTime = DateTime.Now.AddSeconds(RtcOffset);
@@ -463,6 +465,7 @@ namespace Device
                 text.AppendLine(szPage);
             }
             SaveCalibration(text);
+            SaveSurvey(text);
             File.WriteAllText(mszFile, text.ToString());
             mbChanged = false;
         }

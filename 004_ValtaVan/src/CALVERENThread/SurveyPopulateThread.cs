@@ -22,7 +22,12 @@ namespace ValtaVan.CALVERENThread
         {
             try
             {
-                mSurveyForm.PopulateSurveyMeasurementsGrid();
+                if (mSurveyForm.PopulateSurveyMeasurementsGrid())
+                {
+                    string txt = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("INFO_SURVEY_MEASUREMENTS_LOADED", "Survey measurements loaded.");
+                    SystemMessageData.SytemMessageData.Instance.Text(txt, SystemMessageData.SytemMessageData.Message.Information);
+                    SystemMessageData.SytemMessageData.Instance.Divider(SystemMessageData.SytemMessageData.Message.Information);
+                }
             }
             catch (Exception ex)
             {
@@ -30,10 +35,6 @@ namespace ValtaVan.CALVERENThread
             }
             finally
             {
-                string txt = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("INFO_SURVEY_MEASUREMENTS_LOADED", "Survey measurements loaded.");
-                SystemMessageData.SytemMessageData.Instance.Text(txt, SystemMessageData.SytemMessageData.Message.Information);
-                SystemMessageData.SytemMessageData.Instance.Divider(SystemMessageData.SytemMessageData.Message.Information);
-
                 if (mSurveyForm != null && mSurveyForm.IsHandleCreated == true)
                 {
                     mSurveyForm.Invoke(mSurveyForm.mPopulateSurveyThreadFinished, null);

@@ -416,7 +416,7 @@ namespace ValtaVan.EditSurveyDetailsForm {
         {
             try 
             {
-                if (m_bRTC) 
+                if (m_bRTC && DialogResult == DialogResult.OK) 
                 {
                     //process the new values
                     DateTime nSurveyDateTime;

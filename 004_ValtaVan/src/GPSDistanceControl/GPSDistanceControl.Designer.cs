@@ -72,7 +72,7 @@ namespace ValtaVan.GPSDistanceControl
             this.mRbCustom1.Size = new System.Drawing.Size(71, 17);
             this.mRbCustom1.TabIndex = 5;
             this.mRbCustom1.TabStop = true;
-            this.mRbCustom1.Text = "500-2000";
+            this.mRbCustom1.Text = "From the first point";
             this.mRbCustom1.UseVisualStyleBackColor = true;
             // 
             // mRbCustom
@@ -84,7 +84,7 @@ namespace ValtaVan.GPSDistanceControl
             this.mRbCustom.Size = new System.Drawing.Size(93, 17);
             this.mRbCustom.TabIndex = 6;
             this.mRbCustom.TabStop = true;
-            this.mRbCustom.Text = "500-1000-5000";
+            this.mRbCustom.Text = "From the previous point";
             this.mRbCustom.UseVisualStyleBackColor = true;
             // 
             // mGbSelectRadio
@@ -97,7 +97,7 @@ namespace ValtaVan.GPSDistanceControl
             this.mGbSelectRadio.Size = new System.Drawing.Size(269, 42);
             this.mGbSelectRadio.TabIndex = 7;
             this.mGbSelectRadio.TabStop = false;
-            this.mGbSelectRadio.Text = "Select Radio";
+            this.mGbSelectRadio.Text = "Distance";
             // 
             // GPSDistanceControl
             // 

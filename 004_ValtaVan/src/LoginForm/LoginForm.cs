@@ -355,6 +355,8 @@ namespace ValtaVan.LoginForm
         {
             try
             {
+                //register a new user: nobody is signed in while the details are entered
+                new User().WriteToRegistry();
                 ValtaVan.UserDetailsForm.UserDetailsForm frm = new ValtaVan.UserDetailsForm.UserDetailsForm();
                 DialogResult res = frm.ShowDialog();
                 //close login box
@@ -426,19 +428,9 @@ namespace ValtaVan.LoginForm
                 }
                 else //Username/password not found
                 {
-                    //cloak everything
-                    lbl_WelcomeMessage.Visible = false;
-                    lblUsernameTitle.Visible = false;
-                    lbl_passwordTitle.Visible = false;
-                    tbx_Username.Visible = false;
-                    tbx_Password.Visible = false;
-                    btn_Login.Visible = false;
-                    lbl_RegisterMessage.Visible = false;
-                    pnlMessage.Visible = false;
-                    //show Forgot password stuff
-                    lbl_ForgotPasswordMessage.Visible = true;
-                    btn_LoginAgain.Visible = true;
-                    btn_LoginAgain.Select();
+                    message = LanguageData.Instance.GetTagFromName("LGCTL05", "The username or password is not right. Press the Forgot Password? link for a new password to be sent to you.");
+                    SytemMessageData.Instance.Text(message, SytemMessageData.Message.Error);
+                    SytemMessageData.Instance.Divider(SytemMessageData.Message.Error);
                 }
             }
             catch (Exception ex)
@@ -608,47 +600,67 @@ namespace ValtaVan.LoginForm
 
         private void lnk_ForgotPassword_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            String message = string.Empty;
-            String Password = string.Empty;
-            User checkUser = new User();
-            checkUser.UserName = checkUser.mszUserName = tbx_Username.Text;
-            WebServiceInterface.Instance.GetPassword(tbx_Username.Text, ref Password);
-            checkUser.mszPassword = Password;
-            if (!checkUser.GetUserRecord())
+            try
             {
-                return;
-            }
-            CreatePassword(ref Password);
+                String message = string.Empty;
+                String Password = string.Empty;
+                User checkUser = new User();
+                checkUser.UserName = checkUser.mszUserName = tbx_Username.Text;
+                WebServiceInterface.Instance.GetPassword(tbx_Username.Text, ref Password);
+                checkUser.mszPassword = Password;
+                if (!checkUser.GetUserRecord())
+                {
+                    return;
+                }
+                CreatePassword(ref Password);
 
-            WebServiceInterface.Instance.EditUserRecord(checkUser.mszUserName, checkUser.Password, checkUser.mszUserName, Password,
-                checkUser.mszRealName, checkUser.mszAccess, checkUser.mszCompany, checkUser.mszAddressLine1, checkUser.mszAddressLine2,
-                checkUser.mszPostCode, checkUser.mszCounty, checkUser.mszCountry, checkUser.mszTelephone, checkUser.mszMobile,
-                checkUser.mszEcertCount, checkUser.mszPrivilege, checkUser.mszNotification, checkUser.mszMarketingNotification, ref message);
-            checkUser.Password = Password;
+                WebServiceInterface.Instance.EditUserRecord(checkUser.mszUserName, checkUser.Password, checkUser.mszUserName, Password,
+                    checkUser.mszRealName, checkUser.mszAccess, checkUser.mszCompany, checkUser.mszAddressLine1, checkUser.mszAddressLine2,
+                    checkUser.mszPostCode, checkUser.mszCounty, checkUser.mszCountry, checkUser.mszTelephone, checkUser.mszMobile,
+                    checkUser.mszEcertCount, checkUser.mszPrivilege, checkUser.mszNotification, checkUser.mszMarketingNotification, ref message);
+                checkUser.Password = Password;
             
 
-            //send new password and details to user BODY
-            string body = @"<a href='CALVEREN Contact Details'><img src='cid:CALVERENLogo' title='CALVEREN Contact Details'/></a>" +Environment.NewLine + 
-                "The following user password has been resent at the request of the maintainer." + Environment.NewLine + Environment.NewLine +
-                "CALVEREN Username: {0}" + Environment.NewLine +
-                "First Access Password: LOCKED" + Environment.NewLine +
-                "Current Password: {1}" + Environment.NewLine  +
-                "New User Password: {2}" + Environment.NewLine + Environment.NewLine +
-                "All new users should change their password at first access." + Environment.NewLine + Environment.NewLine +
-                "NOTE: All password strings are at least eight characters long and contain the characters A-Z, a-z or 0-9." + Environment.NewLine + Environment.NewLine +
-                "DO NOT ATTEMPT TO LOG IN WITH THE FIRST ACCESS PASSWORD." 
-                + Environment.NewLine + Environment.NewLine + "Fault Reporting System" + Environment.NewLine +
-                "Sample Components Ltd" + Environment.NewLine +
-                "Unit 1 Example Business Park" + Environment.NewLine +
-                "Example Road" + Environment.NewLine +
-                "Exampletown, EX1 1AA, UK" + Environment.NewLine + Environment.NewLine;
-            string message1 = string.Format(body, tbx_Username.Text,tbx_Username.Text, Password);
-            string supportEmail = string.Empty;
-            bool supportSuccess = CALVERENRegistry.Instance.GetSupportEmail(ref supportEmail);
-            string mailServer = string.Empty;
-            bool mailExists = CALVERENRegistry.Instance.GetMailServer(ref mailServer);
-            EmailWorker.Send(mailServer, supportEmail, tbx_Username.Text, "PCM Manager - User Login Request - Password Recovery", message1, string.Empty);        
+                //send new password and details to user BODY
+                string body = @"<a href='CALVEREN Contact Details'><img src='cid:CALVERENLogo' title='CALVEREN Contact Details'/></a>" +Environment.NewLine + 
+                    "The following user password has been resent at the request of the maintainer." + Environment.NewLine + Environment.NewLine +
+                    "CALVEREN Username: {0}" + Environment.NewLine +
+                    "First Access Password: LOCKED" + Environment.NewLine +
+                    "Current Password: {1}" + Environment.NewLine  +
+                    "New User Password: {2}" + Environment.NewLine + Environment.NewLine +
+                    "All new users should change their password at first access." + Environment.NewLine + Environment.NewLine +
+                    "NOTE: All password strings are at least eight characters long and contain the characters A-Z, a-z or 0-9." + Environment.NewLine + Environment.NewLine +
+                    "DO NOT ATTEMPT TO LOG IN WITH THE FIRST ACCESS PASSWORD." 
+                    + Environment.NewLine + Environment.NewLine + "Fault Reporting System" + Environment.NewLine +
+                    "Sample Components Ltd" + Environment.NewLine +
+                    "Unit 1 Example Business Park" + Environment.NewLine +
+                    "Example Road" + Environment.NewLine +
+                    "Exampletown, EX1 1AA, UK" + Environment.NewLine + Environment.NewLine;
+                string message1 = string.Format(body, tbx_Username.Text,checkUser.Password, Password);
+                string supportEmail = string.Empty;
+                bool supportSuccess = CALVERENRegistry.Instance.GetSupportEmail(ref supportEmail);
+                string mailServer = string.Empty;
+                bool mailExists = CALVERENRegistry.Instance.GetMailServer(ref mailServer);
+                EmailWorker.Send(mailServer, supportEmail, tbx_Username.Text, "PCM Manager - User Login Request - Password Recovery", message1, string.Empty);        
 
+                //cloak everything
+                lbl_WelcomeMessage.Visible = false;
+                lblUsernameTitle.Visible = false;
+                lbl_passwordTitle.Visible = false;
+                tbx_Username.Visible = false;
+                tbx_Password.Visible = false;
+                btn_Login.Visible = false;
+                lbl_RegisterMessage.Visible = false;
+                pnlMessage.Visible = false;
+                //show Forgot password stuff
+                lbl_ForgotPasswordMessage.Visible = true;
+                btn_LoginAgain.Visible = true;
+                btn_LoginAgain.Select();
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.Instance.Write("Exception within lnk_ForgotPassword_LinkClicked method", ex);
+            }
         }
 
 

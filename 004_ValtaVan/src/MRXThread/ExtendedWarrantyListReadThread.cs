@@ -1,5 +1,6 @@
 using System;
 using CALVERENCommon.CommonData;
+using CALVERENCommon.Constants;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.CALVERENRegistry;
 using CALVERENCommon.WebServiceInterface;

@@ -88,5 +88,20 @@ namespace ValtaVan.Properties
         {
             get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("WriteSoftware"); }
         }
+
+        internal static global::System.Drawing.Bitmap Send
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Send"); }
+        }
+
+        internal static global::System.Drawing.Bitmap Read
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Read"); }
+        }
+
+        internal static global::System.Drawing.Bitmap Reference
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Reference"); }
+        }
     }
 }

@@ -223,7 +223,7 @@ namespace ValtaVan.ServiceRequestForm
             this.bTopLevelFunction.BackColor = Color.Transparent;
             this.bTopLevelFunction.BackgroundImageLayout = ImageLayout.Center;
             this.bTopLevelFunction.ForeColor = Color.Black;
-            this.bTopLevelFunction.Image = Resources.Send;
+            this.bTopLevelFunction.Image = Properties.Resources.Send;
             this.bTopLevelFunction.Location = new Point(12, 12);
             this.bTopLevelFunction.Name = StringTable.Get(119085);
             this.bTopLevelFunction.Size = new Size(51, 58);

@@ -205,7 +205,7 @@ namespace ValtaVan.SurveyCertImportForm
                     // strip off 'Recyclable' from product to avoid mismatch incorrect file name entry
                     string szRecyclablePreHandledProduct = (szProduct.ToUpper().LastIndexOf(CALVERENCommon.SurveyCert.SurveyCert.szRecyclableText) >= 0) ? szProduct.Substring(0, szProduct.ToUpper().LastIndexOf(CALVERENCommon.SurveyCert.SurveyCert.szRecyclableText.ToUpper())) : szProduct;
                     bool bExecuteWeb = true;
-                    foreach (CALVERENCommon.CALVERENConfigData.ConfigData cd in CALVERENData.Instance.ConfigData.ConfigData)
+                    foreach (CALVERENCommon.CALVERENConfigData.ConfigData cd in CALVERENCommon.CALVERENData.CALVERENData.Instance.ConfigData.ConfigData)
                     {
                         if (String.Compare(szRecyclablePreHandledProduct, cd.Product) == 0)
                         {
@@ -229,7 +229,7 @@ namespace ValtaVan.SurveyCertImportForm
                             bExecuteWeb = false;
                             WebServiceInterface.WebServiceConnected = WebServiceInterface.WebServiceConnectedEnum.WEBSERVICE_CONNECTED_OFFLINE;
                         }
-                        foreach (CALVERENCommon.CALVERENConfigData.ConfigData cd in CALVERENData.Instance.ConfigData.ConfigData)
+                        foreach (CALVERENCommon.CALVERENConfigData.ConfigData cd in CALVERENCommon.CALVERENData.CALVERENData.Instance.ConfigData.ConfigData)
                         {
                             if (String.Compare(szRecyclablePreHandledProduct, cd.Product) == 0)
                             {
@@ -354,7 +354,7 @@ namespace ValtaVan.SurveyCertImportForm
                     byte month                            = Convert.ToByte(szDate[0]);
                     byte day                              = Convert.ToByte(szDate[1]);
                     Int16 year                            = Convert.ToInt16(szDate[2]);
-                    CALVERENCommon.CommonData.Date date        = new CALVERENCommon.CommonData.Date(month, day, year);
+                    CALVERENCommon.CommonData.Date date        = new CALVERENCommon.CommonData.Date(day, month, year);
                     data.RtcData.Date                     = date;
                     string[] szTime                       = columns[25].Split(':');
                     byte hour                             = Convert.ToByte(szTime[0]);
@@ -393,14 +393,14 @@ namespace ValtaVan.SurveyCertImportForm
                 string DataDirectory = String.Empty;
                 bool bResult = CALVERENRegistry.Instance.GetDataFolder(ref DataDirectory);
                 string surveyFilePath = CALVERENSurveyData.FileName(tbSerialNumber.Text.ToUpper());
-                bool bRetVal = CALVERENData.Instance.ReadSurveyFile(surveyFilePath);
+                bool bRetVal = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadSurveyFile(surveyFilePath);
 
-                int iSite = CALVERENData.Instance.SurveyData.Add(dataList, tbSite.Text, surveyDate);
+                int iSite = CALVERENCommon.CALVERENData.CALVERENData.Instance.SurveyData.Add(dataList, tbSite.Text, surveyDate);
                 string iSiteCount = iSite.ToString();
                 iSiteCount += LanguageData.Instance.GetTagFromName("SurveyCertImportingSitesCount", " sites imported from survey file");
                 SytemMessageData.Instance.Text(iSiteCount, SytemMessageData.Message.Information); 
                                 
-                CALVERENData.Instance.SurveyData.Write(surveyFilePath);
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.SurveyData.Write(surveyFilePath);
 
                 if (CallbackOnExit)
                 {
@@ -501,7 +501,7 @@ namespace ValtaVan.SurveyCertImportForm
             this.lblSite.AutoSize = true;
             this.lblSite.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblSite.ForeColor = System.Drawing.Color.White;
-            this.lblSite.Location = new System.Drawing.Point(12, 49);
+            this.lblSite.Location = new System.Drawing.Point(12, 81);
             this.lblSite.Name = "lblSite";
             this.lblSite.Size = new System.Drawing.Size(79, 13);
             this.lblSite.TabIndex = 4;
@@ -551,7 +551,7 @@ namespace ValtaVan.SurveyCertImportForm
             // 
             this.lblSurveyFileName.AutoSize = true;
             this.lblSurveyFileName.ForeColor = System.Drawing.Color.White;
-            this.lblSurveyFileName.Location = new System.Drawing.Point(12, 81);
+            this.lblSurveyFileName.Location = new System.Drawing.Point(12, 49);
             this.lblSurveyFileName.Name = "lblSurveyFileName";
             this.lblSurveyFileName.Size = new System.Drawing.Size(99, 13);
             this.lblSurveyFileName.TabIndex = 11;

@@ -1,24 +1,15 @@
-using CALVERENCommon.AssemblyHelper;
-using CALVERENCommon.ApplicationHelper;
 
 using CALVERENCommon.CommonData;
 using CALVERENCommon.Constants;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
-using CALVERENCommon.MRXDB;
-using CALVERENCommon.MRXDB.MRXDBTable;
 using CALVERENCommon.CALVERENRegistry;
 using CALVERENCommon.CALVERENSurveyData;
 using CALVERENCommon.Utilities;
 
-using ValtaVan.APIBridge;
-using ValtaVan.Data;
 using ValtaVan.CALVERENData;
 using ValtaVan.Event;
-using ValtaVan.SurveyForm.Chart;
 using ValtaVan.SystemMessageData;
-using ValtaVan.Utility;
-using ValtaVan.XMLData;
 
 using System;
 using System.Collections.Generic;
@@ -47,12 +38,6 @@ namespace ValtaVan.SurveyForm
                 General_Tsl.Text = string.Empty;
 
                 this.CreateSurveyList();
-
-                Pt_Keypad.Visible = false;
-                Pt_Tscb.Visible = false;
-                Pt_Tstb.Visible = false;
-                Pt_Ok.Visible = false;
-                Pt_Cancel.Visible = false;
             }
             catch (Exception ex)
             {
@@ -67,17 +52,17 @@ namespace ValtaVan.SurveyForm
                 if (CProductData.Instance.OSType == EnumUtility.OSType.Windows)
                 {
                     string szSurvey = string.Empty;
-                    if (cbSurvey_Tscb.SelectedIndex != -1)
+                    if (cmbSurveys.SelectedIndex != -1)
                     {
-                        szSurvey = cbSurvey_Tscb.SelectedItem.ToString();
+                        szSurvey = cmbSurveys.SelectedItem.ToString();
                     }
 
                     string szSerialNumber = CProductData.Instance.PCMInfo.SerialNumber;
-                    if (cbSurvey_Tscb.Items.Contains(szSerialNumber))
+                    if (cmbSurveys.Items.Contains(szSerialNumber))
                     {
                         if (string.Compare(szSerialNumber, szSurvey, StringComparison.CurrentCultureIgnoreCase) != 0)
                         {
-                            cbSurvey_Tscb.Text = szSerialNumber;
+                            cmbSurveys.Text = szSerialNumber;
                         }
                     }                    
                 }
@@ -95,58 +80,14 @@ namespace ValtaVan.SurveyForm
         {
             try
             {                
-                Excel_Tsb.Text = LanguageData.Instance.GetTagFromName("Save to Excel", "Save to Excel");
-                Excel_Tsb.ToolTipText = LanguageData.Instance.GetTagFromName("Creates an Microsoft Excel .xlsx file from the displayed data", "ToolTip");
+                SetControlTranslations();
+                SetToolTipTranslations();
+
+                mnuItem2.ToolTipText = LanguageData.Instance.GetTagFromName("Creates an Microsoft Excel .xlsx file from the displayed data", "ToolTip");
                 
-                Upload_Tsb.Text = LanguageData.Instance.GetTagFromName("Upload", "Upload");
-                Upload_Tsb.ToolTipText = LanguageData.Instance.GetTagFromName("ToolTip for Upload", "Upload to GPS Survey Point to GpsPits.com");
-            
-                General_Tddb.Text = LanguageData.Instance.GetTagFromName("General", "General") + "...";
-                General_Tddb.ToolTipText = LanguageData.Instance.GetTagFromName("Opens a menu for general GPS Survey Point actions", "General menu");
+                cmbSurveys.ToolTipText = LanguageData.Instance.GetTagFromName("Location to store data from GPS", "Location to store data that is received from the GPS");
 
-                GPSDistance_Tddb.Text = LanguageData.Instance.GetTagFromName("GPS Survey Point", "Pt Menu") + "...";
-                GPSDistance_Tddb.ToolTipText = LanguageData.Instance.GetTagFromName("ToolTip for Pt Menu", "Opens a menu for GPS Survey Point specific actions");
-
-                Chart_Tddb.Text = LanguageData.Instance.GetTagFromName("Create Chart", "Chart menu") + "...";
-
-                View_Tddb.Text = LanguageData.Instance.GetTagFromName("View", "View menu");
-
-                orderby_Day_Tsmi.Text = LanguageData.Instance.GetTagFromName("Day", "By Day");
-
-                orderby_Record_Tsmi.Text = LanguageData.Instance.GetTagFromName("Unit Creation Time", "By Creation Date");
-                orderby_Record_Tsmi.ToolTipText = LanguageData.Instance.GetTagFromName("Sorts by the order that they were recorded (CreatedGMTDateTime)", "By Creation Date");
-
-                orderby_Line_Tsmi.Text = LanguageData.Instance.GetTagFromName("Line", "By Line Name");
-                orderby_Line_Tsmi.ToolTipText = LanguageData.Instance.GetTagFromName("Sorts by the Line name", "By Line Name");
-
-                orderby_Block_Tsmi.Text = LanguageData.Instance.GetTagFromName("Block", "By Block Name");
-                orderby_Block_Tsmi.ToolTipText = LanguageData.Instance.GetTagFromName("Sorts by the Block name", "By Block Name");
-
-
-                Pt_Tsb.Text = LanguageData.Instance.GetTagFromName("Accept", "Set Point As Accepted");
-                Pt_Tsb.ToolTipText = LanguageData.Instance.GetTagFromName("Set GPS Point as Accepted", "Set GPS Point as Accepted");
-                
-                cbSurvey_Tscb.ToolTipText = LanguageData.Instance.GetTagFromName("Location to store data from GPS", "Location to store data that is received from the GPS");
-            
-                Pt_Keypad.ToolTipText = LanguageData.Instance.GetTagFromName("Enter GPS Point values through the virtual Keypad", "Opens the virtual Keypad for entering GPS Point values");
-
-                dgSurvey.TopLeftHeaderCell.Value = LanguageData.Instance.GetTagFromName("No.", "No.");
-
-                Pt_Flt.Text = LanguageData.Instance.GetTagFromName("Find", "Find GPS Survey Point");
-                Pt_Flt.ToolTipText = LanguageData.Instance.GetTagFromName("Shows data that contains the text in the textbox", "Filter field");
-
-                fleetview_Tsmi.Text = LanguageData.Instance.GetTagFromName("Fleet", "Fleet");
-                fleetview_Tsmi.ToolTipText = LanguageData.Instance.GetTagFromName("ToolTip for Fleet", "Shows data that contains the text in the Filter field");
-
-                historyview_Tsmi.Text = LanguageData.Instance.GetTagFromName("History", "History");
-                historyview_Tsmi.ToolTipText = LanguageData.Instance.GetTagFromName("ToolTip for History", "Displays past GPS points");
-
-                maskedview_Tsmi.Text = LanguageData.Instance.GetTagFromName("Masked", "Masked");
-                maskedview_Tsmi.ToolTipText = LanguageData.Instance.GetTagFromName("ToolTip for Masked", "Displays GPS points to the time that they were drawn versus the time they were recorded");
-
-
-                comparisonview_Tsmi.Text = LanguageData.Instance.GetTagFromName("Comparison", "Comparison");
-                comparisonview_Tsmi.ToolTipText = LanguageData.Instance.GetTagFromName("ToolTip for View by Comparison", "Displays survey points compared to nearest or lowest point");
+                dgSurveyData.TopLeftHeaderCell.Value = LanguageData.Instance.GetTagFromName("No.", "No.");
             }
             catch (Exception ex)
             {
@@ -162,10 +103,10 @@ namespace ValtaVan.SurveyForm
                 TimeZoneInfo oldTimeZoneInfo = Utilities.GetTimeZoneFromString(e.mOldTimeZone);
                 TimeZoneInfo newTimeZoneInfo = Utilities.GetTimeZoneFromString(e.mNewTimeZone);
 
-                for (int iRow = 0; iRow < dgSurvey.Rows.Count; ++iRow)
+                for (int iRow = 0; iRow < dgSurveyData.Rows.Count; ++iRow)
                 {
-                    string szDate = dgSurvey.Rows[iRow].Cells[SurveyColumns.Date.ToString()].Value.ToString();
-                    string szTime = dgSurvey.Rows[iRow].Cells[SurveyColumns.Time.ToString()].Value.ToString();
+                    string szDate = dgSurveyData.Rows[iRow].Cells[Resources.StringResources.StrDate].Value.ToString();
+                    string szTime = dgSurveyData.Rows[iRow].Cells[Resources.StringResources.StrTime].Value.ToString();
 
                     Date date = new Date();
                     Time time = new Time();
@@ -176,13 +117,8 @@ namespace ValtaVan.SurveyForm
                     Time newTime = new Time();
                     Utilities.ConvertTimeZone(date, time, oldTimeZoneInfo, newTimeZoneInfo, ref newDate, ref newTime);
                     
-                    dgSurvey.Rows[iRow].Cells[SurveyColumns.Date.ToString()].Value = newDate.ConvertDateToString(e.mNewFormat);
-                    dgSurvey.Rows[iRow].Cells[SurveyColumns.Time.ToString()].Value = newTime.AsString();
-
-
-                    // Also convert the Deployment Date
-                    string szDeploymentDate = dgSurvey.Rows[iRow].Cells[SurveyColumns.CreatedDeploymentDate.ToString()].Value.ToString();
-                    dgSurvey.Rows[iRow].Cells[SurveyColumns.CreatedDeploymentDate.ToString()].Value = Date.ConvertStringDateFormat(szDeploymentDate, e.mOldFormat, e.mNewFormat);
+                    dgSurveyData.Rows[iRow].Cells[Resources.StringResources.StrDate].Value = newDate.ConvertDateToString(e.mNewFormat);
+                    dgSurveyData.Rows[iRow].Cells[Resources.StringResources.StrTime].Value = newTime.AsString();
                 }
             }
             catch (Exception ex)
@@ -196,9 +132,9 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                string szCurrentSurvey = cbSurvey_Tscb.Text;
+                string szCurrentSurvey = cmbSurveys.Text;
                 CreateSurveyList();
-                cbSurvey_Tscb.Text = szCurrentSurvey;
+                cmbSurveys.Text = szCurrentSurvey;
             }
             catch (Exception ex)
             {
@@ -224,17 +160,17 @@ namespace ValtaVan.SurveyForm
                     }
                 }
 
-                General_Tddb.HideDropDown();
+                btnReferenceSetting.HideDropDown();
 
                 List<Tuple<Date, string, string>>       listUpdateReference = new List<Tuple<Date, string, string>>();
                 DateFormat                              dateFormat          = CALVERENRegistry.Instance.GetDateFormat();
-                foreach (DataGridViewRow row in dgSurvey.Rows)
+                foreach (DataGridViewRow row in dgSurveyData.Rows)
                 {
                     if (row.Selected)
                     {
                         if (row.Visible)
                         {
-                            string szDate = row.Cells[SurveyColumns.Date.ToString()].Value.ToString();
+                            string szDate = row.Cells[Resources.StringResources.StrDate].Value.ToString();
 
                             int iIndex = szDate.IndexOf(Constants.Plus);
                             if (iIndex > 0)
@@ -246,16 +182,16 @@ namespace ValtaVan.SurveyForm
                             date.ConvertStringToDate(szDate, dateFormat);
 
                             listUpdateReference.Add(Tuple.Create(date,
-                                                                 row.Cells[SurveyColumns.Time.ToString()].Value.ToString(),
-                                                                 row.Cells[SurveyColumns.PointID.ToString()].Value.ToString()));
+                                                                 row.Cells[Resources.StringResources.StrTime].Value.ToString(),
+                                                                 row.Cells[Resources.StringResources.StrDescription].Value.ToString()));
 
                             // Update the value of the reference for the selected cell
-                            row.Cells[SurveyColumns.PointID.ToString()].Value = e.mszReference;
+                            row.Cells[Resources.StringResources.StrDescription].Value = e.mszReference;
                         }
                     }
                 }
 
-                string szSerialNumber = cbSurvey_Tscb.SelectedItem.ToString();
+                string szSerialNumber = cmbSurveys.SelectedItem.ToString();
 
                 string szDataFolder = string.Empty;
                 bool bResult = CALVERENRegistry.Instance.GetDataFolder(ref szDataFolder);
@@ -276,9 +212,9 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                GPSDistance_Tddb.HideDropDown();
+                btnGPSDistanceSetting.HideDropDown();
 
-                string szSerialNumber = cbSurvey_Tscb.SelectedItem.ToString();
+                string szSerialNumber = cmbSurveys.SelectedItem.ToString();
 
                 string szDataFolder = string.Empty;
                 bool bResult = CALVERENRegistry.Instance.GetDataFolder(ref szDataFolder);
@@ -292,17 +228,17 @@ namespace ValtaVan.SurveyForm
                 double dNearestNorthing = 0;
                 double dNearestEasting = 0;
 
-                foreach (DataGridViewRow row in dgSurvey.Rows)
+                foreach (DataGridViewRow row in dgSurveyData.Rows)
                 {
                     if (row.Selected)
                     {
                         if (row.Visible)
                         {
                             //if visible
-                            if (string.Compare(row.Cells[SurveyColumns.Accepted.ToString()].Value.ToString(), Constants.Pending) != 0)
+                            if (string.Compare(row.Cells[Resources.StringResources.StrGpsFixID0007].Value.ToString(), Constants.Pending) != 0)
                             {
                                 // Perform the distance calculation
-                                string szDate = row.Cells[SurveyColumns.Date.ToString()].Value.ToString();
+                                string szDate = row.Cells[Resources.StringResources.StrDate].Value.ToString();
 
                                 int iIndex = szDate.IndexOf(Constants.Plus);
                                 if (iIndex > 0)
@@ -313,8 +249,8 @@ namespace ValtaVan.SurveyForm
                                 Date date = new Date();
                                 date.ConvertStringToDate(szDate, dateFormat);
 
-                                double dNorthing = double.Parse(row.Cells[SurveyColumns.Northing.ToString()].Value.ToString(), CultureInfo.CurrentCulture.NumberFormat);
-                                double dEasting = double.Parse(row.Cells[SurveyColumns.Easting.ToString()].Value.ToString(), CultureInfo.CurrentCulture.NumberFormat);
+                                double dNorthing = double.Parse(row.Cells[Resources.StringResources.StrLatitude].Value.ToString(), CultureInfo.CurrentCulture.NumberFormat);
+                                double dEasting = double.Parse(row.Cells[Resources.StringResources.StrLongitude].Value.ToString(), CultureInfo.CurrentCulture.NumberFormat);
                                 
                                 double dDistance = 0.0;
 
@@ -336,7 +272,8 @@ namespace ValtaVan.SurveyForm
                                     }
                                 }
 
-                                row.Cells[SurveyColumns.GpsDistance.ToString()].Value = dDistance.ToString("0.0######");
+                                row.Cells[Resources.StringResources.StrGpsDistance].Value = dDistance.ToString("0.0######");
+                                CALVERENCommon.CALVERENData.CALVERENData.Instance.SurveyData.UpdateSurveyDistance(Tuple.Create(date, row.Cells[Resources.StringResources.StrTime].Value.ToString(), row.Cells[Resources.StringResources.StrDescription].Value.ToString()), dDistance);
                             }
                         } // Row visible
                     } // Row selected
@@ -354,7 +291,7 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                cbSurvey_Tscb.Items.Clear();
+                cmbSurveys.Items.Clear();
 
                 string [] entries = CALVERENCommon.CALVERENData.CALVERENData.Instance.SurveyData.SerialNumberFiles();
                 foreach (string file in entries)
@@ -370,10 +307,10 @@ namespace ValtaVan.SurveyForm
                         }
                     }
 
-                    cbSurvey_Tscb.Items.Add(szSurvey);
+                    cmbSurveys.Items.Add(szSurvey);
                 }
 
-                if (cbSurvey_Tscb.Items.Count == 0)
+                if (cmbSurveys.Items.Count == 0)
                 {
                     if (!string.IsNullOrEmpty(mszSurveyFilter))
                     {
@@ -382,15 +319,15 @@ namespace ValtaVan.SurveyForm
                         SytemMessageData.Instance.Divider(SytemMessageData.Message.Warning);
                     }
 
-                    cbSurvey_Tscb.SelectedIndex = -1;
-                    cbSurvey_Tscb.Enabled = false;
+                    cmbSurveys.SelectedIndex = -1;
+                    cmbSurveys.Enabled = false;
 
                     CALVERENDataTable.Instance.mDataTable.Clear();
                 }
                 else
                 {
-                    cbSurvey_Tscb.SelectedIndex = 0;
-                    cbSurvey_Tscb.Enabled = true;
+                    cmbSurveys.SelectedIndex = 0;
+                    cmbSurveys.Enabled = true;
                 }
             }
             catch (Exception ex)
@@ -403,7 +340,7 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                UpdateSurveyFilter();
+                UpdateGrid();
             }
             catch (Exception ex)
             {

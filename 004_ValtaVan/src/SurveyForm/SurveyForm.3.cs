@@ -30,28 +30,28 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                this.cb9a287d5f8b79ca84b754f9427de10f9.Reset();// Reset the event signal.
-                bool bResult = this.cabe22dc9b684954a9d9357a6afb50b01.Reset();
+                this.m_ReadSurveyStopEvent.Reset();// Reset the event signal.
+                bool bResult = this.m_ReadSurveyStoppedEvent.Reset();
 
                 // Start a thread for the Code Is Running Form.
-                this.cf181e781e83e0b877f6f597bc4157135 = new Thread(new ThreadStart(this.hiddenWindowThreadFunction));
-                this.cf181e781e83e0b877f6f597bc4157135.Name = "Please Wait Survey";
-                this.cf181e781e83e0b877f6f597bc4157135.Start(); // Start up the Code Is Running form.
+                this.m_ReadSurveyThread = new Thread(new ThreadStart(this.ReadThreadStart));
+                this.m_ReadSurveyThread.Name = "Please Wait Survey";
+                this.m_ReadSurveyThread.Start(); // Start up the Code Is Running form.
 
                 string sMessage = LanguageData.Instance.GetTagFromName("msgPleaseWaitMessage", "SurveyForms");
-                this.c1609e2f07dea5478a0b4fb8f088f5d5c.SetText(sMessage);
+                this.m_ReadPleaseWaitForm.SetText(sMessage);
 
-                DialogResult pResult = this.c1609e2f07dea5478a0b4fb8f088f5d5c.ShowDialog();
+                DialogResult pResult = this.m_ReadPleaseWaitForm.ShowDialog();
             }
             catch (System.ObjectDisposedException oe)
             {
                 ExceptionLog.Instance.Write("SurveyForms.popUpPleaseWait Unhandled exception in subroutin", oe);
-                this.c1609e2f07dea5478a0b4fb8f088f5d5c = new ValtaVan.PleaseWaitForm.PleaseWaitForm();
+                this.m_ReadPleaseWaitForm = new ValtaVan.PleaseWaitForm.PleaseWaitForm();
 
                 string sMessage = LanguageData.Instance.GetTagFromName("msgPleaseWaitMessage", "SurveyForms");
-                this.c1609e2f07dea5478a0b4fb8f088f5d5c.SetText(sMessage);
+                this.m_ReadPleaseWaitForm.SetText(sMessage);
 
-                DialogResult presult = this.c1609e2f07dea5478a0b4fb8f088f5d5c.ShowDialog();
+                DialogResult presult = this.m_ReadPleaseWaitForm.ShowDialog();
             }
             catch (System.Exception e)
             {
@@ -70,9 +70,9 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                if (c4da1f44ec45b3be4710e3cd9cfffcf28.SelectedIndex == -1)
+                if (cmbSurveys.SelectedIndex == -1)
                     return;
-                if (c053e282d9652d7f33e1672792ec0d065.SelectedRows.Count <= 0)
+                if (dgSurveyData.SelectedRows.Count <= 0)
                     return;
 
 
@@ -83,16 +83,16 @@ namespace ValtaVan.SurveyForm
                     title, MessageBoxButtons.YesNo, MessageBoxIcon.Question)
                     == DialogResult.Yes)
                 {
-                    string sFile = c4da1f44ec45b3be4710e3cd9cfffcf28.SelectedItem.ToString();
-                    int iSaveIndex = c4da1f44ec45b3be4710e3cd9cfffcf28.SelectedIndex;
+                    string sFile = cmbSurveys.SelectedItem.ToString();
+                    int iSaveIndex = cmbSurveys.SelectedIndex;
 
                     // Build a list of objects to remove
                     List<Tuple<CALVERENCommon.CommonData.Date, string, string>> survey = new List<Tuple<CALVERENCommon.CommonData.Date, string, string>>();
 
                     CALVERENCommon.CommonData.DateFormat dateForamt = CALVERENRegistry.Instance.GetDateFormat();
-                    foreach (DataGridViewRow pRow in c053e282d9652d7f33e1672792ec0d065.SelectedRows)
+                    foreach (DataGridViewRow pRow in dgSurveyData.SelectedRows)
                     {
-                        string dateCell = pRow.Cells[ConstDefined.Date].Value.ToString();
+                        string dateCell = pRow.Cells[Resources.StringResources.StrDate].Value.ToString();
 
                         int iTotalIndex = dateCell.IndexOf("Total:"); // For some reason 2013 Actual.CALVEREN has total days. 
                         if (iTotalIndex > 0) { dateCell = dateCell.Substring(0, iTotalIndex); }
@@ -101,31 +101,31 @@ namespace ValtaVan.SurveyForm
                         date.ConvertStringToDate(dateCell, dateForamt);
 
                         survey.Add(Tuple.Create(date,
-                                                pRow.Cells[ConstDefined.SurveyTime].Value.ToString(),
-                                                pRow.Cells[ConstDefined.LevelReading].Value.ToString()));
+                                                pRow.Cells[Resources.StringResources.StrTime].Value.ToString(),
+                                                pRow.Cells[Resources.StringResources.StrDescription].Value.ToString()));
                     }
                     string szFolder = string.Empty;
                     bool b = CALVERENRegistry.Instance.GetDataFolder(ref szFolder);
                     string surveyFileName = CALVERENSurveyData.FileName(sFile);
 
-                    bool bDeleted = CALVERENData.Instance.SurveyData.Delete(survey);
+                    bool bDeleted = CALVERENCommon.CALVERENData.CALVERENData.Instance.SurveyData.Delete(survey);
                     if (bDeleted)
                     {
-                        c4da1f44ec45b3be4710e3cd9cfffcf28.Items.Remove(sFile);
+                        cmbSurveys.Items.Remove(sFile);
                         File.Delete(surveyFileName);
                     }
                     else
                     {
-                        CALVERENData.Instance.SurveyData.Write(surveyFileName);
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.SurveyData.Write(surveyFileName);
                     }
 
-                    int iCount = CALVERENData.Instance.SurveyData.SerialNumberCount();
+                    int iCount = CALVERENCommon.CALVERENData.CALVERENData.Instance.SurveyData.SerialNumberCount();
                     CreateSurveyList();
 
                     if (bDeleted)
-                        c4da1f44ec45b3be4710e3cd9cfffcf28.SelectedIndex = iCount > 0 ? 0 : -1;
+                        cmbSurveys.SelectedIndex = iCount > 0 ? 0 : -1;
                     else
-                        c4da1f44ec45b3be4710e3cd9cfffcf28.SelectedIndex = iSaveIndex;
+                        cmbSurveys.SelectedIndex = iSaveIndex;
 
                 }
             }
@@ -149,8 +149,8 @@ namespace ValtaVan.SurveyForm
             {
                 string szSerialNumber = string.Empty;
 
-                if (c4da1f44ec45b3be4710e3cd9cfffcf28.SelectedIndex != -1)
-                    szSerialNumber = c4da1f44ec45b3be4710e3cd9cfffcf28.SelectedItem.ToString();
+                if (cmbSurveys.SelectedIndex != -1)
+                    szSerialNumber = cmbSurveys.SelectedItem.ToString();
 
                 SurveyCertImportForm.SurveyCertImportForm cPhoneSelect = new SurveyCertImportForm.SurveyCertImportForm();
                 cPhoneSelect.SetCallbackEvent(new ValtaVan.Event.SurveyImportEventHandler(this.SurveyCertImport));
@@ -169,9 +169,9 @@ namespace ValtaVan.SurveyForm
             try
             {
                 CreateSurveyList();
-                if (c4da1f44ec45b3be4710e3cd9cfffcf28.Items.Contains(e.mszSerialNumber))
+                if (cmbSurveys.Items.Contains(e.mszSerialNumber))
                 {
-                    c4da1f44ec45b3be4710e3cd9cfffcf28.SelectedItem = e.mszSerialNumber;
+                    cmbSurveys.SelectedItem = e.mszSerialNumber;
                 }
             }
             catch (System.Exception ep)
@@ -193,33 +193,34 @@ namespace ValtaVan.SurveyForm
                 string sInstalledExcel = LanguageData.Instance.GetTagFromName("miExportSelectedInstallWarning", "UnitDataForm");
                 string szExportDefaultShown = LanguageData.Instance.GetTagFromName("miExportDefaultWarning", "UnitDataForm");
 
-                cbc55f690c204d4a1dac62ac50d5f1b94.Text = szExportAll;
-                cef2efccfabc5b032bacee4e473b3e745.Text = szExportDate;
+                mnuItem1.Text = szExportAll;
+                mnuItem3.Text = szExportDate;
 
                 if (!SurveyCollectionData.SurveyCollectionData.Instance.Default)
                 {
-                    cef2efccfabc5b032bacee4e473b3e745.Text += szExportDefaultShown;
+                    mnuItem3.Text += szExportDefaultShown;
                 }
                 else
                 {
-                    if (c053e282d9652d7f33e1672792ec0d065.SelectedRows.Count == 0)
+                    if (dgSurveyData.SelectedRows.Count == 0)
                     {
-                        cbc55f690c204d4a1dac62ac50d5f1b94.Text += szExportAllShown;
-                        cef2efccfabc5b032bacee4e473b3e745.Text += szExportAllShown;
+                        mnuItem1.Text += szExportAllShown;
+                        mnuItem3.Text += szExportAllShown;
                     }
                     else
                     {
-                        if (!cef2efccfabc5b032bacee4e473b3e745.Enabled)
-                            cef2efccfabc5b032bacee4e473b3e745.Text += szExportSerialNum;
+                        if (!mnuItem3.Enabled)
+                            mnuItem3.Text += szExportSerialNum;
                         try
                         {
-                            Microsoft.Office.Interop.Excel.Application app = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
-                            c4686a378a303b666b35f3008924ba0e5.Enabled = true;
+                            Microsoft.Office.Interop.Excel.Application app = new Microsoft.Office.Interop.Excel.ApplicationClass(); // the coclass of CLSID 00024500-0000-0000-C000-000000000046
+                            app.Quit();
+                            mnuItem2.Enabled = true;
                         }
                         catch (System.Exception)
                         {
-                            c4686a378a303b666b35f3008924ba0e5.Enabled = false;
-                            c4686a378a303b666b35f3008924ba0e5.Text = sNotException + sInstalledExcel;
+                            mnuItem2.Enabled = false;
+                            mnuItem2.Text = sNotException + sInstalledExcel;
                         }
                     }
                 }
@@ -299,7 +300,7 @@ namespace ValtaVan.SurveyForm
 
             try
             {
-                string szStripSerial = c4da1f44ec45b3be4710e3cd9cfffcf28.SelectedItem.ToString().Remove(2, 1);
+                string szStripSerial = cmbSurveys.SelectedItem.ToString().Remove(2, 1);
                 string szProgramStyle = string.Empty;
              
                 bool bValue = CALVERENRegistry.Instance.GetSurveyExportFormat(ref szProgramStyle);
@@ -354,9 +355,9 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                cb460bec1c8ef15343b1d7aa60376cde5.Checked = false;
-                c4e7376e51b6e609a95be47803deb7390.Checked = false;
-                c8f687587e1908d9a16783e8371927af2.Checked = false;
+                mnuExportSN.Checked = false;
+                mnuExportDate.Checked = false;
+                mnuExportAll.Checked = false;
 
                 string szProgramStyle = string.Empty;
                 bool bValue = CALVERENRegistry.Instance.GetSurveyExportFormat(ref szProgramStyle);
@@ -366,19 +367,19 @@ namespace ValtaVan.SurveyForm
                 switch (iSelection)
                 {
                     case 1:
-                        cb460bec1c8ef15343b1d7aa60376cde5.Checked = true;
+                        mnuExportSN.Checked = true;
                         break;
 
                     case 2:
-                        c4e7376e51b6e609a95be47803deb7390.Checked = true;
+                        mnuExportDate.Checked = true;
                         break;
 
                     case 3:
-                        c8f687587e1908d9a16783e8371927af2.Checked = true;
+                        mnuExportAll.Checked = true;
                         break;
 
                     default:
-                        c4e7376e51b6e609a95be47803deb7390.Checked = true;
+                        mnuExportDate.Checked = true;
                         break;
                 }
             }
@@ -414,7 +415,7 @@ namespace ValtaVan.SurveyForm
 
                 if (iResult == System.Windows.Forms.DialogResult.OK)
                 {
-                    ca888a7662a321d475656a1745b3969ee = pDialog.FileName;
+                    mAutoExportFile = pDialog.FileName;
                     ExportFile();
                 }
             }
@@ -443,7 +444,7 @@ namespace ValtaVan.SurveyForm
                 pDialog.InitialDirectory = folder;
                 pDialog.OverwritePrompt = true;
                 pDialog.FileName = SaveFileName(); // Get the default file name to use.
-                if (c053e282d9652d7f33e1672792ec0d065.SelectedRows.Count > 65535)
+                if (dgSurveyData.SelectedRows.Count > 65535)
                     pDialog.Filter = ConstDefined.ExportExcelXLSXFilter;
                 else
                     pDialog.Filter = ConstDefined.ExportExcelXLSFilter;
@@ -451,7 +452,7 @@ namespace ValtaVan.SurveyForm
 
                 if (iResult == System.Windows.Forms.DialogResult.OK)
                 {
-                    ca888a7662a321d475656a1745b3969ee = pDialog.FileName;
+                    mAutoExportFile = pDialog.FileName;
                     ExportFile();
                 }
             }
@@ -479,13 +480,13 @@ namespace ValtaVan.SurveyForm
                 pDialog.InitialDirectory = folder;
                 pDialog.OverwritePrompt = true;
                 pDialog.FileName = SaveFileName(); // Get the default file name to use.
-                pDialog.Filter = ConstDefined.ExportExcelXLSFilter;
+                pDialog.Filter = ConstDefined.ExportKMLFilter;
                 DialogResult iResult = pDialog.ShowDialog();
 
                 if (iResult == System.Windows.Forms.DialogResult.OK)
                 {
                    
-                    ca888a7662a321d475656a1745b3969ee = pDialog.FileName;
+                    mAutoExportFile = pDialog.FileName;
                     ExportFile();
                 }
             }
@@ -500,18 +501,18 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                bool bResult = c45b566361d8a7f87bb6d872deda9d49d.Reset();
-                bResult = c269446fa14596d2848b58cc3cd545051.Reset();
+                bool bResult = m_ExportSurveyStopEvent.Reset();
+                bResult = m_ExportSurveyStoppedEvent.Reset();
 
-                cb44fa34690dd7d4785e7e6b59f7e5168 = new Thread(new ThreadStart(ExportThread));
+                m_ExportSurveyThread = new Thread(new ThreadStart(ExecuteThread));
                 string threadName = "Please Wait Export";
-                cb44fa34690dd7d4785e7e6b59f7e5168.Name = threadName;
-                cb44fa34690dd7d4785e7e6b59f7e5168.Start(); // Start up the Code Is Running form., 
+                m_ExportSurveyThread.Name = threadName;
+                m_ExportSurveyThread.Start(); // Start up the Code Is Running form., 
 
                 string sMessage = LanguageData.Instance.GetTagFromName("msgPleaseWaitMessage", "SurveyForms");
-                c3d30f89900262f40719aba2538fcbc6c.SetText(sMessage);
+                m_ExportPleaseWaitForm.SetText(sMessage);
 
-                c3d30f89900262f40719aba2538fcbc6c.ShowDialog();
+                m_ExportPleaseWaitForm.ShowDialog();
             }
             catch (System.Exception e)
             {
@@ -545,15 +546,16 @@ namespace ValtaVan.SurveyForm
             try
             {
 
-                System.IO.StreamWriter pFile = new StreamWriter(szFile, false, System.Text.Encoding.Default);
+                using (System.IO.StreamWriter pFile = new StreamWriter(szFile, false, System.Text.Encoding.Default))
+                {
 
                 string sLine = string.Empty;
                 // Output column headers
-                for (int i = 0; i < c053e282d9652d7f33e1672792ec0d065.Columns.Count; ++i)
+                for (int i = 0; i < dgSurveyData.Columns.Count; ++i)
                 {
-                    if (c053e282d9652d7f33e1672792ec0d065.Columns[i].Visible)
+                    if (dgSurveyData.Columns[i].Visible)
                     {
-                        sLine += c053e282d9652d7f33e1672792ec0d065.Columns[i].HeaderText + CultureInfo.CurrentCulture.TextInfo.ListSeparator;
+                        sLine += dgSurveyData.Columns[i].HeaderText + CultureInfo.CurrentCulture.TextInfo.ListSeparator;
                     }
                 }
                 sLine = CALVERENCommon.Utilities.Utilities.StripEnd(sLine, CultureInfo.CurrentCulture.TextInfo.ListSeparator);
@@ -563,15 +565,15 @@ namespace ValtaVan.SurveyForm
                 string sWrite = string.Empty;
                 int iIndex = 0;
 
-                int iCount = c053e282d9652d7f33e1672792ec0d065.SelectedRows.Count;
-                foreach (DataGridViewRow row in c053e282d9652d7f33e1672792ec0d065.Rows)
+                int iCount = dgSurveyData.SelectedRows.Count;
+                foreach (DataGridViewRow row in dgSurveyData.Rows)
                 {
                     if (row.Selected)
                     {
                         if (((iIndex % 10) == 0))
                         {
                             sWrite = string.Format(ConstDefined.FileExportRecords, iIndex, iCount);
-                            c3d30f89900262f40719aba2538fcbc6c.SetText(sWrite);
+                            m_ExportPleaseWaitForm.SetText(sWrite);
 
                         }
 
@@ -583,7 +585,7 @@ namespace ValtaVan.SurveyForm
                             for (int i = 0; i < row.Cells.Count; ++i)
                             {
 
-                                if (c053e282d9652d7f33e1672792ec0d065.Columns[i].Visible)
+                                if (dgSurveyData.Columns[i].Visible)
                                 {
                                     sLine += row.Cells[i].Value + CultureInfo.CurrentCulture.TextInfo.ListSeparator;
                                 }
@@ -594,8 +596,9 @@ namespace ValtaVan.SurveyForm
                     }
                 }
                 sWrite = string.Format(ConstDefined.FileExportRecords, iCount, iCount);
-                c3d30f89900262f40719aba2538fcbc6c.SetText(sWrite);
+                m_ExportPleaseWaitForm.SetText(sWrite);
                 pFile.Close();
+                }
             }
             catch (System.Exception ep)
             {
@@ -614,7 +617,7 @@ namespace ValtaVan.SurveyForm
                 ExportCSVSurveyFile(csvFile);
 
                 string ext = Path.GetExtension(szFile);
-                Excel.ReFormatCSV(csvFile, String.Compare(ext, ConstDefined.ExportExcelXLSXExt2) == 0);
+                Excel.ReFormatCSV(csvFile, String.Compare(ext, ConstDefined.ExportExcelXLSXExt2) != 0);
 
 
                 File.Delete(csvFile);

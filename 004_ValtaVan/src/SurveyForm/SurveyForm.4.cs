@@ -6,15 +6,10 @@ using System.Globalization;
 using System.Text;
 
 
-using CALVERENCommon.Database;
-using CALVERENCommon.RegionalSetting;
 using CALVERENCommon.CALVERENRegistry;
 using CALVERENCommon.ExceptionLog;
-using CALVERENCommon.ApplicationInfo;
 
-using Settings;
 using ValtaVan;
-using ValtaVan.MRXGraphPanel;
 using CustomFrequenciesControl;
 using SyteVik;
 
@@ -29,13 +24,14 @@ namespace ValtaVan.SurveyForm
          ********************************************/
         public void ExportKMLSurveyFile(string szFile)
         {
+            XmlTextWriter xml = null;
             try
             {
-                XmlTextWriter xml = new XmlTextWriter(szFile, System.Text.Encoding.UTF8);
+                xml = new XmlTextWriter(szFile, System.Text.Encoding.UTF8);
                 string transCaller = string.Empty;
                 Invoke(new MethodInvoker(delegate()
                 {
-                    transCaller = dataGridViewSurveyEntries.Columns[ExportMasterHeadings.CallerName].HeaderText;
+                    transCaller = TransmitterCallerFilter;
                 }));
 
                 // Get the icon scale settings and multiply up.
@@ -181,8 +177,8 @@ namespace ValtaVan.SurveyForm
                 xml.WriteStartElement("Style");
                 xml.WriteAttributeString("id", "highlightState");
                 xml.WriteStartElement("IconStyle");
-                xml.WriteElementString("scale", (fIconScale + 0.2f).ToString(System.Globalization.CultureInfo.InvariantCulture));
                 xml.WriteElementString("color", fStyleIconColourHighlight);
+                xml.WriteElementString("scale", (fIconScale + 0.2f).ToString(System.Globalization.CultureInfo.InvariantCulture));
                 xml.WriteStartElement("Icon");
                 xml.WriteElementString("href", KmlIconPath);
                 xml.WriteEndElement();
@@ -219,11 +215,11 @@ namespace ValtaVan.SurveyForm
                 xml.WriteAttributeString("id", "stoneMap");
                 xml.WriteStartElement("Pair");
                 xml.WriteElementString("key", "normal");
-                xml.WriteElementString("styleUrl", "paddle");
+                xml.WriteElementString("styleUrl", "#normalState");
                 xml.WriteEndElement();
                 xml.WriteStartElement("Pair");
                 xml.WriteElementString("key", "highlight");
-                xml.WriteElementString("styleUrl", "paddleHi");
+                xml.WriteElementString("styleUrl", "#highlightState");
                 xml.WriteEndElement();
                 xml.WriteEndElement();
 
@@ -233,17 +229,17 @@ namespace ValtaVan.SurveyForm
                 CALVERENRegistry.Instance.GetKmlLabelFormat(ref szExportLength);
                 int SiteNumber = 1;
                 int ValueCounter = 0;
-                int numberSelected = dataGridViewSurveyEntries.SelectedRows.Count;
+                int numberSelected = dgSurveyData.SelectedRows.Count;
                 string strStatusMessage = string.Empty;
                 StringBuilder KMLPlacemarkStringBuilder = new StringBuilder();
-                foreach (DataGridViewRow dgSurvey in dataGridViewSurveyEntries.Rows)
+                foreach (DataGridViewRow dgSurvey in dgSurveyData.Rows)
                 {
                     if (dgSurvey.Selected)
                     {
                         if ((ValueCounter % 10) == 0)
                         {
                             strStatusMessage = string.Format("Exporting {0} of {1}", ValueCounter, numberSelected);
-                            pleaseWaitForm.SetText(strStatusMessage);
+                            m_ExportPleaseWaitForm.SetText(strStatusMessage);
                         }
                         ValueCounter++;
                         if (dgSurvey.Visible)
@@ -253,7 +249,7 @@ namespace ValtaVan.SurveyForm
 
                             if (string.Compare(dgSurvey.Cells[ExportMasterHeadings.MeasurementType].Value.ToString(), "Full Survey") != 0)
                             {
-                                if ((bSurveyFilter == false) || ((((ValueCounter % iSample) == 0) && (SurveyNo >= iSatelliteFilter)) && (FrequencyValue <= iPrecisionFilter)))
+                                if ((bSurveyFilter == false) || ((((iSample == 0) || ((ValueCounter % iSample) == 0)) && (SurveyNo >= iSatelliteFilter)) && (FrequencyValue <= iPrecisionFilter)))
                                 {
                                     xml.WriteStartElement("Placemark");
                                     if (string.Compare(szExportLength, "RX SET") == 0)
@@ -269,15 +265,13 @@ namespace ValtaVan.SurveyForm
                                         xml.WriteElementString("name", SiteNumber.ToString());
                                         SiteNumber++;
                                     }
-                                    xml.WriteElementString("Label", dgSurvey.Cells[ExportMasterHeadings.RxLabel].Value.ToString());
-                                    xml.WriteElementString("Description", dgSurvey.Cells[ExportMasterHeadings.TxLabel].Value.ToString());
-                                    xml.WriteElementString("Satellites", dgSurvey.Cells[ExportMasterHeadings.Satellites].Value.ToString());
                                     // Cheat here. Build the external data which you can associate with a placemark.
                                     string externalDataString = string.Empty;
-                                    buildExternalDataString(dgSurvey, transCaller, ref externalDataString);
+                                    CreateKmLfromSurveyMasterDatabaseTable(dgSurvey, transCaller, ref externalDataString);
 
 
-                                    xml.WriteElementString("ExternalData", externalDataString);
+                                    xml.WriteElementString("description", externalDataString);
+                                    xml.WriteElementString("styleUrl", "#stoneMap");
                                     double Longitude = Double.Parse(dgSurvey.Cells[ExportMasterHeadings.Longitude].Value.ToString(), CultureInfo.CurrentCulture);
                                     string szLongitude = Longitude.ToString(CultureInfo.InvariantCulture);
                                     double Lattitude = Double.Parse(dgSurvey.Cells[ExportMasterHeadings.Latitude].Value.ToString(), CultureInfo.CurrentCulture);
@@ -285,21 +279,20 @@ namespace ValtaVan.SurveyForm
                                     double Altitude = Double.Parse(dgSurvey.Cells[ExportMasterHeadings.Altitude].Value.ToString(), CultureInfo.CurrentCulture);
                                     string altitudeString = Altitude.ToString(CultureInfo.InvariantCulture);
                                     xml.WriteStartElement("ExtendedData");
-                                    xml.WriteElementString("Latitude", szLongitude);
-                                    xml.WriteElementString("Longitude", szLatitude);
-                                    xml.WriteElementString("Altitude", altitudeString);
-                                    xml.WriteElementString("drawOrder", "100");
-                                    xml.WriteElementString("tesselate", "1");
-                                    xml.WriteElementString("extrude", "1");
-                                    xml.WriteElementString("AltitudeMode", "relativeToGround");
+                                    WriteKmlData(xml, "Label", dgSurvey.Cells[ExportMasterHeadings.RxLabel].Value.ToString());
+                                    WriteKmlData(xml, "Satellites", dgSurvey.Cells[ExportMasterHeadings.Satellites].Value.ToString());
+                                    WriteKmlData(xml, "Latitude", szLatitude);
+                                    WriteKmlData(xml, "Longitude", szLongitude);
+                                    WriteKmlData(xml, "Altitude", altitudeString);
                                     xml.WriteEndElement();
                                     xml.WriteStartElement("Point");
-                                    string strCoordinates = szLatitude + "," + szLongitude + "," + altitudeString;
+                                    xml.WriteElementString("extrude", "1");
+                                    xml.WriteElementString("altitudeMode", "relativeToGround");
+                                    string strCoordinates = szLongitude + "," + szLatitude + "," + altitudeString;
                                     KMLPlacemarkStringBuilder.Append(strCoordinates);
                                     KMLPlacemarkStringBuilder.Append(System.Environment.NewLine);
                                     xml.WriteElementString("coordinates", strCoordinates);
                                     xml.WriteEndElement();
-                                    xml.WriteElementString("styleUrl", "#paddleMap");
                                     xml.WriteEndElement();
                                 }
                             }
@@ -311,7 +304,7 @@ namespace ValtaVan.SurveyForm
                 {
                     xml.WriteStartElement("Placemark");
                     xml.WriteElementString("name", "Survey Route");
-                    xml.WriteElementString("styleUrl", "#stoneMap");
+                    xml.WriteElementString("styleUrl", "#LineStyle1");
                     xml.WriteStartElement("LineString");
                     xml.WriteElementString("tessellate", "1");
                     xml.WriteElementString("coordinates", KMLPlacemarkStringBuilder.ToString());
@@ -320,7 +313,7 @@ namespace ValtaVan.SurveyForm
                 }
 
                 strStatusMessage = string.Format("Exporting {0} of {1}", numberSelected, numberSelected);
-                pleaseWaitForm.SetText(strStatusMessage);
+                m_ExportPleaseWaitForm.SetText(strStatusMessage);
 
                 xml.WriteEndElement();
                 xml.WriteEndElement();
@@ -329,12 +322,27 @@ namespace ValtaVan.SurveyForm
                 xml.WriteEndDocument();
 
                 xml.Flush();
-                xml.Close();
             }
             catch (Exception exception)
             {
                 ExceptionLog.Instance.Write("Fatal error writing survey file", exception);
             }
+            finally
+            {
+                if (xml != null)
+                {
+                    xml.Close();
+                }
+            }
+        }
+
+        // a value of a placemark's extended data
+        private static void WriteKmlData(XmlTextWriter xml, string szName, string szValue)
+        {
+            xml.WriteStartElement("Data");
+            xml.WriteAttributeString("name", szName);
+            xml.WriteElementString("value", szValue);
+            xml.WriteEndElement();
         }
     }
 }

@@ -2,14 +2,7 @@ using CALVERENCommon;
 using CALVERENCommon.CommonData;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.CALVERENRegistry;
-using MRXComponents;
-using CALVERENCommon.LocatingComponent;
-using ValtaVan.Common;
-using CALVERENCommon.NewFFTask;
 using ValtaVan.SurveyForm;
-using CALVERENCommon.SurveyMaster;
-using ValtaVan.Dialogs;
-using CALVERENCommon.FFLocationSupervisor;
 using System;
 using System.Windows.Forms;
 using System.Management;
@@ -146,7 +139,7 @@ namespace ValtaVan.SurveyForm
 				sKmlOutput = sKmlOutput + Environment.NewLine;
 				sKmlOutput = sKmlOutput + strStatus;				
 
-				if (bUserWarning || bBattery || bSoundingStrikeAlert || bAccessoryType || bTemperature || bLeftRightArrows || bFFArrow|| bAccessoryEnabled || bMasterMode || bDOPStatus||bDepth||bFFSignal||bCurrent||bCDPhase||bSignal||bMarkerGain || bSmartSense)
+				if (bUserWarning || bBattery || bSoundingStrikeAlert || bAccessoryType || bTemperature || bLeftRightArrows || bFFArrow|| bAccessoryEnabled || bMasterMode || bDOPStatus||bDepth||bFFSignal||bCurrent||bCDPhase||bSignal||bMarkerGain || bSmartSense || bLocatorFreq || bFFPhase || bUserWarningLog || bStrikeAlertSoundingLog)
 				{
 					sKmlOutput = sKmlOutput + Environment.NewLine;
 					sKmlOutput = sKmlOutput + start_k_m_l_file(bProgramMode, sDataHeaders, "Locate Data");
@@ -156,7 +149,7 @@ namespace ValtaVan.SurveyForm
 
 					if (bMasterMode)
 					{
-						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderCommentDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderCommentDGVC.DGVC_NAME].Value.ToString(), "" );
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderMasterModeDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderMasterModeDGVC.DGVC_NAME].Value.ToString(), "" );
 					}
 
 					if (bAccessoryEnabled)
@@ -167,16 +160,6 @@ namespace ValtaVan.SurveyForm
 					if (bFFArrow)
 					{
 						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderFFArrowDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderFFArrowDGVC.DGVC_NAME].Value.ToString(), "" );
-					}
-
-					if (bAccessoryEnabled)
-					{
-						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderAccessoryDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderAccessoryDGVC.DGVC_NAME].Value.ToString(), "" );
-					}					
-
-					if (bFFArrow)
-					{
-						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, "FF Arrow", pDataGridViewRow.Cells[SurveyHeaderFFArrowDGVC.DGVC_NAME].Value.ToString(), "" );
 					}
 
 					if (bUserWarning)
@@ -199,7 +182,17 @@ namespace ValtaVan.SurveyForm
 						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderAccessoryTypeDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderAccessoryTypeDGVC.DGVC_NAME].Value.ToString(), "" );
 					}
 
+					if (bTemperature)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderTemperatureDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderTemperatureDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
 					if (bLeftRightArrows)
+					{
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderLeftRightArrowsDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderLeftRightArrowsDGVC.DGVC_NAME].Value.ToString(), "" );
+					}
+
+					if (bLocatorFreq)
 					{
 						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, "Locator Mode", pDataGridViewRow.Cells[SurveyHeaderProtocolIDDGVC.DGVC_NAME].Value.ToString(), "" );
 					}
@@ -221,7 +214,7 @@ namespace ValtaVan.SurveyForm
 
 					if (bFFPhase)
 					{
-						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderFFPhaseDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderFFPhaseDGVC.DGVC_NAME].Value.ToString(), "%" );
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderFFPhaseDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderFFPhaseDGVC.DGVC_NAME].Value.ToString(), "\u00b0" );
 					}
 
 					if (bCurrent)
@@ -241,12 +234,7 @@ namespace ValtaVan.SurveyForm
 
 					if (bCDPhase)
 					{
-						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderSignalDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderSignalDGVC.DGVC_NAME].Value.ToString(), "%" );
-					}
-
-					if (bFFArrow)
-					{
-						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderFFArrowDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderFFArrowDGVC.DGVC_NAME].Value.ToString(), "" );
+						sKmlOutput = sKmlOutput + kml_data_header( bProgramMode,sDataHeaders, SurveyHeaderCdPhaseDGVC.DGVC_NAME, pDataGridViewRow.Cells[SurveyHeaderCdPhaseDGVC.DGVC_NAME].Value.ToString(), "\u00b0" );
 					}
 
 					if (bSignal)
@@ -330,7 +318,7 @@ namespace ValtaVan.SurveyForm
 				{
 					strOutput = strOutput + "<tr style='BACKGROUND-COLOR: #" + colourHeaders + "'> ";
 					strOutput = strOutput + "<td width='7%'> <strong>" + strColummRow + "</strong> </td>";
-					strOutput = strOutput + strData + strUnits;
+					strOutput = strOutput + "<td>" + strData + strUnits + "</td>";
 					strOutput = strOutput + "</tr>" + Environment.NewLine;
 				}
 				else
@@ -366,18 +354,6 @@ namespace ValtaVan.SurveyForm
 				ExceptionLog.Instance.Write("end_row", ex);
 
 				return String.Empty;
-			}
-		}
-        
-		private void ForesiteBtn_Click( object sender, System.EventArgs e )
-		{
-			try
-			{
-				LaunchForesite();
-			}
-			catch (Exception ex)
-			{
-				ExceptionLog.Instance.Write("ForesiteBtn_Click", ex);
 			}
 		}
 	}

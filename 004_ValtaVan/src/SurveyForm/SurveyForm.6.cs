@@ -9,20 +9,11 @@ using System.Windows.Forms;
 
 using ValtaVan;
 using ValtaVan.PleaseWaitForm;
-using ValtaVan.MessageShow;
-using ValtaVan.TreeForm;
-using ValtaVan.RecorderConfigurationForm;
-using ValtaVan.NotMonitoringListForm;
-using ValtaVan.ResultViewerForm;
-using ValtaVan.ReportForm;
-using ValtaVan.ResultForm;
 
 using CustomFrequenciesControl;
 using CALVERENCommon;
-using CALVERENCommon.CommbineData;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
-using CALVERENCommon.Configuration;
 
 namespace ValtaVan.SurveyForm
 {
@@ -32,24 +23,24 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                mDtgvMain.DataSource = null;
-                mDtgvMain.Rows.Clear();
-                bool tBResetEventSet = mWaitCancelEvent.Reset();
-                bool tReset = mWaitReadRecordInfoEvent.Reset();
-                mThread = new Thread(ThreadLoadData);
-                mThread.Name = "Configuration form : ThreadLoadData";
-                mThread.Start();
+                dgSurveyData.DataSource = null;
+                dgSurveyData.Rows.Clear();
+                bool tBResetEventSet = m_PopulateSurveyStopEvent.Reset();
+                bool tReset = m_PopulateSurveyStoppedEvent.Reset();
+                m_PopulateSurveyThread = new Thread(PopulateThreadStart);
+                m_PopulateSurveyThread.Name = "Configuration form : PopulateThreadStart";
+                m_PopulateSurveyThread.Start();
                 String mString = LanguageData.Instance.GetTagFromName("Wait", "UI_PLEASE_WAIT");
-                mPlsWaitForm.SetText(mString);
-                DialogResult tResult = mPlsWaitForm.ShowDialog(); 
+                m_PopulatePleaseWaitForm.SetText(mString);
+                DialogResult tResult = m_PopulatePleaseWaitForm.ShowDialog(); 
             }
             catch(ObjectDisposedException mObjectDisposed)
             {
                 ExceptionLog.Instance.Write("jjkkjh ", mObjectDisposed);
-                mPlsWaitForm = new PleaseWaitForm.PleaseWaitForm();
+                m_PopulatePleaseWaitForm = new PleaseWaitForm.PleaseWaitForm();
                 String mString = LanguageData.Instance.GetTagFromName("Wait", "UI_PLEASE_WAIT");
-                mPlsWaitForm.SetText(mString);
-                DialogResult tResult = mPlsWaitForm.ShowDialog(); 
+                m_PopulatePleaseWaitForm.SetText(mString);
+                DialogResult tResult = m_PopulatePleaseWaitForm.ShowDialog(); 
             }
             catch (Exception mException)
             {

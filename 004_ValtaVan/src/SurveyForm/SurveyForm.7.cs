@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using CALVERENCommon;
 using System.ComponentModel;
 using ValtaVan;
-using MRXDataSet;
 using System.Reflection;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.CALVERENData;
@@ -14,8 +13,6 @@ using CALVERENCommon.CALVERENRegistry;
 using CALVERENCommon.CALVERENSurveyData;
 using CALVERENCommon.Utilities;
 using ValtaVan.CALVERENData;
-using CollectionExtensions;
-using PropertyGridControl;
 
 namespace ValtaVan.SurveyForm
 {
@@ -25,7 +22,7 @@ namespace ValtaVan.SurveyForm
         #region Methods
 
         //==============================================================================
-        public void PopulateSurveyMeasurementsGrid()
+        public bool PopulateSurveyMeasurementsGrid()
         {
             try
             {
@@ -36,7 +33,7 @@ namespace ValtaVan.SurveyForm
                 TimeZoneInfo tzInfo = TimeZoneInfo.Local;
                 foreach (TimeZoneInfo tzi in TimeZoneInfo.GetSystemTimeZones())
                 {
-                    if (string.Compare(strTimeZone, tzi.DisplayName) == 0)
+                    if (string.Compare(strTimeZone, tzi.DisplayName) == 0 || string.Compare(strTimeZone, tzi.Id) == 0)
                     {
                         tzInfo = tzi;
                         break;
@@ -105,6 +102,7 @@ namespace ValtaVan.SurveyForm
                 DataColumn dtcPcm4Hz = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCM_4Hz);
 
                 DataColumn dtcPcmPhase = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCMPhase);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsDistance);
 
                 // Clear the survey file path.
                 string surveyFilePath = string.Empty;
@@ -178,11 +176,9 @@ namespace ValtaVan.SurveyForm
                     rw[Resources.StringResources.StrPCM_4Hz] = uitem.PcmData.PcmCurrent4Hz;
                     rw[Resources.StringResources.StrPCMPhase] = uitem.PcmData.PcmPhase4Hz;
 
-                    rw[Resources.StringResources.StrDate] = uitem.RtcData.Date.ConvertDateToString(dr);
-                    rw[Resources.StringResources.StrTime] = uitem.RtcData.Time.AsString();
                     rw[Resources.StringResources.StrRTCModeID0002] = (UnitSurveyData.RtcUpdated)uitem.RtcData.GpsRtcUpdate;
-                    rw[Resources.StringResources.StrLatitude] = uitem.GpsData.Latitude.ToString("F0");
-                    rw[Resources.StringResources.StrLongitude] = uitem.GpsData.Longitude.ToString("F0");
+                    rw[Resources.StringResources.StrLatitude] = uitem.GpsData.Latitude.ToString("F6");
+                    rw[Resources.StringResources.StrLongitude] = uitem.GpsData.Longitude.ToString("F6");
                     rw[Resources.StringResources.StrGpsFixID0007] = (UnitSurveyData.GpsFix)uitem.GpsData.GpsFix;
                     rw[Resources.StringResources.StrNumberOfSatellitesID0034] = uitem.GpsData.NumberSatellites;
                     rw[Resources.StringResources.StrDopStatusID0008] = uitem.GpsData.HorizontalDilution.ToString("F");
@@ -225,15 +221,18 @@ namespace ValtaVan.SurveyForm
                     rw[Resources.StringResources.StrDepthUnits] = (UnitSurveyData.DepthUnits)uitem.LocatorData.DepthUnits;
                     rw[Resources.StringResources.StrPowerID0006] = (UnitSurveyData.PowerSetting)uitem.LocatorData.PowerSetting;
                     rw[Resources.StringResources.StrCompass] = (UnitSurveyData.DisabledEnabled)uitem.LocatorData.CompassEnabled;
+                    rw[Resources.StringResources.StrGpsDistance] = uitem.GpsDistance.ToString("0.0######");
                     CALVERENDataTable.Instance.mDataTable.Rows.Add(rw);
                 }
                 this.ApplySurveyMeasurementsFieldSelection();
                 CALVERENDataTable.Instance.mRows = CALVERENDataTable.Instance.mDataTable.Rows.Count;
                 CALVERENDataTable.Instance.mColumns = CALVERENDataTable.Instance.mDataTable.Columns.Count;
+                return bRet1;
             }
             catch (Exception e)
             {
                 ExceptionLog.Instance.Write(Resources.StringResources.StrPopulateSurveyMea, e);
+                return false;
             }
         }
 

@@ -5,25 +5,16 @@ namespace ValtaVan.SurveyForm
     using CALVERENCommon.KMLOptionsForm;
     using CALVERENCommon.LanguageData;
     using CALVERENCommon.CALVERENData;
-    using CALVERENCommon.MRXGMap;
-    using CALVERENCommon.CALVERENKml;
-    using CALVERENCommon.CALVERENMrf;
     using CALVERENCommon.CALVERENRegistry;
     using CALVERENCommon.CALVERENSurveyData;
-    using CALVERENCommon.CALVERENTime;
-    using CALVERENCommon.CALVERENUnit;
     using ValtaVan;
     using ValtaVan.CALVERENData;
-    using ValtaVan.CALVERENUnit;
-    using ValtaVan.CALVERENUnit.CALVERENComUnit;
-    using ValtaVan.CALVERENUnit.CALVERENUsbUnit;
     using ValtaVan.SurveyCollectionData;
     using ValtaVan.PleaseWaitForm;
     using System;
     using System.Collections.Generic;
     using System.Data;
     using System.Management;
-    using System.Management.Instrumentation;
     using System.Windows.Forms;
     using System.Threading;
 
@@ -86,7 +77,7 @@ namespace ValtaVan.SurveyForm
             try
             {
                 FilterForm.FilterForm dlg = new FilterForm.FilterForm();
-                dlg.Initialise(c7d61f8b3a6a0028ced0dc5f972f68786, OnApplyFilter);
+                dlg.Initialise(mszSurveyFilter, OnApplyFilter);
                 DialogResult dlgresult = dlg.ShowDialog();
             }
             catch (Exception ex)
@@ -114,19 +105,19 @@ namespace ValtaVan.SurveyForm
             {
                 if (string.IsNullOrEmpty(e.mszText))
                 {
-                    cde105b6724ef180daa96addf197d1a7a.Text = string.Empty;
-                    c75939613fd75e19b6473f4e139699f2c.Visible = (false);
+                    lblSurvey.Text = string.Empty;
+                    btnClearFilter.Visible = (false);
                 }
                 else
                 {
-                    cde105b6724ef180daa96addf197d1a7a.Text = e.mszText;
-                    c75939613fd75e19b6473f4e139699f2c.Visible = (true);
+                    lblSurvey.Text = e.mszText;
+                    btnClearFilter.Visible = (true);
                 }
-                c7d61f8b3a6a0028ced0dc5f972f68786 = e.mszText;
+                mszSurveyFilter = e.mszText;
 
-                c327f000528ef4e5d2ca1d2ecc09e126d.Enabled = false;
-                cbc55f690c204d4a1dac62ac50d5f1b94.Enabled = false;
-                cef2efccfabc5b032bacee4e473b3e745.Enabled = false;
+                btnExportSurvey.Enabled = false;
+                mnuItem1.Enabled = false;
+                mnuItem3.Enabled = false;
 
                 CreateSurveyList();
             }
@@ -155,22 +146,16 @@ namespace ValtaVan.SurveyForm
             {
                  bool isExportable = false;
 
-                 c60ac6dcdded333580a2736e33f78b63a.Text = LanguageData.Instance.GetTagFromName("tssddbSelected", "Selected") + ": " +
-                                              c053e282d9652d7f33e1672792ec0d065.SelectedRows.Count + " rows";
+                 lblSelectedRows.Text = LanguageData.Instance.GetTagFromName("tssddbSelected", "Selected") + ": " +
+                                              dgSurveyData.SelectedRows.Count + " rows";
 
-                 c9b901d9f258e5ae2cc42f074e711a64c.Text = LanguageData.Instance.GetTagFromName("ToolStripButtonSortDownloadData","Sort") + ": " +
-                                              c053e282d9652d7f33e1672792ec0d065.SelectedRows.Count + " rows";
-
-                 ccbffe4d1b008d1e412bcfaa72112305b.Text = LanguageData.Instance.GetTagFromName("ToolStripButtonShowPositions", "Show") + ": " +
-                                              c053e282d9652d7f33e1672792ec0d065.SelectedRows.Count + " rows";
-
-                 if (c053e282d9652d7f33e1672792ec0d065.SelectedRows.Count > 0)
+                 if (dgSurveyData.SelectedRows.Count > 0)
                  {
-                     foreach (DataGridViewRow row in c053e282d9652d7f33e1672792ec0d065.SelectedRows)
+                     foreach (DataGridViewRow row in dgSurveyData.SelectedRows)
                      {
                          if (row.Visible == true)
                          {
-                             if (string.Compare(row.Cells["SerialNumber"].Value.ToString(), "----------") != 0)
+                             if (string.Compare(row.Cells[Resources.StringResources.StrFileName].Value.ToString(), "----------") != 0)
                              {
                                  isExportable = true;
                                  break;
@@ -178,21 +163,19 @@ namespace ValtaVan.SurveyForm
                          }
                      }
                     
-                     c327f000528ef4e5d2ca1d2ecc09e126d.Enabled = true;
-                     cbc55f690c204d4a1dac62ac50d5f1b94.Enabled = true;
+                     btnExportSurvey.Enabled = true;
+                     mnuItem1.Enabled = true;
                  }
                  else
                  {
-                     c327f000528ef4e5d2ca1d2ecc09e126d.Enabled = false;
-                     cbc55f690c204d4a1dac62ac50d5f1b94.Enabled = false;
+                     btnExportSurvey.Enabled = false;
+                     mnuItem1.Enabled = false;
                  }
 
                 if (SurveyCollectionData.Instance.Default == false) isExportable = false;
-                cef2efccfabc5b032bacee4e473b3e745.Enabled = isExportable;
-                
-                c9b901d9f258e5ae2cc42f074e711a64c.Enabled = isExportable;
+                mnuItem3.Enabled = isExportable;
 
-                c053e282d9652d7f33e1672792ec0d065.HorizontalScrollingOffset = c60e7319675860d8b03d9f2272826bb83;
+                dgSurveyData.HorizontalScrollingOffset = mnHorizontalScrollingOffset;
             }
             catch (Exception ex)
             {
@@ -207,13 +190,13 @@ namespace ValtaVan.SurveyForm
             {
                 if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll)
                 {
-                    if (c8751471a608b996ce287cc9196911398)
+                    if (mbRowStateChanged)
                     {
-                        c8751471a608b996ce287cc9196911398 = false;
+                        mbRowStateChanged = false;
                     }
                     else
                     {
-                        c60e7319675860d8b03d9f2272826bb83 = e.NewValue;
+                        mnHorizontalScrollingOffset = e.NewValue;
                     }
                 }
             }
@@ -227,7 +210,7 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                c8751471a608b996ce287cc9196911398 = e.StateChanged == DataGridViewElementStates.Selected;
+                mbRowStateChanged = e.StateChanged == DataGridViewElementStates.Selected;
             }
             catch (Exception ex)
             {
@@ -241,13 +224,13 @@ namespace ValtaVan.SurveyForm
             {
                 bool isExportable = false;
 
-                if (c053e282d9652d7f33e1672792ec0d065.SelectedRows.Count > 0)
+                if (dgSurveyData.SelectedRows.Count > 0)
                 {
-                    foreach (DataGridViewRow row in c053e282d9652d7f33e1672792ec0d065.SelectedRows)
+                    foreach (DataGridViewRow row in dgSurveyData.SelectedRows)
                     {
                         if (row.Visible == true)
                         {
-                            if (string.Compare(row.Cells["SerialNumber"].Value.ToString(), "----------") != 0)
+                            if (string.Compare(row.Cells[Resources.StringResources.StrFileName].Value.ToString(), "----------") != 0)
                             {
                                 isExportable = true;
                                 break;
@@ -255,15 +238,15 @@ namespace ValtaVan.SurveyForm
                         }
                     }
 
-                    c327f000528ef4e5d2ca1d2ecc09e126d.Enabled = true;
-                    cbc55f690c204d4a1dac62ac50d5f1b94.Enabled = true;
+                    btnExportSurvey.Enabled = true;
+                    mnuItem1.Enabled = true;
                 }
                 else
                 {
-                    c327f000528ef4e5d2ca1d2ecc09e126d.Enabled = false;
-                    cbc55f690c204d4a1dac62ac50d5f1b94.Enabled = false;
+                    btnExportSurvey.Enabled = false;
+                    mnuItem1.Enabled = false;
                 }
-                cef2efccfabc5b032bacee4e473b3e745.Enabled = isExportable;
+                mnuItem3.Enabled = isExportable;
             }
             catch (Exception ex)
             {
@@ -275,7 +258,7 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                c2f7243e0db96be7bf62f92537549b28e.Text = c053e282d9652d7f33e1672792ec0d065.SelectedRows[0].Cells["Description"].Value.ToString();
+                General_Tsl.Text = dgSurveyData.SelectedRows[0].Cells[Resources.StringResources.StrDescription].Value.ToString();
             }
             catch (Exception ex)
             {
@@ -287,8 +270,8 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                c082e6e539c90b76753d8c19482d8fd22.Populate();
-                c082e6e539c90b76753d8c19482d8fd22.ShowDialog();
+                m_FieldForm.Populate();
+                m_FieldForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -300,11 +283,11 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                c549b5d50dbde9f4546fec33b46d24870.Items.Clear();
-                cb0309af34ac4706679cf2feda40d78a4.Clear();
-                c2f6e00cd0ce46fbc31145de9097ebdc0 = string.Empty;
-                cbc0ab9d771ea0551834fe00c8771c3de = string.Empty;
-                ApplySurveyFilter();
+                cmbSearchField.Items.Clear();
+                txtSearch.Clear();
+                mFilterText = string.Empty;
+                mFilterColumn = string.Empty;
+                UpdateGrid();
             }
             catch (Exception ex)
             {
@@ -318,7 +301,7 @@ namespace ValtaVan.SurveyForm
             {
                 if (keyData == (Keys.F5))
                 {
-                    ApplySurveyFilter();
+                    UpdateGrid();
                     return true;
                 }    // true stops the event for being handled again.
                 return base.ProcessCmdKey(ref msg, keyData);
@@ -349,7 +332,7 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                ApplySurveyFilter();
+                UpdateGrid();
             }
             catch (Exception ex)
             {
@@ -361,11 +344,11 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                c2f6e00cd0ce46fbc31145de9097ebdc0 = string.Empty;
-                cbc0ab9d771ea0551834fe00c8771c3de = string.Empty;
-                cb0309af34ac4706679cf2feda40d78a4.Clear();
-                c549b5d50dbde9f4546fec33b46d24870.SelectedIndex = 0;
-                ApplySurveyFilter();
+                mFilterText = string.Empty;
+                mFilterColumn = string.Empty;
+                txtSearch.Clear();
+                cmbSearchField.SelectedIndex = 0;
+                UpdateGrid();
             }
             catch (Exception ex)
             {
@@ -377,7 +360,7 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                c2f6e00cd0ce46fbc31145de9097ebdc0 = cb0309af34ac4706679cf2feda40d78a4.Text;
+                mFilterText = txtSearch.Text;
             }
             catch (Exception ex)
             {
@@ -389,14 +372,14 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                if (c549b5d50dbde9f4546fec33b46d24870.SelectedIndex == 0)
+                if (cmbSearchField.SelectedIndex == 0)
                 {
-                    cbc0ab9d771ea0551834fe00c8771c3de = string.Empty;
-                    cb0309af34ac4706679cf2feda40d78a4.Clear();
+                    mFilterColumn = string.Empty;
+                    txtSearch.Clear();
                 }
                 else
                 {
-                    cbc0ab9d771ea0551834fe00c8771c3de = c549b5d50dbde9f4546fec33b46d24870.SelectedItem.ToString();
+                    mFilterColumn = cmbSearchField.SelectedItem.ToString();
                 }
             }
             catch (Exception ex)
@@ -409,21 +392,21 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                if (c549b5d50dbde9f4546fec33b46d24870.Items.Count == 0)
+                if (cmbSearchField.Items.Count == 0)
                 {
                     // Create first part. 
-                    c549b5d50dbde9f4546fec33b46d24870.Items.Clear();
+                    cmbSearchField.Items.Clear();
                     
                     string allPosition = LanguageData.Instance.GetTagFromName("DownloadFilterAll", "All");
 
-                    int item = c549b5d50dbde9f4546fec33b46d24870.Items.Add(allPosition);
+                    int item = cmbSearchField.Items.Add(allPosition);
 
-                    for (int i = 0; i < c053e282d9652d7f33e1672792ec0d065.Columns.Count; i++)
+                    for (int i = 0; i < dgSurveyData.Columns.Count; i++)
                     {
-                        int item1 = c549b5d50dbde9f4546fec33b46d24870.Items.Add(c053e282d9652d7f33e1672792ec0d065.Columns[i].HeaderText);
+                        int item1 = cmbSearchField.Items.Add(dgSurveyData.Columns[i].HeaderText);
                     }
 
-                    c549b5d50dbde9f4546fec33b46d24870.SelectedIndex = 0;
+                    cmbSearchField.SelectedIndex = 0;
                 }
             }
             catch (Exception ex)
@@ -437,12 +420,12 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                cb9a287d5f8b79ca84b754f9427de10f9 = new ManualResetEvent(false);
-                cabe22dc9b684954a9d9357a6afb50b01 = new ManualResetEvent(false);
+                m_ReadSurveyStopEvent = new ManualResetEvent(false);
+                m_ReadSurveyStoppedEvent = new ManualResetEvent(false);
                 mReadSurveyThreadFinished = new ReadSurveyThreadFinished(OnReadSurveyThreadFinished);
-                c1609e2f07dea5478a0b4fb8f088f5d5c = new PleaseWaitForm();
+                m_ReadPleaseWaitForm = new PleaseWaitForm();
                 string _tag = LanguageData.Instance.GetTagFromName("ToolTipReadingSurveyData", "Reading survey data...");
-                c1609e2f07dea5478a0b4fb8f088f5d5c.SetText(_tag);
+                m_ReadPleaseWaitForm.SetText(_tag);
             }
             catch (Exception ex)
             {
@@ -453,9 +436,9 @@ namespace ValtaVan.SurveyForm
         private bool ReadThreadRunning()
         {
 
-            if (cf181e781e83e0b877f6f597bc4157135 != null)
+            if (m_ReadSurveyThread != null)
             {
-                return cf181e781e83e0b877f6f597bc4157135.IsAlive;
+                return m_ReadSurveyThread.IsAlive;
             }
             return false;
             
@@ -466,7 +449,7 @@ namespace ValtaVan.SurveyForm
             try
             {
 
-                CALVERENThread.SurveyReadThread ots = new CALVERENThread.SurveyReadThread(cb9a287d5f8b79ca84b754f9427de10f9, cabe22dc9b684954a9d9357a6afb50b01, this);
+                CALVERENThread.SurveyReadThread ots = new CALVERENThread.SurveyReadThread(m_ReadSurveyStopEvent, m_ReadSurveyStoppedEvent, this);
                 ots.Run();
             }
             catch (Exception ex)
@@ -477,14 +460,14 @@ namespace ValtaVan.SurveyForm
 
         private void CloseWaitingForm()
         {
-            c1609e2f07dea5478a0b4fb8f088f5d5c.Close(true);
+            m_ReadPleaseWaitForm.Close(true);
         }
 
         private void OnReadSurveyThreadFinished()
         {
             try
             {
-                c1609e2f07dea5478a0b4fb8f088f5d5c.Close(true);
+                m_ReadPleaseWaitForm.Close(true);
                 if (ValtaVan.CALVERENData.SurveyData.Instance.Status == false) return;
                 if (ValtaVan.CALVERENData.SurveyData.Instance.UnitSurveyData.Count == 0) return;
 
@@ -507,9 +490,9 @@ namespace ValtaVan.SurveyForm
                     }
                 }
 
-                if (c4da1f44ec45b3be4710e3cd9cfffcf28.Items.Contains(ValtaVan.CALVERENData.UnitInfoData.Instance.UnitID.SerialNumber))
+                if (cmbSurveys.Items.Contains(ValtaVan.CALVERENData.UnitInfoData.Instance.UnitID.SerialNumber))
                 {
-                    c4da1f44ec45b3be4710e3cd9cfffcf28.SelectedItem = ValtaVan.CALVERENData.UnitInfoData.Instance.UnitID.SerialNumber;
+                    cmbSurveys.SelectedItem = ValtaVan.CALVERENData.UnitInfoData.Instance.UnitID.SerialNumber;
                     OnFilterFieldChanged(this, new EventArgs());
                 }
 
@@ -552,12 +535,12 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                cb22a88657bc8c09fff1e8046d1290313 = new ManualResetEvent(false);
-                c86c0b0fc7d25c4f100d3dd9a477725a0 = new ManualResetEvent(false);
+                m_PopulateSurveyStopEvent = new ManualResetEvent(false);
+                m_PopulateSurveyStoppedEvent = new ManualResetEvent(false);
                 mPopulateSurveyThreadFinished = new PopulateSurveyThreadFinished(OnPopulateSurveyThreadFinished);
-                c3c252d5b315efd4a96b197e4ebc7f99e = new PleaseWaitForm();
+                m_PopulatePleaseWaitForm = new PleaseWaitForm();
                 string _tag = LanguageData.Instance.GetTagFromName("ToolTipReadingSurveyData", "Reading survey data...");
-                c3c252d5b315efd4a96b197e4ebc7f99e.SetText(_tag);
+                m_PopulatePleaseWaitForm.SetText(_tag);
             }
             catch (Exception ex)
             {
@@ -567,9 +550,9 @@ namespace ValtaVan.SurveyForm
 
         private bool PopulateThreadRunning()
         {
-            if (c32696ceded41698af00859250ecfa2c6 != null)
+            if (m_PopulateSurveyThread != null)
             {
-                return c32696ceded41698af00859250ecfa2c6.IsAlive;
+                return m_PopulateSurveyThread.IsAlive;
             }
             return false;
         }
@@ -578,7 +561,7 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                CALVERENThread.SurveyPopulateThread ots = new CALVERENThread.SurveyPopulateThread(cb22a88657bc8c09fff1e8046d1290313, c86c0b0fc7d25c4f100d3dd9a477725a0, this);
+                CALVERENThread.SurveyPopulateThread ots = new CALVERENThread.SurveyPopulateThread(m_PopulateSurveyStopEvent, m_PopulateSurveyStoppedEvent, this);
                 ots.Run();
             }
             catch (Exception ex)
@@ -589,7 +572,7 @@ namespace ValtaVan.SurveyForm
 
         private void ClosePopulateWaitForm()
         {
-            c3c252d5b315efd4a96b197e4ebc7f99e.Close(true);
+            m_PopulatePleaseWaitForm.Close(true);
         }
     #endregion
     #endregion

@@ -30,32 +30,32 @@ namespace ValtaVan.SurveyForm
                 {
                     filterString = String.Empty;
                     filterValue = mFilterText.Replace("'", "''").Replace("*", "%");
-                    conversionResult = Int32.TryParse(mFilterText, out decimalTest);
+                    conversionResult = Int32.TryParse(mFilterText, out decimalTest) && CALVERENDataTable.Instance.mDataTable.Columns[mFilterColumn].DataType != typeof(string);
                     if (!conversionResult)
                     {
-                        filterString = String.Format("{0} LIKE '{1}'", mFilterColumn, filterValue);
+                        filterString = String.Format("[{0}] LIKE '{1}'", mFilterColumn, filterValue);
                     }
                     else
                     {
-                        filterString = String.Format("{0} = {1}", mFilterColumn, filterValue);
+                        filterString = String.Format("[{0}] = {1}", mFilterColumn, filterValue);
                     }
 
                     DataView tempDataView = CALVERENDataTable.Instance.mDataTable.DefaultView;
                     tempDataView.RowFilter = filterString;
-                    SurveyDataGridView.DataSource = tempDataView;
+                    dgSurveyData.DataSource = tempDataView;
                 }
                 else
                 {
-                    SurveyDataGridView.DataSource = CALVERENDataTable.Instance.mDataTable;
+                    dgSurveyData.DataSource = CALVERENDataTable.Instance.mDataTable;
                 }
 
-                foreach (DataGridViewColumn c in SurveyDataGridView.Columns)
+                foreach (DataGridViewColumn c in dgSurveyData.Columns)
                 {
                     c.Frozen = false;
                 }
-                SurveyDataGridView.Refresh();
+                dgSurveyData.Refresh();
                 CreateFilter();
-                mPleaseWaitOpenSurveyForm.Close(true);
+                m_PopulatePleaseWaitForm.Close(true);
             }
             catch (Exception exception)
             {
@@ -67,13 +67,13 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                mExportThreadClosingEvent = new ManualResetEvent(false);
-                mExportThreadFinished = new ManualResetEvent(false);
+                m_ExportSurveyStopEvent = new ManualResetEvent(false);
+                m_ExportSurveyStoppedEvent = new ManualResetEvent(false);
                 mExportSurveyThreadFinished = new ExportSurveyThreadFinished(PleaseWaitFinished);
-                mPleaseWaitExport = new PleaseWaitForm.PleaseWaitForm();
+                m_ExportPleaseWaitForm = new PleaseWaitForm.PleaseWaitForm();
 
                 string text = LanguageData.Instance.GetTagFromName(Literals.msgExportingData, Literals.DefaultExportingData);
-                mPleaseWaitExport.SetText(text);
+                m_ExportPleaseWaitForm.SetText(text);
             }
             catch (Exception exception)
             {
@@ -83,9 +83,9 @@ namespace ValtaVan.SurveyForm
 
         private bool ThreadIsRunning()
         {
-            if (mExportThread != null)
+            if (m_ExportSurveyThread != null)
             {
-                return mExportThread.IsAlive;
+                return m_ExportSurveyThread.IsAlive;
             }
             return false;
         }
@@ -94,7 +94,7 @@ namespace ValtaVan.SurveyForm
         {
             try
             {
-                ValtaVan.CALVERENThread.SurveyExportThread surveyExportTherad = new ValtaVan.CALVERENThread.SurveyExportThread(mExportThreadClosingEvent, mExportThreadFinished, this);
+                ValtaVan.CALVERENThread.SurveyExportThread surveyExportTherad = new ValtaVan.CALVERENThread.SurveyExportThread(m_ExportSurveyStopEvent, m_ExportSurveyStoppedEvent, this);
                 surveyExportTherad.Run();
             }
             catch (Exception exception)
@@ -109,14 +109,14 @@ namespace ValtaVan.SurveyForm
         }
         private void CreateSurveyFormClosed()
         {
-            mPleaseWaitExport.Close(true);
+            m_ExportPleaseWaitForm.Close(true);
         }
 
         private void PleaseWaitFinished()
         {
             try
             {
-                mPleaseWaitExport.Close(true);
+                m_ExportPleaseWaitForm.Close(true);
                 try
                 {
                     string extension = System.IO.Path.GetExtension(mAutoExportFile);
@@ -134,7 +134,7 @@ namespace ValtaVan.SurveyForm
                         if (String.IsNullOrEmpty(lExceltFileName))
                         {
                             string exportWarning = LanguageData.Instance.GetTagFromName(Literals.msgExportWarning, Literals.DefaultExportWarning);
-                            string exportWarning1 = LanguageData.Instance.GetTagFromName(Literals.msgExportWarning, Literals.DefaultExportWarning1);
+                            string exportWarning1 = LanguageData.Instance.GetTagFromName(Literals.msgExportWarning1, Literals.DefaultExportWarning1);
                             SystemMessageData.SytemMessageData.Instance.Text(exportWarning, SystemMessageData.SytemMessageData.Message.Warning);
                             SystemMessageData.SytemMessageData.Instance.Text(mAutoExportFile, SystemMessageData.SytemMessageData.Message.Warning);
                             SystemMessageData.SytemMessageData.Instance.Text(exportWarning1, SystemMessageData.SytemMessageData.Message.Warning);
@@ -166,14 +166,14 @@ namespace ValtaVan.SurveyForm
 
         public ToolStripButton ReadSurveyMeasurementsToolStripButton
         {
-            get { return mReadSurveyMeasurementsToolStripButton; }
-            set { mReadSurveyMeasurementsToolStripButton = value; }
+            get { return btnSaveSurvey; }
+            set { btnSaveSurvey = value; }
         }
 
         public ToolStripComboBox SurveyMeasurementsSerialNumberToolStripComboBox
         {
-            get { return mSurveyMeasurementsSerialNumberToolStripComboBox; }
-            set { mSurveyMeasurementsSerialNumberToolStripComboBox = value; }
+            get { return cmbSurveys; }
+            set { cmbSurveys = value; }
         }
 
         public string FilterText
@@ -190,17 +190,17 @@ namespace ValtaVan.SurveyForm
 
         public ToolStripTextBox FilterToolStripTextBox
         {
-            get { return mFilterToolStripTextBox; }
-            set { mFilterToolStripTextBox = value; }
+            get { return txtSearch; }
+            set { txtSearch = value; }
         }
 
         public ToolStripComboBox FilterToolStripComboBox
         {
-            get { return mFilterToolStripComboBox; }
-            set { mFilterToolStripComboBox = value; }
+            get { return cmbSearchField; }
+            set { cmbSearchField = value; }
         }
 
-        private void ExportFile()
+        private void ExportDatagridView()
         {
             String extension = System.IO.Path.GetExtension(mAutoExportFile);
             if (String.Compare(extension, Literals.ExportFileExtensionCSV) == 0)
@@ -211,7 +211,7 @@ namespace ValtaVan.SurveyForm
                      String.Compare(extension, Literals.ExportFileExtensionXLSX) == 0)
             {
                 NewExportXLSSurveyFile(mAutoExportFile);
-                SyteVik.Excel.ExcelDateFormatConversion(mAutoExportFile, new string[] { "V", "W" }, new string[] { "D" });
+                SyteVik.Excel.ExcelDateFormatConversion(mAutoExportFile, new string[] { Resources.StringResources.StrDate }, new string[] { Resources.StringResources.StrTime });
             }
             else
             {

@@ -12,86 +12,96 @@ namespace ValtaVan.SurveyForm
         {
 
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SurveyForm));
-            this.toolStrip2 = new System.Windows.Forms.ToolStrip();
-            this.tbtnNew = new System.Windows.Forms.ToolStripButton();
-            this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
-            this.tbtnDelete = new System.Windows.Forms.ToolStripButton();
+            this.components = new System.ComponentModel.Container();
+            this.toolStripMain = new System.Windows.Forms.ToolStrip();
+            this.btnSaveSurvey = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-            this.tbtnReports = new System.Windows.Forms.ToolStripDropDownButton();
-            this.tbtnQuestionnare = new System.Windows.Forms.ToolStripDropDownButton();
-            this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
-            this.tbtnImportExport = new System.Windows.Forms.ToolStripDropDownButton();
-            this.tbtnExportFill = new System.Windows.Forms.ToolStripMenuItem();
-            this.tbtnOptions = new System.Windows.Forms.ToolStripDropDownButton();
-            this.tbtnEditSurvey = new System.Windows.Forms.ToolStripMenuItem();
-            this.tbtnViewSurvey = new System.Windows.Forms.ToolStripMenuItem();
+            this.tbtnDelete = new System.Windows.Forms.ToolStripButton();
+            this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
+            this.btnReferenceSetting = new System.Windows.Forms.ToolStripDropDownButton();
+            this.btnGPSDistanceSetting = new System.Windows.Forms.ToolStripDropDownButton();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
-            this.tbtnToggleEndcode = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnExportSurvey = new System.Windows.Forms.ToolStripDropDownButton();
+            this.mnuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuItem2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuItem3 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripSeparator7 = new System.Windows.Forms.ToolStripSeparator();
+            this.mnuItem4 = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuExportSN = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuExportDate = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuExportAll = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuKmlOptions = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnView = new System.Windows.Forms.ToolStripDropDownButton();
+            this.mnuFieldChooser = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnFile = new System.Windows.Forms.ToolStripDropDownButton();
+            this.mnuSaveSurvey = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuImportSurvey = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
+            this.mnuExportSurvey = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator5 = new System.Windows.Forms.ToolStripSeparator();
-            this.tbtnRefresh = new System.Windows.Forms.ToolStripMenuItem();
-            this.tbtnRefreshAll = new System.Windows.Forms.ToolStripMenuItem();
-            this.tbtnRefreshCurrent = new System.Windows.Forms.ToolStripMenuItem();
-            this.tbtnRefreshLast = new System.Windows.Forms.ToolStripMenuItem();
+            this.btnHelp = new System.Windows.Forms.ToolStripButton();
+            this.toolStripSurvey = new System.Windows.Forms.ToolStrip();
+            this.cmbSurveys = new System.Windows.Forms.ToolStripComboBox();
+            this.btnRefresh = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator6 = new System.Windows.Forms.ToolStripSeparator();
-            this.tbtCopy = new System.Windows.Forms.ToolStripButton();
-            this.toolStrip1 = new System.Windows.Forms.ToolStrip();
-            this.cmbQuarter = new System.Windows.Forms.ToolStripComboBox();
-            this.tbtnSearch = new System.Windows.Forms.ToolStripButton();
-            this.tbSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-            this.tlabel1 = new System.Windows.Forms.ToolStripLabel();
-            this.tbtnViewMode = new System.Windows.Forms.ToolStripButton();
-            this.tbtnClose = new System.Windows.Forms.ToolStripButton();
-            this.gridSurveys = new System.Windows.Forms.DataGridView();
+            this.btnFilter = new System.Windows.Forms.ToolStripButton();
+            this.lblSurvey = new System.Windows.Forms.ToolStripLabel();
+            this.btnClearFilter = new System.Windows.Forms.ToolStripButton();
+            this.dgSurveyData = new System.Windows.Forms.DataGridView();
             this.statusStrip = new System.Windows.Forms.StatusStrip();
-            this.oddevenAlt = new System.Windows.Forms.ToolStripComboBox();
-            this.txtFind = new System.Windows.Forms.ToolStripTextBox();
-            this.tbtnFindNext = new System.Windows.Forms.ToolStripButton();
-            this.tbtnFindClose = new System.Windows.Forms.ToolStripButton();
-            this.toolStrip2.SuspendLayout();
-            this.toolStrip1.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.gridSurveys)).BeginInit();
+            this.cmbSearchField = new System.Windows.Forms.ToolStripComboBox();
+            this.txtSearch = new System.Windows.Forms.ToolStripTextBox();
+            this.btnFind = new System.Windows.Forms.ToolStripButton();
+            this.btnClear = new System.Windows.Forms.ToolStripButton();
+            this.lblSelectedRows = new System.Windows.Forms.ToolStripStatusLabel();
+            this.General_Tsl = new System.Windows.Forms.ToolStripStatusLabel();
+            this.toolStripMain.SuspendLayout();
+            this.toolStripSurvey.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dgSurveyData)).BeginInit();
             this.statusStrip.SuspendLayout();
             this.SuspendLayout();
             // 
-            // toolStrip2
+            // toolStripMain
             // 
-            this.toolStrip2.BackColor = System.Drawing.SystemColors.Control;
-            this.toolStrip2.GripMargin = new System.Windows.Forms.Padding(0);
-            this.toolStrip2.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
-            this.toolStrip2.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tbtnNew,
-            this.toolStripSeparator2,
-            this.tbtnDelete,
+            this.toolStripMain.BackColor = System.Drawing.SystemColors.Control;
+            this.toolStripMain.GripMargin = new System.Windows.Forms.Padding(0);
+            this.toolStripMain.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.toolStripMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.btnSaveSurvey,
             this.toolStripSeparator1,
-            this.tbtnReports,
-            this.tbtnQuestionnare,
-            this.toolStripSeparator4,
-            this.tbtnImportExport,
-            this.tbtnOptions,
-            this.toolStripSeparator6,
-            this.tbtCopy});
-            this.toolStrip2.Location = new System.Drawing.Point(0, 0);
-            this.toolStrip2.Name = "toolStrip2";
-            this.toolStrip2.Padding = new System.Windows.Forms.Padding(0);
-            this.toolStrip2.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
-            this.toolStrip2.Size = new System.Drawing.Size(791, 30);
-            this.toolStrip2.TabIndex = 1;
-            this.toolStrip2.Text = "toolStrip2";
+            this.tbtnDelete,
+            this.toolStripSeparator2,
+            this.btnReferenceSetting,
+            this.btnGPSDistanceSetting,
+            this.toolStripSeparator3,
+            this.btnExportSurvey,
+            this.btnView,
+            this.btnFile,
+            this.toolStripSeparator5,
+            this.btnHelp});
+            this.toolStripMain.Location = new System.Drawing.Point(0, 0);
+            this.toolStripMain.Name = "toolStripMain";
+            this.toolStripMain.Padding = new System.Windows.Forms.Padding(0);
+            this.toolStripMain.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
+            this.toolStripMain.Size = new System.Drawing.Size(791, 30);
+            this.toolStripMain.TabIndex = 1;
+            this.toolStripMain.Text = "toolStripMain";
             // 
-            // tbtnNew
+            // btnSaveSurvey
             // 
-            this.tbtnNew.Image = global::ValtaVan.Properties.Resources.Read;
-            this.tbtnNew.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.tbtnNew.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnNew.Name = "tbtnNew";
-            this.tbtnNew.Size = new System.Drawing.Size(77, 27);
-            this.tbtnNew.Text = "  New";
-            this.tbtnNew.Click += new System.EventHandler(this.tbtnNew_Click);
+            this.btnSaveSurvey.Image = global::ValtaVan.Properties.Resources.Read;
+            this.btnSaveSurvey.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnSaveSurvey.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnSaveSurvey.Name = "btnSaveSurvey";
+            this.btnSaveSurvey.Size = new System.Drawing.Size(77, 27);
+            this.btnSaveSurvey.Text = "  Read";
+            this.btnSaveSurvey.Click += new System.EventHandler(this.btnSaveSurvey_Click);
+            this.btnSaveSurvey.EnabledChanged += new System.EventHandler(this.btnSaveSurvey_EnabledChanged);
             // 
-            // toolStripSeparator2
+            // toolStripSeparator1
             // 
-            this.toolStripSeparator2.Name = "toolStripSeparator2";
-            this.toolStripSeparator2.Size = new System.Drawing.Size(6, 30);
+            this.toolStripSeparator1.Name = "toolStripSeparator1";
+            this.toolStripSeparator1.Size = new System.Drawing.Size(6, 30);
             // 
             // tbtnDelete
             // 
@@ -101,259 +111,298 @@ namespace ValtaVan.SurveyForm
             this.tbtnDelete.Name = "tbtnDelete";
             this.tbtnDelete.Size = new System.Drawing.Size(67, 27);
             this.tbtnDelete.Text = " Delete";
-            this.tbtnDelete.Click += new System.EventHandler(this.tbtnDelete_Click);
+            this.tbtnDelete.Click += new System.EventHandler(this.cmPleaseRemove_Click);
             // 
-            // toolStripSeparator1
+            // toolStripSeparator2
             // 
-            this.toolStripSeparator1.Name = "toolStripSeparator1";
-            this.toolStripSeparator1.Size = new System.Drawing.Size(6, 30);
+            this.toolStripSeparator2.Name = "toolStripSeparator2";
+            this.toolStripSeparator2.Size = new System.Drawing.Size(6, 30);
             // 
-            // tbtnReports
+            // btnReferenceSetting
             // 
-            this.tbtnReports.Image = global::ValtaVan.Properties.Resources.Reference;
-            this.tbtnReports.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.tbtnReports.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnReports.Name = "tbtnReports";
-            this.tbtnReports.Size = new System.Drawing.Size(95, 27);
-            this.tbtnReports.Text = "Reports";
-            this.tbtnReports.DropDownOpening += new System.EventHandler(this.tbtnReports_DropDownOpening);
+            this.btnReferenceSetting.Image = global::ValtaVan.Properties.Resources.Reference;
+            this.btnReferenceSetting.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnReferenceSetting.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnReferenceSetting.Name = "btnReferenceSetting";
+            this.btnReferenceSetting.Size = new System.Drawing.Size(95, 27);
+            this.btnReferenceSetting.Text = "Reference";
             // 
-            // tbtnQuestionnare
+            // btnGPSDistanceSetting
             // 
-            this.tbtnQuestionnare.Enabled = false;
-            this.tbtnQuestionnare.Image = ((System.Drawing.Image)(resources.GetObject("tbtnQuestionnare.Image")));
-            this.tbtnQuestionnare.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.tbtnQuestionnare.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnQuestionnare.Name = "tbtnQuestionnare";
-            this.tbtnQuestionnare.Size = new System.Drawing.Size(112, 27);
-            this.tbtnQuestionnare.Text = "Questionnaire";
-            this.tbtnQuestionnare.Visible = false;
-            // 
-            // toolStripSeparator4
-            // 
-            this.toolStripSeparator4.Name = "toolStripSeparator4";
-            this.toolStripSeparator4.Size = new System.Drawing.Size(6, 30);
-            // 
-            // tbtnImportExport
-            // 
-            this.tbtnImportExport.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tbtnExportFill});
-            this.tbtnImportExport.Enabled = false;
-            this.tbtnImportExport.Image = ((System.Drawing.Image)(resources.GetObject("tbtnImportExport.Image")));
-            this.tbtnImportExport.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.tbtnImportExport.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnImportExport.Name = "tbtnImportExport";
-            this.tbtnImportExport.Size = new System.Drawing.Size(114, 27);
-            this.tbtnImportExport.Text = "Import/Export";
-            this.tbtnImportExport.Visible = false;
-            // 
-            // tbtnExportFill
-            // 
-            this.tbtnExportFill.Name = "tbtnExportFill";
-            this.tbtnExportFill.Size = new System.Drawing.Size(213, 22);
-            this.tbtnExportFill.Text = "Export Empty Questionnaire";
-            this.tbtnExportFill.Click += new System.EventHandler(this.tbbtnExportEmptyForm_Click);
-            // 
-            // tbtnOptions
-            // 
-            this.tbtnOptions.AutoToolTip = false;
-            this.tbtnOptions.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tbtnEditSurvey,
-            this.tbtnViewSurvey,
-            this.toolStripSeparator3,
-            this.tbtnToggleEndcode,
-            this.toolStripSeparator5,
-            this.tbtnRefresh});
-            this.tbtnOptions.Image = ((System.Drawing.Image)(resources.GetObject("tbtnOptions.Image")));
-            this.tbtnOptions.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.tbtnOptions.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnOptions.Name = "tbtnOptions";
-            this.tbtnOptions.Size = new System.Drawing.Size(76, 27);
-            this.tbtnOptions.Text = "Options";
-            this.tbtnOptions.Click += new System.EventHandler(this.tbtnOptions_Click);
-            // 
-            // tbtnEditSurvey
-            // 
-            this.tbtnEditSurvey.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnEditSurvey.Name = "tbtnEditSurvey";
-            this.tbtnEditSurvey.Size = new System.Drawing.Size(163, 22);
-            this.tbtnEditSurvey.Text = "Edit Survey Set";
-            this.tbtnEditSurvey.Click += new System.EventHandler(this.tbtnEditSurvey_Click);
-            // 
-            // tbtnViewSurvey
-            // 
-            this.tbtnViewSurvey.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnViewSurvey.Name = "tbtnViewSurvey";
-            this.tbtnViewSurvey.Size = new System.Drawing.Size(163, 22);
-            this.tbtnViewSurvey.Text = "View Survey Set";
-            this.tbtnViewSurvey.Click += new System.EventHandler(this.tbtnViewSurvey_Click);
+            this.btnGPSDistanceSetting.Image = ((System.Drawing.Image)(resources.GetObject("btnGPSDistanceSetting.Image")));
+            this.btnGPSDistanceSetting.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnGPSDistanceSetting.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnGPSDistanceSetting.Name = "btnGPSDistanceSetting";
+            this.btnGPSDistanceSetting.Size = new System.Drawing.Size(112, 27);
+            this.btnGPSDistanceSetting.Text = "GPS Distance";
             // 
             // toolStripSeparator3
             // 
             this.toolStripSeparator3.Name = "toolStripSeparator3";
-            this.toolStripSeparator3.Size = new System.Drawing.Size(160, 6);
+            this.toolStripSeparator3.Size = new System.Drawing.Size(6, 30);
             // 
-            // tbtnToggleEndcode
+            // btnExportSurvey
             // 
-            this.tbtnToggleEndcode.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnToggleEndcode.Name = "tbtnToggleEndcode";
-            this.tbtnToggleEndcode.Size = new System.Drawing.Size(163, 22);
-            this.tbtnToggleEndcode.Text = "Toggle End Code";
-            this.tbtnToggleEndcode.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+            this.btnExportSurvey.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuItem1,
+            this.mnuItem2,
+            this.mnuItem3,
+            this.toolStripSeparator7,
+            this.mnuItem4,
+            this.mnuKmlOptions});
+            this.btnExportSurvey.Image = ((System.Drawing.Image)(resources.GetObject("btnExportSurvey.Image")));
+            this.btnExportSurvey.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnExportSurvey.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnExportSurvey.Name = "btnExportSurvey";
+            this.btnExportSurvey.Size = new System.Drawing.Size(76, 27);
+            this.btnExportSurvey.Text = "Export";
+            this.btnExportSurvey.DropDownOpening += new System.EventHandler(this.UpdateExportMenuText);
+            this.btnExportSurvey.EnabledChanged += new System.EventHandler(this.btnExportSurvey_EnabledChanged);
+            // 
+            // mnuItem1
+            // 
+            this.mnuItem1.Name = "mnuItem1";
+            this.mnuItem1.Size = new System.Drawing.Size(213, 22);
+            this.mnuItem1.Text = "CSV...";
+            this.mnuItem1.Click += new System.EventHandler(this.miExportCSV_Click);
+            // 
+            // mnuItem2
+            // 
+            this.mnuItem2.Name = "mnuItem2";
+            this.mnuItem2.Size = new System.Drawing.Size(213, 22);
+            this.mnuItem2.Text = "Excel...";
+            this.mnuItem2.Click += new System.EventHandler(this.miExportExcel_Click);
+            // 
+            // mnuItem3
+            // 
+            this.mnuItem3.Name = "mnuItem3";
+            this.mnuItem3.Size = new System.Drawing.Size(213, 22);
+            this.mnuItem3.Text = "KML...";
+            this.mnuItem3.Click += new System.EventHandler(this.miExportSelectedShown_Click);
+            // 
+            // toolStripSeparator7
+            // 
+            this.toolStripSeparator7.Name = "toolStripSeparator7";
+            this.toolStripSeparator7.Size = new System.Drawing.Size(210, 6);
+            // 
+            // mnuItem4
+            // 
+            this.mnuItem4.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuExportSN,
+            this.mnuExportDate,
+            this.mnuExportAll});
+            this.mnuItem4.Name = "mnuItem4";
+            this.mnuItem4.Size = new System.Drawing.Size(213, 22);
+            this.mnuItem4.Text = "File name";
+            this.mnuItem4.DropDownOpening += new System.EventHandler(this.cmExportFormat_Opening);
+            // 
+            // mnuExportSN
+            // 
+            this.mnuExportSN.Name = "mnuExportSN";
+            this.mnuExportSN.Size = new System.Drawing.Size(187, 22);
+            this.mnuExportSN.Text = "Serial number";
+            this.mnuExportSN.Click += new System.EventHandler(this.cmMenuExportSN);
+            // 
+            // mnuExportDate
+            // 
+            this.mnuExportDate.Name = "mnuExportDate";
+            this.mnuExportDate.Size = new System.Drawing.Size(187, 22);
+            this.mnuExportDate.Text = "Date";
+            this.mnuExportDate.Click += new System.EventHandler(this.cmMenuExportDate_Click);
+            // 
+            // mnuExportAll
+            // 
+            this.mnuExportAll.Name = "mnuExportAll";
+            this.mnuExportAll.Size = new System.Drawing.Size(187, 22);
+            this.mnuExportAll.Text = "Serial number and date";
+            this.mnuExportAll.Click += new System.EventHandler(this.cmMenuAllExport_Click);
+            // 
+            // mnuKmlOptions
+            // 
+            this.mnuKmlOptions.Name = "mnuKmlOptions";
+            this.mnuKmlOptions.Size = new System.Drawing.Size(213, 22);
+            this.mnuKmlOptions.Text = "KML options...";
+            this.mnuKmlOptions.Click += new System.EventHandler(this.OnButtonExportOptions);
+            // 
+            // btnView
+            // 
+            this.btnView.AutoToolTip = false;
+            this.btnView.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuFieldChooser});
+            this.btnView.Image = ((System.Drawing.Image)(resources.GetObject("btnView.Image")));
+            this.btnView.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnView.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnView.Name = "btnView";
+            this.btnView.Size = new System.Drawing.Size(76, 27);
+            this.btnView.Text = "View";
+            // 
+            // mnuFieldChooser
+            // 
+            this.mnuFieldChooser.Name = "mnuFieldChooser";
+            this.mnuFieldChooser.Size = new System.Drawing.Size(163, 22);
+            this.mnuFieldChooser.Text = "Field chooser...";
+            this.mnuFieldChooser.Click += new System.EventHandler(this.OnButtonReferences);
+            // 
+            // btnFile
+            // 
+            this.btnFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuSaveSurvey,
+            this.mnuImportSurvey,
+            this.toolStripSeparator4,
+            this.mnuExportSurvey});
+            this.btnFile.Image = ((System.Drawing.Image)(resources.GetObject("btnFile.Image")));
+            this.btnFile.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnFile.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnFile.Name = "btnFile";
+            this.btnFile.Size = new System.Drawing.Size(114, 27);
+            this.btnFile.Text = "File";
+            // 
+            // mnuSaveSurvey
+            // 
+            this.mnuSaveSurvey.Name = "mnuSaveSurvey";
+            this.mnuSaveSurvey.Size = new System.Drawing.Size(213, 22);
+            this.mnuSaveSurvey.Text = "Read from the unit...";
+            this.mnuSaveSurvey.Click += new System.EventHandler(this.btnSaveSurvey_Click);
+            // 
+            // mnuImportSurvey
+            // 
+            this.mnuImportSurvey.Name = "mnuImportSurvey";
+            this.mnuImportSurvey.Size = new System.Drawing.Size(213, 22);
+            this.mnuImportSurvey.Text = "Import certificate...";
+            this.mnuImportSurvey.Click += new System.EventHandler(this.miSurveyImport_Click);
+            // 
+            // toolStripSeparator4
+            // 
+            this.toolStripSeparator4.Name = "toolStripSeparator4";
+            this.toolStripSeparator4.Size = new System.Drawing.Size(210, 6);
+            // 
+            // mnuExportSurvey
+            // 
+            this.mnuExportSurvey.Name = "mnuExportSurvey";
+            this.mnuExportSurvey.Size = new System.Drawing.Size(213, 22);
+            this.mnuExportSurvey.Text = "Export";
+            this.mnuExportSurvey.Click += new System.EventHandler(this.mnuExportSurvey_Click);
             // 
             // toolStripSeparator5
             // 
             this.toolStripSeparator5.Name = "toolStripSeparator5";
-            this.toolStripSeparator5.Size = new System.Drawing.Size(160, 6);
+            this.toolStripSeparator5.Size = new System.Drawing.Size(6, 30);
             // 
-            // tbtnRefresh
+            // btnHelp
             // 
-            this.tbtnRefresh.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tbtnRefreshAll,
-            this.tbtnRefreshCurrent,
-            this.tbtnRefreshLast});
-            this.tbtnRefresh.Name = "tbtnRefresh";
-            this.tbtnRefresh.Size = new System.Drawing.Size(163, 22);
-            this.tbtnRefresh.Text = "Refresh";
-            this.tbtnRefresh.DropDownOpening += new System.EventHandler(this.tbtnRefresh_DropDownOpening);
+            this.btnHelp.Image = ((System.Drawing.Image)(resources.GetObject("btnHelp.Image")));
+            this.btnHelp.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnHelp.Name = "btnHelp";
+            this.btnHelp.Size = new System.Drawing.Size(96, 27);
+            this.btnHelp.Text = "Help";
+            this.btnHelp.Click += new System.EventHandler(this.btnHelp_Click);
             // 
-            // tbtnRefreshAll
+            // toolStripSurvey
             // 
-            this.tbtnRefreshAll.Name = "tbtnRefreshAll";
-            this.tbtnRefreshAll.Size = new System.Drawing.Size(187, 22);
-            this.tbtnRefreshAll.Text = "All";
-            this.tbtnRefreshAll.Click += new System.EventHandler(this.tbtnRefreshAll_Click);
+            this.toolStripSurvey.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.toolStripSurvey.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.toolStripSurvey.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.cmbSurveys,
+            this.btnRefresh,
+            this.toolStripSeparator6,
+            this.btnFilter,
+            this.lblSurvey,
+            this.btnClearFilter});
+            this.toolStripSurvey.Location = new System.Drawing.Point(0, 30);
+            this.toolStripSurvey.Name = "toolStripSurvey";
+            this.toolStripSurvey.Padding = new System.Windows.Forms.Padding(0);
+            this.toolStripSurvey.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
+            this.toolStripSurvey.Size = new System.Drawing.Size(791, 31);
+            this.toolStripSurvey.TabIndex = 24;
+            this.toolStripSurvey.Text = "toolStripSurvey";
             // 
-            // tbtnRefreshCurrent
+            // cmbSurveys
             // 
-            this.tbtnRefreshCurrent.Name = "tbtnRefreshCurrent";
-            this.tbtnRefreshCurrent.Size = new System.Drawing.Size(187, 22);
-            this.tbtnRefreshCurrent.Text = "Current";
-            this.tbtnRefreshCurrent.Click += new System.EventHandler(this.tbtnRefreshCurrent_Click);
+            this.cmbSurveys.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbSurveys.FlatStyle = System.Windows.Forms.FlatStyle.Standard;
+            this.cmbSurveys.Name = "cmbSurveys";
+            this.cmbSurveys.Size = new System.Drawing.Size(160, 31);
+            this.cmbSurveys.SelectedIndexChanged += new System.EventHandler(this.OnFilterFieldChanged);
             // 
-            // tbtnRefreshLast
+            // btnRefresh
             // 
-            this.tbtnRefreshLast.Name = "tbtnRefreshLast";
-            this.tbtnRefreshLast.Size = new System.Drawing.Size(187, 22);
-            this.tbtnRefreshLast.Text = "Last";
-            this.tbtnRefreshLast.Click += new System.EventHandler(this.tbtnRefreshLast_Click);
+            this.btnRefresh.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.btnRefresh.Image = ((System.Drawing.Image)(resources.GetObject("btnRefresh.Image")));
+            this.btnRefresh.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnRefresh.Name = "btnRefresh";
+            this.btnRefresh.Size = new System.Drawing.Size(23, 28);
+            this.btnRefresh.Text = "Refresh";
+            this.btnRefresh.Click += new System.EventHandler(this.btnRefresh_Click);
             // 
             // toolStripSeparator6
             // 
             this.toolStripSeparator6.Name = "toolStripSeparator6";
-            this.toolStripSeparator6.Size = new System.Drawing.Size(6, 30);
+            this.toolStripSeparator6.Size = new System.Drawing.Size(6, 31);
             // 
-            // tbtCopy
+            // btnFilter
             // 
-            this.tbtCopy.Image = ((System.Drawing.Image)(resources.GetObject("tbtCopy.Image")));
-            this.tbtCopy.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtCopy.Name = "tbtCopy";
-            this.tbtCopy.Size = new System.Drawing.Size(96, 27);
-            this.tbtCopy.Text = "Copy form";
-            this.tbtCopy.Click += new System.EventHandler(this.tbtCopy_Click);
+            this.btnFilter.Image = ((System.Drawing.Image)(resources.GetObject("btnFilter.Image")));
+            this.btnFilter.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnFilter.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnFilter.Name = "btnFilter";
+            this.btnFilter.Size = new System.Drawing.Size(79, 28);
+            this.btnFilter.Text = "Filter";
+            this.btnFilter.Click += new System.EventHandler(this.OnButtonSelectFilterInfo);
             // 
-            // toolStrip1
+            // lblSurvey
             // 
-            this.toolStrip1.BackColor = System.Drawing.SystemColors.ControlLight;
-            this.toolStrip1.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
-            this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.cmbQuarter,
-            this.tbtnSearch,
-            this.tbSeparator1,
-            this.tlabel1,
-            this.tbtnViewMode,
-            this.tbtnClose});
-            this.toolStrip1.Location = new System.Drawing.Point(0, 30);
-            this.toolStrip1.Name = "toolStrip1";
-            this.toolStrip1.Padding = new System.Windows.Forms.Padding(0);
-            this.toolStrip1.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
-            this.toolStrip1.Size = new System.Drawing.Size(791, 31);
-            this.toolStrip1.TabIndex = 24;
-            this.toolStrip1.Text = "toolStrip1";
+            this.lblSurvey.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(63)))), ((int)(((byte)(156)))), ((int)(((byte)(53)))));
+            this.lblSurvey.Name = "lblSurvey";
+            this.lblSurvey.Size = new System.Drawing.Size(12, 28);
+            this.lblSurvey.Text = " ";
             // 
-            // cmbQuarter
+            // btnClearFilter
             // 
-            this.cmbQuarter.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cmbQuarter.FlatStyle = System.Windows.Forms.FlatStyle.Standard;
-            this.cmbQuarter.Name = "cmbQuarter";
-            this.cmbQuarter.Size = new System.Drawing.Size(160, 31);
-            this.cmbQuarter.SelectedIndexChanged += new System.EventHandler(this.cmbQuarters_SelectedIndexChanged);
+            this.btnClearFilter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.btnClearFilter.Image = global::ValtaVan.Properties.Resources.Close;
+            this.btnClearFilter.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnClearFilter.Name = "btnClearFilter";
+            this.btnClearFilter.Size = new System.Drawing.Size(23, 28);
+            this.btnClearFilter.Text = "Clear the filter";
+            this.btnClearFilter.Visible = false;
+            this.btnClearFilter.Click += new System.EventHandler(this.OnButtonClearFilter);
             // 
-            // tbtnSearch
+            // dgSurveyData
             // 
-            this.tbtnSearch.Image = ((System.Drawing.Image)(resources.GetObject("tbtnSearch.Image")));
-            this.tbtnSearch.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.tbtnSearch.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnSearch.Name = "tbtnSearch";
-            this.tbtnSearch.Size = new System.Drawing.Size(79, 28);
-            this.tbtnSearch.Text = "Search";
-            this.tbtnSearch.Click += new System.EventHandler(this.tbtnSearch_Click);
-            // 
-            // tbSeparator1
-            // 
-            this.tbSeparator1.Name = "tbSeparator1";
-            this.tbSeparator1.Size = new System.Drawing.Size(6, 31);
-            // 
-            // tlabel1
-            // 
-            this.tlabel1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(63)))), ((int)(((byte)(156)))), ((int)(((byte)(53)))));
-            this.tlabel1.Name = "tlabel1";
-            this.tlabel1.Size = new System.Drawing.Size(12, 28);
-            this.tlabel1.Text = " ";
-            // 
-            // tbtnViewMode
-            // 
-            this.tbtnViewMode.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tbtnViewMode.Image = global::ValtaVan.Properties.Resources.Close;
-            this.tbtnViewMode.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnViewMode.Name = "tbtnViewMode";
-            this.tbtnViewMode.Size = new System.Drawing.Size(23, 28);
-            this.tbtnViewMode.Text = "toolStripButton1";
-            this.tbtnViewMode.Click += new System.EventHandler(this.tbtnViewMode_Click);
-            // 
-            // tbtnClose
-            // 
-            this.tbtnClose.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.tbtnClose.Image = ((System.Drawing.Image)(resources.GetObject("tbtnClose.Image")));
-            this.tbtnClose.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tbtnClose.Name = "tbtnClose";
-            this.tbtnClose.Size = new System.Drawing.Size(99, 28);
-            this.tbtnClose.Text = "Back to Wave";
-            this.tbtnClose.Click += new System.EventHandler(this.tbtnClose_Click);
-            // 
-            // gridSurveys
-            // 
-            this.gridSurveys.AllowUserToAddRows = false;
-            this.gridSurveys.AllowUserToDeleteRows = false;
-            this.gridSurveys.AllowUserToResizeRows = false;
-            this.gridSurveys.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.dgSurveyData.AllowUserToAddRows = false;
+            this.dgSurveyData.AllowUserToDeleteRows = false;
+            this.dgSurveyData.AllowUserToResizeRows = false;
+            this.dgSurveyData.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.gridSurveys.BackgroundColor = System.Drawing.Color.White;
-            this.gridSurveys.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.gridSurveys.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.gridSurveys.GridColor = System.Drawing.SystemColors.ControlLight;
-            this.gridSurveys.Location = new System.Drawing.Point(0, 64);
-            this.gridSurveys.Name = "gridSurveys";
-            this.gridSurveys.ReadOnly = true;
-            this.gridSurveys.RowTemplate.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.gridSurveys.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
-            this.gridSurveys.Size = new System.Drawing.Size(791, 439);
-            this.gridSurveys.TabIndex = 25;
-            this.gridSurveys.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.gridSurveys_CellClick);
-            this.gridSurveys.RowStateChanged += new System.Windows.Forms.DataGridViewRowStateChangedEventHandler(this.gridSurveys_RowStateChanged);
-            this.gridSurveys.Scroll += new System.Windows.Forms.ScrollEventHandler(this.gridSurveys_Scroll);
-            this.gridSurveys.SelectionChanged += new System.EventHandler(this.gridSurveys_SelectionChanged);
+            this.dgSurveyData.BackgroundColor = System.Drawing.Color.White;
+            this.dgSurveyData.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.dgSurveyData.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dgSurveyData.GridColor = System.Drawing.SystemColors.ControlLight;
+            this.dgSurveyData.Location = new System.Drawing.Point(0, 64);
+            this.dgSurveyData.Name = "dgSurveyData";
+            this.dgSurveyData.ReadOnly = true;
+            this.dgSurveyData.RowTemplate.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.dgSurveyData.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.dgSurveyData.Size = new System.Drawing.Size(791, 409);
+            this.dgSurveyData.TabIndex = 25;
+            this.dgSurveyData.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnSurveyDataSelectionChangedDataGridView);
+            this.dgSurveyData.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnButtonSurveyDescription);
+            this.dgSurveyData.RowStateChanged += new System.Windows.Forms.DataGridViewRowStateChangedEventHandler(this.OnDataGridViewRowStateChanged);
+            this.dgSurveyData.Scroll += new System.Windows.Forms.ScrollEventHandler(this.OnHorizontalScroll);
+            this.dgSurveyData.SelectionChanged += new System.EventHandler(this.OnSurveyDataSelectionChanged);
             // 
             // statusStrip
             // 
             this.statusStrip.BackColor = System.Drawing.SystemColors.ControlLight;
             this.statusStrip.GripMargin = new System.Windows.Forms.Padding(0);
             this.statusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.oddevenAlt,
-            this.txtFind,
-            this.tbtnFindNext,
-            this.tbtnFindClose});
+            this.cmbSearchField,
+            this.txtSearch,
+            this.btnFind,
+            this.btnClear,
+            this.lblSelectedRows,
+            this.General_Tsl});
             this.statusStrip.Location = new System.Drawing.Point(0, 473);
             this.statusStrip.Margin = new System.Windows.Forms.Padding(3);
             this.statusStrip.Name = "statusStrip";
@@ -361,68 +410,80 @@ namespace ValtaVan.SurveyForm
             this.statusStrip.SizingGrip = false;
             this.statusStrip.TabIndex = 26;
             // 
-            // oddevenAlt
+            // cmbSearchField
             // 
-            this.oddevenAlt.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.oddevenAlt.FlatStyle = System.Windows.Forms.FlatStyle.Standard;
-            this.oddevenAlt.MaxDropDownItems = 20;
-            this.oddevenAlt.Name = "oddevenAlt";
-            this.oddevenAlt.Size = new System.Drawing.Size(160, 30);
-            this.oddevenAlt.SelectedIndexChanged += new System.EventHandler(this.oddevenAlt_SelectedIndexChanged);
+            this.cmbSearchField.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbSearchField.FlatStyle = System.Windows.Forms.FlatStyle.Standard;
+            this.cmbSearchField.MaxDropDownItems = 20;
+            this.cmbSearchField.Name = "cmbSearchField";
+            this.cmbSearchField.Size = new System.Drawing.Size(160, 30);
+            this.cmbSearchField.SelectedIndexChanged += new System.EventHandler(this.OnPositionIndexChanged);
             // 
-            // txtFind
+            // txtSearch
             // 
-            this.txtFind.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.txtFind.MaxLength = 20;
-            this.txtFind.Name = "txtFind";
-            this.txtFind.Size = new System.Drawing.Size(140, 30);
-            this.txtFind.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtFind_KeyPress);
-            this.txtFind.TextChanged += new System.EventHandler(this.txtFind_TextChanged);
+            this.txtSearch.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.txtSearch.MaxLength = 20;
+            this.txtSearch.Name = "txtSearch";
+            this.txtSearch.Size = new System.Drawing.Size(140, 30);
+            this.txtSearch.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.filterTextBox_KeyUp);
+            this.txtSearch.TextChanged += new System.EventHandler(this.OnFilterTextBoxChanged);
+            this.txtSearch.TextChanged += new System.EventHandler(this.OnFindTextChanged);
             // 
-            // tbtnFindNext
+            // btnFind
             // 
-            this.tbtnFindNext.BackColor = System.Drawing.SystemColors.ControlLight;
-            this.tbtnFindNext.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tbtnFindNext.Image = ((System.Drawing.Image)(resources.GetObject("tbtnFindNext.Image")));
-            this.tbtnFindNext.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.tbtnFindNext.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnFindNext.Name = "tbtnFindNext";
-            this.tbtnFindNext.Size = new System.Drawing.Size(28, 28);
-            this.tbtnFindNext.Text = "Down";
-            this.tbtnFindNext.Click += new System.EventHandler(this.tbtnFindNext_Click);
+            this.btnFind.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.btnFind.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.btnFind.Image = ((System.Drawing.Image)(resources.GetObject("btnFind.Image")));
+            this.btnFind.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnFind.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnFind.Name = "btnFind";
+            this.btnFind.Size = new System.Drawing.Size(28, 28);
+            this.btnFind.Text = "Find";
+            this.btnFind.Click += new System.EventHandler(this.OnButtonApplyFilter);
             // 
-            // tbtnFindClose
+            // btnClear
             // 
-            this.tbtnFindClose.BackColor = System.Drawing.SystemColors.ControlLight;
-            this.tbtnFindClose.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tbtnFindClose.Image = ((System.Drawing.Image)(resources.GetObject("tbtnFindClose.Image")));
-            this.tbtnFindClose.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.tbtnFindClose.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbtnFindClose.Name = "tbtnFindClose";
-            this.tbtnFindClose.Size = new System.Drawing.Size(28, 28);
-            this.tbtnFindClose.Text = "Close";
-            this.tbtnFindClose.Click += new System.EventHandler(this.tbtnFindClose_Click);
+            this.btnClear.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.btnClear.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.btnClear.Image = ((System.Drawing.Image)(resources.GetObject("btnClear.Image")));
+            this.btnClear.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnClear.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.btnClear.Name = "btnClear";
+            this.btnClear.Size = new System.Drawing.Size(28, 28);
+            this.btnClear.Text = "Clear";
+            this.btnClear.Click += new System.EventHandler(this.OnButtonReset);
+            // 
+            // lblSelectedRows
+            // 
+            this.lblSelectedRows.Name = "lblSelectedRows";
+            this.lblSelectedRows.Size = new System.Drawing.Size(100, 25);
+            // 
+            // General_Tsl
+            // 
+            this.General_Tsl.Name = "General_Tsl";
+            this.General_Tsl.Size = new System.Drawing.Size(100, 25);
+            this.General_Tsl.Spring = true;
+            this.General_Tsl.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // SurveyForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.AutoSize = true;
-            this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.BackColor = System.Drawing.Color.FromArgb(152, 180, 194);
-            this.Controls.Add(this.gridSurveys);
+            this.Controls.Add(this.dgSurveyData);
             this.Controls.Add(this.statusStrip);
-            this.Controls.Add(this.toolStrip1);
-            this.Controls.Add(this.toolStrip2);
+            this.Controls.Add(this.toolStripSurvey);
+            this.Controls.Add(this.toolStripMain);
             this.Margin = new System.Windows.Forms.Padding(0);
             this.Name = "SurveyForm";
             this.Size = new System.Drawing.Size(791, 503);
-            this.Load += new System.EventHandler(this.SurveyWeb_Load);
-            this.toolStrip2.ResumeLayout(false);
-            this.toolStrip2.PerformLayout();
-            this.toolStrip1.ResumeLayout(false);
-            this.toolStrip1.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.gridSurveys)).EndInit();
+            this.Tag = "SurveyForm";
+            this.Load += new System.EventHandler(this.OnLoad);
+            this.toolStripMain.ResumeLayout(false);
+            this.toolStripMain.PerformLayout();
+            this.toolStripSurvey.ResumeLayout(false);
+            this.toolStripSurvey.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dgSurveyData)).EndInit();
             this.statusStrip.ResumeLayout(false);
             this.statusStrip.PerformLayout();
             this.ResumeLayout(false);
@@ -432,42 +493,14 @@ namespace ValtaVan.SurveyForm
 
         #endregion
 
-        private System.Windows.Forms.ToolStrip toolStrip2;
-        private System.Windows.Forms.ToolStripButton tbtnNew;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripButton tbtnDelete;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.Windows.Forms.ToolStripDropDownButton tbtnReports;
-        private System.Windows.Forms.ToolStripDropDownButton tbtnQuestionnare;
-        private System.Windows.Forms.ToolStrip toolStrip1;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
-        private System.Windows.Forms.ToolStripDropDownButton tbtnImportExport;
-        private System.Windows.Forms.ToolStripMenuItem tbtnExportFill;
-        private System.Windows.Forms.ToolStripDropDownButton tbtnOptions;
-        private System.Windows.Forms.ToolStripMenuItem tbtnEditSurvey;
-        private System.Windows.Forms.ToolStripMenuItem tbtnViewSurvey;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
-        private System.Windows.Forms.ToolStripComboBox cmbQuarter;
-        private System.Windows.Forms.ToolStripButton tbtnSearch;
-        private System.Windows.Forms.ToolStripMenuItem tbtnToggleEndcode;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
-        private System.Windows.Forms.ToolStripMenuItem tbtnRefresh;
-        private System.Windows.Forms.ToolStripMenuItem tbtnRefreshAll;
-        private System.Windows.Forms.ToolStripMenuItem tbtnRefreshCurrent;
-        private System.Windows.Forms.ToolStripMenuItem tbtnRefreshLast;
-        private System.Windows.Forms.ToolStripSeparator tbSeparator1;
-        private System.Windows.Forms.ToolStripLabel tlabel1;
-        private System.Windows.Forms.ToolStripButton tbtnViewMode;
-        private System.Windows.Forms.ToolStripButton tbtnClose;
-        private System.Windows.Forms.DataGridView gridSurveys;
-        private System.Windows.Forms.StatusStrip statusStrip;
-        private System.Windows.Forms.ToolStripComboBox oddevenAlt;
-        private System.Windows.Forms.ToolStripTextBox txtFind;
-        private System.Windows.Forms.ToolStripButton tbtnFindNext;
-        private System.Windows.Forms.ToolStripButton tbtnFindClose;
-
-
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator6;
-        private System.Windows.Forms.ToolStripButton tbtCopy;
+        private System.Windows.Forms.ToolStripMenuItem mnuExportSN;
+        private System.Windows.Forms.ToolStripMenuItem mnuExportDate;
+        private System.Windows.Forms.ToolStripMenuItem mnuExportAll;
+        private System.Windows.Forms.ToolStripMenuItem mnuKmlOptions;
+        private System.Windows.Forms.ToolStripButton btnFilter;
+        private System.Windows.Forms.ToolStripButton btnClearFilter;
+        private System.Windows.Forms.ToolStripStatusLabel lblSelectedRows;
+        private System.Windows.Forms.ToolStripStatusLabel General_Tsl;
     }
 }

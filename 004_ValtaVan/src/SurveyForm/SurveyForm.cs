@@ -103,7 +103,7 @@ namespace ValtaVan.SurveyForm
         private ToolStrip toolStripMain;
         private ToolStripButton btnSaveSurvey;
         private ToolStripSeparator toolStripSeparator1;
-        private ToolStripButton btnExportSurvey;
+        private ToolStripDropDownButton btnExportSurvey;
         private ToolStripSeparator toolStripSeparator2;
         private ToolStripDropDownButton btnReferenceSetting;
         private ToolStripDropDownButton btnGPSDistanceSetting;
@@ -170,6 +170,13 @@ namespace ValtaVan.SurveyForm
         private ManualResetEvent m_ExportSurveyStoppedEvent;
         public SurveyForm.ExportSurveyThreadFinished mExportSurveyThreadFinished;
 
+        private string mszSurveyFilter = string.Empty;
+        private string mFilterText = string.Empty;
+        private string mFilterColumn = string.Empty;
+        private string mAutoExportFile = string.Empty;
+        private int mnHorizontalScrollingOffset;
+        private bool mbRowStateChanged;
+
         #endregion
 
         #region Properties
@@ -185,6 +192,9 @@ namespace ValtaVan.SurveyForm
                 SetControlTranslations();
                 SetToolTipTranslations();                
                 ResetMenus();                                
+                InitReadThread();
+                InintPopulateThread();
+                CreatePleaseWaitForm();
                 btnSaveSurvey.Enabled = false;
                 btnExportSurvey.Enabled = false;
                 mnuSaveSurvey.Enabled = false;
@@ -195,7 +205,7 @@ namespace ValtaVan.SurveyForm
             m_ReferenceControl = new ReferenceControl.ReferenceControl();
             m_ReferenceControlHost = new ToolStripControlHost(m_ReferenceControl);
             m_ReferenceDropDown = new ToolStripDropDown();
-            m_ReferenceControl.SetReferenceEvent(new Event.ReferenceEventHandler(UpdateReferenceLevel));
+            m_ReferenceControl.SetReferenceEvent(new Event.ReferenceEventHandler(OnReferenceEvent));
             m_ReferenceDropDown.BackColor = Color.AliceBlue;
             m_ReferenceDropDown.Items.Add(m_ReferenceControlHost);
             btnReferenceSetting.DropDown = m_ReferenceDropDown;
@@ -207,7 +217,7 @@ namespace ValtaVan.SurveyForm
             dgSurveyData.TopLeftHeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
             dgSurveyData.TopLeftHeaderCell.Style.Font = new Font(dgSurveyData.Font, FontStyle.Regular);
 
-            m_DistanceControl.SetGpsDistanceEvent(new Event.GpsDistanceEventHandler(GpsDistanceCallBack));
+            m_DistanceControl.SetGpsDistanceEvent(new Event.GpsDistanceEventHandler(OnGpsDistanceEvent));
             m_DistanceDropDown.BackColor = Color.AliceBlue;
             m_DistanceDropDown.Items.Add(m_DistanceControlHost);
             btnGPSDistanceSetting.DropDown = m_DistanceDropDown;

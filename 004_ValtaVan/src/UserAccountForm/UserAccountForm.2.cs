@@ -1,4 +1,3 @@
-using CALVERENGraphicalControls;
 using ValtaVan.ReadMessageForm;
 using ValtaVan.ServiceRequestForm;
 using ValtaVan.UserDetailsForm;
@@ -15,7 +14,6 @@ using ValtaVan.Event;
 using CALVERENCommon.CommonData;
 using ValtaVan.CustomerSupportForm;
 using CALVERENCommon.LanguageData;
-using ValtaVan.UserChangePasswordForm;
 
 namespace ValtaVan.UserAccountForm
 {
@@ -81,9 +79,9 @@ namespace ValtaVan.UserAccountForm
             }
             catch (Exception ex)
             {
-                Console.WriteLine("EditAccountLinkLabel_LinkClicked ", ex.Message);
+                Console.WriteLine("EditAccountLinkLabel_LinkClicked {0}", ex.Message);
 
-                string tag = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName(CALVERENLanguageTags.CantFindHelpFile, CALVERENCommon.LanguageData.LanguageData.ApplicationName.General);
+                string tag = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName(CALVERENLanguageTags.CantFindHelpFile, CALVERENCommon.LanguageData.ApplicationName.General);
                 SystemMessageData.SytemMessageData.Instance.Text(tag, SystemMessageData.SytemMessageData.Message.Error);
                 SystemMessageData.SytemMessageData.Instance.Divider(SystemMessageData.SytemMessageData.Message.Error);
             }
@@ -120,7 +118,7 @@ namespace ValtaVan.UserAccountForm
             }
             catch (Exception err)
             {
-                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("UserAccountForm.EditAccountLinkLabel_LinkClicked ", err);
+                CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("UserAccountForm.UpdateUserEvent ", err);
             }
         }
 
@@ -142,9 +140,9 @@ namespace ValtaVan.UserAccountForm
         {
             try
             {
-                string message = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("delete_confirmation_message1", CALVERENCommon.LanguageData.LanguageData.ApplicationName.General);
-                string message2 = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("delete_confirmation_message2", CALVERENCommon.LanguageData.LanguageData.ApplicationName.General);
-                string title = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("delete_confirmation_title", CALVERENCommon.LanguageData.LanguageData.ApplicationName.General);
+                string message = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("delete_confirmation_message1", CALVERENCommon.LanguageData.ApplicationName.General);
+                string message2 = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("delete_confirmation_message2", CALVERENCommon.LanguageData.ApplicationName.General);
+                string title = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("delete_confirmation_title", CALVERENCommon.LanguageData.ApplicationName.General);
                 if (MessageBox.Show(message + Environment.NewLine + Environment.NewLine + message2, title, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.Yes)
                 {
                     OnDeleteAccount(this, new EventArgs());
@@ -184,12 +182,12 @@ namespace ValtaVan.UserAccountForm
         {
             try
             {
-                if (MessagesListView.Items.Count == 0)
+                if (MessageListReadThreadIsAlive())
                 {
                     return;
                 }
 
-                MessageTimer.Enabled = false;
+                timerMessage.Enabled = false;
 
                 User user = new User();
                 bool result = user.ReadFromRegistry();
@@ -279,7 +277,7 @@ namespace ValtaVan.UserAccountForm
             }
             finally
             {
-                MessageTimer.Enabled = true;
+                timerMessage.Enabled = true;
             }
         }
 
@@ -305,7 +303,7 @@ namespace ValtaVan.UserAccountForm
             {
                 bool stopReset = mStopThreadEvent.Reset();
                 bool doneReset = mThreadDoneEvent.Reset();
-                mMessageThread = new System.Threading.Thread(new System.Threading.ThreadStart(MessageThreadProc));
+                mMessageThread = new System.Threading.Thread(new System.Threading.ThreadStart(StartMessageListReadThread));
                 mMessageThread.Name = "MessageThread";
                 mMessageThread.Start();
                 DialogResult return_value = mProgressForm.ShowDialog();
@@ -332,7 +330,7 @@ namespace ValtaVan.UserAccountForm
         {
             try
             {
-                DeleteEmailButton.Enabled = (MessagesListView.SelectedItems.Count == 1);
+                buttonUserInboxDelete.Enabled = (MessagesListView.SelectedItems.Count == 1);
                 DeleteSelectedButton.Enabled = (MessagesListView.SelectedItems.Count > 0);
                 DeleteAllButton.Enabled = (MessagesListView.SelectedItems.Count > 0);
                 ViewEmailButton.Enabled = (MessagesListView.SelectedItems.Count == 1);
@@ -365,8 +363,8 @@ namespace ValtaVan.UserAccountForm
                     bool result = user.ReadFromRegistry();
 
                     ValtaVan.ReadMessageForm.ReadMessageForm readMessageForm = new ValtaVan.ReadMessageForm.ReadMessageForm(user.UserName, item.SubItems[1].Text, item.SubItems[2].Text, item.SubItems[3].Text, item.SubItems[4].Text, System.Convert.ToInt32(item.SubItems[5].Text), System.Convert.ToInt32(item.SubItems[6].Text), item.SubItems[7].Text);
-                    UpdateMessagesEvent(this, new EventArgs());
-                    readMessageForm.SetCallbacks(UpdateMessagesEvent, ReceiveSupportCustomerTicketsEvent, ReplaceEmailAddrssEvent, ServiceRequest);
+                    RefreshUserMessagesClick(this, new EventArgs());
+                    readMessageForm.SetCallbacks(RefreshUserMessagesClick, CustomerSupportRequest_Click, ReplaceEmailAddrssEvent, ServiceRequestLabel_Click);
                     DialogResult return_value = readMessageForm.ShowDialog();
 
                     break;

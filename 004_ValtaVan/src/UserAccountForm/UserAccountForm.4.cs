@@ -8,27 +8,16 @@ using System.Threading;
 using CALVERENCommon;
 using CALVERENCommon.CommonData;
 using CALVERENCommon.CALVERENConfigData;
-using CALVERENCommon.Registry;
-using CALVERENCommon.Digest;
-using CALVERENCommon.SystemGlobals;
 
 using ExceptionLog = CALVERENCommon.ExceptionLog;
 using WebServiceInterface = CALVERENCommon.WebServiceInterface;
 
 using ValtaVan.Event;
-using ValtaVan.GlobalVariables;
 using ValtaVan.CALVERENData;
 using ValtaVan.CALVERENThread;
-using ValtaVan.SessionData;
-using ValtaVan.ProdManager;
-using ValtaVan.ExternalBrowser;
-using ValtaVan.SystemProcess;
 using ValtaVan.SystemMessageData;
 using ValtaVan.PleaseWaitForm;
-using ValtaVan.UpdateManager;
 
-using ValtaVan.UserAccountForm.SignInForm;
-using ValtaVan.UserAccountForm.SignInEditForm;
 
 #endregion
 
@@ -71,6 +60,7 @@ namespace ValtaVan.UserAccountForm
                         WebServiceInterface.WebServiceInterface.Instance.AddExtendedWarrantyRecord(user.UserName, sszSerialNumber, sszPurchaseDate, sszRegistrationDate, ref sszErrorMessage);
 
                         SendExtendedWarrantyEmail(user);
+                        RegisterEvent(user);
 
                         if (user.GetUserRecord())
                         {
@@ -176,7 +166,7 @@ namespace ValtaVan.UserAccountForm
 
                     string sszSerial = _sszSerialNumber_.Substring(iDivider + 1);
 
-                    bSerialOk = true;
+                    bSerialOk = sszSerial.Length > 0;
 
                     foreach (char _cCharacter in sszSerial)
                     {
@@ -245,7 +235,7 @@ namespace ValtaVan.UserAccountForm
         {
             try
             {
-                if (cd17033d2cbf87b672edbf5204efa2583.SelectedItems.Count > 0)
+                if (ExtWarListView.SelectedItems.Count > 0)
                 {
                     c23cde8c816a15991861553ec12429486.Enabled = true;
                 }
@@ -308,15 +298,15 @@ namespace ValtaVan.UserAccountForm
         {
             try
             {
-                cab1fbef9e511ae383e81e396a19efc2b = new ManualResetEvent(false);
-                c36daf3e6a01beef35ba6c436fccd262f = new ManualResetEvent(false);
+                mStopThreadEvent = new ManualResetEvent(false);
+                mThreadDoneEvent = new ManualResetEvent(false);
 
                 this.mReadMessageListThreadFinished = new ReadMessageListThreadFinished(this.ReadMessageListThreadFinished_Event);
 
-                cd670efe79dc59687956e209bc65956ee = new PleaseWaitForm.PleaseWaitForm();
+                mProgressForm = new PleaseWaitForm.PleaseWaitForm();
 
                 string sszMessage = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.DownlaodingMessageListTitle");
-                this.cd670efe79dc59687956e209bc65956ee.SetText(sszMessage);
+                this.mProgressForm.SetText(sszMessage);
             }
             catch (Exception _eException)
             {
@@ -326,14 +316,14 @@ namespace ValtaVan.UserAccountForm
 
         private bool MessageListReadThreadIsAlive()
         {
-            return this.c774e1fec00f0cfb691b20dc7b1597593 != null && this.c774e1fec00f0cfb691b20dc7b1597593.IsAlive;
+            return this.mMessageThread != null && this.mMessageThread.IsAlive;
         }
 
         private void StartMessageListReadThread()
         {
             try
             {
-                MessageListReadThread cMessageListReadThread = new MessageListReadThread(cab1fbef9e511ae383e81e396a19efc2b, c36daf3e6a01beef35ba6c436fccd262f, this);
+                MessageListReadThread cMessageListReadThread = new MessageListReadThread(mStopThreadEvent, mThreadDoneEvent, this);
 
                 cMessageListReadThread.Run();
             }
@@ -345,7 +335,7 @@ namespace ValtaVan.UserAccountForm
 
         private void StopMessageListReadThread()
         {
-            cd670efe79dc59687956e209bc65956ee.Close(true);
+            mProgressForm.Close(true);
         }
 
         private void ReadMessageListThreadFinished_Event()
@@ -354,7 +344,7 @@ namespace ValtaVan.UserAccountForm
             {
                 this.ReadMessageListAndSetupListNonThreaded();
 
-                this.cd670efe79dc59687956e209bc65956ee.Close(true);
+                this.mProgressForm.Close(true);
             }
             catch (Exception _eException)
             {
@@ -367,30 +357,30 @@ namespace ValtaVan.UserAccountForm
             try
             {
                 //comp
-                if (!c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c49f76e4400f5cb1cd25039f9adf2656a))
+                if (!MessagesListView.Columns.Contains(c49f76e4400f5cb1cd25039f9adf2656a))
                 {
-                    int iCompanyColumnHeader = this.c6d6a5dca7eb5c9114baec599d16b8850.Columns.Add(c49f76e4400f5cb1cd25039f9adf2656a);
+                    int iCompanyColumnHeader = this.MessagesListView.Columns.Add(c49f76e4400f5cb1cd25039f9adf2656a);
                 }
 
                 // message name
-                if (!c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(ccb18ef75eabe85b5b34b426bf3a39833))
+                if (!MessagesListView.Columns.Contains(ccb18ef75eabe85b5b34b426bf3a39833))
                 {
-                    this.c6d6a5dca7eb5c9114baec599d16b8850.Columns.Add(ccb18ef75eabe85b5b34b426bf3a39833);
+                    this.MessagesListView.Columns.Add(ccb18ef75eabe85b5b34b426bf3a39833);
                 }
 
                 // email address
-                if (!c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c106d5b63537057a2fadf5759f5ad05bd))
+                if (!MessagesListView.Columns.Contains(c106d5b63537057a2fadf5759f5ad05bd))
                 {
-                    int iEmailColumnHeader = c6d6a5dca7eb5c9114baec599d16b8850.Columns.Add(c106d5b63537057a2fadf5759f5ad05bd);
+                    int iEmailColumnHeader = MessagesListView.Columns.Add(c106d5b63537057a2fadf5759f5ad05bd);
                 }                
 
                 // last logged in                
-                if (!c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c3ae52de9bfdb16cadefcfe103d8173a0))
+                if (!MessagesListView.Columns.Contains(c3ae52de9bfdb16cadefcfe103d8173a0))
                 {
-                    int iLastLogedInColumnHeader = c6d6a5dca7eb5c9114baec599d16b8850.Columns.Add(c3ae52de9bfdb16cadefcfe103d8173a0);
+                    int iLastLogedInColumnHeader = MessagesListView.Columns.Add(c3ae52de9bfdb16cadefcfe103d8173a0);
                 }
 
-                this.c6d6a5dca7eb5c9114baec599d16b8850.Items.Clear();
+                this.MessagesListView.Items.Clear();
 
                 foreach (MessageListRecord _cMessageListRecord in MessageListData.Instance.MessageList)
                 {
@@ -416,29 +406,29 @@ namespace ValtaVan.UserAccountForm
                     ListViewItem.ListViewSubItem lviMessageID = lviNewItem.SubItems.Add(_cMessageListRecord.MessageID.ToString());
                     ListViewItem.ListViewSubItem lviBody = lviNewItem.SubItems.Add(_cMessageListRecord.Body);
 
-                    this.c6d6a5dca7eb5c9114baec599d16b8850.Items.Add(lviNewItem);
+                    this.MessagesListView.Items.Add(lviNewItem);
 
                 }
 
-                if (c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c49f76e4400f5cb1cd25039f9adf2656a))
+                if (MessagesListView.Columns.Contains(c49f76e4400f5cb1cd25039f9adf2656a))
                 {
-                    c6d6a5dca7eb5c9114baec599d16b8850.Columns.Remove(c49f76e4400f5cb1cd25039f9adf2656a);
+                    MessagesListView.Columns.Remove(c49f76e4400f5cb1cd25039f9adf2656a);
                 }
-                if (c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(ccb18ef75eabe85b5b34b426bf3a39833))
+                if (MessagesListView.Columns.Contains(ccb18ef75eabe85b5b34b426bf3a39833))
                 {
-                    c6d6a5dca7eb5c9114baec599d16b8850.Columns.Remove(ccb18ef75eabe85b5b34b426bf3a39833);
+                    MessagesListView.Columns.Remove(ccb18ef75eabe85b5b34b426bf3a39833);
                 }
-                if (c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c106d5b63537057a2fadf5759f5ad05bd))
+                if (MessagesListView.Columns.Contains(c106d5b63537057a2fadf5759f5ad05bd))
                 {
-                    c6d6a5dca7eb5c9114baec599d16b8850.Columns.Remove(c106d5b63537057a2fadf5759f5ad05bd);
+                    MessagesListView.Columns.Remove(c106d5b63537057a2fadf5759f5ad05bd);
                 }                
-                if (c6d6a5dca7eb5c9114baec599d16b8850.Columns.Contains(c3ae52de9bfdb16cadefcfe103d8173a0))
+                if (MessagesListView.Columns.Contains(c3ae52de9bfdb16cadefcfe103d8173a0))
                 {
-                    c6d6a5dca7eb5c9114baec599d16b8850.Columns.Remove(c3ae52de9bfdb16cadefcfe103d8173a0);
+                    MessagesListView.Columns.Remove(c3ae52de9bfdb16cadefcfe103d8173a0);
                 }                
 
                 SetUpDeleteButtons();
-                ce45d33c5ec015c50a4359cf7cabbe4b7.Enabled = MessageListData.Instance.FilesToRecover;
+                recoverButton.Enabled = MessageListData.Instance.FilesToRecover;
             }
             catch (Exception _eException)
             {
@@ -451,15 +441,15 @@ namespace ValtaVan.UserAccountForm
         {
             try
             {
-                c723a5f68aa716472ebd6e6db0d85e8b1 = new ManualResetEvent(false);
-                c19f35789039a6812ddbf89d10c9ddd62 = new ManualResetEvent(false);
+                prEndEvent = new ManualResetEvent(false);
+                prConnectDoneEvent = new ManualResetEvent(false);
 
                 this.mReadExtendedWarrantyListThreadFinished = new ReadExtendedWarrantyListThreadFinished(this.ReadExtendedWarrantyListThreadFinished_Event);
 
-                c1f06aa86cdd2e6300940b2b64fe661a6 = new PleaseWaitForm.PleaseWaitForm();
+                prPleaseWaitForm = new PleaseWaitForm.PleaseWaitForm();
 
                 string sszMessage = global::CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Message.DownlaodingExtendedWarrantyListTitle");
-                this.c1f06aa86cdd2e6300940b2b64fe661a6.SetText(sszMessage);
+                this.prPleaseWaitForm.SetText(sszMessage);
             }
             catch (Exception _eException)
             {
@@ -469,14 +459,14 @@ namespace ValtaVan.UserAccountForm
 
         private bool ExWarrantyListReadThreadThreadIsAlive()
         {
-            return this.cae76c4c3f021c16caf84fa5a06a598ed != null && this.cae76c4c3f021c16caf84fa5a06a598ed.IsAlive;
+            return this.prThread != null && this.prThread.IsAlive;
         }
 
         private void StartExWarrantyListReadThread()
         {
             try
             {
-                ExtendedWarrantyListReadThread cExtendedWarrantyListReadThread = new ExtendedWarrantyListReadThread(c723a5f68aa716472ebd6e6db0d85e8b1, c19f35789039a6812ddbf89d10c9ddd62, this);
+                ExtendedWarrantyListReadThread cExtendedWarrantyListReadThread = new ExtendedWarrantyListReadThread(prEndEvent, prConnectDoneEvent, this);
 
                 cExtendedWarrantyListReadThread.Run();
             }
@@ -488,7 +478,7 @@ namespace ValtaVan.UserAccountForm
 
         private void StopExWarrantyListReadThread()
         {
-            c1f06aa86cdd2e6300940b2b64fe661a6.Close(true);
+            prPleaseWaitForm.Close(true);
         }
 
 
@@ -496,9 +486,9 @@ namespace ValtaVan.UserAccountForm
         {
             try
             {
-                this.ReadExtendedWarrantyListAndSetupListNonThreaded();
+                this.SetHeaders();
 
-                this.c1f06aa86cdd2e6300940b2b64fe661a6.Close(true);
+                this.prPleaseWaitForm.Close(true);
             }
             catch (Exception _eException)
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using ValtaVan.AccountForm;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.CALVERENRegistry;
 using CALVERENCommon.CommonData;
@@ -25,17 +24,17 @@ namespace ValtaVan.UserAccountForm
             try
             {
                 // Add headers to listview
-                if (!cd17033d2cbf87b672edbf5204efa2583.Columns.Contains(c89ebb79db5d204fcd995e816cc74de2a))
+                if (!ExtWarListView.Columns.Contains(c89ebb79db5d204fcd995e816cc74de2a))
                 {
-                    this.cd17033d2cbf87b672edbf5204efa2583.Columns.Add(c89ebb79db5d204fcd995e816cc74de2a);
+                    this.ExtWarListView.Columns.Add(c89ebb79db5d204fcd995e816cc74de2a);
                 }
-                if (!cd17033d2cbf87b672edbf5204efa2583.Columns.Contains(c566c3af9a5161b05e41692d2d8c88151))
+                if (!ExtWarListView.Columns.Contains(c566c3af9a5161b05e41692d2d8c88151))
                 {
-                    this.cd17033d2cbf87b672edbf5204efa2583.Columns.Add(c566c3af9a5161b05e41692d2d8c88151);
+                    this.ExtWarListView.Columns.Add(c566c3af9a5161b05e41692d2d8c88151);
                 }
 
                 // Clear all the items
-                cd17033d2cbf87b672edbf5204efa2583.Items.Clear();
+                ExtWarListView.Items.Clear();
                 CALVERENCommon.CommonData.DateFormat Format =
                     CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDateFormat();
                 
@@ -56,17 +55,17 @@ namespace ValtaVan.UserAccountForm
                     // Set color
                     LI.ForeColor = System.Drawing.Color.Black;
 
-                    ListViewItem TempItem = cd17033d2cbf87b672edbf5204efa2583.Items.Add(LI);
+                    ListViewItem TempItem = ExtWarListView.Items.Add(LI);
                 }
 
                 // Remove headers
-                if (cd17033d2cbf87b672edbf5204efa2583.Columns.Contains(c89ebb79db5d204fcd995e816cc74de2a))
+                if (ExtWarListView.Columns.Contains(c89ebb79db5d204fcd995e816cc74de2a))
                 {
-                    this.cd17033d2cbf87b672edbf5204efa2583.Columns.Remove(c89ebb79db5d204fcd995e816cc74de2a);
+                    this.ExtWarListView.Columns.Remove(c89ebb79db5d204fcd995e816cc74de2a);
                 }
-                if (cd17033d2cbf87b672edbf5204efa2583.Columns.Contains(c566c3af9a5161b05e41692d2d8c88151))
+                if (ExtWarListView.Columns.Contains(c566c3af9a5161b05e41692d2d8c88151))
                 {
-                    this.cd17033d2cbf87b672edbf5204efa2583.Columns.Remove(c566c3af9a5161b05e41692d2d8c88151);
+                    this.ExtWarListView.Columns.Remove(c566c3af9a5161b05e41692d2d8c88151);
                 }
             }
             catch (Exception e)
@@ -97,11 +96,11 @@ namespace ValtaVan.UserAccountForm
         {
             add
             {
-                c += value;
+                OnUpdateUser += value;
             }
             remove
             {
-                c -= value;
+                OnUpdateUser -= value;
             }
         }
 
@@ -112,11 +111,11 @@ namespace ValtaVan.UserAccountForm
         {
             add
             {
-                d += value;
+                OnDeleteAccount += value;
             }
             remove
             {
-                d -= value;
+                OnDeleteAccount -= value;
             }
         }
 
@@ -128,9 +127,9 @@ namespace ValtaVan.UserAccountForm
         {
             if (disposing)
             {
-                if (cdf56274568aa2c5bba71dbc4066b552a != null)
+                if (components != null)
                 {
-                    cdf56274568aa2c5bba71dbc4066b552a.Dispose();
+                    components.Dispose();
                 }
             }
             base.Dispose(disposing);

@@ -17,6 +17,7 @@ using CALVERENCommon.Utilities;
 using System.Data;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
+using CALVERENCommon.Constants;
 using ValtaVan.Event;
 using System.Drawing;
 
@@ -52,10 +53,7 @@ namespace ValtaVan.UserAccountForm
                 linkLabelChangePassword.Text = LanguageData.Instance.GetTagFromName("UserAccountForm_linkLabelChangePassword", "Change");
                 // One ToolTip component holds the tips for several controls; a second SetToolTip
                 // call for the same control replaces that control's earlier tip text.
-                mTipAdministrator.SetToolTip(labelEmailAddress, LanguageData.Instance.GetTagFromName("UserAccountForm_mTipAdministrator", "This user is an Administrator"));
                 mTipAdministrator.SetToolTip(linkLabelChangePassword, LanguageData.Instance.GetTagFromName("UserAccountForm_mTipChangePassword", "Change Password"));
-                mTipAdministrator.SetToolTip(labelFirstName, LanguageData.Instance.GetTagFromName("UserAccountForm_mTipBraderaCentral", "Bradera Central Logo"));
-                mTipAdministrator.SetToolTip(labelCell, LanguageData.Instance.GetTagFromName("UserAccountForm_mTipCALVERENLinkPCMCornerStone", "CALVEREN Link PCM CornerStone Logo"));
                 // Only the prefix is set here; Open appends the counts to this same prefix, so
                 // running SetLanguages after Open shows just the prefix until Open runs again.
                 labelInbox.Text = LanguageData.Instance.GetTagFromName("UserAccountForm_labelInbox", "Inbox (total: ");
@@ -118,7 +116,7 @@ namespace ValtaVan.UserAccountForm
             // logged and swallowed.
             try
             {
-                RefreshCorporateInformation(user);
+                UpdateView(user);
             }
             catch (Exception error)
             {
@@ -135,7 +133,7 @@ namespace ValtaVan.UserAccountForm
             {
                 // The configuration is read before the User is built and before the web service
                 // call, so both run after this step.
-                CALVERENData.Instance.ReadConfigFile();
+                global::CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
 
                 // A new User is built on every Open and filled by two calls in this order before
                 // its UserName is used below.
@@ -143,7 +141,8 @@ namespace ValtaVan.UserAccountForm
                 bool didReadFromRegistry = user.ReadFromRegistry();
                 bool didGetUserRecord = user.GetUserRecord();
 
-                RefreshCorporateInformation(user);
+                UpdateView(user);
+                RegisterEvent(user);
 
                 DataTable allMessages = new DataTable();
                 allMessages.TableName = "AllMessages";
@@ -223,7 +222,7 @@ namespace ValtaVan.UserAccountForm
                 TimeZoneInfo oldTimeZone = Utilities.GetTimeZoneFromString(e.mOldTimeZone);
                 TimeZoneInfo newTimeZone = Utilities.GetTimeZoneFromString(e.mNewTimeZone);
 
-                foreach (ListViewItem item in this.listViewAllMessage.Items)
+                foreach (ListViewItem item in this.MessagesListView.Items)
                 {
                     // Column 3 of each message row must hold a date and a time separated by a
                     // space. Without a space, dateTimes[1] throws, and the outer catch ends the
@@ -239,7 +238,7 @@ namespace ValtaVan.UserAccountForm
                     Date newDate = new Date();
                     Time newTime = new Time();
                     // ConvertTimeZone writes its results into newDate and newTime through the ref
-                    // parameters; only newTime is used when the cell is rebuilt.
+                    // parameters; the cell is rebuilt from both.
                     Utilities.ConvertTimeZone(
                         oldDate,
                         oldTime,
@@ -247,9 +246,9 @@ namespace ValtaVan.UserAccountForm
                         newTimeZone,
                         ref newDate,
                         ref newTime);
-                    // The date text is reformatted from the old format to the new one and joined
-                    // to the converted time with a comma and a space.
-                    item.SubItems[3].Text = Date.ConvertStringDateFormat(dateTimes[0], e.mOldFormat, e.mNewFormat) + ", " + newTime.AsString();
+                    // The converted date in the new format is joined to the converted time with a
+                    // space, as the list writes it.
+                    item.SubItems[3].Text = newDate.ConvertDateToString(e.mNewFormat) + " " + newTime.AsString();
                 }
 
                 // Columns 1 and 2 of a frequency report hold the start and end dates. Only their
@@ -288,7 +287,7 @@ namespace ValtaVan.UserAccountForm
                             // Only the account tab fetches the full user record; the other tabs
                             // pass on the User as read from the registry.
                             bool didGetUserRecord = user.GetUserRecord();
-                            RefreshCorporateInformation(user);
+                            UpdateView(user);
                             break;
                         }
                     case 1:
@@ -296,13 +295,13 @@ namespace ValtaVan.UserAccountForm
                             // Each visit to the messages tab assigns a new regular 10-point
                             // Verdana font to fontRead.
                             this.fontRead = new System.Drawing.Font("Verdana", 10, FontStyle.Regular);
-                            listViewAllMessage.SmallImageList = imageListMessageType;
+                            MessagesListView.SmallImageList = imageListMessageType;
                             // Clearing the selection and then calling the handler directly makes
                             // the handler run even when nothing was selected, in which case
                             // clearing alone would not raise the event.
-                            listViewAllMessage.SelectedItems.Clear();
-                            listViewAllMessage_SelectedIndexChanged(sender, e);
-                            LoadModuleAC(user);
+                            MessagesListView.SelectedItems.Clear();
+                            MessagesListView_SelectedIndexChanged(sender, e);
+                            StartMessageThread(user);
                             break;
                         }
                     case 2:

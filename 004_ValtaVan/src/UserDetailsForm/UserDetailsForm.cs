@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using CALVERENCommon.Event;
 using CALVERENCommon.CommonData;
-using CALVERENCommon.Definitions;
+using CALVERENCommon.Constants;
 using CALVERENCommon.WebServiceInterface;
 using CALVERENCommon.LanguageData;
 using CALVERENCommon.ExceptionLog;
@@ -14,7 +14,6 @@ using CALVERENCommon.DataValidation;
 using CALVERENCommon.Utilities;
 
 using ValtaVan.SystemMessageData;
-using ValtaVan.SessionTimer;
 using ValtaVan.Event;
 
 namespace ValtaVan.UserDetailsForm
@@ -102,7 +101,7 @@ namespace ValtaVan.UserDetailsForm
                     szError = string.Empty;
                     if (!user.GetUserRecord())
                     {
-                        SytemMessageData.Instance.Text(szError, SytemMessageData.Message.Warning);
+                        SytemMessageData.Instance.Text(LanguageData.Instance.GetTagFromName("mUserRecordNotRead", "Your details could not be read from the web service."), SytemMessageData.Message.Warning);
                         return;
                     }
                     bNewUser = false;//Its not a New User, its an Existing user Editing there Details. The Login Name can't be changed
@@ -711,6 +710,7 @@ namespace ValtaVan.UserDetailsForm
                 lCounty.Text = LanguageData.Instance.GetTagFromName("lCounty", "County");
                 lPostCode.Text = LanguageData.Instance.GetTagFromName("lPostCode", "Post Code");
                 lAddressLine1.Text = LanguageData.Instance.GetTagFromName("lAddressLine1", "Address Line 1");
+                lAddressLine2.Text = LanguageData.Instance.GetTagFromName("lAddressLine2", "Address Line 2");
                 lCompany.Text = LanguageData.Instance.GetTagFromName("lCompany", "Company");
                 lRealName.Text = LanguageData.Instance.GetTagFromName("lRealName", "Real Name");
                 mDataProtection.Text = LanguageData.Instance.GetTagFromName("lDataProtection", "12345678901234 - 12345678");
@@ -1158,13 +1158,13 @@ namespace ValtaVan.UserDetailsForm
 
         private void mPasswordText_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (!char.IsLetterOrDigit(e.KeyChar) && e.KeyChar != (char)8)
+            if (!char.IsLetterOrDigit(e.KeyChar) && e.KeyChar != (char)8 && "!\"%^&*()<>".IndexOf(e.KeyChar) < 0)
                 e.Handled = true;
         }
 
         private void mConfirmPasswordText_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (!char.IsLetterOrDigit(e.KeyChar) && e.KeyChar != (char)8)
+            if (!char.IsLetterOrDigit(e.KeyChar) && e.KeyChar != (char)8 && "!\"%^&*()<>".IndexOf(e.KeyChar) < 0)
                 e.Handled = true;
         }
 

@@ -15,7 +15,6 @@ using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
 using CALVERENCommon.Event;
 using CALVERENCommon.WebServiceInterface;
-using CALVERENCommon.StandardButtonsInterface;
 using ValtaVan.Event;
 using ValtaVan.SystemMessageData;
 
@@ -87,7 +86,7 @@ namespace ValtaVan.WriteMessageForm
 
                 richTextBoxHeader.Text = szTo;
                 _recipients.Add(szTo);
-                richTextBoxSubject.Text = LanguageData.Instance.GetTagFromName("titleSubject", "Subject") + szSubject;
+                richTextBoxSubject.Text = szSubject;
                 richTextBoxBody.Text = szBody;
                 buttonTo.Enabled = false;
                 buttonTo.Visible = false;

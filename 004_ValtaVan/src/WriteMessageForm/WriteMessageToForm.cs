@@ -52,7 +52,7 @@ namespace ValtaVan.WriteMessageForm
 
                 foreach (DataRow row in m_AllUserTable.Rows)
                 {
-                    if (string.Compare(row.ItemArray[16].ToString(), "Standard", true) != 0)
+                    if (string.Compare(row.ItemArray[4].ToString(), "Standard", true) != 0)
                     {
                         ListViewItem item = new ListViewItem(row.ItemArray[1].ToString());
                         item.Checked = szUsers.Contains(row.ItemArray[1].ToString());
@@ -89,16 +89,16 @@ namespace ValtaVan.WriteMessageForm
                 Text                    = LanguageData.Instance.GetTagFromName("Conversation", "SendMessage");
                 OkayButton.Text         = LanguageData.Instance.GetTagFromName("General", "Accept");
                 Cancel.Text             = LanguageData.Instance.GetTagFromName("General", "Cancel");
-                m_UsernameHeader.Text   = LanguageData.Instance.GetTagFromName("MainForm", "UserLabel");
-                m_NameHeader.Text       = LanguageData.Instance.GetTagFromName("MainForm", "UserName");
-                m_LastnameHeader.Text   = LanguageData.Instance.GetTagFromName("MainForm", "LastName");
-                m_NickHeader.Text       = LanguageData.Instance.GetTagFromName("MainForm", "NapLabel");
-                m_VehicleHeader.Text    = LanguageData.Instance.GetTagFromName("MainForm", "Vehicle");
-                m_LicenseHeader.Text    = LanguageData.Instance.GetTagFromName("MainForm", "License");
-                m_EmailHeader.Text      = LanguageData.Instance.GetTagFromName("MainForm", "Email");
-                m_PhoneHeader.Text      = LanguageData.Instance.GetTagFromName("MainForm", "MobilePhone");
-                m_LanguageHeader.Text   = LanguageData.Instance.GetTagFromName("MainForm", "Language");
-                m_UnitIdHeader.Text     = LanguageData.Instance.GetTagFromName("MainForm", "Unit Id");
+                m_UsernameHeader.Text   = LanguageData.Instance.GetTagFromName("MainForm", "User");
+                m_NameHeader.Text       = LanguageData.Instance.GetTagFromName("MainForm", "Name");
+                m_LastnameHeader.Text   = LanguageData.Instance.GetTagFromName("MainForm", "Company");
+                m_NickHeader.Text       = LanguageData.Instance.GetTagFromName("MainForm", "Address Line 1");
+                m_VehicleHeader.Text    = LanguageData.Instance.GetTagFromName("MainForm", "Address Line 2");
+                m_LicenseHeader.Text    = LanguageData.Instance.GetTagFromName("MainForm", "Post Code");
+                m_EmailHeader.Text      = LanguageData.Instance.GetTagFromName("MainForm", "County");
+                m_PhoneHeader.Text      = LanguageData.Instance.GetTagFromName("MainForm", "Country");
+                m_LanguageHeader.Text   = LanguageData.Instance.GetTagFromName("MainForm", "Telephone");
+                m_UnitIdHeader.Text     = LanguageData.Instance.GetTagFromName("MainForm", "Mobile");
             }
             catch (Exception ex)
             {

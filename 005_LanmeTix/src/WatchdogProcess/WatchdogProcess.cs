@@ -33,9 +33,10 @@ namespace LanmeTix.WatchdogProcess
             try
             {
                 DateTime dtm_before = DateTime.Now;
-                Thread.Sleep(5000);
-                while (true)
+                EventStop.WaitOne(5000);
+                while (!Exit())
                 {
+                    DateTime dtm_scan = DateTime.Now;
                     string[] files = CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingData.SerialNumberFiles(IsPcmXMode);
                     foreach (string file in files)
                     { 
@@ -51,8 +52,8 @@ namespace LanmeTix.WatchdogProcess
                             break;
                         }
                     }//foreach
-                    dtm_before = DateTime.Now;
-                    Thread.Sleep(5000);
+                    dtm_before = dtm_scan;
+                    EventStop.WaitOne(5000);
                 }
             }
             catch (Exception ex)

@@ -1,0 +1,63 @@
+namespace CALVERENCommon
+{
+    //==============================================================================
+    // The data viewer's columns, one per field it shows of a log record; a
+    // column is named after its member
+    //==============================================================================
+    public enum cMRXColumnData
+    {
+        Sequence,
+        SerialNumber,
+        LogSchema,
+        Time,
+        Date,
+        TimeOffset,
+        RtcUpdated,
+        MasterMode,
+        Accessory,
+        TxMode,
+        Overload,
+        Vol,
+        Bat,
+        ALine,
+        Acc,
+        Ant,
+        Arr,
+        Cmp,
+        Proc,
+        Freq,
+        Code,
+        S,
+        Depth,
+        Current,
+        CD_Phase,
+        FFArrow,
+        FFPhase,
+        FFSignal,
+        Warn,
+        Sound,
+        Gain,
+        Temp,
+        Gpsd,
+        Dicat,
+        GpsMode,
+        CDReset,
+        Key,
+        Menu,
+        BTooth,
+        SideStep,
+        SystemLanguage,
+        DepthUnits,
+        PowerSetting,
+        CompassActive,
+        HDop,
+        Altitude,
+        GpsFlag,
+        GpsSatellite,
+        GpsLat,
+        GpsLon,
+        AcvgMag,
+        PcmCurrent4Hz,
+        PcmPhase4Hz
+    }
+}
