@@ -34,6 +34,8 @@ namespace ValtaVan
         private MenuForm.MenuForm mMenuForm;
         private DataLogForm.DataLogForm mDataLogForm;
         private DataLogForm.DataLogFormPcm mDataLogFormPcm;
+        private ValidationForm.ValidationForm mValidationForm;
+        private SoftwareForm.SoftwareForm mSoftwareForm;
 
         public ValtaVanForm()
         {
@@ -55,6 +57,38 @@ namespace ValtaVan
             AddPage(mDataLogForm, "DataLogPage", "Data Log");
             mDataLogFormPcm = new DataLogForm.DataLogFormPcm();
             AddPage(mDataLogFormPcm, "DataLogPcmPage", "PCM Data Log");
+            mValidationForm = new ValidationForm.ValidationForm();
+            AddPage(mValidationForm, "CalibrationPage", "Calibration");
+            mSoftwareForm = new SoftwareForm.SoftwareForm();
+            AddPage(mSoftwareForm, "SoftwarePage", "Software");
+            mMainTabControl.SelectedIndexChanged += new EventHandler(mMainTabControl_SelectedIndexChanged);
+        }
+
+        //===========================================================================
+        // A page that is shown brings its data up to date
+        //===========================================================================
+        private void mMainTabControl_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                TabPage tabPage = mMainTabControl.SelectedTab;
+                if (tabPage == null)
+                {
+                    return;
+                }
+                if (tabPage.Contains(mValidationForm))
+                {
+                    mValidationForm.Open();
+                }
+                else if (tabPage.Contains(mSoftwareForm))
+                {
+                    mSoftwareForm.Open();
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.Instance.Write("ValtaVanForm.mMainTabControl_SelectedIndexChanged", ex);
+            }
         }
 
         private TabPage AddPage(Control page, string szTag, string szText)
@@ -95,6 +129,8 @@ namespace ValtaVan
                     mMenuForm.Open();
                     mDataLogForm.Open();
                     mDataLogFormPcm.Open();
+                    mValidationForm.Open();
+                    mSoftwareForm.Open();
                 }
                 else
                 {
@@ -133,6 +169,8 @@ namespace ValtaVan
             mMenuForm.Close();
             mDataLogForm.Close();
             mDataLogFormPcm.Close();
+            mValidationForm.Close();
+            mSoftwareForm.Close();
         }
 
         #region Connection threads
@@ -223,6 +261,7 @@ namespace ValtaVan
                     ProductTypeInfo.Instance.InitConnectedState();
                     mDataLogForm.Open();
                     mDataLogFormPcm.Open();
+                    mSoftwareForm.Clear();
                 }
             }
             catch (Exception ex)
@@ -265,6 +304,8 @@ namespace ValtaVan
             mMenuForm.SetLanguages(this, EventArgs.Empty);
             mDataLogForm.SetLanguages(this, EventArgs.Empty);
             mDataLogFormPcm.SetLanguages(this, EventArgs.Empty);
+            mValidationForm.SetLanguages(this, EventArgs.Empty);
+            mSoftwareForm.SetLanguages(this, EventArgs.Empty);
         }
 
         #region Message pad
