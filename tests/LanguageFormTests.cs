@@ -197,6 +197,9 @@ namespace Tests
             ToolStripSplitButton languages = (ToolStripSplitButton)Field(mForm, "m_toolStripDropDownLanguage");
             CollectionAssert.AreEqual(new[] { "English", "French" }, languages.DropDownItems.Cast<ToolStripItem>().Select(item => item.Text));
 
+            languages.ShowDropDown();
+            Assert.Greater(languages.DropDown.Height, 20, "the drop-down is laid out");
+            languages.HideDropDown();
             languages.DropDownItems[1].PerformClick();
 
             Assert.AreEqual("Translator maintenance - French", mForm.Text);
@@ -249,18 +252,20 @@ namespace Tests
         }
 
         [Test]
-        public void CtrlF3ShowsTheFormDescription()
+        public void CtrlF2AsksForTheHelpFileAndCtrlF3ShowsTheDescription()
         {
             Open();
             string szCaption = null;
-            WhenShown<Form>(box =>
+            foreach (Keys key in new[] { Keys.F2, Keys.F3 })
             {
-                szCaption = box.Text;
-                box.DialogResult = DialogResult.OK;
-            }, "MessageBoxForm");
-            Call(mForm, "OnKeyDownHandler", mForm, new KeyEventArgs(Keys.Control | Keys.F3));
-
-            Assert.AreEqual("Form description", szCaption);
+                WhenShown<Form>(box =>
+                {
+                    szCaption = box.Text;
+                    box.DialogResult = DialogResult.OK;
+                }, "MessageBoxForm");
+                Call(mForm, "OnKeyDownHandler", mForm, new KeyEventArgs(Keys.Control | key));
+                Assert.AreEqual(key == Keys.F2 ? mForm.Tag : "Form description", szCaption);
+            }
         }
     }
 }

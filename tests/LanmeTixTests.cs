@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -130,6 +131,173 @@ namespace Tests
                 DateTime local = TimeZoneInfo.ConvertTimeFromUtc(new DateTime(first.RtcData.Date.Year, first.RtcData.Date.Month, first.RtcData.Date.Day, 9, 0, 0), TimeZoneInfo.Local);
                 Assert.AreEqual(local.ToString("HH:mm:ss"), grid.Rows[0].Cells["TimeOffset"].Value);
                 Assert.AreEqual("8", grid.Rows[0].Cells["GpsSatellite"].Value);
+                form.Close();
+            }
+        }
+
+        [Test]
+        public void QuickFilterThatMatchesNothingEmptiesTheGridAndRemovingItRestoresIt()
+        {
+            using (CALVERENDataForm form = Open())
+            {
+                ToolStripComboBox column = (ToolStripComboBox)ValtaVanTests.Field(form, "cbFilterOn");
+                column.SelectedItem = "Date";
+                ((ToolStripTextBox)ValtaVanTests.Field(form, "tbFilterValue")).Text = "1*%[";
+                ValtaVanTests.Call(form, "mApplyFilterStyleButton_Click", null, EventArgs.Empty);
+                Assert.AreEqual(0, Grid(form).Rows.Count);
+                ValtaVanTests.Call(form, "mRemoveFilterStyleButton_Click", null, EventArgs.Empty);
+                Assert.AreEqual(11, Grid(form).Rows.Count);
+                form.Close();
+            }
+        }
+
+        [Test]
+        public void FieldChooserUncheckAllKeepsOnlyTheMandatoryFields()
+        {
+            using (CALVERENDataForm form = Open())
+            {
+                Form chooser = (Form)ValtaVanTests.Field(form, "mFieldChooserForm");
+                ValtaVanTests.Call(chooser, "Populate");
+                chooser.Show();
+                ValtaVanTests.Call(chooser, "toolStripUncheckAll_Click", null, EventArgs.Empty);
+                ValtaVanTests.Call(chooser, "buttonOk_Click", null, EventArgs.Empty);
+                CollectionAssert.AreEquivalent(new string[] { "Sequence", "SerialNumber", "LogSchema", "Time", "Date", "TimeOffset" },
+                                               Grid(form).Columns.Cast<DataGridViewColumn>().Select(c => c.Name).ToArray());
+                Assert.AreEqual(11, Grid(form).Rows.Count);
+                form.Close();
+            }
+        }
+
+        [Test]
+        public void DataFilterDialogWritesTheCheckedDaysAndReloads()
+        {
+            using (CALVERENDataForm form = Open())
+            {
+                Form filter = (Form)ValtaVanTests.Field(form, "mDataFilterForm");
+                filter.Show();
+                TreeView tree = (TreeView)ValtaVanTests.Field(filter, "mTreeView");
+                tree.Nodes[0].Nodes[Units[1]].Checked = true;
+                tree.Nodes[0].Nodes[Units[0]].Checked = false;
+                ValtaVanTests.Call(filter, "mOkButton_Click", null, EventArgs.Empty);
+                List<Selection> selections;
+                SelectionData.Read(out selections);
+                Assert.AreEqual(Units[1], selections[0].SerialNumber);
+                Assert.AreEqual(2, selections[0].Dates.Count);
+                Assert.AreEqual(7, Grid(form).Rows.Count);
+                form.Close();
+            }
+        }
+
+        [Test]
+        public void OptionsShowTheLocateCurrentInDecibels()
+        {
+            try
+            {
+                using (CALVERENDataForm form = Open())
+                {
+                    Form options = (Form)ValtaVanTests.Field(form, "mOptionsForm");
+                    options.Show();
+                    ((ComboBox)ValtaVanTests.Field(options, "mLocateCurrentComboBox")).SelectedIndex = 1;
+                    ValtaVanTests.Call(options, "mOkButton_Click", null, EventArgs.Empty);
+                    // 0.05 A logged: 50 mA, 20 log10(50) dB
+                    Assert.AreEqual(20 * Math.Log10(50), double.Parse((string)Grid(form).Rows[0].Cells["Current"].Value), 1e-3);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                foreach (string szName in new string[] { "DateFormat", "TimeZone", "DepthFormat", "LocateCurrent", "PcmCurrent" })
+                    StandIn.SetSetting(szName, null);
+            }
+        }
+
+        [Test]
+        public void ExportsTheSelectedRowsAndReadsThemBack()
+        {
+            using (CALVERENDataForm form = Open())
+            {
+                Grid(form).SelectAll();
+                string szSeparator = Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator;
+                foreach (string szExtension in new string[] { ".semi", ".csv", ".txt", ".xlsx", ".kml" })
+                {
+                    string szFile = Setup.DataFolder + "export" + szExtension;
+                    typeof(CALVERENDataForm).GetField("m_ConfigurationFilename", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(form, szFile);
+                    ValtaVanTests.Call(form, "ExportToExcelData");
+                    Assert.IsFalse(File.Exists(Path.ChangeExtension(szFile, ".tmp")));
+                }
+                string[] semi = File.ReadAllLines(Setup.DataFolder + "export.semi");
+                Assert.AreEqual(12, semi.Length);
+                Assert.AreEqual(53, semi[0].Split(szSeparator[0]).Length);
+                Assert.AreEqual(53, File.ReadAllLines(Setup.DataFolder + "export.csv")[1].Split(',').Length);
+                Assert.AreEqual(53, File.ReadAllLines(Setup.DataFolder + "export.txt")[11].Split('\t').Length);
+                using (FileStream stream = File.OpenRead(Setup.DataFolder + "export.xlsx"))
+                {
+                    NPOI.SS.UserModel.ISheet sheet = new NPOI.XSSF.UserModel.XSSFWorkbook(stream).GetSheetAt(0);
+                    Assert.AreEqual(11, sheet.LastRowNum);
+                    Assert.AreEqual(Units[1], sheet.GetRow(11).GetCell(1).StringCellValue);
+                    Assert.IsTrue(NPOI.SS.UserModel.DateUtil.IsCellDateFormatted(sheet.GetRow(1).GetCell(4)));
+                }
+                System.Xml.XmlDocument kml = new System.Xml.XmlDocument();
+                kml.Load(Setup.DataFolder + "export.kml");
+                Assert.AreEqual(11 + 1, kml.GetElementsByTagName("Placemark").Count);
+                // blue 0 of the default yellow icon colour written as two digits
+                Assert.AreEqual("bb00FFFF", kml.GetElementsByTagName("color")[0].InnerText);
+                StringAssert.Contains("Signal Strength: 50%", kml.GetElementsByTagName("ExternalData")[0].InnerText);
+                form.Close();
+            }
+        }
+
+        [Test]
+        public void ReferenceOfTheSelectedRowsGoesIntoTheirUnitsLoggingFile()
+        {
+            using (CALVERENDataForm form = Open())
+            {
+                DataGridView grid = Grid(form);
+                grid.ClearSelection();
+                for (int i = 7; i < 11; i++)
+                    grid.Rows[i].Selected = true;
+                ValtaVanTests.Call(form, "mReferenceDropDownButton_DropDownReferenceSelectedEvent", null, new ValtaVan.Event.ReferenceEventArgs("Ref B"));
+                List<UnitLoggingData> records = Records(Units[1]);
+                Assert.AreEqual(new string[] { "", "", "", "Ref B", "Ref B", "Ref B", "Ref B" }, records.ConvertAll(r => r.UserData.Description).ToArray());
+                Assert.AreEqual("Ref B", Grid(form).Rows[7].Cells["Time"].Value);
+                form.Close();
+            }
+        }
+
+        [Test]
+        public void WatchdogReloadsNewRecordsWhenAskedAndStopsWithTheForm()
+        {
+            string szFile = CALVERENLoggingData.FileName(Units[0], false);
+            string szKept = File.ReadAllText(szFile);
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
+            answer.Interval = 100;
+            answer.Tick += delegate
+            {
+                foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
+                    if (open.GetType().Name == "MessageBoxForm")
+                        open.DialogResult = DialogResult.Yes;
+            };
+            try
+            {
+                using (CALVERENDataForm form = Open())
+                {
+                    CALVERENLoggingData data = null, copy = null;
+                    CALVERENLoggingData.Read(szFile, ref data);
+                    CALVERENLoggingData.Read(szFile, ref copy);
+                    copy.UnitLoggingData[6].RtcData.Time = new CALVERENCommon.CommonData.Time(10, 0, 0);
+                    data.Add(copy.UnitLoggingData[6]);
+                    data.Write(szFile);
+                    answer.Start();
+                    Assert.IsTrue(DeviceTests.PumpUntil(() => Grid(form).Rows.Count == 12, 20000));
+                    Thread watchdog = (Thread)ValtaVanTests.Field(form, "mLoggAnalysisThread");
+                    form.Close();
+                    Assert.IsTrue(watchdog.Join(2000));
+                }
+            }
+            finally
+            {
+                answer.Dispose();
+                File.WriteAllText(szFile, szKept);
             }
         }
     }

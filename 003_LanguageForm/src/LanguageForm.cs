@@ -119,6 +119,7 @@ namespace LanguageForm
 			try
 			{				
 				InitializeComponent();
+				IntPtr hLanguageDropDown = m_toolStripDropDownLanguage.DropDown.Handle;	// under Mono a drop-down window first made inside the please-wait dialog never shows
 
 				m_szLevel1Filter = string.Empty;
 				m_szLevel2Filter = string.Empty;

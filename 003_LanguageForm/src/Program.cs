@@ -15,7 +15,7 @@ namespace LanguageForm
 		{
 			// The data folder and its shipped files (the language file among them)
 			// are set up as ValtaVan sets them up.
-			typeof( ValtaVan.PleaseWaitForm.PleaseWaitForm ).Assembly.GetType( "ValtaVan.Program" ).GetMethod( "SetUpDataFolder" ).Invoke( null, null );
+			ValtaVan.Program.SetUpDataFolder();
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault( false );
 			Application.Run( new global::LanguageForm.LanguageForm( args ?? new string[ 0 ] ) );

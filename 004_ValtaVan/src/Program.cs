@@ -6,10 +6,10 @@ using CALVERENCommon.ExceptionLog;
 
 namespace ValtaVan
 {
-    static class Program
+    public static class Program
     {
         //===========================================================================
-        // The start of ValtaVan: the data folder, then the main window
+        // The start of ValtaVan: the data folder, the sign-in, then the main window
         //===========================================================================
         [STAThread]
         static void Main()
@@ -17,6 +17,10 @@ namespace ValtaVan
             SetUpDataFolder();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            using (LoginForm.LoginForm login = new LoginForm.LoginForm())
+            {
+                login.ShowDialog();
+            }
             Application.Run(new ValtaVanForm());
         }
 

@@ -142,6 +142,9 @@ namespace LanmeTix
                 CALVERENDataTable.CALVERENDataTable.Instance.mColumns = 0;
                 // Unbinding before Rows.Clear is required, because a data-bound DataGridView does
                 // not allow its rows to be cleared directly.
+                // (mono's grid keeps its first shown column over the unbinding and fails to paint the
+                // empty grid while it is scrolled sideways: back to the first column first)
+                if (0 < dgvDataSpreadSheet.Rows.Count) dgvDataSpreadSheet.CurrentCell = dgvDataSpreadSheet.Rows[0].Cells[0];
                 dgvDataSpreadSheet.DataSource = null;
                 dgvDataSpreadSheet.Rows.Clear();
 

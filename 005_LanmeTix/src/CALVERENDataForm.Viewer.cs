@@ -1,14 +1,12 @@
 /*
  * The data window's pieces that the other parts name but none holds: its state fields, the
- * columns it reads by name, the viewer's own toolbar buttons (get data, export, KML options, the
- * battery chart) and the reference and export steps their jobs need. The columns are the
+ * columns it reads by name, the viewer's own toolbar buttons (get data, export, KML options) and
+ * the reference and export steps their jobs need. The columns are the
  * cMRXColumnData columns that PopulateDataGrid makes.
  */
 using System;
-using System.Drawing;
 using System.IO;
 using System.Security.Principal;
-using System.Threading;
 using System.Windows.Forms;
 
 using CALVERENCommon;
@@ -16,7 +14,6 @@ using CALVERENCommon.CALVERENLoggingData;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
 using LanmeTix.Event;
-using LanmeTix.Properties;
 using SyteVik;
 
 namespace LanmeTix
@@ -110,15 +107,16 @@ namespace LanmeTix
         private ToolStripButton buttonGetData;
         private ToolStripButton exportToExcelToolStripButton;
         private ToolStripButton buttonKMLOptions;
-        private ToolStripDropDownButton mBatteryDropDownButton;
-        private ToolStripButton mVoltageStyleButton;
-        private ToolStripButton mDVoltageStyleButton;
-        private ToolStripButton mTotalVoltageStyleButton;
-        private ToolStripButton mDTotalVoltageStyleButton;
         private ToolStripStatusLabel mToolStripExportSelectedLocationMessage;
 
-        // the modem layout's buttons and console items: the language change sets their texts,
-        // but they have no code, so they are not on the toolbar
+        // the chart toolbar's voltage button of the layout ShowBatteryChart was written for
+        // (it tells the chart's columns by the button's name): this layout has no chart
+        // buttons, and under mono the chart can't run (no WPF), so nothing calls it
+        private ToolStripButton mVoltageStyleButton;
+
+        // the modem layout's buttons and console items: the language change sets their texts;
+        // the buttons have no code and the console (UpdateDataCollectionConsole) has no
+        // caller, so none of them is on the toolbar
         private ToolStripButton getReferenceDataToolStripButton;
         private ToolStripButton showGraphToolStripButton;
         private ToolStripButton resetSelectToolStripButton;
@@ -156,16 +154,7 @@ namespace LanmeTix
             buttonKMLOptions.Name = "buttonKMLOptions";
             buttonKMLOptions.Text = LanguageData.Instance.GetTagFromName("iKMLOptions", "KML Options");
             buttonKMLOptions.Click += new EventHandler(buttonKMLOptions_Click);
-
-            // ShowBatteryChart tells its voltage column and current column by the button's name
-            mBatteryDropDownButton = new ToolStripDropDownButton();
-            mBatteryDropDownButton.Name = "mBatteryDropDownButton";
-            mBatteryDropDownButton.Text = LanguageData.Instance.GetTagFromName("iBatteryChart", "Battery");
-            mVoltageStyleButton = BatteryButton("mVoltageStyleButton", "iBatteryVoltage", "Voltage and current");
-            mDVoltageStyleButton = BatteryButton("mDVoltageStyleButton", "iBatteryVoltageDischarge", "Voltage and discharge current");
-            mTotalVoltageStyleButton = BatteryButton("mTotalVoltageStyleButton", "iBatteryTotalVoltage", "Total voltage and current");
-            mDTotalVoltageStyleButton = BatteryButton("mDTotalVoltageStyleButton", "iBatteryTotalVoltageDischarge", "Total voltage and discharge current");
-            tsSpreadSheet.Items.AddRange(new ToolStripItem[] { mViewerSeparator, buttonGetData, exportToExcelToolStripButton, buttonKMLOptions, mBatteryDropDownButton });
+            tsSpreadSheet.Items.AddRange(new ToolStripItem[] { mViewerSeparator, buttonGetData, exportToExcelToolStripButton, buttonKMLOptions });
 
             mToolStripExportSelectedLocationMessage = new ToolStripStatusLabel();
             mToolStripExportSelectedLocationMessage.Name = "mToolStripExportSelectedLocationMessage";
@@ -193,16 +182,6 @@ namespace LanmeTix
                 ExceptionLog.Instance.Write("CALVERENDataForm.InitializeViewerComponent", ex);
             }
         }
-
-        private ToolStripButton BatteryButton(string szName, string szTag, string szText)
-        {
-            ToolStripButton button = new ToolStripButton();
-            button.Name = szName;
-            button.Text = LanguageData.Instance.GetTagFromName(szTag, szText);
-            button.Click += new EventHandler(mBattery_Click);
-            mBatteryDropDownButton.DropDownItems.Add(button);
-            return button;
-        }
         #endregion
 
         #region Events
@@ -214,6 +193,8 @@ namespace LanmeTix
         {
             try
             {
+                // the kept horizontal scroll belongs to the columns shown so far
+                mHorizontalScrollingOffset = 0;
                 DCGetData();
             }
             catch (Exception ex)

@@ -10,11 +10,24 @@ namespace CALVERENCommon.LanguageData
         TagPrefix
     }
 
+    //==============================================================================
+    // A group of tags; a tag asked for with its group falls back to the tag
+    //==============================================================================
+    public enum LanguageGroup
+    {
+        CommonGroup
+    }
+
     public static class ApplicationNameTags
     {
         public static string GetTagFromName(this LanguageData languageData, string szTag, ApplicationName applicationName)
         {
             return languageData.GetTagFromName(szTag, szTag);
+        }
+
+        public static string GetTagFromName(this LanguageData languageData, LanguageGroup languageGroup, string szTag)
+        {
+            return languageData.GetTagFromName(languageGroup.ToString(), szTag);
         }
     }
 

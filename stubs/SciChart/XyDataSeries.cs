@@ -13,21 +13,6 @@ namespace SciChart.Charting.Model.DataSeries
         private readonly List<TX> mXValues = new List<TX>();
         private readonly List<TY> mYValues = new List<TY>();
 
-        public IList<TX> XValues
-        {
-            get { return mXValues; }
-        }
-
-        public IList<TY> YValues
-        {
-            get { return mYValues; }
-        }
-
-        public int Count
-        {
-            get { return mXValues.Count; }
-        }
-
         public void Append(TX x, TY y)
         {
             mXValues.Add(x);

@@ -47,6 +47,7 @@ namespace BrariVel.CreateDataTable
 			{
 				if( mForm.IsHandleCreated )
 				{
+					BrariVel.PleaseWait.PleaseWaitModal.Wait( mForm );
 					mForm.Invoke( mForm.mCreateDataTableThreadFinished );
 				}
 			}

@@ -45,6 +45,7 @@ namespace BrariVel.CreateLevel2Filter
 			{
 				if( mForm.IsHandleCreated )
 				{
+					BrariVel.PleaseWait.PleaseWaitModal.Wait( mForm );
 					mForm.Invoke( mForm.mCreateLevel2FilterThreadFinished );
 				}
 			}

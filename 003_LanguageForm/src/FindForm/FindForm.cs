@@ -115,23 +115,23 @@ namespace BrariVel.FindForm
 			// 
 			// m_labelFind
 			// 
+			this.m_labelFind.AutoSize = true;
 			this.m_labelFind.Location = new System.Drawing.Point( 12, 15 );
 			this.m_labelFind.Name = "m_labelFind";
-			this.m_labelFind.Size = new System.Drawing.Size( 70, 13 );
 			this.m_labelFind.Text = "Find what:";
 			// 
 			// m_textBoxFind
 			// 
 			this.m_textBoxFind.Location = new System.Drawing.Point( 88, 12 );
 			this.m_textBoxFind.Name = "m_textBoxFind";
-			this.m_textBoxFind.Size = new System.Drawing.Size( 250, 20 );
+			this.m_textBoxFind.Size = new System.Drawing.Size( 260, 20 );
 			this.m_textBoxFind.TabIndex = 0;
 			// 
 			// m_labelColumn
 			// 
+			this.m_labelColumn.AutoSize = true;
 			this.m_labelColumn.Location = new System.Drawing.Point( 12, 44 );
 			this.m_labelColumn.Name = "m_labelColumn";
-			this.m_labelColumn.Size = new System.Drawing.Size( 70, 13 );
 			this.m_labelColumn.Text = "Look in:";
 			// 
 			// m_comboBoxColumn
@@ -139,22 +139,22 @@ namespace BrariVel.FindForm
 			this.m_comboBoxColumn.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.m_comboBoxColumn.Location = new System.Drawing.Point( 88, 41 );
 			this.m_comboBoxColumn.Name = "m_comboBoxColumn";
-			this.m_comboBoxColumn.Size = new System.Drawing.Size( 250, 21 );
+			this.m_comboBoxColumn.Size = new System.Drawing.Size( 260, 21 );
 			this.m_comboBoxColumn.TabIndex = 1;
 			// 
 			// m_checkBoxMatchCase
 			// 
 			this.m_checkBoxMatchCase.Location = new System.Drawing.Point( 88, 70 );
 			this.m_checkBoxMatchCase.Name = "m_checkBoxMatchCase";
-			this.m_checkBoxMatchCase.Size = new System.Drawing.Size( 120, 17 );
+			this.m_checkBoxMatchCase.AutoSize = true;
 			this.m_checkBoxMatchCase.TabIndex = 2;
 			this.m_checkBoxMatchCase.Text = "Match case";
 			// 
 			// m_checkBoxMatchWholeWord
 			// 
-			this.m_checkBoxMatchWholeWord.Location = new System.Drawing.Point( 214, 70 );
+			this.m_checkBoxMatchWholeWord.Location = new System.Drawing.Point( 218, 70 );
 			this.m_checkBoxMatchWholeWord.Name = "m_checkBoxMatchWholeWord";
-			this.m_checkBoxMatchWholeWord.Size = new System.Drawing.Size( 124, 17 );
+			this.m_checkBoxMatchWholeWord.AutoSize = true;
 			this.m_checkBoxMatchWholeWord.TabIndex = 3;
 			this.m_checkBoxMatchWholeWord.Text = "Match whole cell";
 			// 
@@ -162,14 +162,14 @@ namespace BrariVel.FindForm
 			// 
 			this.m_buttonFindPrevious.Location = new System.Drawing.Point( 88, 98 );
 			this.m_buttonFindPrevious.Name = "m_buttonFindPrevious";
-			this.m_buttonFindPrevious.Size = new System.Drawing.Size( 80, 23 );
+			this.m_buttonFindPrevious.Size = new System.Drawing.Size( 100, 23 );
 			this.m_buttonFindPrevious.TabIndex = 4;
 			this.m_buttonFindPrevious.Text = "Find previous";
 			this.m_buttonFindPrevious.Click += new System.EventHandler( this.OnFindClick );
 			// 
 			// m_buttonFindNext
 			// 
-			this.m_buttonFindNext.Location = new System.Drawing.Point( 173, 98 );
+			this.m_buttonFindNext.Location = new System.Drawing.Point( 193, 98 );
 			this.m_buttonFindNext.Name = "m_buttonFindNext";
 			this.m_buttonFindNext.Size = new System.Drawing.Size( 80, 23 );
 			this.m_buttonFindNext.TabIndex = 5;
@@ -178,9 +178,9 @@ namespace BrariVel.FindForm
 			// 
 			// m_buttonClose
 			// 
-			this.m_buttonClose.Location = new System.Drawing.Point( 258, 98 );
+			this.m_buttonClose.Location = new System.Drawing.Point( 278, 98 );
 			this.m_buttonClose.Name = "m_buttonClose";
-			this.m_buttonClose.Size = new System.Drawing.Size( 80, 23 );
+			this.m_buttonClose.Size = new System.Drawing.Size( 70, 23 );
 			this.m_buttonClose.TabIndex = 6;
 			this.m_buttonClose.Text = "Close";
 			this.m_buttonClose.Click += new System.EventHandler( this.OnCloseClick );
@@ -189,7 +189,7 @@ namespace BrariVel.FindForm
 			// 
 			this.AcceptButton = this.m_buttonFindNext;
 			this.CancelButton = this.m_buttonClose;
-			this.ClientSize = new System.Drawing.Size( 350, 133 );
+			this.ClientSize = new System.Drawing.Size( 360, 133 );
 			this.Controls.Add( this.m_labelFind );
 			this.Controls.Add( this.m_textBoxFind );
 			this.Controls.Add( this.m_labelColumn );

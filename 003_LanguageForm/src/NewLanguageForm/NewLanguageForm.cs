@@ -71,9 +71,9 @@ namespace BrariVel.NewLanguageForm
 			// 
 			// m_labelLanguage
 			// 
+			this.m_labelLanguage.AutoSize = true;
 			this.m_labelLanguage.Location = new System.Drawing.Point( 12, 15 );
 			this.m_labelLanguage.Name = "m_labelLanguage";
-			this.m_labelLanguage.Size = new System.Drawing.Size( 90, 13 );
 			this.m_labelLanguage.Text = "New language:";
 			// 
 			// m_textBoxLanguage

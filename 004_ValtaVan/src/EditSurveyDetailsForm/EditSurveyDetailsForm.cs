@@ -271,7 +271,7 @@ namespace ValtaVan.EditSurveyDetailsForm {
             // 
             this.m_secondLabel.AutoSize = true;
             this.m_secondLabel.ForeColor = System.Drawing.SystemColors.ControlText;
-            this.m_secondLabel.Location = new System.Drawing.Point(385, 7);
+            this.m_secondLabel.Location = new System.Drawing.Point(329, 7);
             this.m_secondLabel.Name = "legend3Label";
             this.m_secondLabel.Size = new System.Drawing.Size(31, 13);
             this.m_secondLabel.TabIndex = 16;
@@ -291,7 +291,7 @@ namespace ValtaVan.EditSurveyDetailsForm {
             // 
             this.m_minuteLabel.AutoSize = true;
             this.m_minuteLabel.ForeColor = System.Drawing.SystemColors.ControlText;
-            this.m_minuteLabel.Location = new System.Drawing.Point(329, 7);
+            this.m_minuteLabel.Location = new System.Drawing.Point(385, 7);
             this.m_minuteLabel.Name = "legend2Label";
             this.m_minuteLabel.Size = new System.Drawing.Size(29, 13);
             this.m_minuteLabel.TabIndex = 14;

@@ -215,8 +215,8 @@ namespace ValtaVan.CALVERENThread
                         data.ID = Convert.ToInt32(row[0]);
                         data.ModeID = Convert.ToInt32(row[1]);
                         data.MarkerID = Convert.ToInt32(row[2]);
-                        data.AdcSample = Convert.ToInt32(row[2]);
-                        data.RepeatControl = Convert.ToInt32(row[2]);
+                        data.AdcSample = Convert.ToInt32(row[3]);
+                        data.RepeatControl = Convert.ToInt32(row[4]);
                         CALVERENData.Instance.ConfigData.AddMarkerModeData(data);
                     }
 

@@ -105,9 +105,9 @@ namespace ValtaVan.SurveyCertImportForm
                 btnFileSelect.Text = LanguageData.Instance.GetTagFromName("SurveyCertImportSelectFile", "Select File");
                 btnOk.Text         = LanguageData.Instance.GetTagFromName("SurveyCertImportOk", "Import");
                 btnCancel.Text     = LanguageData.Instance.GetTagFromName("SurveyCertImportCancel", "Cancel");
-                lblDepth.Text      = LanguageData.Instance.GetTagFromName("SurveyCertImportDepth", "Depth:");
-                lblCurrent.Text    = LanguageData.Instance.GetTagFromName("SurveyCertImportCurrent", "Current:");
-                lblPhase.Text      = LanguageData.Instance.GetTagFromName("SurveyCertImportPhase", "Phase:");
+                lblDepth.Text      = LanguageData.Instance.GetTagFromName("SurveyCertImportHour", "Hour");
+                lblCurrent.Text    = LanguageData.Instance.GetTagFromName("SurveyCertImportMinute", "Min");
+                lblPhase.Text      = LanguageData.Instance.GetTagFromName("SurveyCertImportSecond", "Sec");
                 // Tooltips
                 tipSurveyCertImport.SetToolTip(lblSite, LanguageData.Instance.GetTagFromName("TipSurveyCertImportSiteLabel", "Site that pipe runs through"));
                 tipSurveyCertImport.SetToolTip(tbSerialNumber, LanguageData.Instance.GetTagFromName("TipSurveyCertImportSerialNumberInputBox", "Serial Number"));
@@ -559,7 +559,7 @@ namespace ValtaVan.SurveyCertImportForm
             // 
             // panelButtons
             // 
-            this.panelButtons.AutoSize = true;
+            this.panelButtons.AutoSize = false;
             this.panelButtons.BackColor = System.Drawing.Color.DimGray;
             this.panelButtons.Controls.Add(this.btnCancel);
             this.panelButtons.Controls.Add(this.btnOk);

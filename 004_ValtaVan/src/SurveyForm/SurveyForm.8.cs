@@ -422,7 +422,7 @@ namespace ValtaVan.SurveyForm
             {
                 m_ReadSurveyStopEvent = new ManualResetEvent(false);
                 m_ReadSurveyStoppedEvent = new ManualResetEvent(false);
-                mReadSurveyThreadFinished = new ReadSurveyThreadFinished(OnReadSurveyThreadFinished);
+                mReadSurveyThreadFinished = new ReadSurveyThreadFinished(() => WhenIdle(OnReadSurveyThreadFinished));
                 m_ReadPleaseWaitForm = new PleaseWaitForm();
                 string _tag = LanguageData.Instance.GetTagFromName("ToolTipReadingSurveyData", "Reading survey data...");
                 m_ReadPleaseWaitForm.SetText(_tag);
@@ -537,7 +537,7 @@ namespace ValtaVan.SurveyForm
             {
                 m_PopulateSurveyStopEvent = new ManualResetEvent(false);
                 m_PopulateSurveyStoppedEvent = new ManualResetEvent(false);
-                mPopulateSurveyThreadFinished = new PopulateSurveyThreadFinished(OnPopulateSurveyThreadFinished);
+                mPopulateSurveyThreadFinished = new PopulateSurveyThreadFinished(() => WhenIdle(OnPopulateSurveyThreadFinished));
                 m_PopulatePleaseWaitForm = new PleaseWaitForm();
                 string _tag = LanguageData.Instance.GetTagFromName("ToolTipReadingSurveyData", "Reading survey data...");
                 m_PopulatePleaseWaitForm.SetText(_tag);

@@ -69,7 +69,7 @@ namespace ValtaVan.SurveyForm
             {
                 m_ExportSurveyStopEvent = new ManualResetEvent(false);
                 m_ExportSurveyStoppedEvent = new ManualResetEvent(false);
-                mExportSurveyThreadFinished = new ExportSurveyThreadFinished(PleaseWaitFinished);
+                mExportSurveyThreadFinished = new ExportSurveyThreadFinished(() => WhenIdle(PleaseWaitFinished));
                 m_ExportPleaseWaitForm = new PleaseWaitForm.PleaseWaitForm();
 
                 string text = LanguageData.Instance.GetTagFromName(Literals.msgExportingData, Literals.DefaultExportingData);

@@ -421,6 +421,7 @@ namespace ValtaVan.SurveyForm
             // 
             // txtSearch
             // 
+            this.txtSearch.AutoSize = false;
             this.txtSearch.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.txtSearch.MaxLength = 20;
             this.txtSearch.Name = "txtSearch";

@@ -168,6 +168,23 @@ namespace ValtaVan.SurveyForm
         }
         #endregion
 
+        //===========================================================================
+        // Run a worker's finish once the page's message loop is idle: a worker
+        // that ends while its wait dialog is still being put up (mono maps the
+        // dialog in a loop of its own) would close the dialog before it shows,
+        // and the dialog would then wait for ever
+        //===========================================================================
+        private void WhenIdle(MethodInvoker finish)
+        {
+            EventHandler idle = null;
+            idle = delegate
+            {
+                Application.Idle -= idle;
+                finish();
+            };
+            Application.Idle += idle;
+        }
+
         private void btnHelp_Click(object sender, EventArgs e)
         {
             CALVERENCommon.Utilities.Utilities.LaunchHelp(Tag.ToString());

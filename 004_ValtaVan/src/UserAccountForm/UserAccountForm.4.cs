@@ -428,6 +428,7 @@ namespace ValtaVan.UserAccountForm
                 }                
 
                 SetUpDeleteButtons();
+                UpdateMessageCountLabels();
                 recoverButton.Enabled = MessageListData.Instance.FilesToRecover;
             }
             catch (Exception _eException)

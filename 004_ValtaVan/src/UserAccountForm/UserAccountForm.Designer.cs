@@ -29,6 +29,11 @@ namespace ValtaVan.UserAccountForm
         private System.Timers.Timer timerMessage;
         private System.Windows.Forms.ImageList imageListMessageType;
         private System.Drawing.Font fontRead;
+        private System.Windows.Forms.Panel mAccountDetailsPanel;
+        private System.Windows.Forms.Panel mWarrantyPanel;
+        private System.Windows.Forms.Panel mWarrantyButtonsPanel;
+        private System.Windows.Forms.Panel mMessageButtonsPanel;
+        private System.Windows.Forms.Panel mCasesPanel;
 
         // Account information: captions and values
         private System.Windows.Forms.Label labelUserName;
@@ -157,7 +162,6 @@ namespace ValtaVan.UserAccountForm
         private System.Windows.Forms.Button NewButton(string szName, string szText, int nX, int nY, int nWidth)
         {
             System.Windows.Forms.Button button = new System.Windows.Forms.Button();
-            button.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
             button.Location = new System.Drawing.Point(nX, nY);
             button.Name = szName;
             button.Size = new System.Drawing.Size(nWidth, 23);
@@ -185,10 +189,19 @@ namespace ValtaVan.UserAccountForm
             this.tabPageViewAllMessages.SuspendLayout();
             this.tabPageFrequencyReports.SuspendLayout();
             this.SuspendLayout();
+            this.Size = new System.Drawing.Size(850, 440);
+            this.mAccountTabControl.Location = new System.Drawing.Point(0, 0);
+            this.mAccountTabControl.Size = new System.Drawing.Size(850, 440);
+            this.tabPageAccountInformation.Location = new System.Drawing.Point(4, 22);
+            this.tabPageAccountInformation.Size = new System.Drawing.Size(842, 414);
+            this.tabPageViewAllMessages.Location = new System.Drawing.Point(4, 22);
+            this.tabPageViewAllMessages.Size = new System.Drawing.Size(842, 414);
+            this.tabPageFrequencyReports.Location = new System.Drawing.Point(4, 22);
+            this.tabPageFrequencyReports.Size = new System.Drawing.Size(842, 414);
             // 
             // Account information: captions and values
             // 
-            this.labelUserName = NewLabel("labelUserName", "User Name:", 12, 12, 120, 18);
+            this.labelUserName = NewLabel("labelUserName", "User Name:", 12, 0, 120, 32);
             this.UserNameLabel = NewLabel("UserNameLabel", "", 138, 12, 260, 18);
             this.labelEmailAddress = NewLabel("labelEmailAddress", "Email Address:", 12, 36, 120, 18);
             this.EmailLabel = NewLabel("EmailLabel", "", 138, 36, 260, 18);
@@ -243,7 +256,7 @@ namespace ValtaVan.UserAccountForm
             // 
             // Account information: extended warranty
             // 
-            this.labelExtendedWarranty = NewLabel("labelExtendedWarranty", "Extended warranty", 430, 12, 300, 18);
+            this.labelExtendedWarranty = NewLabel("labelExtendedWarranty", "Extended warranty", 0, 0, 300, 22);
             this.columnHeaderSerialNumber = new System.Windows.Forms.ColumnHeader();
             this.columnHeaderSerialNumber.Text = "Serial number";
             this.columnHeaderSerialNumber.Width = 160;
@@ -258,31 +271,45 @@ namespace ValtaVan.UserAccountForm
             this.c566c3af9a5161b05e41692d2d8c88151 = new System.Windows.Forms.ColumnHeader();
             this.c566c3af9a5161b05e41692d2d8c88151.Text = "User";
             this.ExtWarListView = new System.Windows.Forms.ListView();
-            this.ExtWarListView.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            this.ExtWarListView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ExtWarListView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnHeaderSerialNumber,
             this.columnHeaderPurchaseDate,
             this.columnHeaderRegistrationDate});
             this.ExtWarListView.FullRowSelect = true;
             this.ExtWarListView.HideSelection = false;
-            this.ExtWarListView.Location = new System.Drawing.Point(430, 34);
             this.ExtWarListView.Name = "ExtWarListView";
             this.ExtWarListView.Size = new System.Drawing.Size(400, 300);
             this.ExtWarListView.TabIndex = 10;
             this.ExtWarListView.UseCompatibleStateImageBehavior = false;
             this.ExtWarListView.View = System.Windows.Forms.View.Details;
             this.ExtWarListView.SelectedIndexChanged += new System.EventHandler(this.FavouritesListView_SelectionChanged);
-            this.AddExtendedWarrantyButton = NewButton("AddExtendedWarrantyButton", "Register...", 430, 346, 90);
+            this.AddExtendedWarrantyButton = NewButton("AddExtendedWarrantyButton", "Register...", 0, 5, 90);
             this.AddExtendedWarrantyButton.Click += new System.EventHandler(this.AddExtendedWarrantyRecordClick);
-            this.c23cde8c816a15991861553ec12429486 = NewButton("c23cde8c816a15991861553ec12429486", "Delete", 526, 346, 90);
+            this.c23cde8c816a15991861553ec12429486 = NewButton("c23cde8c816a15991861553ec12429486", "Delete", 96, 5, 90);
             this.c23cde8c816a15991861553ec12429486.Enabled = false;
             this.c23cde8c816a15991861553ec12429486.Click += new System.EventHandler(this.DeleteExtendedWarrantyListClick);
-            this.ViewExtendedWarrantyButton = NewButton("ViewExtendedWarrantyButton", "Information", 622, 346, 90);
+            this.ViewExtendedWarrantyButton = NewButton("ViewExtendedWarrantyButton", "Information", 192, 5, 90);
             this.ViewExtendedWarrantyButton.Click += new System.EventHandler(this.ViewExtendedWarrantyRecordClick);
             // 
             // tabPageAccountInformation
             // 
-            this.tabPageAccountInformation.Controls.AddRange(new System.Windows.Forms.Control[] {
+            this.labelExtendedWarranty.Dock = System.Windows.Forms.DockStyle.Top;
+            this.mWarrantyButtonsPanel = new System.Windows.Forms.Panel();
+            this.mWarrantyButtonsPanel.Controls.AddRange(new System.Windows.Forms.Control[] {
+            this.AddExtendedWarrantyButton, this.c23cde8c816a15991861553ec12429486, this.ViewExtendedWarrantyButton});
+            this.mWarrantyButtonsPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.mWarrantyButtonsPanel.Name = "mWarrantyButtonsPanel";
+            this.mWarrantyButtonsPanel.Size = new System.Drawing.Size(400, 34);
+            this.mWarrantyPanel = new System.Windows.Forms.Panel();
+            this.mWarrantyPanel.Controls.Add(this.ExtWarListView);
+            this.mWarrantyPanel.Controls.Add(this.mWarrantyButtonsPanel);
+            this.mWarrantyPanel.Controls.Add(this.labelExtendedWarranty);
+            this.mWarrantyPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.mWarrantyPanel.Name = "mWarrantyPanel";
+            this.mWarrantyPanel.Padding = new System.Windows.Forms.Padding(0, 8, 8, 0);
+            this.mAccountDetailsPanel = new System.Windows.Forms.Panel();
+            this.mAccountDetailsPanel.Controls.AddRange(new System.Windows.Forms.Control[] {
             this.labelUserName, this.UserNameLabel, this.labelEmailAddress, this.EmailLabel,
             this.labelPassword, this.PasswordLabel, this.ShowPasswordToggle, this.linkLabelChangePassword,
             this.labelEcerts, this.EcertsLabel, this.labelCompany, this.CompanyLabel, this.labelAddress, this.AddressLabel,
@@ -290,8 +317,12 @@ namespace ValtaVan.UserAccountForm
             this.labelNotification, this.NotificationLabel, this.labelMarketing, this.MarketingNotificationLabel,
             this.labelReceiveTickets, this.ReceiveSupportCustomerTickets,
             this.labelFirstName, this.labelLastName, this.labelWeb, this.labelAdditionalInfo, this.labelTimeZone,
-            this.EditAccountLinkLabel, this.UserGuideLinkLabel, this.DeleteAccountLinkLabel, this.ServiceRequestLabel, this.CustomerSupportRequest,
-            this.labelExtendedWarranty, this.ExtWarListView, this.AddExtendedWarrantyButton, this.c23cde8c816a15991861553ec12429486, this.ViewExtendedWarrantyButton});
+            this.EditAccountLinkLabel, this.UserGuideLinkLabel, this.DeleteAccountLinkLabel, this.ServiceRequestLabel, this.CustomerSupportRequest});
+            this.mAccountDetailsPanel.Dock = System.Windows.Forms.DockStyle.Left;
+            this.mAccountDetailsPanel.Name = "mAccountDetailsPanel";
+            this.mAccountDetailsPanel.Size = new System.Drawing.Size(420, 414);
+            this.tabPageAccountInformation.Controls.Add(this.mWarrantyPanel);
+            this.tabPageAccountInformation.Controls.Add(this.mAccountDetailsPanel);
             this.tabPageAccountInformation.Name = "tabPageAccountInformation";
             this.tabPageAccountInformation.Padding = new System.Windows.Forms.Padding(3);
             this.tabPageAccountInformation.TabIndex = 0;
@@ -300,7 +331,7 @@ namespace ValtaVan.UserAccountForm
             // 
             // Messages: the list and its menu
             // 
-            this.labelInbox = NewLabel("labelInbox", "Inbox (total: ", 12, 10, 600, 18);
+            this.labelInbox = NewLabel("labelInbox", "Inbox (total: ", 0, 0, 600, 24);
             this.columnHeaderMessage = new TipColumnHeader();
             this.columnHeaderMessage.Text = "Message";
             this.columnHeaderMessage.Width = 60;
@@ -341,7 +372,7 @@ namespace ValtaVan.UserAccountForm
             this.mMessageContextMenu.Name = "mMessageContextMenu";
             this.mMessageContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.ExtWarListSelectedIndexChange);
             this.MessagesListView = new System.Windows.Forms.ListView();
-            this.MessagesListView.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            this.MessagesListView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.MessagesListView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnHeaderMessage,
             this.columnHeaderFrom,
@@ -351,7 +382,6 @@ namespace ValtaVan.UserAccountForm
             this.MessagesListView.ContextMenuStrip = this.mMessageContextMenu;
             this.MessagesListView.FullRowSelect = true;
             this.MessagesListView.HideSelection = false;
-            this.MessagesListView.Location = new System.Drawing.Point(12, 32);
             this.MessagesListView.Name = "MessagesListView";
             this.MessagesListView.Size = new System.Drawing.Size(820, 300);
             this.MessagesListView.SmallImageList = this.imageListMessageType;
@@ -364,31 +394,31 @@ namespace ValtaVan.UserAccountForm
             // 
             // Messages: buttons
             // 
-            this.ViewEmailButton = NewButton("ViewEmailButton", "View", 12, 346, 80);
+            this.ViewEmailButton = NewButton("ViewEmailButton", "View", 12, 5, 80);
             this.ViewEmailButton.Enabled = false;
             this.ViewEmailButton.Click += new System.EventHandler(this.ViewEmailButton_Click);
-            this.buttonUserInboxEmail = NewButton("buttonUserInboxEmail", "Email", 98, 346, 80);
+            this.buttonUserInboxEmail = NewButton("buttonUserInboxEmail", "Email", 98, 5, 80);
             this.buttonUserInboxEmail.Click += new System.EventHandler(this.WriteMessageForm_Click);
-            this.buttonUserInboxDelete = NewButton("buttonUserInboxDelete", "Delete", 184, 346, 80);
+            this.buttonUserInboxDelete = NewButton("buttonUserInboxDelete", "Delete", 184, 5, 80);
             this.buttonUserInboxDelete.Enabled = false;
             this.buttonUserInboxDelete.Click += new System.EventHandler(this.DeleteMessageClick);
-            this.MarkAsReadButton = NewButton("MarkAsReadButton", "Mark as read", 270, 346, 100);
+            this.MarkAsReadButton = NewButton("MarkAsReadButton", "Mark as read", 270, 5, 100);
             this.MarkAsReadButton.Click += new System.EventHandler(this.MarkAsReadClick);
-            this.MarkAsUnreadButton = NewButton("MarkAsUnreadButton", "Mark as unread", 376, 346, 100);
+            this.MarkAsUnreadButton = NewButton("MarkAsUnreadButton", "Mark as unread", 376, 5, 100);
             this.MarkAsUnreadButton.Click += new System.EventHandler(this.MarkAsUnreadClick);
-            this.PrintMessageButton = NewButton("PrintMessageButton", "Print", 482, 346, 80);
+            this.PrintMessageButton = NewButton("PrintMessageButton", "Print", 482, 5, 80);
             this.PrintMessageButton.Click += new System.EventHandler(this.PrintMessageClick);
-            this.recoverButton = NewButton("recoverButton", "Recover deleted", 568, 346, 110);
+            this.recoverButton = NewButton("recoverButton", "Recover deleted", 568, 5, 110);
             this.recoverButton.Enabled = false;
             this.recoverButton.Click += new System.EventHandler(this.RecoverDeletedMessagesClick);
-            this.RefreshMessagesButton = NewButton("RefreshMessagesButton", "Refresh", 684, 346, 80);
+            this.RefreshMessagesButton = NewButton("RefreshMessagesButton", "Refresh", 684, 5, 80);
             this.RefreshMessagesButton.Click += new System.EventHandler(this.RefreshUserMessagesClick);
-            this.buttonUserInboxArchive = NewButton("buttonUserInboxArchive", "Archive", 12, 376, 80);
-            this.DeleteSelectedButton = NewButton("DeleteSelectedButton", "Delete selected", 98, 376, 80);
+            this.buttonUserInboxArchive = NewButton("buttonUserInboxArchive", "Archive", 12, 5, 80);
+            this.DeleteSelectedButton = NewButton("DeleteSelectedButton", "Delete selected", 98, 5, 80);
             this.DeleteSelectedButton.Click += new System.EventHandler(this.DeleteSelected_Click);
-            this.DeleteAllButton = NewButton("DeleteAllButton", "Delete all", 184, 376, 80);
-            this.DeleteAllFolderMessages = NewButton("DeleteAllFolderMessages", "Delete received", 270, 376, 80);
-            this.DeleteEmailFromFolder = NewButton("DeleteEmailFromFolder", "Delete sent", 356, 376, 80);
+            this.DeleteAllButton = NewButton("DeleteAllButton", "Delete all", 184, 5, 80);
+            this.DeleteAllFolderMessages = NewButton("DeleteAllFolderMessages", "Delete received", 270, 5, 80);
+            this.DeleteEmailFromFolder = NewButton("DeleteEmailFromFolder", "Delete sent", 356, 5, 80);
             this.buttonUserInboxArchive.Visible = false;
             this.DeleteSelectedButton.Visible = false;
             this.DeleteAllButton.Visible = false;
@@ -397,11 +427,18 @@ namespace ValtaVan.UserAccountForm
             // 
             // tabPageViewAllMessages
             // 
-            this.tabPageViewAllMessages.Controls.AddRange(new System.Windows.Forms.Control[] {
-            this.labelInbox, this.MessagesListView,
+            this.labelInbox.Dock = System.Windows.Forms.DockStyle.Top;
+            this.mMessageButtonsPanel = new System.Windows.Forms.Panel();
+            this.mMessageButtonsPanel.Controls.AddRange(new System.Windows.Forms.Control[] {
             this.ViewEmailButton, this.buttonUserInboxEmail, this.buttonUserInboxDelete, this.MarkAsReadButton, this.MarkAsUnreadButton,
             this.PrintMessageButton, this.recoverButton, this.RefreshMessagesButton,
             this.buttonUserInboxArchive, this.DeleteSelectedButton, this.DeleteAllButton, this.DeleteAllFolderMessages, this.DeleteEmailFromFolder});
+            this.mMessageButtonsPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.mMessageButtonsPanel.Name = "mMessageButtonsPanel";
+            this.mMessageButtonsPanel.Size = new System.Drawing.Size(842, 34);
+            this.tabPageViewAllMessages.Controls.Add(this.MessagesListView);
+            this.tabPageViewAllMessages.Controls.Add(this.mMessageButtonsPanel);
+            this.tabPageViewAllMessages.Controls.Add(this.labelInbox);
             this.tabPageViewAllMessages.Name = "tabPageViewAllMessages";
             this.tabPageViewAllMessages.Padding = new System.Windows.Forms.Padding(3);
             this.tabPageViewAllMessages.TabIndex = 1;
@@ -410,10 +447,10 @@ namespace ValtaVan.UserAccountForm
             // 
             // Frequency reports
             // 
-            this.labelUserCasesJustStarted = NewLabel("labelUserCasesJustStarted", "Cases you started", 12, 10, 200, 18);
-            this.labelUserCasesAssociated = NewLabel("labelUserCasesAssociated", "Cases associated to you", 218, 10, 200, 18);
-            this.labelUserCasesManagedForOthers = NewLabel("labelUserCasesManagedForOthers", "Cases managed for others", 424, 10, 200, 18);
-            this.labelUserCasesManagedByOthers = NewLabel("labelUserCasesManagedByOthers", "Cases being managed by others", 630, 10, 200, 18);
+            this.labelUserCasesJustStarted = NewLabel("labelUserCasesJustStarted", "Cases you started", 0, 6, 200, 18);
+            this.labelUserCasesAssociated = NewLabel("labelUserCasesAssociated", "Cases associated to you", 206, 6, 200, 18);
+            this.labelUserCasesManagedForOthers = NewLabel("labelUserCasesManagedForOthers", "Cases managed for others", 412, 6, 200, 18);
+            this.labelUserCasesManagedByOthers = NewLabel("labelUserCasesManagedByOthers", "Cases being managed by others", 618, 6, 200, 18);
             this.columnHeaderCaseNumber = new System.Windows.Forms.ColumnHeader();
             this.columnHeaderCaseNumber.Text = "Case #";
             this.columnHeaderCaseName = new System.Windows.Forms.ColumnHeader();
@@ -431,7 +468,7 @@ namespace ValtaVan.UserAccountForm
             this.columnHeaderLocations.Text = "Associated Locations";
             this.columnHeaderLocations.Width = 140;
             this.listViewFrequencyReport = new System.Windows.Forms.ListView();
-            this.listViewFrequencyReport.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            this.listViewFrequencyReport.Dock = System.Windows.Forms.DockStyle.Fill;
             this.listViewFrequencyReport.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnHeaderCaseNumber,
             this.columnHeaderCaseName,
@@ -440,16 +477,20 @@ namespace ValtaVan.UserAccountForm
             this.columnHeaderFrequencies,
             this.columnHeaderLocations});
             this.listViewFrequencyReport.FullRowSelect = true;
-            this.listViewFrequencyReport.Location = new System.Drawing.Point(12, 32);
             this.listViewFrequencyReport.Name = "listViewFrequencyReport";
             this.listViewFrequencyReport.Size = new System.Drawing.Size(820, 340);
             this.listViewFrequencyReport.TabIndex = 0;
             this.listViewFrequencyReport.UseCompatibleStateImageBehavior = false;
             this.listViewFrequencyReport.View = System.Windows.Forms.View.Details;
             this.listViewFrequencyReport.SelectedIndexChanged += new System.EventHandler(this.ListViewFrequencyReport_SelectedIndexChanged);
-            this.tabPageFrequencyReports.Controls.AddRange(new System.Windows.Forms.Control[] {
-            this.labelUserCasesJustStarted, this.labelUserCasesAssociated, this.labelUserCasesManagedForOthers, this.labelUserCasesManagedByOthers,
-            this.listViewFrequencyReport});
+            this.mCasesPanel = new System.Windows.Forms.Panel();
+            this.mCasesPanel.Controls.AddRange(new System.Windows.Forms.Control[] {
+            this.labelUserCasesJustStarted, this.labelUserCasesAssociated, this.labelUserCasesManagedForOthers, this.labelUserCasesManagedByOthers});
+            this.mCasesPanel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.mCasesPanel.Name = "mCasesPanel";
+            this.mCasesPanel.Size = new System.Drawing.Size(842, 28);
+            this.tabPageFrequencyReports.Controls.Add(this.listViewFrequencyReport);
+            this.tabPageFrequencyReports.Controls.Add(this.mCasesPanel);
             this.tabPageFrequencyReports.Name = "tabPageFrequencyReports";
             this.tabPageFrequencyReports.Padding = new System.Windows.Forms.Padding(3);
             this.tabPageFrequencyReports.TabIndex = 2;
@@ -485,6 +526,7 @@ namespace ValtaVan.UserAccountForm
             // 
             // timerMessage: polls for new messages off the UI thread
             // 
+            this.components.Add(this.timerMessage);
             this.timerMessage.Interval = 10000;
             this.timerMessage.Elapsed += new System.Timers.ElapsedEventHandler(this.MessageTimer_Elapsed);
             // 

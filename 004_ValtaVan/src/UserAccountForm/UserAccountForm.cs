@@ -143,6 +143,7 @@ namespace ValtaVan.UserAccountForm
 
                 UpdateView(user);
                 RegisterEvent(user);
+                MessagesListView.Items.Clear();
 
                 DataTable allMessages = new DataTable();
                 allMessages.TableName = "AllMessages";

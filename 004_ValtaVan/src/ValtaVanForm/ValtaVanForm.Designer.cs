@@ -111,6 +111,7 @@ namespace ValtaVan
             this.Tag = "ValtaVanForm";
             this.Text = "ValtaVan";
             this.Load += new System.EventHandler(this.ValtaVanForm_Load);
+            this.Shown += new System.EventHandler(this.ValtaVanForm_Shown);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ValtaVanForm_FormClosing);
             this.mMenuStrip.ResumeLayout(false);
             this.mMenuStrip.PerformLayout();

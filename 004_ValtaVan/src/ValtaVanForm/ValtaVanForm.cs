@@ -31,6 +31,7 @@ namespace ValtaVan
         public delegate void IdentifyThreadFinished();
         public IdentifyThreadFinished mIdentifyThreadFinished;
 
+        private UserAccountForm.UserAccountForm mUserAccountForm;
         private MenuForm.MenuForm mMenuForm;
         private DataLogForm.DataLogForm mDataLogForm;
         private DataLogForm.DataLogFormPcm mDataLogFormPcm;
@@ -51,6 +52,9 @@ namespace ValtaVan
         //===========================================================================
         private void CreatePages()
         {
+            mUserAccountForm = new UserAccountForm.UserAccountForm();
+            AddPage(mUserAccountForm, "AccountPage", "Account");
+            mUserAccountForm.SetEvents(new UpdateUserEventHandler(UserAccountUpdated), new DeleteAccountEventHandler(UserAccountDeleted));
             mMenuForm = new MenuForm.MenuForm();
             AddPage(mMenuForm, "MenuPage", "Menu");
             mDataLogForm = new DataLogForm.DataLogForm();
@@ -163,9 +167,18 @@ namespace ValtaVan
             }
         }
 
+        //===========================================================================
+        // Show the signed-in user's account once the window is up
+        //===========================================================================
+        private void ValtaVanForm_Shown(object sender, EventArgs e)
+        {
+            mUserAccountForm.Open();
+        }
+
         private void ValtaVanForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             StopConnectionThreads();
+            mUserAccountForm.Close();
             mMenuForm.Close();
             mDataLogForm.Close();
             mDataLogFormPcm.Close();
@@ -262,6 +275,9 @@ namespace ValtaVan
                     mDataLogForm.Open();
                     mDataLogFormPcm.Open();
                     mSoftwareForm.Clear();
+                    CALVERENCommon.CommonData.User user = new CALVERENCommon.CommonData.User();
+                    user.ReadFromRegistry();
+                    mValidationForm.Refresh(user);
                 }
             }
             catch (Exception ex)
@@ -294,6 +310,34 @@ namespace ValtaVan
                 ExceptionLog.Instance.Write("ValtaVanForm.UpdateInternetConnectionStatus", ex);
             }
         }
+        //===========================================================================
+        // The signed-in user changed their details
+        //===========================================================================
+        private void UserAccountUpdated(object source, UserEventArgs e)
+        {
+            mValidationForm.Refresh(e.mUser);
+        }
+
+        //===========================================================================
+        // The signed-in user deleted their account: sign them out and ask who
+        // signs in now
+        //===========================================================================
+        private void UserAccountDeleted(object source, EventArgs e)
+        {
+            try
+            {
+                new CALVERENCommon.CommonData.User().WriteToRegistry();
+                using (LoginForm.LoginForm login = new LoginForm.LoginForm())
+                {
+                    login.ShowDialog(this);
+                }
+                mUserAccountForm.Open();
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.Instance.Write("ValtaVanForm.UserAccountDeleted", ex);
+            }
+        }
         #endregion
 
         private void LanguageUpdate()
@@ -301,6 +345,7 @@ namespace ValtaVan
             Text = LanguageData.Instance.GetTagFromName("ValtaVanTitle", "ValtaVan");
             mHelpMenuItem.Text = LanguageData.Instance.GetTagFromName("HelpMenu", "&Help");
             mAboutMenuItem.Text = LanguageData.Instance.GetTagFromName("AboutMenu", "&About");
+            mUserAccountForm.SetLanguages(this, EventArgs.Empty);
             mMenuForm.SetLanguages(this, EventArgs.Empty);
             mDataLogForm.SetLanguages(this, EventArgs.Empty);
             mDataLogFormPcm.SetLanguages(this, EventArgs.Empty);

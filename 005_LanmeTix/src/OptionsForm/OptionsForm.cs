@@ -120,10 +120,13 @@ namespace LanmeTix.OptionsForm
             string szTimeZone = string.Empty;
             CALVERENRegistry.Instance.GetTimeZone(ref szTimeZone);
             mTimeZoneComboBox.Items.Clear();
+            // the local zone first: the data window uses it when the stored zone is none of
+            // the system's zones (by display name)
+            Add(mTimeZoneComboBox, new ComboBoxItem(TimeZoneInfo.Local.DisplayName, TimeZoneInfo.Local.DisplayName), true);
             foreach (TimeZoneInfo timeZone in TimeZoneInfo.GetSystemTimeZones())
             {
-                Add(mTimeZoneComboBox, new ComboBoxItem(timeZone.DisplayName, timeZone.DisplayName),
-                    szTimeZone == timeZone.DisplayName || szTimeZone == timeZone.Id);
+                Add(mTimeZoneComboBox, new ComboBoxItem(timeZone.DisplayName + " (" + timeZone.Id + ")", timeZone.DisplayName),
+                    szTimeZone == timeZone.DisplayName);
             }
 
             DepthFormat depthFormat = CALVERENRegistry.Instance.GetDepthFormat();
@@ -151,7 +154,7 @@ namespace LanmeTix.OptionsForm
         private static void Add(ComboBox comboBox, ComboBoxItem item, bool bSelected)
         {
             int iIndex = comboBox.Items.Add(item);
-            if (bSelected || comboBox.SelectedIndex < 0)
+            if (bSelected)
             {
                 comboBox.SelectedIndex = iIndex;
             }
