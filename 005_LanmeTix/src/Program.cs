@@ -12,9 +12,8 @@ namespace LanmeTix
         [STAThread]
         static void Main(string[] args)
         {
-            // ValtaVan.Program is internal to ValtaVan: its SetUpDataFolder is called as the
-            // translation editor calls it (public ValtaVan.Program would allow a plain call)
-            typeof(ValtaVan.PleaseWaitForm.PleaseWaitForm).Assembly.GetType("ValtaVan.Program").GetMethod("SetUpDataFolder").Invoke(null, null);
+            // The data folder and its shipped files, as ValtaVan sets them up
+            ValtaVan.Program.SetUpDataFolder();
             bool isPcmX = args.Length > 0 && string.Compare(args[0], "PcmX", StringComparison.OrdinalIgnoreCase) == 0;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);

@@ -35,6 +35,7 @@ namespace ValtaVan
         private MenuForm.MenuForm mMenuForm;
         private DataLogForm.DataLogForm mDataLogForm;
         private DataLogForm.DataLogFormPcm mDataLogFormPcm;
+        private SurveyForm.SurveyForm mSurveyForm;
         private ValidationForm.ValidationForm mValidationForm;
         private SoftwareForm.SoftwareForm mSoftwareForm;
 
@@ -61,6 +62,8 @@ namespace ValtaVan
             AddPage(mDataLogForm, "DataLogPage", "Data Log");
             mDataLogFormPcm = new DataLogForm.DataLogFormPcm();
             AddPage(mDataLogFormPcm, "DataLogPcmPage", "PCM Data Log");
+            mSurveyForm = new SurveyForm.SurveyForm();
+            AddPage(mSurveyForm, "SurveyPage", "Survey");
             mValidationForm = new ValidationForm.ValidationForm();
             AddPage(mValidationForm, "CalibrationPage", "Calibration");
             mSoftwareForm = new SoftwareForm.SoftwareForm();
@@ -135,6 +138,8 @@ namespace ValtaVan
                     mDataLogFormPcm.Open();
                     mValidationForm.Open();
                     mSoftwareForm.Open();
+                    mSurveyForm.ReadSurveyMeasurementsToolStripButton.Enabled = true;
+                    mSurveyForm.Open();
                 }
                 else
                 {
@@ -182,6 +187,7 @@ namespace ValtaVan
             mMenuForm.Close();
             mDataLogForm.Close();
             mDataLogFormPcm.Close();
+            mSurveyForm.Close();
             mValidationForm.Close();
             mSoftwareForm.Close();
         }
@@ -275,6 +281,7 @@ namespace ValtaVan
                     mDataLogForm.Open();
                     mDataLogFormPcm.Open();
                     mSoftwareForm.Clear();
+                    mSurveyForm.ReadSurveyMeasurementsToolStripButton.Enabled = false;
                     CALVERENCommon.CommonData.User user = new CALVERENCommon.CommonData.User();
                     user.ReadFromRegistry();
                     mValidationForm.Refresh(user);
@@ -349,6 +356,7 @@ namespace ValtaVan
             mMenuForm.SetLanguages(this, EventArgs.Empty);
             mDataLogForm.SetLanguages(this, EventArgs.Empty);
             mDataLogFormPcm.SetLanguages(this, EventArgs.Empty);
+            mSurveyForm.SetLanguages(this, EventArgs.Empty);
             mValidationForm.SetLanguages(this, EventArgs.Empty);
             mSoftwareForm.SetLanguages(this, EventArgs.Empty);
         }
