@@ -380,6 +380,12 @@ namespace CALVERENCommon.WebServiceInterface
                 }
                 return nResult;
             }
+            catch (WebException ex) when (ex.Status == WebExceptionStatus.ConnectFailure)
+            {
+                // The service is not reachable: that answers "offline" and is no fault to log
+                szError = ex.Message;
+                return -1;
+            }
             catch (Exception ex)
             {
                 ExceptionLog.ExceptionLog.Instance.Write("WebServiceInterface." + szCall, ex);
