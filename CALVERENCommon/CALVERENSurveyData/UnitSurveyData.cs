@@ -43,8 +43,8 @@ namespace CALVERENCommon.CALVERENSurveyData
         public SurveyRtcData RtcData = new SurveyRtcData();
         public SurveyLocatorData LocatorData = new SurveyLocatorData();
         public SurveyGpsData GpsData = new SurveyGpsData();
-        public SurveyPcmData PcmData = new SurveyPcmData();
-        public SurveyUserData UserData = new SurveyUserData();
+        public LoggingPcmData PcmData = new LoggingPcmData();
+        public LoggingUserData UserData = new LoggingUserData();
         public double GpsDistance;
 
         public void Clear()
@@ -55,8 +55,8 @@ namespace CALVERENCommon.CALVERENSurveyData
             RtcData = new SurveyRtcData();
             LocatorData = new SurveyLocatorData();
             GpsData = new SurveyGpsData();
-            PcmData = new SurveyPcmData();
-            UserData = new SurveyUserData();
+            PcmData = new LoggingPcmData();
+            UserData = new LoggingUserData();
             GpsDistance = 0.0;
         }
 
@@ -198,24 +198,5 @@ namespace CALVERENCommon.CALVERENSurveyData
         public uint NumberSatellites;
         public float HorizontalDilution;
         public float Altitude;
-    }
-
-    //==============================================================================
-    // The PCM readings: ACVG magnitude and the 4 Hz current and phase
-    //==============================================================================
-    public class SurveyPcmData
-    {
-        public float AcvgMagnitude;
-        public float PcmCurrent4Hz;
-        public float PcmPhase4Hz;
-    }
-
-    //==============================================================================
-    // What the user adds to a point: its reference (the survey's name or site,
-    // or a reference set on the page)
-    //==============================================================================
-    public class SurveyUserData
-    {
-        public string Description = string.Empty;
     }
 }
