@@ -4,7 +4,7 @@ using System;
 
 #endregion
 
-namespace ValtaVan.CALVERENData
+namespace CALVERENCommon.CALVERENCalibrationData
 {
     public class Frequency
     {
