@@ -323,6 +323,7 @@ namespace Tests
         public void AServiceRequestSavesTheAddressAndIsNotSentFromARestrictedSession()
         {
             User user = AddUser("service@example.com", "Serv!pw12");
+            StandIn.SetSetting("DeliveryAddress", string.Empty);
             using (ValtaVan.ServiceRequestForm.ServiceRequestForm form = new ValtaVan.ServiceRequestForm.ServiceRequestForm())
             {
                 Call(form, "ServiceRequestForm_Load", null, EventArgs.Empty);

@@ -56,7 +56,7 @@ namespace Tests
             if (mDevice != null)
             {
                 mDevice.Kill();
-                SetRegistry("DevicePort", null);
+                StandIn.SetSetting("DevicePort", null);
             }
         }
 
@@ -82,17 +82,6 @@ namespace Tests
         private static int Count<T>(MenuForm menu, string szOption)
         {
             return Find<Panel>(menu, szOption + "Panel").Controls.OfType<T>().Count();
-        }
-
-        private static void SetRegistry(string szName, object value)
-        {
-            using (Microsoft.Win32.RegistryKey key = Registry.CurrentUser.CreateSubKey(CALVERENRegistry.szKeyPath))
-            {
-                if (value == null)
-                    key.DeleteValue(szName, false);
-                else
-                    key.SetValue(szName, value);
-            }
         }
 
         private static int FreePort()
@@ -122,7 +111,7 @@ namespace Tests
             {
                 int nPort = FreePort();
                 mDevice = Start("Device.exe", "--port " + nPort + " --state \"" + Setup.DataFolder + "unit.txt\"");
-                SetRegistry("DevicePort", nPort.ToString());
+                StandIn.SetSetting("DevicePort", nPort.ToString());
                 USBInterface.New();
                 for (int i = 0; i < 100 && !USBInterface.GetConnected(); i++)
                     Thread.Sleep(100);
@@ -206,7 +195,7 @@ namespace Tests
                 "Mobile Device\t0\t1\t1\t2\t5\t9\tMenus 2.5\t2026-03-04 10:00\t\n[Menu]\nID\tPageID\tOptionID\tWidgetID\n" +
                 string.Concat(config.Elements("MenuData").Select(m => string.Join("\t", m.Attributes().Select(a => a.Name == "WidgetID" && (string)m.Attribute("ID") == "3" ? "3" : a.Value)) + "\n")));
             string szURL = "http://127.0.0.1:" + FreePort() + "/";
-            SetRegistry("WebServiceURL", szURL);
+            StandIn.SetSetting("WebServiceURL", szURL);
             Process service = Start("WebService.exe", "--url " + szURL + " --data \"" + szData + "\"");
             try
             {
@@ -232,7 +221,7 @@ namespace Tests
             finally
             {
                 service.Kill();
-                SetRegistry("WebServiceURL", null);
+                StandIn.SetSetting("WebServiceURL", null);
                 ProductTypeInfo.Instance.UnitHeader.SerialNumber = string.Empty;
             }
         }
@@ -383,7 +372,7 @@ namespace Tests
         {
             string[] names = { "OperatorName", "OperatorTitle", "OperatorID" };
             foreach (string szName in names)
-                SetRegistry(szName, null);
+                StandIn.SetSetting(szName, null);
             try
             {
                 foreach (string szButton in new[] { "ResolutionCancelButton", "ResolutionOKButton" })
@@ -404,7 +393,7 @@ namespace Tests
             finally
             {
                 foreach (string szName in names)
-                    SetRegistry(szName, null);
+                    StandIn.SetSetting(szName, null);
             }
         }
 

@@ -29,14 +29,17 @@ namespace Tests
             return nPort;
         }
 
+        // Through the program's own (locked) registry access while its threads may run
         public static void SetSetting(string szName, object value)
         {
+            if (value != null)
+            {
+                ValtaVanTests.Call(CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance, "SetValue", szName, value.ToString());
+                return;
+            }
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(CALVERENCommon.CALVERENRegistry.CALVERENRegistry.szKeyPath))
             {
-                if (value == null)
-                    key.DeleteValue(szName, false);
-                else
-                    key.SetValue(szName, value);
+                key.DeleteValue(szName, false);
             }
         }
 

@@ -35,14 +35,6 @@ namespace Tests
             return nPort;
         }
 
-        private static void SetURL(string szURL)
-        {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(CALVERENCommon.CALVERENRegistry.CALVERENRegistry.szKeyPath))
-            {
-                key.SetValue("WebServiceURL", szURL);
-            }
-        }
-
         [OneTimeSetUp]
         public void StartService()
         {
@@ -59,7 +51,7 @@ namespace Tests
             {
                 mPreviousURL = key.GetValue("WebServiceURL");
             }
-            SetURL(mszURL);
+            StandIn.SetSetting("WebServiceURL", mszURL);
 
             string szExe = Path.Combine(TestContext.CurrentContext.TestDirectory, "WebService.exe");
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + szExe + "\" --url " + mszURL + " --data \"" + mszDataFile + "\"");
@@ -81,13 +73,7 @@ namespace Tests
         {
             mService.Kill();
             mService.WaitForExit();
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(CALVERENCommon.CALVERENRegistry.CALVERENRegistry.szKeyPath))
-            {
-                if (mPreviousURL == null)
-                    key.DeleteValue("WebServiceURL", false);
-                else
-                    key.SetValue("WebServiceURL", mPreviousURL);
-            }
+            StandIn.SetSetting("WebServiceURL", mPreviousURL);
         }
 
         private static bool SendMessage(string[] szTo, string szBody)
@@ -234,7 +220,7 @@ namespace Tests
         [Test]
         public void WhenTheServiceIsDownCallsFailWithTheReason()
         {
-            SetURL("http://127.0.0.1:" + FreePort() + "/");
+            StandIn.SetSetting("WebServiceURL", "http://127.0.0.1:" + FreePort() + "/");
             try
             {
                 string szError = string.Empty;
@@ -253,7 +239,7 @@ namespace Tests
             }
             finally
             {
-                SetURL(mszURL);
+                StandIn.SetSetting("WebServiceURL", mszURL);
             }
         }
     }

@@ -36,6 +36,11 @@ namespace CALVERENCommon.CALVERENRegistry
         }
 
         #region Helpers
+        // Mono's registry is not safe across threads (a key closed on one thread
+        // breaks one open on another), and the program's threads read settings
+        // while the screens write them: one access at a time
+        private static readonly object registryLock = new object();
+
         //===========================================================================
         // Read a value; returns false and the default when it can't be read
         //===========================================================================
@@ -44,6 +49,7 @@ namespace CALVERENCommon.CALVERENRegistry
             szValue = szDefault;
             try
             {
+                lock (registryLock)
                 using (RegistryKey key = Registry.CurrentUser.OpenSubKey(szKeyPath))
                 {
                     object value = key == null ? null : key.GetValue(szName);
@@ -65,6 +71,7 @@ namespace CALVERENCommon.CALVERENRegistry
         {
             try
             {
+                lock (registryLock)
                 using (RegistryKey key = Registry.CurrentUser.CreateSubKey(szKeyPath))
                 {
                     key.SetValue(szName, szValue);
