@@ -35,7 +35,25 @@ namespace Tests
             try
             {
                 ValtaVanForm form = new ValtaVanForm();
+                // once up, the window asks over itself who signs in; nobody does here
+                bool bAsked = false;
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    foreach (Form login in Application.OpenForms)
+                    {
+                        if (login is ValtaVan.LoginForm.LoginForm && login.Visible)
+                        {
+                            bAsked = login.Owner == form;
+                            timer.Stop();
+                            login.Close();
+                            break;
+                        }
+                    }
+                };
+                timer.Start();
                 form.Show();
+                Assert.IsTrue(PumpUntil(() => bAsked), "the login over the main window");
                 ToolStripStatusLabel label = (ToolStripStatusLabel)ValtaVanTests.Field(form, "mUSBStatusLabel");
                 Assert.IsTrue(PumpUntil(() => label.Text == "PCM connected"));
 

@@ -9,7 +9,8 @@ namespace ValtaVan
     public static class Program
     {
         //===========================================================================
-        // The start of ValtaVan: the data folder, the sign-in, then the main window
+        // The start of ValtaVan: the data folder, then the main window, which asks
+        // who signs in
         //===========================================================================
         [STAThread]
         static void Main()
@@ -17,10 +18,6 @@ namespace ValtaVan
             SetUpDataFolder();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            using (LoginForm.LoginForm login = new LoginForm.LoginForm())
-            {
-                login.ShowDialog();
-            }
             Application.Run(new ValtaVanForm());
         }
 

@@ -156,8 +156,9 @@ namespace Device
             random.NextBytes(CFI);
 
             // EEPROM: erased, then global modes 0 and their sum, antennas on, every mode and the
-            // 10 custom-frequency modes on with the sum of the flags, the packed menu/log words
-            // zero (their check bytes are then zero too), no custom frequencies
+            // 10 custom-frequency modes on with the sum of the flags, every marker off (the flags
+            // and their sums zero), the packed menu/log words zero (their check bytes are then
+            // zero too), no custom frequencies
             for (int i = 0; i < EepromBytes; i++)
             {
                 Eeprom[i] = 0xFF;
@@ -181,6 +182,10 @@ namespace Device
                 Eeprom[0x580 + i] = 1;
             }
             Eeprom[0x580 + nFlags] = (byte)nFlags;
+            for (int i = 0x600; i <= 0x619; i++)
+            {
+                Eeprom[i] = 0;
+            }
             for (int i = 0x810; i <= 0x81F; i++)
             {
                 Eeprom[i] = 0;

@@ -123,7 +123,14 @@ namespace WebService
                 szError = "The user name " + Arg("UserName") + " is already in use.";
                 return -1;
             }
-            SetUserFields(users.AddWithID());
+            string[] user = users.AddWithID();
+            SetUserFields(user);
+            // a new account asks with "!" for the service's own starting credits: it seeds none
+            uint uCredits;
+            if (!uint.TryParse(user[users.Column("EcertCount")], out uCredits))
+            {
+                user[users.Column("EcertCount")] = "0";
+            }
             mbChanged = true;
             return 1;
         }

@@ -104,8 +104,8 @@ namespace ValtaVan.GPSDistanceControl
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.SystemColors.Control;
-            this.Controls.Add(this.mGbSelectRadio);
             this.Controls.Add(this.mBtnOk);
+            this.Controls.Add(this.mGbSelectRadio);
             this.Name = "GPSDistanceControl";
             this.Size = new System.Drawing.Size(318, 46);
             this.mGbSelectRadio.ResumeLayout(false);

@@ -46,6 +46,7 @@ namespace ValtaVan.SurveyForm
                 }
                 else
                 {
+                    CALVERENDataTable.Instance.mDataTable.DefaultView.RowFilter = string.Empty;
                     dgSurveyData.DataSource = CALVERENDataTable.Instance.mDataTable;
                 }
 

@@ -173,11 +173,28 @@ namespace ValtaVan
         }
 
         //===========================================================================
-        // Show the signed-in user's account once the window is up
+        // Once the window is up, ask who signs in
         //===========================================================================
         private void ValtaVanForm_Shown(object sender, EventArgs e)
         {
+            SignIn();
+        }
+
+        //===========================================================================
+        // The login, over the main window so that its message pad shows why a
+        // sign-in is refused; then the signed-in user's account and credits
+        //===========================================================================
+        private void SignIn()
+        {
+            using (LoginForm.LoginForm login = new LoginForm.LoginForm())
+            {
+                login.ShowDialog(this);
+            }
             mUserAccountForm.Open();
+            CALVERENCommon.CommonData.User user = new CALVERENCommon.CommonData.User();
+            user.ReadFromRegistry();
+            user.GetUserRecord();
+            mValidationForm.Refresh(user);
         }
 
         private void ValtaVanForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -284,6 +301,7 @@ namespace ValtaVan
                     mSurveyForm.ReadSurveyMeasurementsToolStripButton.Enabled = false;
                     CALVERENCommon.CommonData.User user = new CALVERENCommon.CommonData.User();
                     user.ReadFromRegistry();
+                    user.GetUserRecord();
                     mValidationForm.Refresh(user);
                 }
             }
@@ -334,11 +352,7 @@ namespace ValtaVan
             try
             {
                 new CALVERENCommon.CommonData.User().WriteToRegistry();
-                using (LoginForm.LoginForm login = new LoginForm.LoginForm())
-                {
-                    login.ShowDialog(this);
-                }
-                mUserAccountForm.Open();
+                SignIn();
             }
             catch (Exception ex)
             {
