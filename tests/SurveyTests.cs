@@ -237,6 +237,9 @@ namespace Tests
             ((ToolStripComboBox)F(page, "cmbSearchField")).SelectedItem = "GPS Fix";
             ((ToolStripTextBox)F(page, "txtSearch")).Text = "F*";
             Assert.AreEqual(5, Grid(page).Rows.Count);
+            ((ToolStripTextBox)F(page, "txtSearch")).Text = "2";
+            C(page, "OnButtonReset", null, EventArgs.Empty);
+            Assert.AreEqual(5, Grid(page).Rows.Count, "the reset shows every row again");
 
             C(page, "OnApplyFilter", null, new FilterEventArgs("ZZZ"));
             Assert.AreEqual(0, Surveys(page).Items.Count);
