@@ -2,12 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using Microsoft.Win32;
 using NUnit.Framework;
 using CALVERENCommon.CALVERENOptionData;
 using CALVERENCommon.USBInterface;
@@ -84,15 +81,6 @@ namespace Tests
             return Find<Panel>(menu, szOption + "Panel").Controls.OfType<T>().Count();
         }
 
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int nPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return nPort;
-        }
-
         private static Process Start(string szExe, string szArguments)
         {
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(TestContext.CurrentContext.TestDirectory, szExe) + "\" " + szArguments);
@@ -109,7 +97,7 @@ namespace Tests
         {
             if (mDevice == null)
             {
-                int nPort = FreePort();
+                int nPort = StandIn.FreePort();
                 mDevice = Start("Device.exe", "--port " + nPort + " --state \"" + Setup.DataFolder + "unit.txt\"");
                 StandIn.SetSetting("DevicePort", nPort.ToString());
                 USBInterface.New();
@@ -194,7 +182,7 @@ namespace Tests
             File.WriteAllText(szData, "[Version]\nFilter\tStatus\tTree\tTotal\tIndex\tSort\tBuild\tDisplay\tTime\tText\n" +
                 "Mobile Device\t0\t1\t1\t2\t5\t9\tMenus 2.5\t2026-03-04 10:00\t\n[Menu]\nID\tPageID\tOptionID\tWidgetID\n" +
                 string.Concat(config.Elements("MenuData").Select(m => string.Join("\t", m.Attributes().Select(a => a.Name == "WidgetID" && (string)m.Attribute("ID") == "3" ? "3" : a.Value)) + "\n")));
-            string szURL = "http://127.0.0.1:" + FreePort() + "/";
+            string szURL = "http://127.0.0.1:" + StandIn.FreePort() + "/";
             StandIn.SetSetting("WebServiceURL", szURL);
             Process service = Start("WebService.exe", "--url " + szURL + " --data \"" + szData + "\"");
             try

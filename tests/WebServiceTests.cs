@@ -3,8 +3,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Microsoft.Win32;
 using NUnit.Framework;
@@ -26,15 +24,6 @@ namespace Tests
         private string mszURL;
         private object mPreviousURL;
 
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int nPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return nPort;
-        }
-
         [OneTimeSetUp]
         public void StartService()
         {
@@ -46,7 +35,7 @@ namespace Tests
                 "[Menu]\nID\tPageID\tOptionID\tWidgetID\n1\t2\t3\t4\n" +
                 "[Marker]\nID\tMarker\tValue\n5\tBall\t7\n" +
                 "[MarkerMode]\nID\tModeID\tMarkerID\tAdcSample\tRepeatControl\n8\t9\t5\t11\t12\n");
-            mszURL = "http://127.0.0.1:" + FreePort() + "/";
+            mszURL = "http://127.0.0.1:" + StandIn.FreePort() + "/";
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(CALVERENCommon.CALVERENRegistry.CALVERENRegistry.szKeyPath))
             {
                 mPreviousURL = key.GetValue("WebServiceURL");
@@ -220,7 +209,7 @@ namespace Tests
         [Test]
         public void WhenTheServiceIsDownCallsFailWithTheReason()
         {
-            StandIn.SetSetting("WebServiceURL", "http://127.0.0.1:" + FreePort() + "/");
+            StandIn.SetSetting("WebServiceURL", "http://127.0.0.1:" + StandIn.FreePort() + "/");
             try
             {
                 string szError = string.Empty;

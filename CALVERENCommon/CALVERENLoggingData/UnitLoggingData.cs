@@ -118,10 +118,15 @@ namespace CALVERENCommon.CALVERENLoggingData
         //===========================================================================
         public string KeyStrokeString()
         {
+            return KeyStrokeString(KeyStrokes);
+        }
+
+        public static string KeyStrokeString(uint uKeyStrokes)
+        {
             List<string> keys = new List<string>();
             for (int i = 0; i < 32; i++)
             {
-                if ((KeyStrokes & (1u << i)) != 0)
+                if ((uKeyStrokes & (1u << i)) != 0)
                 {
                     keys.Add((i + 1).ToString());
                 }

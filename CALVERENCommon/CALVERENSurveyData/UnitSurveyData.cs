@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using CALVERENCommon.CALVERENLoggingData;
 using CALVERENCommon.CommonData;
 
@@ -169,21 +168,10 @@ namespace CALVERENCommon.CALVERENSurveyData
         public uint PowerSetting;
         public uint CompassEnabled;
 
-        //===========================================================================
-        // The keys pressed: one bit per key of the keypad, shown as the key
-        // numbers (bit 0 = key 1) joined with '+'
-        //===========================================================================
+        // The keys pressed, as the log record shows them
         public string KeyStrokeString()
         {
-            List<string> keys = new List<string>();
-            for (int i = 0; i < 32; i++)
-            {
-                if ((KeyStrokes & (1u << i)) != 0)
-                {
-                    keys.Add((i + 1).ToString());
-                }
-            }
-            return string.Join("+", keys.ToArray());
+            return LoggingLocatorData.KeyStrokeString(KeyStrokes);
         }
     }
 

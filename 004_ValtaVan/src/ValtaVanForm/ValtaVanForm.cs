@@ -191,6 +191,14 @@ namespace ValtaVan
                 login.ShowDialog(this);
             }
             mUserAccountForm.Open();
+            RefreshCredits();
+        }
+
+        //===========================================================================
+        // The calibration page shows the signed-in user's credits from the service
+        //===========================================================================
+        private void RefreshCredits()
+        {
             CALVERENCommon.CommonData.User user = new CALVERENCommon.CommonData.User();
             user.ReadFromRegistry();
             user.GetUserRecord();
@@ -299,10 +307,7 @@ namespace ValtaVan
                     mDataLogFormPcm.Open();
                     mSoftwareForm.Clear();
                     mSurveyForm.ReadSurveyMeasurementsToolStripButton.Enabled = false;
-                    CALVERENCommon.CommonData.User user = new CALVERENCommon.CommonData.User();
-                    user.ReadFromRegistry();
-                    user.GetUserRecord();
-                    mValidationForm.Refresh(user);
+                    RefreshCredits();
                 }
             }
             catch (Exception ex)
