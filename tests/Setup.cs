@@ -2,9 +2,33 @@ using System;
 using System.IO;
 using Microsoft.Win32;
 using NUnit.Framework;
+using NUnit.Framework.Interfaces;
+
+[assembly: Tests.FinalizeBetweenTests]
 
 namespace Tests
 {
+    //==============================================================================
+    // Mono's libgdiplus is not safe when the finalizer thread frees the fonts of
+    // forms a test left behind while the next test draws (a native double free
+    // that kills the test host): those finalizers run between the tests
+    //==============================================================================
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public class FinalizeBetweenTestsAttribute : Attribute, ITestAction
+    {
+        public ActionTargets Targets { get { return ActionTargets.Test; } }
+
+        public void BeforeTest(ITest test)
+        {
+        }
+
+        public void AfterTest(ITest test)
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+    }
+
     //==============================================================================
     // Points the suite's data folder at a fresh temporary folder for the test run
     // and puts the user's own setting back afterwards
