@@ -235,14 +235,27 @@ namespace Tests
         }
 
         [Test]
-        public void ADateFormatOrTimeZoneChangeRewritesTheMessageDates()
+        public void ADateFormatOrTimeZoneChangeSeenByTheMainWindowRewritesTheMessageDates()
         {
-            using (ValtaVan.UserAccountForm.UserAccountForm page = new ValtaVan.UserAccountForm.UserAccountForm())
+            StandIn.SetSetting("TimeZone", "UTC");
+            try
             {
-                ListView list = (ListView)Field(page, "MessagesListView");
-                list.Items.Add(new ListViewItem(new[] { "", "a@b", "s", "18/12/2026 23:30:00", "Read", "1", "1", "b" }));
-                page.DateTimeEvent(null, new DateTimeEventArgs(DateFormat.DayMonthYear, DateFormat.YearMonthDay, "UTC", "Europe/Berlin"));
-                Assert.AreEqual("2026/12/19 00:30:00", list.Items[0].SubItems[3].Text);
+                using (ValtaVan.ValtaVanForm form = new ValtaVan.ValtaVanForm())
+                {
+                    ListView list = (ListView)Field(Field(form, "mUserAccountForm"), "MessagesListView");
+                    list.Items.Add(new ListViewItem(new[] { "", "a@b", "s", "18/12/2026 23:30:00", "Read", "1", "1", "b" }));
+                    ValtaVanTests.Call(form, "mFormatTimer_Tick", null, EventArgs.Empty);
+                    Assert.AreEqual("18/12/2026 23:30:00", list.Items[0].SubItems[3].Text, "nothing changed");
+                    StandIn.SetSetting("DateFormat", "YearMonthDay");
+                    StandIn.SetSetting("TimeZone", "Europe/Berlin");
+                    ValtaVanTests.Call(form, "mFormatTimer_Tick", null, EventArgs.Empty);
+                    Assert.AreEqual("2026/12/19 00:30:00", list.Items[0].SubItems[3].Text);
+                }
+            }
+            finally
+            {
+                StandIn.SetSetting("DateFormat", null);
+                StandIn.SetSetting("TimeZone", null);
             }
         }
         #endregion

@@ -17,6 +17,7 @@ namespace ValtaVan
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.mMenuStrip = new System.Windows.Forms.MenuStrip();
             this.mHelpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.mAboutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -26,6 +27,7 @@ namespace ValtaVan
             this.mStatusStrip = new System.Windows.Forms.StatusStrip();
             this.mUSBStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.mInternetStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.mFormatTimer = new System.Windows.Forms.Timer(this.components);
             this.mMenuStrip.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -96,6 +98,11 @@ namespace ValtaVan
             this.mInternetStatusLabel.Name = "mInternetStatusLabel";
             this.mInternetStatusLabel.Text = "Internet";
             // 
+            // mFormatTimer
+            // 
+            this.mFormatTimer.Interval = 1000;
+            this.mFormatTimer.Tick += new System.EventHandler(this.mFormatTimer_Tick);
+            // 
             // ValtaVanForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -130,5 +137,6 @@ namespace ValtaVan
         private System.Windows.Forms.StatusStrip mStatusStrip;
         private System.Windows.Forms.ToolStripStatusLabel mUSBStatusLabel;
         private System.Windows.Forms.ToolStripStatusLabel mInternetStatusLabel;
+        private System.Windows.Forms.Timer mFormatTimer;
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.CommonData;
 using CALVERENCommon.ExceptionLog;
 using CALVERENCommon.LanguageData;
 using CALVERENCommon.WebServiceInterface;
@@ -39,12 +41,19 @@ namespace ValtaVan
         private ValidationForm.ValidationForm mValidationForm;
         private SoftwareForm.SoftwareForm mSoftwareForm;
 
+        private DateTimeEventHandler mDateTimeEvent;
+        private DepthEventHandler mDepthEvent;
+        private DateFormat mDateFormat;
+        private string mszTimeZone = string.Empty;
+        private DepthFormat mDepthFormat;
+
         public ValtaVanForm()
         {
             InitializeComponent();
             SytemMessageData.Instance.SetMessageEvent(new MessageTextEventHandler(MessageTextEvent));
             mIdentifyThreadFinished = new IdentifyThreadFinished(IdentifyThreadFinishedMethod);
             CreatePages();
+            ReadFormats();
         }
 
         #region Pages
@@ -69,6 +78,45 @@ namespace ValtaVan
             mSoftwareForm = new SoftwareForm.SoftwareForm();
             AddPage(mSoftwareForm, "SoftwarePage", "Software");
             mMainTabControl.SelectedIndexChanged += new EventHandler(mMainTabControl_SelectedIndexChanged);
+            mDateTimeEvent = new DateTimeEventHandler(mUserAccountForm.DateTimeEvent);
+            mDateTimeEvent += new DateTimeEventHandler(mSurveyForm.DateTimeEvent);
+            mDateTimeEvent += new DateTimeEventHandler(mValidationForm.DateTimeEvent);
+            mDepthEvent = new DepthEventHandler(mSurveyForm.DepthEvent);
+        }
+
+        //===========================================================================
+        // The date format, time zone and depth unit are shared settings that the
+        // data viewer's options change: the pages re-format what they show for
+        // each one that changed
+        //===========================================================================
+        private void mFormatTimer_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                DateFormat oldDateFormat = mDateFormat;
+                string szOldTimeZone = mszTimeZone;
+                DepthFormat oldDepthFormat = mDepthFormat;
+                ReadFormats();
+                if (mDateFormat != oldDateFormat || mszTimeZone != szOldTimeZone)
+                {
+                    mDateTimeEvent(this, new DateTimeEventArgs(oldDateFormat, mDateFormat, szOldTimeZone, mszTimeZone));
+                }
+                if (mDepthFormat != oldDepthFormat)
+                {
+                    mDepthEvent(this, new DepthEventArgs(oldDepthFormat, mDepthFormat));
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.Instance.Write("ValtaVanForm.mFormatTimer_Tick", ex);
+            }
+        }
+
+        private void ReadFormats()
+        {
+            mDateFormat = CALVERENRegistry.Instance.GetDateFormat();
+            CALVERENRegistry.Instance.GetTimeZone(ref mszTimeZone);
+            mDepthFormat = CALVERENRegistry.Instance.GetDepthFormat();
         }
 
         //===========================================================================
@@ -165,6 +213,7 @@ namespace ValtaVan
                 UpdateUSBConnectionStatus();
                 UpdateInternetConnectionStatus();
                 StartConnectionThreads();
+                mFormatTimer.Start();
             }
             catch (Exception ex)
             {
@@ -207,6 +256,7 @@ namespace ValtaVan
 
         private void ValtaVanForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            mFormatTimer.Stop();
             StopConnectionThreads();
             mUserAccountForm.Close();
             mMenuForm.Close();
