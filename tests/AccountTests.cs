@@ -244,12 +244,15 @@ namespace Tests
                 {
                     ListView list = (ListView)Field(Field(form, "mUserAccountForm"), "MessagesListView");
                     list.Items.Add(new ListViewItem(new[] { "", "a@b", "s", "18/12/2026 23:30:00", "Read", "1", "1", "b" }));
+                    ListView warranty = (ListView)Field(Field(form, "mUserAccountForm"), "ExtWarListView");
+                    warranty.Items.Add(new ListViewItem(new[] { "C-700123", "01/12/2026", "18/12/2026" }));
                     ValtaVanTests.Call(form, "mFormatTimer_Tick", null, EventArgs.Empty);
                     Assert.AreEqual("18/12/2026 23:30:00", list.Items[0].SubItems[3].Text, "nothing changed");
                     StandIn.SetSetting("DateFormat", "YearMonthDay");
                     StandIn.SetSetting("TimeZone", "Europe/Berlin");
                     ValtaVanTests.Call(form, "mFormatTimer_Tick", null, EventArgs.Empty);
                     Assert.AreEqual("2026/12/19 00:30:00", list.Items[0].SubItems[3].Text);
+                    Assert.AreEqual("2026/12/01|2026/12/18", warranty.Items[0].SubItems[1].Text + "|" + warranty.Items[0].SubItems[2].Text);
                 }
             }
             finally

@@ -261,6 +261,13 @@ namespace ValtaVan.UserAccountForm
                     string endDate = item.SubItems[2].Text;
                     item.SubItems[2].Text = Date.ConvertStringDateFormat(endDate, e.mOldFormat, e.mNewFormat);
                 }
+
+                // The extended-warranty list shows its purchase and registration dates the same way.
+                foreach (ListViewItem item in this.ExtWarListView.Items)
+                {
+                    item.SubItems[1].Text = Date.ConvertStringDateFormat(item.SubItems[1].Text, e.mOldFormat, e.mNewFormat);
+                    item.SubItems[2].Text = Date.ConvertStringDateFormat(item.SubItems[2].Text, e.mOldFormat, e.mNewFormat);
+                }
             }
             catch (Exception error)
             {
