@@ -206,6 +206,10 @@ namespace Tests
             Assert.AreEqual(-33.85, stored[0].GpsData.Latitude, 1e-9);
             Assert.AreEqual(1.5f, stored[0].LocatorData.Depth);
             Assert.AreEqual("Bridge", stored[1].UserData.Description);
+
+            SurveyForm page = Page("PCM-100007");
+            C(page, "SurveyCertImport", null, new SurveyImportEventArgs("Bridge", "PCM-4211", DateTime.Now));
+            Assert.AreEqual("PC:M-4211", Surveys(page).SelectedItem, "the page shows the imported unit");
         }
 
         [Test]

@@ -91,9 +91,9 @@ namespace CALVERENCommon.Utilities
         }
 
         //===========================================================================
-        // The program that opens the file (the shell's association of its type,
-        // xdg-open where there is no Windows shell); empty when there is none or
-        // the file does not exist
+        // The program that opens the file (the shell's association of its type);
+        // empty when there is none or the file does not exist, and where there is
+        // no Windows shell: mono's Process.Start cannot open a document
         //===========================================================================
         public static string FindExecutable(string szFile)
         {
@@ -107,14 +107,6 @@ namespace CALVERENCommon.Utilities
                 {
                     System.Text.StringBuilder executable = new System.Text.StringBuilder(1024);
                     return FindExecutable(szFile, null, executable) > 32 ? executable.ToString() : string.Empty;
-                }
-                foreach (string szFolder in (Environment.GetEnvironmentVariable("PATH") ?? string.Empty).Split(Path.PathSeparator))
-                {
-                    string szOpener = Path.Combine(szFolder, "xdg-open");
-                    if (szFolder.Length > 0 && File.Exists(szOpener))
-                    {
-                        return szOpener;
-                    }
                 }
             }
             catch (Exception ex)

@@ -169,9 +169,9 @@ namespace ValtaVan.SurveyForm
             try
             {
                 CreateSurveyList();
-                if (cmbSurveys.Items.Contains(e.mszSerialNumber))
+                if (cmbSurveys.Items.Contains(CALVERENSurveyData.SurveyName(e.mszSerialNumber)))
                 {
-                    cmbSurveys.SelectedItem = e.mszSerialNumber;
+                    cmbSurveys.SelectedItem = CALVERENSurveyData.SurveyName(e.mszSerialNumber);
                 }
             }
             catch (System.Exception ep)

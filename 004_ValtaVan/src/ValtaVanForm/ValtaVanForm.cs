@@ -212,7 +212,7 @@ namespace ValtaVan
                 LoadPages();
                 UpdateUSBConnectionStatus();
                 UpdateInternetConnectionStatus();
-                StartConnectionThreads();
+                StartInternetConnectionThread();
                 mFormatTimer.Start();
             }
             catch (Exception ex)
@@ -222,11 +222,13 @@ namespace ValtaVan
         }
 
         //===========================================================================
-        // Once the window is up, ask who signs in
+        // Once the window is up, ask who signs in; then watch the unit, so that
+        // no page opens its wait dialog under the login
         //===========================================================================
         private void ValtaVanForm_Shown(object sender, EventArgs e)
         {
             SignIn();
+            StartUSBConnectionThread();
         }
 
         //===========================================================================
@@ -271,14 +273,17 @@ namespace ValtaVan
         //===========================================================================
         // Start the threads that watch the unit and the internet
         //===========================================================================
-        private void StartConnectionThreads()
+        private void StartUSBConnectionThread()
         {
             USBConnectionThread usbConnection = new USBConnectionThread(mUSBConnectionStopEvent, mUSBConnectionStoppedEvent, this);
             mUSBConnectionThread = new Thread(new ThreadStart(usbConnection.Run));
             mUSBConnectionThread.Name = "USBConnectionThread";
             mUSBConnectionThread.IsBackground = true;
             mUSBConnectionThread.Start();
+        }
 
+        private void StartInternetConnectionThread()
+        {
             InternetConnectionThread internetConnection = new InternetConnectionThread(mInternetConnectionStopEvent, mInternetConnectionStoppedEvent, this);
             mInternetConnectionThread = new Thread(new ThreadStart(internetConnection.Run));
             mInternetConnectionThread.Name = "InternetConnectionThread";
