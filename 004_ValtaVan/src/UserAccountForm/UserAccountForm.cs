@@ -4,7 +4,7 @@
  * from LanguageData, with English text as the fallback for each key. Open reads the configuration,
  * builds a User, fills the account details, counts read and unread messages from the web service
  * and starts timerMessage; Close stops that timer again. DateTimeEvent rewrites the dates already
- * shown in the message and frequency-report lists when the time zone or date format changes.
+ * shown in the message, frequency-report and warranty lists when the time zone or date format changes.
  * Switching tabs reloads only the data for the selected tab, and every public method logs its
  * exceptions instead of letting them reach the caller.
  */
