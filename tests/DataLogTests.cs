@@ -1,8 +1,12 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
 using CALVERENCommon.CALVERENLoggingData;
+using CALVERENCommon.CALVERENRegistry;
+using CALVERENCommon.CommonData;
 using ValtaVan;
 using ValtaVan.CALVERENData;
 using ValtaVan.ConnectionManager;
@@ -20,10 +24,55 @@ namespace Tests
     {
         private const string szSerial = "PCM-700123";
 
+        // a field of the page, also of the PCM page that derives from it
+        private static object PageField(DataLogForm page, string szName)
+        {
+            return typeof(DataLogForm).GetField(szName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+        }
+
         private static bool Idle(DataLogForm page)
         {
-            Thread populate = (Thread)ValtaVanTests.Field(page, "mPopulateThread");
-            return !(bool)ValtaVanTests.Field(page, "mbTransferRunning") && (populate == null || !populate.IsAlive);
+            Thread populate = (Thread)PageField(page, "mPopulateThread");
+            return !(bool)PageField(page, "mbTransferRunning") && (populate == null || !populate.IsAlive);
+        }
+
+        [Test]
+        public void EachPageListsItsOwnIndexWhenTheMainWindowOpensBothTogether()
+        {
+            string[] files = { CALVERENLoggingIndexData.FileName(szSerial, false), CALVERENLoggingIndexData.FileName(szSerial, true),
+                               CALVERENLoggingData.FileName(szSerial, false), CALVERENLoggingData.FileName(szSerial, true) };
+            File.WriteAllText(files[0], "2026-01-05\r\n");
+            File.WriteAllText(files[1], "2026-02-07\r\n2026-02-08\r\n");
+            ProductTypeInfo.Instance.InitConnectedState();
+            ProductTypeInfo.Instance.UnitHeader.SerialNumber = szSerial;
+            Form host = new Form();
+            try
+            {
+                DataLogForm page = new DataLogForm();
+                DataLogForm pcmPage = new DataLogFormPcm();
+                host.Controls.Add(page);
+                host.Controls.Add(pcmPage);
+                host.Show();
+                // as the main window does after an identification: both pages open
+                // at once, and both reads end before the window lists either
+                page.Open();
+                pcmPage.Open();
+                Thread.Sleep(1000);
+                Assert.IsTrue(DeviceTests.PumpUntil(() => Idle(page) && Idle(pcmPage)));
+                ListView computer = (ListView)PageField(page, "mComputerListView");
+                ListView pcmComputer = (ListView)PageField(pcmPage, "mComputerListView");
+                Assert.AreEqual(1, computer.Items.Count);
+                Assert.AreEqual(new Date(new DateTime(2026, 1, 5)).ConvertDateToString(CALVERENRegistry.Instance.GetDateFormat()), computer.Items[0].Text);
+                Assert.AreEqual(2, pcmComputer.Items.Count);
+            }
+            finally
+            {
+                host.Dispose();
+                foreach (string szFile in files)
+                {
+                    File.Delete(szFile);
+                }
+            }
         }
 
         [Test]

@@ -23,7 +23,7 @@ namespace ValtaVan.DataLogForm
     //==============================================================================
     public partial class DataLogForm : UserControl
     {
-        public delegate void PopulateDataLogListThreadFinished();
+        public delegate void PopulateDataLogListThreadFinished(CALVERENLoggingIndexData indexData);
         public delegate void TransferDataLogThreadFinished();
 
         #region Data
@@ -157,15 +157,15 @@ namespace ValtaVan.DataLogForm
         }
 
         //===========================================================================
-        // The log index is read: list its days
+        // The log index this page's thread read: list its days
         //===========================================================================
-        private void PopulateDataLogListFinished()
+        private void PopulateDataLogListFinished(CALVERENLoggingIndexData indexData)
         {
             try
             {
                 DateFormat format = CALVERENRegistry.Instance.GetDateFormat();
                 mComputerListView.Items.Clear();
-                foreach (Date date in CALVERENCommon.CALVERENData.CALVERENData.Instance.LoggingIndexData.Dates)
+                foreach (Date date in indexData.Dates)
                 {
                     mComputerListView.Items.Add(date.ConvertDateToString(format));
                 }

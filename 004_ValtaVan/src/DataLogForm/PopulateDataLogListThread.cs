@@ -12,6 +12,7 @@ namespace ValtaVan.DataLogForm
         private ManualResetEvent mStoppedEvent;
         private DataLogForm mDataLogForm;
         private DataLogFormPcm mDataLogFormPcm;
+        private CALVERENLoggingIndexData mLoggingIndexData = new CALVERENLoggingIndexData();
 
         public PopulateDataLogListThread(ManualResetEvent stopEvent, ManualResetEvent stoppedEvent, DataLogForm dataLogForm)
         {
@@ -37,7 +38,7 @@ namespace ValtaVan.DataLogForm
                 bool isPcm = this.mDataLogFormPcm != null;
                 CALVERENCommon.CALVERENData.CALVERENData.Instance.LogFileCheck(serialNumber, isPcm);
                 string fileName = CALVERENLoggingIndexData.FileName(serialNumber, isPcm);
-                bool readStatus = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadLoggingIndexFile(fileName);
+                bool readStatus = CALVERENLoggingIndexData.Read(fileName, ref this.mLoggingIndexData);
             }
             catch (Exception exception)
             {
@@ -49,12 +50,12 @@ namespace ValtaVan.DataLogForm
                 {
                     if (mDataLogForm.IsHandleCreated)
                     {
-                        mDataLogForm.Invoke(mDataLogForm.mPopulateDataLogListThreadFinished);
+                        mDataLogForm.Invoke(mDataLogForm.mPopulateDataLogListThreadFinished, this.mLoggingIndexData);
                     }
                 }
                 if ((mDataLogFormPcm != null) && mDataLogFormPcm.IsHandleCreated)
                 {
-                    mDataLogFormPcm.Invoke(mDataLogFormPcm.mPopulateDataLogListThreadFinished);
+                    mDataLogFormPcm.Invoke(mDataLogFormPcm.mPopulateDataLogListThreadFinished, this.mLoggingIndexData);
                 }
             }
         }
