@@ -176,12 +176,13 @@ namespace Tests
         [Test]
         public void ConfigurationIsDownloadedAtStartWhenTheRegistryAsksForIt()
         {
-            // the web service holds the shipped menu records, the battery type as three radio buttons
+            // the web service holds the shipped menu records, the battery type as three radio buttons, and a marker and its mode
             XElement config = XElement.Load(Setup.DataFolder + "config.xml");
             string szData = Setup.DataFolder + "service.txt";
             File.WriteAllText(szData, "[Version]\nFilter\tStatus\tTree\tTotal\tIndex\tSort\tBuild\tDisplay\tTime\tText\n" +
                 "Mobile Device\t0\t1\t1\t2\t5\t9\tMenus 2.5\t2026-03-04 10:00\t\n[Menu]\nID\tPageID\tOptionID\tWidgetID\n" +
-                string.Concat(config.Elements("MenuData").Select(m => string.Join("\t", m.Attributes().Select(a => a.Name == "WidgetID" && (string)m.Attribute("ID") == "3" ? "3" : a.Value)) + "\n")));
+                string.Concat(config.Elements("MenuData").Select(m => string.Join("\t", m.Attributes().Select(a => a.Name == "WidgetID" && (string)m.Attribute("ID") == "3" ? "3" : a.Value)) + "\n")) +
+                "[Marker]\nID\tMarker\tValue\n7\tWater\t83\n[MarkerMode]\nID\tModeID\tMarkerID\tAdcSample\tRepeatControl\n4\t2\t7\t64\t3\n");
             string szURL = "http://127.0.0.1:" + StandIn.FreePort() + "/";
             StandIn.SetSetting("WebServiceURL", szURL);
             Process service = Start("WebService.exe", "--url " + szURL + " --data \"" + szData + "\"");
@@ -204,7 +205,10 @@ namespace Tests
                 string szUpgrade = string.Empty;
                 CALVERENRegistry.Instance.GetConfigurationUpgrade(ref szUpgrade);
                 Assert.AreEqual("False", szUpgrade);
-                StringAssert.Contains("Menus 2.5", File.ReadAllText(Setup.DataFolder + "config.xml"));
+                string szConfig = File.ReadAllText(Setup.DataFolder + "config.xml");
+                StringAssert.Contains("Menus 2.5", szConfig);
+                StringAssert.Contains("<MarkerData ID=\"7\" Marker=\"Water\" Value=\"83\" />", szConfig);
+                StringAssert.Contains("<MarkerModeData ID=\"4\" ModeID=\"2\" MarkerID=\"7\" AdcSample=\"64\" RepeatControl=\"3\" />", szConfig);
             }
             finally
             {

@@ -44,6 +44,12 @@ namespace ValtaVan.CALVERENThread
                 // Load Menu Data
                 LoadMenuData();
 
+                // Load Marker Data
+                LoadMarkerData();
+
+                // Load MarkerMode Data
+                LoadMarkerModeData();
+
                 // Write Config Data
                 CALVERENData.Instance.ConfigData.Write();
             }
