@@ -169,6 +169,29 @@ namespace Tests
         }
 
         [Test]
+        public void FieldChooserMovedFieldsStayShownInTheirNewOrder()
+        {
+            using (CALVERENDataForm form = Open())
+            {
+                Form chooser = (Form)ValtaVanTests.Field(form, "mFieldChooserForm");
+                ValtaVanTests.Call(chooser, "Populate");
+                chooser.Show();
+                CheckedListBox list = (CheckedListBox)ValtaVanTests.Field(chooser, "extCheckedListBoxFields");
+                string[] names = Grid(form).Columns.Cast<DataGridViewColumn>().Select(c => c.Name).ToArray();
+                list.SelectedIndex = 10;
+                ValtaVanTests.Call(chooser, "toolStripMoveTop_Click", null, EventArgs.Empty);
+                list.SelectedIndex = 7;
+                ValtaVanTests.Call(chooser, "toolStripMoveDown_Click", null, EventArgs.Empty);
+                ValtaVanTests.Call(chooser, "buttonOk_Click", null, EventArgs.Empty);
+                string[] shown = Grid(form).Columns.Cast<DataGridViewColumn>().Select(c => c.Name).ToArray();
+                Assert.AreEqual(names[10], shown[0]);
+                Assert.AreEqual(names[6], shown[8]);
+                Assert.AreEqual(names.Length, shown.Length);
+                form.Close();
+            }
+        }
+
+        [Test]
         public void DataFilterDialogWritesTheCheckedDaysAndReloads()
         {
             using (CALVERENDataForm form = Open())

@@ -74,8 +74,8 @@ namespace ValtaVan.ExtCheckedListBox
                         {
                             bool theChecked = GetItemChecked(index);
                             Items.Insert(0, this.SelectedItem);
-                            SetItemChecked(0, theChecked);
                             Items.RemoveAt(index + 1);
+                            SetItemChecked(0, theChecked);
                             this.SelectedIndex = 0;
                         }
                         break;
@@ -84,8 +84,8 @@ namespace ValtaVan.ExtCheckedListBox
                         {
                             bool theChecked = GetItemChecked(index);
                             Items.Insert(index - 1, this.SelectedItem);
-                            SetItemChecked((index - 1), theChecked);
                             Items.RemoveAt(index + 1);
+                            SetItemChecked((index - 1), theChecked);
                             this.SelectedIndex = index - 1;
                         }
                         break;
@@ -94,8 +94,8 @@ namespace ValtaVan.ExtCheckedListBox
                         {
                             bool theChecked = GetItemChecked(index);
                             Items.Insert(index + 2, this.SelectedItem);
-                            SetItemChecked((index + 2), theChecked);
                             Items.RemoveAt(index);
+                            SetItemChecked((index + 1), theChecked);
                             this.SelectedIndex = index + 1;
                         }
                         break;
@@ -105,6 +105,7 @@ namespace ValtaVan.ExtCheckedListBox
                             bool theChecked = GetItemChecked(index);
                             int i = Items.Add(this.SelectedItem, theChecked);
                             Items.RemoveAt(index);
+                            SetItemChecked((count - 1), theChecked);
                             this.SelectedIndex = count - 1;
                         }
                         break;
