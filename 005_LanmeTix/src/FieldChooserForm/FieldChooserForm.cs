@@ -202,6 +202,9 @@ namespace LanmeTix.FieldChooserForm
 				// Saved only after every element is updated, so the file holds the complete
 				// selection.
 				LanmeTix.DataCollectionData.DataCollectionData.Instance.WriteXML();
+				// Closed before the owner reloads: mono leaves the owner's wait dialog open
+				// when it is shown over this one.
+				this.Close();
 				// Tells the owner that the field layout has changed.
 				this.m_fieldEvent(this, new EventArgs());
 			}
