@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -232,6 +234,51 @@ namespace Tests
                 Assert.AreEqual("Edited Ltd", ((Label)Field(page, "CompanyLabel")).Text);
                 Assert.AreSame(user, updated, "the main window hears of it");
             }
+        }
+
+        [Test]
+        public void DeleteAccountRemovesTheUserAtTheServiceAndTheLoginRefusesIt()
+        {
+            AddUser("gone@example.com", "Gone!pw12");
+            MessageWorker.Send("Sender", "s@example.com", new[] { "gone@example.com" }, "Hi", "Body", null);
+            Inbox("gone@example.com", 1);
+            string szShown = null, szRefused = null;
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
+            answer.Interval = 100;
+            answer.Tick += delegate
+            {
+                foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (open.GetType().Name == "MessageBoxForm")
+                        open.DialogResult = DialogResult.Yes;
+                    else if (open is ValtaVan.LoginForm.LoginForm && open.Visible)
+                    {
+                        answer.Stop();
+                        szShown = ((Label)Field(Field(open.Owner, "mUserAccountForm"), "EmailLabel")).Text;
+                        Text(open, "tbx_Username", "gone@example.com");
+                        Text(open, "tbx_Password", "Gone!pw12");
+                        int nPad = Pad().Length;
+                        Call(open, "btn_Login_Click", null, EventArgs.Empty);
+                        szRefused = Pad().Substring(nPad);
+                        open.Close();
+                    }
+                }
+            };
+            using (ValtaVan.ValtaVanForm form = new ValtaVan.ValtaVanForm())
+            {
+                ValtaVan.UserAccountForm.UserAccountForm page = (ValtaVan.UserAccountForm.UserAccountForm)Field(form, "mUserAccountForm");
+                page.Open();
+                page.Close();
+                answer.Start();
+                Call(page, "DeleteAccount_LinkClicked", null, null);
+            }
+            answer.Dispose();
+            bool bExists = true;
+            WebServiceInterface.Instance.UserNameExists("gone@example.com", ref bExists);
+            Assert.IsFalse(bExists, "the user is gone from the service");
+            Assert.AreEqual(0, Inbox("gone@example.com", 0).Rows.Count, "and so are its messages");
+            Assert.AreEqual(string.Empty, szShown, "the page shows nobody behind the login");
+            StringAssert.Contains("The username or password is not right.", szRefused);
         }
 
         [Test]

@@ -136,6 +136,16 @@ namespace CALVERENCommon.WebServiceInterface
                 "Notification", szNotification, "MarketingNotification", szMarketingNotification);
         }
 
+        //===========================================================================
+        // Delete the record of the user with the name and password, and the
+        // user's messages
+        //===========================================================================
+        public int DeleteUserRecord(string szUserName, string szPassword, ref string szError)
+        {
+            Dictionary<string, string> answer = null;
+            return Call("DeleteUserRecord", ref answer, ref szError, "UserName", szUserName, "Password", szPassword);
+        }
+
         public int GetUserRecord(string szUserName, string szPassword, ref string szRealName, ref string szAccess,
             ref string szCompany, ref string szAddressLine1, ref string szAddressLine2, ref string szPostCode,
             ref string szCounty, ref string szCountry, ref string szTelephone, ref string szMobile,

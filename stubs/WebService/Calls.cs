@@ -72,6 +72,7 @@ namespace WebService
                 case "UserNameExists": nResult = UserNameExists(); break;
                 case "AddUserRecord": nResult = AddUserRecord(ref szError); break;
                 case "EditUserRecord": nResult = EditUserRecord(ref szError); break;
+                case "DeleteUserRecord": nResult = DeleteUserRecord(ref szError); break;
                 case "GetUserRecord": nResult = GetUserRecord(ref szError); break;
                 case "GetPassword": nResult = GetPassword(ref szError); break;
                 case "GetAllUserRecords": nResult = Table("User", mData["User"].Rows); break;
@@ -150,6 +151,31 @@ namespace WebService
                 return -1;
             }
             SetUserFields(user);
+            mbChanged = true;
+            return 1;
+        }
+
+        //===========================================================================
+        // Remove the user and the user's message-to records, and log it
+        //===========================================================================
+        private int DeleteUserRecord(ref string szError)
+        {
+            string[] user = FindUser(Arg("UserName"), Arg("Password"));
+            if (user == null)
+            {
+                szError = "There is no user " + Arg("UserName") + " with that password.";
+                return -1;
+            }
+            mData["User"].Rows.Remove(user);
+            Table messagesTo = mData["MessageTo"];
+            foreach (string[] messageTo in messagesTo.Find("UserName", Arg("UserName"), true))
+            {
+                messagesTo.Rows.Remove(messageTo);
+            }
+            Table log = mData["Log"];
+            string[] record = log.AddWithID();
+            record[log.Column("DateTime")] = DateTime.Now.ToString(szStoredDateFormat, CultureInfo.InvariantCulture);
+            record[log.Column("Text")] = "Deleted User.\r\nUserName: " + user[mData["User"].Column("UserName")];
             mbChanged = true;
             return 1;
         }

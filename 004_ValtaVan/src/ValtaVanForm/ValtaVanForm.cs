@@ -404,14 +404,22 @@ namespace ValtaVan
         }
 
         //===========================================================================
-        // The signed-in user deleted their account: sign them out and ask who
-        // signs in now
+        // The signed-in user deleted their account: delete it at the web service,
+        // sign them out, show nobody on the account page and ask who signs in now
         //===========================================================================
         private void UserAccountDeleted(object source, EventArgs e)
         {
             try
             {
+                CALVERENCommon.CommonData.User user = new CALVERENCommon.CommonData.User();
+                user.ReadFromRegistry();
+                string szError = string.Empty;
+                if (WebServiceInterface.Instance.DeleteUserRecord(user.UserName, user.Password, ref szError) == -1)
+                {
+                    SytemMessageData.Instance.Text(LanguageData.Instance.GetTagFromName("AccountNotDeleted", "The account was not deleted: ") + szError, SytemMessageData.Message.Warning);
+                }
                 new CALVERENCommon.CommonData.User().WriteToRegistry();
+                mUserAccountForm.Open();
                 SignIn();
             }
             catch (Exception ex)
