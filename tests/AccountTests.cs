@@ -238,6 +238,7 @@ namespace Tests
         public void ADateFormatOrTimeZoneChangeSeenByTheMainWindowRewritesTheMessageDates()
         {
             StandIn.SetSetting("TimeZone", "UTC");
+            StandIn.SetSetting("DateFormat", "DayMonthYear");
             try
             {
                 using (ValtaVan.ValtaVanForm form = new ValtaVan.ValtaVanForm())
@@ -330,7 +331,7 @@ namespace Tests
                     Call(page, "RegisterForExtendedWarrant_Event", null, new RegisterEventArgs(szSerial, "2026-12-18", "2026-12-01"));
                 ListView list = (ListView)Field(page, "ExtWarListView");
                 Assert.AreEqual(1, list.Items.Count);
-                Assert.AreEqual("C-700123|01/12/2026|18/12/2026", list.Items[0].Text + "|" + list.Items[0].SubItems[1].Text + "|" + list.Items[0].SubItems[2].Text);
+                Assert.AreEqual("C-700123|" + Shown(1, 12, 2026) + "|" + Shown(18, 12, 2026), list.Items[0].Text + "|" + list.Items[0].SubItems[1].Text + "|" + list.Items[0].SubItems[2].Text);
             }
             Assert.AreEqual(1, Inbox("warranty@example.com", 1).Rows.Count, "the registration message");
         }

@@ -102,7 +102,7 @@ namespace Tests
                 Assert.IsTrue(serials.Items.Contains("PCM-700111") && serials.Items.Contains("PCM-800222"));
                 ListView list = (ListView)ValtaVanTests.Field(page, "CalibrationListView");
                 serials.SelectedItem = "PCM-800222";
-                Assert.AreEqual("04/03/2026", list.Items[0].Text);
+                Assert.AreEqual(ValtaVanTests.Shown(4, 3, 2026), list.Items[0].Text);
                 Assert.AreEqual("Failed", list.Items[0].SubItems[2].Text);
 
                 ValtaVanTests.Call(page, "FilterEventHandler", null, new ValtaVan.Event.FilterEventArgs("nothing-like-it"));

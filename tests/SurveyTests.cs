@@ -67,8 +67,8 @@ namespace Tests
             mTimer.Start();
         }
 
-        // A store of five points a minute apart along a line, and the page showing it
-        private SurveyForm Page(string szSerial)
+        // A store of five points a minute apart along a line (on the days given in turn), and the page showing it
+        private SurveyForm Page(string szSerial, params Date[] days)
         {
             CALVERENSurveyData store = new CALVERENSurveyData();
             List<UnitSurveyData> points = new List<UnitSurveyData>();
@@ -76,7 +76,7 @@ namespace Tests
             {
                 UnitSurveyData point = new UnitSurveyData();
                 point.LogIndex = (uint)i;
-                point.RtcData.Date = new Date(14, 3, 2026);
+                point.RtcData.Date = days.Length > 0 ? days[i % days.Length] : new Date(14, 3, 2026);
                 point.RtcData.Time = new Time(23, (byte)(30 + i), 0);
                 point.GpsData.Latitude = -33.85 - 0.001 * i;
                 point.GpsData.Longitude = 151.2 + 0.001 * i;
@@ -257,8 +257,8 @@ namespace Tests
         public void DateFormatAndTimeZoneChangeReformatTheGrid()
         {
             SurveyForm page = Page("PCM-800003");
-            Assert.AreEqual("14/03/2026", Grid(page).Rows[0].Cells["Date"].Value.ToString());
-            page.DateTimeEvent(null, new DateTimeEventArgs(DateFormat.DayMonthYear, DateFormat.YearMonthDay, "Etc/UTC", "Asia/Tokyo"));
+            Assert.AreEqual(ValtaVanTests.Shown(14, 3, 2026), Grid(page).Rows[0].Cells["Date"].Value.ToString());
+            page.DateTimeEvent(null, new DateTimeEventArgs(CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDateFormat(), DateFormat.YearMonthDay, "Etc/UTC", "Asia/Tokyo"));
             Assert.AreEqual("2026/03/15", Grid(page).Rows[0].Cells["Date"].Value.ToString());
             Assert.AreEqual("08:30:00", Grid(page).Rows[0].Cells["Time"].Value.ToString());
         }
@@ -307,6 +307,27 @@ namespace Tests
             Assert.IsFalse(((ToolStripDropDownButton)F(page, "btnExportSurvey")).Enabled);
             kml.Load(Export(page, ".kml"));
             Assert.AreEqual(0, kml.SelectNodes("//k:Placemark/k:Point", ns).Count);
+        }
+
+        [Test]
+        public void ExcelExportHoldsEachPointsOwnDateAsADateCell()
+        {
+            SurveyForm page = Page("PCM-800007", new Date(10, 12, 2026), new Date(14, 3, 2026));
+            Select(page, 0, 1, 2, 3, 4);
+            using (FileStream stream = File.OpenRead(Export(page, ".xlsx")))
+            {
+                NPOI.SS.UserModel.ISheet sheet = NPOI.SS.UserModel.WorkbookFactory.Create(stream).GetSheetAt(0);
+                int iColumn = sheet.GetRow(0).Cells.First(c => c.StringCellValue == Grid(page).Columns["Date"].HeaderText).ColumnIndex;
+                List<DateTime> dates = new List<DateTime>();
+                for (int i = 1; i <= 5; i++)
+                {
+                    NPOI.SS.UserModel.ICell cell = sheet.GetRow(i).GetCell(iColumn);
+                    Assert.IsTrue(cell.CellType == NPOI.SS.UserModel.CellType.Numeric && NPOI.SS.UserModel.DateUtil.IsCellDateFormatted(cell), cell.ToString());
+                    dates.Add(cell.DateCellValue.Value);
+                }
+                DateTime december = new DateTime(2026, 12, 10), march = new DateTime(2026, 3, 14);
+                CollectionAssert.AreEquivalent(new[] { december, march, december, march, december }, dates);
+            }
         }
 
         [Test]

@@ -24,6 +24,12 @@ namespace Tests
             return owner.GetType().GetMethod(szName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
         }
 
+        // A date as the pages show it: in the registry's date format (by default the culture's order)
+        public static string Shown(byte day, byte month, short year)
+        {
+            return new CALVERENCommon.CommonData.Date(day, month, year).ConvertDateToString(CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDateFormat());
+        }
+
         [Test]
         public void MessagePadAndLogFileShowWhatSytemMessageDataWrites()
         {
@@ -63,7 +69,7 @@ namespace Tests
                     }
                     Assert.IsNotNull(locator);
                     Assert.AreEqual("1.2", locator.SubItems[1].Text);
-                    Assert.AreEqual("04/03/2026", locator.SubItems[2].Text);
+                    Assert.AreEqual(Shown(4, 3, 2026), locator.SubItems[2].Text);
                     Assert.AreEqual("Firmware", locator.SubItems[3].Text);
                 }
             }

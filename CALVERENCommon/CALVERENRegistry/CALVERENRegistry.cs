@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Microsoft.Win32;
 using CALVERENCommon.CommonData;
@@ -103,14 +104,21 @@ namespace CALVERENCommon.CALVERENRegistry
         #endregion
 
         #region Formats
+        //===========================================================================
+        // The date format; by default the day/month/year order of the machine's
+        // culture, which Excel reads the exported dates by
+        //===========================================================================
         public DateFormat GetDateFormat()
         {
+            string szPattern = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
+            DateFormat defaultFormat = szPattern.StartsWith("y") ? DateFormat.YearMonthDay
+                : szPattern.IndexOf('M') < szPattern.IndexOf('d') ? DateFormat.MonthDayYear : DateFormat.DayMonthYear;
             string szFormat = string.Empty;
-            GetValue("DateFormat", DateFormat.DayMonthYear.ToString(), ref szFormat);
+            GetValue("DateFormat", defaultFormat.ToString(), ref szFormat);
             DateFormat dateFormat;
             if (!Enum.TryParse(szFormat, out dateFormat))
             {
-                dateFormat = DateFormat.DayMonthYear;
+                dateFormat = defaultFormat;
             }
             return dateFormat;
         }
