@@ -191,6 +191,32 @@ namespace Tests
         }
 
         [Test]
+        public void ExportWritesTheUnsavedEditsAndTheRowsOutsideTheFilter()
+        {
+            string szXls = Setup.DataFolder + "Edited.xls";
+            Open("Menu.File");
+            Grid[Grid.Columns["English"].Index, 0].Value = "Open a file";
+            Grid[Grid.Columns["French"].Index, 1].Value = "Sauvegarder";
+
+            WhenShown<Form>(dialog =>
+            {
+                Control[] controls = dialog.Controls.Cast<Control>().ToArray();
+                controls.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = szXls;
+                controls.OfType<Button>().First(button => button.Text.Contains("Save")).PerformClick();
+            }, "DialogForm");
+            Call(mForm, "ExportSpreadsheetOnClick", mForm, EventArgs.Empty);
+
+            LanguageData.Instance.ReadXLS(szXls);
+            LanguageData.Instance.CreateDataTable(LanguageData.szShowAll, LanguageData.szShowAll);
+            DataTable exported = LanguageData.Instance.DataTable;
+            Assert.AreEqual(6, exported.Rows.Count);
+            Assert.AreEqual("Open a file", exported.Rows[0]["English"]);
+            Assert.AreEqual("Sauvegarder", exported.Rows[1]["French"]);
+            Assert.AreEqual("Copier", exported.Rows[2]["French"]);
+            Assert.AreEqual("The file could not be saved", exported.Rows[5]["English"]);
+        }
+
+        [Test]
         public void ChosenLanguageIsSavedAndTranslates()
         {
             Open();

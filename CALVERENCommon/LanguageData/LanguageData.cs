@@ -357,7 +357,8 @@ namespace CALVERENCommon.LanguageData
         }
 
         //===========================================================================
-        // Write the store to a new .xls file, laid out as ReadXLS reads it
+        // Write the store, with the edits made in the shown table, to a new .xls
+        // file, laid out as ReadXLS reads it
         //===========================================================================
         public void WriteXLS(string szPath)
         {
@@ -365,6 +366,7 @@ namespace CALVERENCommon.LanguageData
             ISheet sheet = workbook.CreateSheet("Translation");
             lock (padlock)
             {
+                MergeShownRows();
                 IRow header = sheet.CreateRow(0);
                 for (int nColumn = 0; nColumn < mStore.Columns.Count; nColumn++)
                 {
