@@ -90,7 +90,7 @@ namespace WebService
                 case "GetAllMenuRecords": nResult = Table("Menu", mData["Menu"].Rows); break;
                 case "GetAllMarkerRecords": nResult = Table("Marker", mData["Marker"].Rows); break;
                 case "GetAllMarkerModeRecords": nResult = Table("MarkerMode", mData["MarkerMode"].Rows); break;
-                case "AddLogRecord": nResult = AddLogRecord(); break;
+                case "AddLogRecord": nResult = AddLogRecord(Arg("Text")); break;
                 default:
                     nResult = -1;
                     szError = "The web service has no call \"" + Name + "\".";
@@ -172,12 +172,7 @@ namespace WebService
             {
                 messagesTo.Rows.Remove(messageTo);
             }
-            Table log = mData["Log"];
-            string[] record = log.AddWithID();
-            record[log.Column("DateTime")] = DateTime.Now.ToString(szStoredDateFormat, CultureInfo.InvariantCulture);
-            record[log.Column("Text")] = "Deleted User.\r\nUserName: " + user[mData["User"].Column("UserName")];
-            mbChanged = true;
-            return 1;
+            return AddLogRecord("Deleted User.\r\nUserName: " + user[mData["User"].Column("UserName")]);
         }
 
         private int GetUserRecord(ref string szError)
@@ -414,12 +409,12 @@ namespace WebService
         #endregion
 
         #region Log
-        private int AddLogRecord()
+        private int AddLogRecord(string szText)
         {
             Table log = mData["Log"];
             string[] record = log.AddWithID();
             record[log.Column("DateTime")] = DateTime.Now.ToString(szStoredDateFormat, CultureInfo.InvariantCulture);
-            record[log.Column("Text")] = Arg("Text");
+            record[log.Column("Text")] = szText;
             mbChanged = true;
             return 1;
         }
