@@ -144,6 +144,14 @@ namespace Tests
             Assert.AreEqual(2, Count<CheckBox>(menu, "MENUSETUP.ENABLE_WATER"));
             Assert.IsTrue(Find<Panel>(menu, "ANTENNA.PEAKPanel").Controls.OfType<CheckBox>().Single().Checked, "the default");
             Assert.AreEqual(1, Count<CustomFrequenciesControl.CustomFrequencies>(menu, "CUSTOM.FREQUENCIES"));
+            Panel panel = Find<Panel>(menu, "CUSTOM.FREQUENCIESPanel");
+            foreach (string szBox in new[] { "checkBoxCheckAll", "checkBoxCheckAllCD1", "checkBoxCheckAllCD2", "checkBoxCheckAllCD3", "checkBoxCheckAllCD4" })
+            {
+                CheckBox box = (CheckBox)Field(menu.customFrequenciesControl, szBox);
+                System.Drawing.Rectangle bounds = box.RectangleToScreen(box.ClientRectangle);
+                Assert.IsTrue(menu.customFrequenciesControl.RectangleToScreen(menu.customFrequenciesControl.ClientRectangle).Contains(bounds), szBox + " in the control");
+                Assert.IsTrue(panel.RectangleToScreen(panel.ClientRectangle).Contains(bounds), szBox + " in its panel");
+            }
 
             Find<RadioButton>(menu, "60 HzRadioButton").Checked = true;
             Assert.AreEqual(1, MenuEditorData.Instance.MenuConfigurationValue.GetOptionValue("MENUSETUP.POWER_FREQUENCY"));

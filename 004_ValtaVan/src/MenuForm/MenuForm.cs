@@ -1528,14 +1528,13 @@ namespace ValtaVan.MenuForm
 
                 customFrequenciesControl.Location = new System.Drawing.Point(200, 9);
                 customFrequenciesControl.Name = menuOption.Option + "Control";
-                customFrequenciesControl.Size = new System.Drawing.Size(485, 126);
                 customFrequenciesControl.Tag = menuOption;
 
                 panel.Controls.Add(label);
                 panel.Controls.Add(customFrequenciesControl);
                 panel.Location = new System.Drawing.Point(29, 17 + yLocation);
                 panel.Name = menuOption.Option + "Panel";
-                panel.Size = new System.Drawing.Size(690, 135);
+                panel.Size = new System.Drawing.Size(customFrequenciesControl.Right, customFrequenciesControl.Bottom);
                 panel.ResumeLayout(false);
                 panel.PerformLayout();
 
