@@ -124,9 +124,11 @@ namespace ValtaVan.AboutForm
                      + @"help/"
                      + LanguageData.Instance.CurrentLanguage
                      + @"/readme.pdf";
-        Process p = new Process();
-        p.StartInfo.FileName = diagramPath;
-        p.Start();
+        using (Process p = new Process())
+        {
+          p.StartInfo.FileName = diagramPath;
+          p.Start();
+        }
       }
       catch (Exception ex)
       {
