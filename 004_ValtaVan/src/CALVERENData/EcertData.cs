@@ -178,7 +178,7 @@ namespace ValtaVan.CALVERENData
             originalCalibrationValidityPeriod = ed.OriginalCalibrationValidityPeriod;
             calSafeEnabled = ed.CalSafeEnabled;
             checksum = ed.Checksum;
-            additionalInformation = ed.AdditionalInformation;
+            additionalInformation = ed.AdditionalInformation == null ? null : (byte[])ed.AdditionalInformation.Clone();
         }
         #endregion
 
