@@ -44,6 +44,24 @@ namespace ValtaVan.CALVERENData
             return (false);
         }
 
+        public override bool Equals(object obj)
+        {
+            MenuPage other = obj as MenuPage;
+            return (other != null && Equals(other));
+        }
+
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (mszPage == null ? 0 : mszPage.GetHashCode());
+                hash = hash * 31 + (mszDefaultText == null ? 0 : mszDefaultText.GetHashCode());
+                hash = hash * 31 + (mszLanguageTag == null ? 0 : mszLanguageTag.GetHashCode());
+                return (hash);
+            }
+        }
+
         public void Clear()
         {
             try
