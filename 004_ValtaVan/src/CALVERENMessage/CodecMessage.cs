@@ -61,6 +61,7 @@ namespace ValtaVan.CALVERENMessage
             catch (Exception exc)
             {
                 ExceptionLog.Instance.Write("Exception in CODEC Message Control", exc);
+                err = -4;
             }
             return err;
         }
