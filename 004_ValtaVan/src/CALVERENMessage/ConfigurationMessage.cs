@@ -130,6 +130,7 @@ namespace ValtaVan.CALVERENMessage
             catch(Exception ex)
             {
                 CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("An exception occurred! (ConfigurationMessage.ReadSector) 1 ", ex);
+                Status = -1;
             }
 
             return Status;
