@@ -67,6 +67,7 @@ namespace ValtaVan.CALVERENMessage
             catch (Exception exception)
             {
                 ExceptionLog.Instance.Write("EcertMessage::ReadSector", exception);
+                num = -4;
             }
             return num;
         }
@@ -168,6 +169,7 @@ namespace ValtaVan.CALVERENMessage
             catch (Exception exception)
             {
                 ExceptionLog.Instance.Write("EcertMessage::WriteSector", exception);
+                num = -4;
             }
             return num;
         }
