@@ -61,6 +61,7 @@ namespace ValtaVan.CALVERENMessage
             catch (Exception exc)
             {
                 ExceptionLog.Instance.Write("Exception in EMMC Message Initialise", exc);   
+                err = -1;
             }
             return err;
         }
@@ -170,7 +171,7 @@ namespace ValtaVan.CALVERENMessage
                     // carry on after a timeout
                     err = 0;
                 }
-                else
+                else if (err != 0)
                 {
                     Console.WriteLine("Sector Erase failed {0}", err);
                 }
@@ -179,6 +180,7 @@ namespace ValtaVan.CALVERENMessage
             catch (Exception exc)
             {
                 ExceptionLog.Instance.Write("Exception in EMMC Message Sextor Erase", exc);
+                err = -1;
             }
             return err;
         }
