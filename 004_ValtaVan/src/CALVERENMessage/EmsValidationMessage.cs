@@ -103,7 +103,7 @@ namespace ValtaVan.CALVERENMessage
         /// Sends the command to perform an emergency response system validation.
         /// </summary>
         /// <param name="emsValidationData">The returned detection data for the emergency response system validation.</param>
-        /// <returns>Always 0.</returns>
+        /// <returns>A value of 0 if the validation sequence completes; otherwise, a non-zero value.</returns>
         public int Send(ref CALVERENCommon.CALVERENCalibrationData.EmsValidationData emsValidationData)
         {
             int returnValue = 0;
@@ -574,6 +574,7 @@ namespace ValtaVan.CALVERENMessage
             catch (Exception ex)
             {
                 CALVERENCommon.ExceptionLog.ExceptionLog.Instance.Write("Emergency Response System self tes failed ", ex);
+                returnValue = -1;
             }
             return returnValue;
         }
