@@ -102,6 +102,11 @@ namespace ValtaVan.CALVERENThread
 				DataTable dtMessages = new DataTable();
 				dtMessages.TableName = "MessageList";
 				WebServiceInterface.Instance.GetAllMessageToRecordsForUser(user.UserName, ref dtMessages, ref error);
+				if (!string.IsNullOrEmpty(error))
+				{
+					SytemMessageData.Instance.Text(error, SytemMessageData.Message.Information);
+					return;
+				}
 
 				// get the date format from the registry
 				DateFormat dateFormat = CALVERENRegistry.Instance.GetDateFormat();
@@ -126,7 +131,16 @@ namespace ValtaVan.CALVERENThread
 					int second = 0;
 					string messageSubject = string.Empty;
 					string messageBody = string.Empty;
+					error = string.Empty;
 					int rowCount = WebServiceInterface.Instance.GetMessageRecordForID(id, ref messageTo, ref messageFrom, ref day, ref month, ref year, ref hour, ref minute, ref second, ref messageSubject, ref messageBody, ref error);
+					if (rowCount < 1 || !string.IsNullOrEmpty(error))
+					{
+						if (!string.IsNullOrEmpty(error))
+						{
+							SytemMessageData.Instance.Text(error, SytemMessageData.Message.Information);
+						}
+						continue;
+					}
 
 					// build the message list entry
 					MessageListRecord entry = new MessageListRecord();
