@@ -187,6 +187,7 @@ namespace ValtaVan.CALVERENThread
             catch (Exception exception)
             {
                 ExceptionLog.Instance.Write("SettingWriteThread::Run", exception);
+                MenuEditorData.Instance.Status = false;
             }
             return result;
         }
