@@ -77,7 +77,11 @@ namespace ValtaVan.CALVERENThread
                 iErrorCode = WriteSafeFile();
 
                 // Do not want to do anything else if the cal safe has failed to be written
-                if (iErrorCode != 0)  return;
+                if (iErrorCode != 0)
+                {
+                    CALVERENData.SetupData.Instance.Status = false;
+                    return;
+                }
 
             }
             catch (Exception e)
@@ -131,6 +135,7 @@ namespace ValtaVan.CALVERENThread
             catch (Exception e)
             {
                 ExceptionLog.ExceptionLog.Instance.Write("OperatorScreenWindow.WriteSafeFile", e);
+                iErrorCode = -1;
             }
             return iErrorCode;
         }
