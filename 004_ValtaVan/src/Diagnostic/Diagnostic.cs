@@ -49,12 +49,14 @@ namespace ValtaVan.Diagnostic
             {
                 string id = string.Empty;
 
-                System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_Processor");
-
-                foreach (System.Management.ManagementObject searchObj in searcher.Get())
+                using (System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_Processor"))
+                using (System.Management.ManagementObjectCollection results = searcher.Get())
                 {
-                    id = searchObj["ProcessorId"].ToString();
-                    break;
+                    foreach (System.Management.ManagementObject searchObj in results)
+                    {
+                        id = searchObj["ProcessorId"].ToString();
+                        break;
+                    }
                 }
 
                 return id;
