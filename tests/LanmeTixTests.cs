@@ -159,6 +159,19 @@ namespace Tests
                 Form chooser = (Form)ValtaVanTests.Field(form, "mFieldChooserForm");
                 ValtaVanTests.Call(chooser, "Populate");
                 chooser.Show();
+                using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer())
+                {
+                    answer.Interval = 100;
+                    answer.Tick += delegate
+                    {
+                        foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
+                            if (open.GetType().Name == "MessageBoxForm")
+                                open.DialogResult = DialogResult.No;
+                    };
+                    answer.Start();
+                    ValtaVanTests.Call(chooser, "buttonRestoreDefaults_Click", null, EventArgs.Empty);
+                }
+                Assert.IsTrue(chooser.Visible, "declining the defaults keeps the chooser open");
                 ValtaVanTests.Call(chooser, "toolStripUncheckAll_Click", null, EventArgs.Empty);
                 ValtaVanTests.Call(chooser, "buttonOk_Click", null, EventArgs.Empty);
                 CollectionAssert.AreEquivalent(new string[] { "Sequence", "SerialNumber", "LogSchema", "Time", "Date", "TimeOffset" },

@@ -543,6 +543,7 @@ namespace ValtaVan.FieldChooserForm
 
         private void applyBtn_Click(object sender, EventArgs e)
         {
+            bool bConfirmed = false;
             try
             {
                 String strTitle = CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("Confirm",
@@ -553,6 +554,7 @@ namespace ValtaVan.FieldChooserForm
                         MessageBoxButtons.YesNo,
                         MessageBoxIcon.Question) == DialogResult.Yes)
                 {
+                    bConfirmed = true;
                     SurveyCollectionData.Instance.Reset();
 
                     SurveyCollectionData.Instance.WriteXML();
@@ -566,7 +568,10 @@ namespace ValtaVan.FieldChooserForm
             }
             finally
             {
-                this.Close();
+                if (bConfirmed)
+                {
+                    this.Close();
+                }
             }
         }
 

@@ -307,12 +307,14 @@ namespace LanmeTix.FieldChooserForm
 		/// </summary>
 		private void buttonRestoreDefaults_Click(object sender, EventArgs e)
 		{
+			bool confirmed = false;
 			try
 			{
 				string caption = LanguageData.Instance.GetTagFromName("MSGBOX_STR_CONFIRM", "Confirm");
 				string message = LanguageData.Instance.GetTagFromName("DATAFIELDS_CONFIRM_RESTORE_DEFAULTS", "Do you want to restore all changes to default settings?");
 				if (MessageBox.Show(message, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
+					confirmed = true;
 					LanmeTix.DataCollectionData.DataCollectionData.Instance.Reset();
 					LanmeTix.DataCollectionData.DataCollectionData.Instance.WriteXML();
 					this.m_fieldEvent(this, new EventArgs());
@@ -324,9 +326,11 @@ namespace LanmeTix.FieldChooserForm
 			}
 			finally
 			{
-				// The form closes whatever the answer. Choosing No therefore also ends the dialog,
-				// and any unsaved reordering or checking is discarded.
-				this.Close();
+				// The form closes once the defaults are restored; choosing No leaves it open.
+				if (confirmed)
+				{
+					this.Close();
+				}
 			}
 		}
 
