@@ -74,7 +74,7 @@ namespace ValtaVan.CALVERENData
             gradientK1 = mode.K1;
             gradientK2 = mode.K2;
             gradientK3 = mode.K3;
-            antennaModes = mode.AntennaModes;
+            antennaModes = (UInt32[])mode.AntennaModes.Clone();
             numberOfAntennaModes = mode.NumberOfAntennaModes;
             powerSwitch = mode.PowerSwitch;
             depthSwitch = mode.DepthSwitch;
@@ -93,11 +93,12 @@ namespace ValtaVan.CALVERENData
             compassDiffB = mode.CompassDiffB;
             compassGrid = mode.CompassGrid;
             compassUpdate = mode.CompassUpdate;
+            signalGraphTime = mode.signalGraphTime;
             signalGraphA = mode.SignalGraphA;
             signalGraphB = mode.SignalGraphB;
             signalGraphC = mode.SignalGraphC;
-            gradientMethodVisibilityMask = mode.GradientMethodVisibilityMask;
-            gradientMethodVisibilityMaskReset = mode.GradientMethodVisibilityMaskReset;
+            gradientMethodVisibilityMask = (UInt32[])mode.GradientMethodVisibilityMask.Clone();
+            gradientMethodVisibilityMaskReset = (UInt32[])mode.GradientMethodVisibilityMaskReset.Clone();
 
         }
 
@@ -112,7 +113,7 @@ namespace ValtaVan.CALVERENData
             gradientK1 = 0;
             gradientK2 = 0;
             gradientK3 = 0;
-            antennaModes.Initialize();
+            Array.Clear(antennaModes, 0, antennaModes.Length);
             numberOfAntennaModes = 0;
             powerSwitch = 0;
             depthSwitch = 0;
@@ -131,10 +132,12 @@ namespace ValtaVan.CALVERENData
             compassDiffB = 0;
             compassGrid = 0;
             compassUpdate = 0;
+            signalGraphTime = 0;
+            signalGraphA = 0;
             signalGraphB = 0;
             signalGraphC = 0;
-            gradientMethodVisibilityMask.Initialize();
-            gradientMethodVisibilityMaskReset.Initialize();
+            Array.Clear(gradientMethodVisibilityMask, 0, gradientMethodVisibilityMask.Length);
+            Array.Clear(gradientMethodVisibilityMaskReset, 0, gradientMethodVisibilityMaskReset.Length);
         }
 
     #region Properties
@@ -379,9 +382,15 @@ namespace ValtaVan.CALVERENData
                 int length = ConfigurationMode.Length;
                 Byte[] bytes = new Byte[length];
                 IntPtr intPtr = Marshal.AllocHGlobal(length);
-                Marshal.StructureToPtr(configurationMode, intPtr, false);
-                Marshal.Copy(intPtr, bytes, 0, length);
-                Marshal.FreeHGlobal(intPtr);
+                try
+                {
+                    Marshal.StructureToPtr(configurationMode, intPtr, false);
+                    Marshal.Copy(intPtr, bytes, 0, length);
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(intPtr);
+                }
                 uintArray = Utilities.ConvertFromByteArray(bytes);
 
                 return ReturnOk;
