@@ -69,7 +69,9 @@ namespace CALVERENCommon.CALVERENCalibrationData
                     "<CalDate>{3}</CalDate>" + Environment.NewLine +
                     "<CalDue>{4}</CalDue>" + Environment.NewLine +
                     "</Instrument>" + Environment.NewLine,
-                    Model, Description, Serial, CalDate, CalDue
+                    System.Security.SecurityElement.Escape(Model), System.Security.SecurityElement.Escape(Description),
+                    System.Security.SecurityElement.Escape(Serial), System.Security.SecurityElement.Escape(CalDate),
+                    System.Security.SecurityElement.Escape(CalDue)
                 );
             }
             catch (Exception e)
