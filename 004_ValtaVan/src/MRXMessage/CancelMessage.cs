@@ -47,6 +47,11 @@ namespace ValtaVan.CALVERENMessage
                     if (uintArray[ResponsePositionIndex] == ResponseAcknowledge)
                     {
                         UInt32 responseSize = uintArray[ResponseLengthIndex];
+                        if (responseSize >= uintArray.Length)
+                        {
+                            ret = ReturnCheckSumError;
+                            break;
+                        }
                         ret = ReturnAcknowledge;
                         UInt32 checkSumCalc = 0;
 
