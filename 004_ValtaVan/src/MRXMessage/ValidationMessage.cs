@@ -78,7 +78,7 @@ namespace ValtaVan.CALVERENMessage
                 USBInterface.InitCommandMessage();
                 USBInterface.InitResponseMessage();
                 uint u32DeviceType = (UInt32)MRXMessageIndex.TestModeIdentifier.MRX;
-                USBInterface.SetCommandMessage((int)MRXMessageIndex.USBCommandMessageIndex.PacketLength, (uint)MRXMessageIndex.USBCommandMessageIndex.Data);
+                USBInterface.SetCommandMessage((int)MRXMessageIndex.USBCommandMessageIndex.PacketLength, (uint)MRXMessageIndex.USBCommandMessageIndex.Data + 1);
                 USBInterface.SetCommandMessage((int)MRXMessageIndex.USBCommandMessageIndex.TomCat, (uint)MRXMessageIndex.MRXCommandMessageIndex.ToCodec);
                 USBInterface.SetCommandMessage((int)MRXMessageIndex.USBCommandMessageIndex.Command, (uint)MRXMessageIndex.USBCommand.RESET);
                 USBInterface.SetCommandMessage((int)MRXMessageIndex.USBCommandMessageIndex.Data + 0, u32DeviceType);
@@ -254,7 +254,7 @@ namespace ValtaVan.CALVERENMessage
             ulData |= ((ulWordData << 16) & 0xff0000);
             bool IsSuccessRead3 = SendMagnetometerEERead(ulAddress + 3, ref ulWordData);
             ulData |= ((ulWordData << 24) & 0xff000000);
-            return true;
+            return IsSuccess && IsSuccessRead1 && IsSuccessRead2 && IsSuccessRead3;
         }
 
         private int SendFrequency(int iNcoDiv_Divisor, int iPreScaler_Divisor, int iOutFreq)
@@ -471,6 +471,7 @@ namespace ValtaVan.CALVERENMessage
             catch (Exception ex)
             {
                 ExceptionLog.Instance.Write("CalibrationMessage::SendGetLocatedVectorResults", ex);
+                nErrorCheck = -1;
             }
             return nErrorCheck;
         }
@@ -740,8 +741,11 @@ namespace ValtaVan.CALVERENMessage
                                     - 1.5e8f / ((freqData.PreScaler + 1) * 12f));
                     }
                     nErrorCheck = codecMsg.Control((int)MRXMessageIndex.MRXCommandMessageEEPromOptions.READ);
-                    nErrorCheck = SendReturnPower_DB(divFreq);
-                    nErrorCheck = codecMsg.Control((int)MRXMessageIndex.MRXCommandMessageEEPromOptions.WRITE);
+                    if (nErrorCheck == 0)
+                        nErrorCheck = SendReturnPower_DB(divFreq);
+                    int nWriteError = codecMsg.Control((int)MRXMessageIndex.MRXCommandMessageEEPromOptions.WRITE);
+                    if (nErrorCheck == 0)
+                        nErrorCheck = nWriteError;
                     if (nErrorCheck != 0)
                     {
                         str = LanguageData.Instance.GetTagFromName(RegistryKey.ACCELEROMETERPID,
@@ -762,8 +766,11 @@ namespace ValtaVan.CALVERENMessage
                     }
                     System.Threading.Thread.Sleep(20);
                     nErrorCheck = codecMsg.Control((int)MRXMessageIndex.MRXCommandMessageEEPromOptions.READ);
-                    nErrorCheck = SendReturnPower_DB(fSquareWave);
-                    nErrorCheck = codecMsg.Control((int)MRXMessageIndex.MRXCommandMessageEEPromOptions.WRITE);
+                    if (nErrorCheck == 0)
+                        nErrorCheck = SendReturnPower_DB(fSquareWave);
+                    int nWriteError = codecMsg.Control((int)MRXMessageIndex.MRXCommandMessageEEPromOptions.WRITE);
+                    if (nErrorCheck == 0)
+                        nErrorCheck = nWriteError;
                     if (nErrorCheck != 0)
                     {
                         str = LanguageData.Instance.GetTagFromName(RegistryKey.ACCELEROMETERPID,
@@ -1108,6 +1115,8 @@ namespace ValtaVan.CALVERENMessage
             catch (Exception ex)
             {
                 ExceptionLog.Instance.Write("CalibrationMessage::SendFrequency", ex);
+                nErrorCheck = -1;
+                freqData.Status = false;
             }
 
             return nErrorCheck;
@@ -1135,6 +1144,14 @@ namespace ValtaVan.CALVERENMessage
             double dTest1 = sdValue + ((sdValue * 10) / 100);
             lowLimit = dTest;
             hightLimie = dTest1;
+            if (iReadError != 0)
+            {
+                str = LanguageData.Instance.GetTagFromName(RegistryKey.ACCELEROMETERPID,
+                       RegistryKey.STR_READVALUEERROR);
+                SytemMessageData.Instance.Text(str, SytemMessageData.Message.Error);
+                bMagnetometerSelfTest = false;
+                return iReadError;
+            }
 
 
             // Turn the magnetometer ON
@@ -1155,6 +1172,8 @@ namespace ValtaVan.CALVERENMessage
                        RegistryKey.STR_GETVECTORRESULTSERROR);
                 SytemMessageData.Instance.Text(str, SytemMessageData.Message.Error);
                 bMagnetometerSelfTest = false;
+                SendMagnetometerEnable(false);
+                SendVolume(0.001f);
                 return nErrorCheck;
             }
 
