@@ -588,7 +588,9 @@ namespace ValtaVan.MenuForm
                     else
                     {
                         MarkerDisclaimerForm.MarkerDisclaimerForm markerDisclaimerForm = new MarkerDisclaimerForm.MarkerDisclaimerForm();
-                        if (markerDisclaimerForm.ShowDialog() == DialogResult.OK)
+                        DialogResult disclaimerResult = markerDisclaimerForm.ShowDialog();
+                        markerDisclaimerForm.Dispose();
+                        if (disclaimerResult == DialogResult.OK)
                         {
                             checkbox.Checked = true;
                         }
@@ -665,6 +667,7 @@ namespace ValtaVan.MenuForm
                 menuEditorForm.Initialise(MenuEditorSelectModelComboBox.Text);
                 menuEditorForm.SetOpenSettingEvent(new OpenSettingEventHandler(menuEditorForm_MenuEditorCompletedEvent));
                 DialogResult result = menuEditorForm.ShowDialog();
+                menuEditorForm.Dispose();
             }
             catch (Exception ex)
             {
@@ -987,7 +990,28 @@ namespace ValtaVan.MenuForm
         {
             try
             {
+                if (customFrequenciesControl != null && customFrequenciesControl.Parent != null)
+                {
+                    customFrequenciesControl.Parent.Controls.Remove(customFrequenciesControl);
+                }
+                Control[] oldControls = panel2.Controls.Cast<Control>().ToArray();
                 panel2.Controls.Clear();
+                foreach (Control oldControl in oldControls)
+                {
+                    foreach (PictureBox pictureBox in oldControl.Controls.OfType<PictureBox>())
+                    {
+                        if (pictureBox.Image != null)
+                        {
+                            pictureBox.Image.Dispose();
+                        }
+                    }
+                    Font headerFont = (oldControl is Label) ? oldControl.Font : null;
+                    oldControl.Dispose();
+                    if (headerFont != null)
+                    {
+                        headerFont.Dispose();
+                    }
+                }
             }
             catch (Exception ex)
             {
