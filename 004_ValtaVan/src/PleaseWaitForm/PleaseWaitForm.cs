@@ -256,7 +256,7 @@ namespace ValtaVan.PleaseWaitForm
 
             int nm = (int)((mfElapseTime - (int)(mfElapseTime)) * 10.0F);
 
-            stInformation.Text = String.Format("{0:00}:{1:00}:{2:00}.{3}", n1.ToString("0"), n2.ToString("0"), n3.ToString("0"), 
+            stInformation.Text = String.Format("{0:00}:{1:00}:{2:00}.{3}", n1, n2, n3, 
                 nm.ToString("0"));
         }
 
