@@ -751,7 +751,7 @@ namespace ValtaVan.ServiceRequestForm
 
                 selectedrow = this.dataGridView1.CurrentRow;
 
-                if ((selectedrow != null) && (selectedrow.Index >= 0) && (selectedrow.Index < this.dataGridView1.Rows.Count))
+                if ((selectedrow != null) && !selectedrow.IsNewRow && (selectedrow.Index >= 0) && (selectedrow.Index < this.dataGridView1.Rows.Count))
                 {
                     this.dataGridView1.Rows.Remove(selectedrow);
                 }
