@@ -105,6 +105,18 @@ namespace ValtaVan.SoftwareForm
                 {
                     components.Dispose();
                 }
+                if (SoftwareThreadState != null)
+                {
+                    SoftwareThreadState.Close();
+                }
+                if (KillCommandThreadState != null)
+                {
+                    KillCommandThreadState.Close();
+                }
+                if (ConnectingToDIDMessageForm != null)
+                {
+                    ConnectingToDIDMessageForm.Dispose();
+                }
             }
 
             base.Dispose(disposing);
