@@ -190,6 +190,9 @@ namespace Tests
             File.WriteAllLines(szBad, new[] { "Certificate", "Columns", szRow, szRow.Replace("150", "deep") });
             foreach (string szFile in new[] { szBad, szGood })
             {
+                bool bWarned = false;
+                if (szFile == szBad)
+                    WhenShown<Form>(box => { bWarned = true; box.DialogResult = DialogResult.OK; }, "MessageBoxForm");
                 using (ValtaVan.SurveyCertImportForm.SurveyCertImportForm import = new ValtaVan.SurveyCertImportForm.SurveyCertImportForm())
                 {
                     import.Show();
@@ -199,6 +202,7 @@ namespace Tests
                     C(import, "btnOk_Click", null, EventArgs.Empty);
                 }
                 Assert.AreEqual(szFile == szGood, File.Exists(CALVERENSurveyData.FileName("PCM-4211")));
+                Assert.AreEqual(szFile == szBad, bWarned, "a failed import is told");
             }
             List<UnitSurveyData> stored = Stored("PCM-4211");
             Assert.AreEqual(2, stored.Count);

@@ -412,6 +412,7 @@ namespace ValtaVan.SurveyCertImportForm
             catch (Exception ex)
             {
                 ExceptionLog.Instance.Write("SurveyCertImportForm::btnOk_Click() - Exception", ex);
+                System.Windows.Forms.MessageBox.Show(LanguageData.Instance.GetTagFromName("SurveyCertImportFailed", "Survey certificate import failed"), LanguageData.Instance.GetTagFromName("MessageBoxInformationTitle", "Information"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
             }
         }
 
