@@ -79,6 +79,7 @@ namespace ValtaVan.SurveyForm
                 FilterForm.FilterForm dlg = new FilterForm.FilterForm();
                 dlg.Initialise(mszSurveyFilter, OnApplyFilter);
                 DialogResult dlgresult = dlg.ShowDialog();
+                dlg.Dispose();
             }
             catch (Exception ex)
             {
@@ -92,6 +93,7 @@ namespace ValtaVan.SurveyForm
             {
                 KMLOptionsForm kmlOptionsDlg = new KMLOptionsForm();
                 DialogResult res = kmlOptionsDlg.ShowDialog();
+                kmlOptionsDlg.Dispose();
             }
             catch (Exception ex)
             {
