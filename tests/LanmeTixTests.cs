@@ -266,6 +266,9 @@ namespace Tests
                 Assert.AreEqual(53, semi[0].Split(szSeparator[0]).Length);
                 Assert.AreEqual(53, File.ReadAllLines(Setup.DataFolder + "export.csv")[1].Split(',').Length);
                 Assert.AreEqual(53, File.ReadAllLines(Setup.DataFolder + "export.txt")[11].Split('\t').Length);
+                typeof(CALVERENDataForm).GetField("m_ConfigurationFilename", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(form, Setup.DataFolder + "upper.CSV");
+                ValtaVanTests.Call(form, "ExportToExcelData");
+                Assert.AreEqual(53, File.ReadAllLines(Setup.DataFolder + "upper.CSV")[1].Split(',').Length, "an upper-case extension");
                 using (FileStream stream = File.OpenRead(Setup.DataFolder + "export.xlsx"))
                 {
                     NPOI.SS.UserModel.ISheet sheet = new NPOI.XSSF.UserModel.XSSFWorkbook(stream).GetSheetAt(0);

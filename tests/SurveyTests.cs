@@ -283,6 +283,7 @@ namespace Tests
             string[] csv = File.ReadAllLines(Export(page, ".csv"));
             Assert.AreEqual(4, csv.Length);
             StringAssert.StartsWith("1" + System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator, csv[1]);
+            StringAssert.StartsWith("1" + System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator, File.ReadAllLines(Export(page, ".CSV"))[1], "an upper-case extension");
 
             foreach (string szExtension in new[] { ".xls", ".xlsx" })
             {

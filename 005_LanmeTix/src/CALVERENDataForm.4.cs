@@ -132,15 +132,14 @@ namespace LanmeTix
                 OutputEventArgs oe = new OutputEventArgs(m_ConfigurationFilename);
 
                 string szExtension = Path.GetExtension(m_ConfigurationFilename);
-                // String.Compare here is case-sensitive, so an extension that differs in case from
-                // the constant does not match and falls through to the XML branch.
-                if (0 == String.Compare(szExtension, ImportDataImageFile.SemiFile))
+                // The extension is matched whatever its case.
+                if (0 == String.Compare(szExtension, ImportDataImageFile.SemiFile, StringComparison.OrdinalIgnoreCase))
                 {
                     //  semicolon format 
                     OutputSemicolon(this, oe);
                 }
-                else if (0 == String.Compare(szExtension, ImportDataImageFile.CSVFile) || 
-                         0 == String.Compare(szExtension, ImportDataImageFile.TXTFile))
+                else if (0 == String.Compare(szExtension, ImportDataImageFile.CSVFile, StringComparison.OrdinalIgnoreCase) || 
+                         0 == String.Compare(szExtension, ImportDataImageFile.TXTFile, StringComparison.OrdinalIgnoreCase))
                 {
                     //  comma & tab format 
                     OutputCommaTab(this, oe);
@@ -316,7 +315,7 @@ namespace LanmeTix
                 string szExtension = Path.GetExtension(oe.mszFile);
                 // The CSV extension selects a comma and TXT a tab as the separator that replaces
                 // the list separator of the temporary file, written to the target file.
-                File.WriteAllText(oe.mszFile, File.ReadAllText(szTempFile, Encoding.Default).Replace(Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator, 0 == String.Compare(szExtension, ImportDataImageFile.CSVFile) ? "," : "\t"), Encoding.Default);
+                File.WriteAllText(oe.mszFile, File.ReadAllText(szTempFile, Encoding.Default).Replace(Thread.CurrentThread.CurrentCulture.TextInfo.ListSeparator, 0 == String.Compare(szExtension, ImportDataImageFile.CSVFile, StringComparison.OrdinalIgnoreCase) ? "," : "\t"), Encoding.Default);
 
                 // The temporary file is removed only when the conversion returns normally; if it
                 // throws, the catch below leaves the file on disk.

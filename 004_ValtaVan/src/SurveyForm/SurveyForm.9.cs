@@ -143,7 +143,9 @@ namespace ValtaVan.SurveyForm
                         }
                         else
                         {
-                            Process P = Process.Start(mAutoExportFile);
+                            using (Process P = Process.Start(mAutoExportFile))
+                            {
+                            }
                         }
                     }
                 }
@@ -204,12 +206,12 @@ namespace ValtaVan.SurveyForm
         private void ExportDatagridView()
         {
             String extension = System.IO.Path.GetExtension(mAutoExportFile);
-            if (String.Compare(extension, Literals.ExportFileExtensionCSV) == 0)
+            if (String.Compare(extension, Literals.ExportFileExtensionCSV, StringComparison.OrdinalIgnoreCase) == 0)
             {
                 ExportCSVSurveyFile(mAutoExportFile);
             }
-            else if (String.Compare(extension, Literals.ExportFileExtensionXLS) == 0 ||
-                     String.Compare(extension, Literals.ExportFileExtensionXLSX) == 0)
+            else if (String.Compare(extension, Literals.ExportFileExtensionXLS, StringComparison.OrdinalIgnoreCase) == 0 ||
+                     String.Compare(extension, Literals.ExportFileExtensionXLSX, StringComparison.OrdinalIgnoreCase) == 0)
             {
                 NewExportXLSSurveyFile(mAutoExportFile);
                 SyteVik.Excel.ExcelDateFormatConversion(mAutoExportFile, new string[] { Resources.StringResources.StrDate }, new string[] { Resources.StringResources.StrTime });
