@@ -69,9 +69,9 @@ namespace ValtaVan.SystemMessageData
                         break;
                 }
 
-                red = Convert.ToInt32(szRed);
-                green = Convert.ToInt32(szGreen);
-                blue = Convert.ToInt32(szBlue);
+                int.TryParse(szRed, out red);
+                int.TryParse(szGreen, out green);
+                int.TryParse(szBlue, out blue);
 
                 colour = Color.FromArgb(red, green, blue);
 
