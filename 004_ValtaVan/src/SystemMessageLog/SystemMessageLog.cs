@@ -89,11 +89,13 @@ namespace ValtaVan.SystemMessageLog
         {
             try
             {
-                StreamWriter sw = File.AppendText(_filePath);
-                sw.WriteLine("-- Time: {0} - Date: {1} ----------------------------------------------------------------", DateTime.Now.ToLongTimeString(), DateTime.Now.ToLongDateString());
-                sw.WriteLine(szSystemMessage);
-                sw.Flush();
-                sw.Close();
+                using (StreamWriter sw = File.AppendText(_filePath))
+                {
+                    sw.WriteLine("-- Time: {0} - Date: {1} ----------------------------------------------------------------", DateTime.Now.ToLongTimeString(), DateTime.Now.ToLongDateString());
+                    sw.WriteLine(szSystemMessage);
+                    sw.Flush();
+                    sw.Close();
+                }
             }
             catch (Exception e)
             {
