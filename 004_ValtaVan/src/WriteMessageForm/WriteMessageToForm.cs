@@ -47,6 +47,7 @@ namespace ValtaVan.WriteMessageForm
                 string error = string.Empty;
                 if (WebServiceInterface.Instance.GetAllUserRecords(ref m_AllUserTable, ref error) == -1)
                 {
+                    MessageBox.Show(error, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
