@@ -41,6 +41,7 @@ namespace LanmeTix
                 if (m_ExitApplication)
                 {
                     Application.Exit();
+                    return;
                 }
 
                 // Blocks here until the first data fetch finishes, because DCGetData waits on a
@@ -171,8 +172,8 @@ namespace LanmeTix
         /// </summary>
         private void DoPopulate()
         {
-            // Runs on the worker thread; an exception here is only logged, so the caller relies on
-            // the process object to report completion.
+            // Runs on the worker thread; the process object reports completion, and an exception
+            // here is logged and closes the progress dialog.
             try
             {
                 // The process receives both wait handles and this form, which is how it reaches
@@ -184,6 +185,7 @@ namespace LanmeTix
             catch (System.Exception exceptionObj)
             {
                 ExceptionLog.Instance.Write(Resources.DoPopulateException, exceptionObj);
+                BeginInvoke(new MethodInvoker(mPleaseWaitForm.Close));
             }
         }
 
@@ -264,6 +266,7 @@ namespace LanmeTix
             catch (Exception exceptionObj)
             {
                 ExceptionLog.Instance.Write(Resources.CALVERENPopulateCompletedException, exceptionObj);
+                mPleaseWaitForm.Close();
             }
         }
         
@@ -311,6 +314,7 @@ namespace LanmeTix
             catch (System.Exception exceptionObj)
             {
                 ExceptionLog.Instance.Write(Resources.DoReferencePopulateException, exceptionObj);
+                BeginInvoke(new MethodInvoker(mPleaseWaitForm.Close));
             }
         }
 
@@ -580,6 +584,7 @@ namespace LanmeTix
             catch (System.Exception exceptionObj)
             {
                 ExceptionLog.Instance.Write(Resources.ExportThreadException, exceptionObj);
+                BeginInvoke(new MethodInvoker(mPleaseWaitForm.Close));
             }
         }
 
