@@ -197,8 +197,10 @@ namespace LanmeTix
             {
                 // By contrast, a new dialog is created on each click, so it starts from its
                 // constructor state every time.
-                KMLOptionsForm kMLOptionsForm = new KMLOptionsForm();
-                DialogResult result = kMLOptionsForm.ShowDialog();
+                using (KMLOptionsForm kMLOptionsForm = new KMLOptionsForm())
+                {
+                    DialogResult result = kMLOptionsForm.ShowDialog();
+                }
             }
             catch (Exception ex)
             {
