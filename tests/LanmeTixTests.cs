@@ -159,6 +159,19 @@ namespace Tests
                 Form chooser = (Form)ValtaVanTests.Field(form, "mFieldChooserForm");
                 ValtaVanTests.Call(chooser, "Populate");
                 chooser.Show();
+                using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer())
+                {
+                    answer.Interval = 100;
+                    answer.Tick += delegate
+                    {
+                        foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
+                            if (open.GetType().Name == "MessageBoxForm")
+                                open.DialogResult = DialogResult.No;
+                    };
+                    answer.Start();
+                    ValtaVanTests.Call(chooser, "buttonRestoreDefaults_Click", null, EventArgs.Empty);
+                }
+                Assert.IsTrue(chooser.Visible, "declining the defaults keeps the chooser open");
                 ValtaVanTests.Call(chooser, "toolStripUncheckAll_Click", null, EventArgs.Empty);
                 ValtaVanTests.Call(chooser, "buttonOk_Click", null, EventArgs.Empty);
                 CollectionAssert.AreEquivalent(new string[] { "Sequence", "SerialNumber", "LogSchema", "Time", "Date", "TimeOffset" },
@@ -253,6 +266,9 @@ namespace Tests
                 Assert.AreEqual(53, semi[0].Split(szSeparator[0]).Length);
                 Assert.AreEqual(53, File.ReadAllLines(Setup.DataFolder + "export.csv")[1].Split(',').Length);
                 Assert.AreEqual(53, File.ReadAllLines(Setup.DataFolder + "export.txt")[11].Split('\t').Length);
+                typeof(CALVERENDataForm).GetField("m_ConfigurationFilename", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(form, Setup.DataFolder + "upper.CSV");
+                ValtaVanTests.Call(form, "ExportToExcelData");
+                Assert.AreEqual(53, File.ReadAllLines(Setup.DataFolder + "upper.CSV")[1].Split(',').Length, "an upper-case extension");
                 using (FileStream stream = File.OpenRead(Setup.DataFolder + "export.xlsx"))
                 {
                     NPOI.SS.UserModel.ISheet sheet = new NPOI.XSSF.UserModel.XSSFWorkbook(stream).GetSheetAt(0);
