@@ -237,11 +237,11 @@ namespace ValtaVan.UserAccountForm
             {
                 if (ExtWarListView.SelectedItems.Count > 0)
                 {
-                    c23cde8c816a15991861553ec12429486.Enabled = true;
+                    DeleteExtendedWarrantyButton.Enabled = true;
                 }
                 else
                 {
-                    c23cde8c816a15991861553ec12429486.Enabled = false;
+                    DeleteExtendedWarrantyButton.Enabled = false;
                 }
             }
             catch (Exception _eException)
@@ -357,27 +357,27 @@ namespace ValtaVan.UserAccountForm
             try
             {
                 //comp
-                if (!MessagesListView.Columns.Contains(c49f76e4400f5cb1cd25039f9adf2656a))
+                if (!MessagesListView.Columns.Contains(columnHeaderID))
                 {
-                    int iCompanyColumnHeader = this.MessagesListView.Columns.Add(c49f76e4400f5cb1cd25039f9adf2656a);
+                    int iCompanyColumnHeader = this.MessagesListView.Columns.Add(columnHeaderID);
                 }
 
                 // message name
-                if (!MessagesListView.Columns.Contains(ccb18ef75eabe85b5b34b426bf3a39833))
+                if (!MessagesListView.Columns.Contains(columnHeaderMessageID))
                 {
-                    this.MessagesListView.Columns.Add(ccb18ef75eabe85b5b34b426bf3a39833);
+                    this.MessagesListView.Columns.Add(columnHeaderMessageID);
                 }
 
                 // email address
-                if (!MessagesListView.Columns.Contains(c106d5b63537057a2fadf5759f5ad05bd))
+                if (!MessagesListView.Columns.Contains(columnHeaderBody))
                 {
-                    int iEmailColumnHeader = MessagesListView.Columns.Add(c106d5b63537057a2fadf5759f5ad05bd);
+                    int iEmailColumnHeader = MessagesListView.Columns.Add(columnHeaderBody);
                 }                
 
                 // last logged in                
-                if (!MessagesListView.Columns.Contains(c3ae52de9bfdb16cadefcfe103d8173a0))
+                if (!MessagesListView.Columns.Contains(columnHeaderLastLoggedIn))
                 {
-                    int iLastLogedInColumnHeader = MessagesListView.Columns.Add(c3ae52de9bfdb16cadefcfe103d8173a0);
+                    int iLastLogedInColumnHeader = MessagesListView.Columns.Add(columnHeaderLastLoggedIn);
                 }
 
                 this.MessagesListView.Items.Clear();
@@ -410,21 +410,21 @@ namespace ValtaVan.UserAccountForm
 
                 }
 
-                if (MessagesListView.Columns.Contains(c49f76e4400f5cb1cd25039f9adf2656a))
+                if (MessagesListView.Columns.Contains(columnHeaderID))
                 {
-                    MessagesListView.Columns.Remove(c49f76e4400f5cb1cd25039f9adf2656a);
+                    MessagesListView.Columns.Remove(columnHeaderID);
                 }
-                if (MessagesListView.Columns.Contains(ccb18ef75eabe85b5b34b426bf3a39833))
+                if (MessagesListView.Columns.Contains(columnHeaderMessageID))
                 {
-                    MessagesListView.Columns.Remove(ccb18ef75eabe85b5b34b426bf3a39833);
+                    MessagesListView.Columns.Remove(columnHeaderMessageID);
                 }
-                if (MessagesListView.Columns.Contains(c106d5b63537057a2fadf5759f5ad05bd))
+                if (MessagesListView.Columns.Contains(columnHeaderBody))
                 {
-                    MessagesListView.Columns.Remove(c106d5b63537057a2fadf5759f5ad05bd);
+                    MessagesListView.Columns.Remove(columnHeaderBody);
                 }                
-                if (MessagesListView.Columns.Contains(c3ae52de9bfdb16cadefcfe103d8173a0))
+                if (MessagesListView.Columns.Contains(columnHeaderLastLoggedIn))
                 {
-                    MessagesListView.Columns.Remove(c3ae52de9bfdb16cadefcfe103d8173a0);
+                    MessagesListView.Columns.Remove(columnHeaderLastLoggedIn);
                 }                
 
                 SetUpDeleteButtons();

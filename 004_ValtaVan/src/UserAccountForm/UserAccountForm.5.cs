@@ -24,13 +24,13 @@ namespace ValtaVan.UserAccountForm
             try
             {
                 // Add headers to listview
-                if (!ExtWarListView.Columns.Contains(c89ebb79db5d204fcd995e816cc74de2a))
+                if (!ExtWarListView.Columns.Contains(columnHeaderWarrantyID))
                 {
-                    this.ExtWarListView.Columns.Add(c89ebb79db5d204fcd995e816cc74de2a);
+                    this.ExtWarListView.Columns.Add(columnHeaderWarrantyID);
                 }
-                if (!ExtWarListView.Columns.Contains(c566c3af9a5161b05e41692d2d8c88151))
+                if (!ExtWarListView.Columns.Contains(columnHeaderWarrantyUser))
                 {
-                    this.ExtWarListView.Columns.Add(c566c3af9a5161b05e41692d2d8c88151);
+                    this.ExtWarListView.Columns.Add(columnHeaderWarrantyUser);
                 }
 
                 // Clear all the items
@@ -59,13 +59,13 @@ namespace ValtaVan.UserAccountForm
                 }
 
                 // Remove headers
-                if (ExtWarListView.Columns.Contains(c89ebb79db5d204fcd995e816cc74de2a))
+                if (ExtWarListView.Columns.Contains(columnHeaderWarrantyID))
                 {
-                    this.ExtWarListView.Columns.Remove(c89ebb79db5d204fcd995e816cc74de2a);
+                    this.ExtWarListView.Columns.Remove(columnHeaderWarrantyID);
                 }
-                if (ExtWarListView.Columns.Contains(c566c3af9a5161b05e41692d2d8c88151))
+                if (ExtWarListView.Columns.Contains(columnHeaderWarrantyUser))
                 {
-                    this.ExtWarListView.Columns.Remove(c566c3af9a5161b05e41692d2d8c88151);
+                    this.ExtWarListView.Columns.Remove(columnHeaderWarrantyUser);
                 }
             }
             catch (Exception e)
@@ -81,11 +81,11 @@ namespace ValtaVan.UserAccountForm
         {
             get
             {
-                return cc3acbd2126134a90c7b59c2c95565298;
+                return prMailMessageToolStripMenuItem;
             }
             set
             {
-                cc3acbd2126134a90c7b59c2c95565298 = value;
+                prMailMessageToolStripMenuItem = value;
             }
         }
 

@@ -78,10 +78,10 @@ namespace ValtaVan.UserAccountForm
         private System.Windows.Forms.ColumnHeader columnHeaderSerialNumber;
         private System.Windows.Forms.ColumnHeader columnHeaderPurchaseDate;
         private System.Windows.Forms.ColumnHeader columnHeaderRegistrationDate;
-        private System.Windows.Forms.ColumnHeader c89ebb79db5d204fcd995e816cc74de2a;
-        private System.Windows.Forms.ColumnHeader c566c3af9a5161b05e41692d2d8c88151;
+        private System.Windows.Forms.ColumnHeader columnHeaderWarrantyID;
+        private System.Windows.Forms.ColumnHeader columnHeaderWarrantyUser;
         private System.Windows.Forms.Button AddExtendedWarrantyButton;
-        private System.Windows.Forms.Button c23cde8c816a15991861553ec12429486;
+        private System.Windows.Forms.Button DeleteExtendedWarrantyButton;
         private System.Windows.Forms.Button ViewExtendedWarrantyButton;
 
         // Messages
@@ -91,12 +91,12 @@ namespace ValtaVan.UserAccountForm
         private TipColumnHeader columnHeaderSubjected;
         private System.Windows.Forms.ColumnHeader columnHeaderSent;
         private System.Windows.Forms.ColumnHeader columnHeaderStatus;
-        private System.Windows.Forms.ColumnHeader c49f76e4400f5cb1cd25039f9adf2656a;
-        private System.Windows.Forms.ColumnHeader ccb18ef75eabe85b5b34b426bf3a39833;
-        private System.Windows.Forms.ColumnHeader c106d5b63537057a2fadf5759f5ad05bd;
-        private System.Windows.Forms.ColumnHeader c3ae52de9bfdb16cadefcfe103d8173a0;
+        private System.Windows.Forms.ColumnHeader columnHeaderID;
+        private System.Windows.Forms.ColumnHeader columnHeaderMessageID;
+        private System.Windows.Forms.ColumnHeader columnHeaderBody;
+        private System.Windows.Forms.ColumnHeader columnHeaderLastLoggedIn;
         private System.Windows.Forms.ContextMenuStrip mMessageContextMenu;
-        private System.Windows.Forms.ToolStripMenuItem cc3acbd2126134a90c7b59c2c95565298;
+        private System.Windows.Forms.ToolStripMenuItem prMailMessageToolStripMenuItem;
         private System.Windows.Forms.Button ViewEmailButton;
         private System.Windows.Forms.Button buttonUserInboxEmail;
         private System.Windows.Forms.Button buttonUserInboxDelete;
@@ -266,10 +266,10 @@ namespace ValtaVan.UserAccountForm
             this.columnHeaderRegistrationDate = new System.Windows.Forms.ColumnHeader();
             this.columnHeaderRegistrationDate.Text = "Registered";
             this.columnHeaderRegistrationDate.Width = 100;
-            this.c89ebb79db5d204fcd995e816cc74de2a = new System.Windows.Forms.ColumnHeader();
-            this.c89ebb79db5d204fcd995e816cc74de2a.Text = "ID";
-            this.c566c3af9a5161b05e41692d2d8c88151 = new System.Windows.Forms.ColumnHeader();
-            this.c566c3af9a5161b05e41692d2d8c88151.Text = "User";
+            this.columnHeaderWarrantyID = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderWarrantyID.Text = "ID";
+            this.columnHeaderWarrantyUser = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderWarrantyUser.Text = "User";
             this.ExtWarListView = new System.Windows.Forms.ListView();
             this.ExtWarListView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.ExtWarListView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
@@ -286,9 +286,9 @@ namespace ValtaVan.UserAccountForm
             this.ExtWarListView.SelectedIndexChanged += new System.EventHandler(this.FavouritesListView_SelectionChanged);
             this.AddExtendedWarrantyButton = NewButton("AddExtendedWarrantyButton", "Register...", 0, 5, 90);
             this.AddExtendedWarrantyButton.Click += new System.EventHandler(this.AddExtendedWarrantyRecordClick);
-            this.c23cde8c816a15991861553ec12429486 = NewButton("c23cde8c816a15991861553ec12429486", "Delete", 96, 5, 90);
-            this.c23cde8c816a15991861553ec12429486.Enabled = false;
-            this.c23cde8c816a15991861553ec12429486.Click += new System.EventHandler(this.DeleteExtendedWarrantyListClick);
+            this.DeleteExtendedWarrantyButton = NewButton("DeleteExtendedWarrantyButton", "Delete", 96, 5, 90);
+            this.DeleteExtendedWarrantyButton.Enabled = false;
+            this.DeleteExtendedWarrantyButton.Click += new System.EventHandler(this.DeleteExtendedWarrantyListClick);
             this.ViewExtendedWarrantyButton = NewButton("ViewExtendedWarrantyButton", "Information", 192, 5, 90);
             this.ViewExtendedWarrantyButton.Click += new System.EventHandler(this.ViewExtendedWarrantyRecordClick);
             // 
@@ -297,7 +297,7 @@ namespace ValtaVan.UserAccountForm
             this.labelExtendedWarranty.Dock = System.Windows.Forms.DockStyle.Top;
             this.mWarrantyButtonsPanel = new System.Windows.Forms.Panel();
             this.mWarrantyButtonsPanel.Controls.AddRange(new System.Windows.Forms.Control[] {
-            this.AddExtendedWarrantyButton, this.c23cde8c816a15991861553ec12429486, this.ViewExtendedWarrantyButton});
+            this.AddExtendedWarrantyButton, this.DeleteExtendedWarrantyButton, this.ViewExtendedWarrantyButton});
             this.mWarrantyButtonsPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.mWarrantyButtonsPanel.Name = "mWarrantyButtonsPanel";
             this.mWarrantyButtonsPanel.Size = new System.Drawing.Size(400, 34);
@@ -347,20 +347,20 @@ namespace ValtaVan.UserAccountForm
             this.columnHeaderStatus = new System.Windows.Forms.ColumnHeader();
             this.columnHeaderStatus.Text = "Status";
             this.columnHeaderStatus.Width = 70;
-            this.c49f76e4400f5cb1cd25039f9adf2656a = new System.Windows.Forms.ColumnHeader();
-            this.c49f76e4400f5cb1cd25039f9adf2656a.Text = "ID";
-            this.ccb18ef75eabe85b5b34b426bf3a39833 = new System.Windows.Forms.ColumnHeader();
-            this.ccb18ef75eabe85b5b34b426bf3a39833.Text = "Message ID";
-            this.c106d5b63537057a2fadf5759f5ad05bd = new System.Windows.Forms.ColumnHeader();
-            this.c106d5b63537057a2fadf5759f5ad05bd.Text = "Body";
-            this.c3ae52de9bfdb16cadefcfe103d8173a0 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderID = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderID.Text = "ID";
+            this.columnHeaderMessageID = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderMessageID.Text = "Message ID";
+            this.columnHeaderBody = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderBody.Text = "Body";
+            this.columnHeaderLastLoggedIn = new System.Windows.Forms.ColumnHeader();
             this.prReadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem("Mark as read", null, new System.EventHandler(this.ReadToolStripMenuItemClick));
             this.prUnreadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem("Mark as unread", null, new System.EventHandler(this.UnreadToolStripMenuItemClick));
             this.prDeleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem("Delete", null, new System.EventHandler(this.DeleteToolStripMenuItemClick));
             this.prPrintToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem("Print", null, new System.EventHandler(this.PrintTootStripMenuItemClick));
             this.prCopyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem("Copy");
             this.prCopyToolStripMenuItem.Visible = false;
-            this.cc3acbd2126134a90c7b59c2c95565298 = new System.Windows.Forms.ToolStripMenuItem("New message", null, new System.EventHandler(this.WriteMessageForm_Click));
+            this.prMailMessageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem("New message", null, new System.EventHandler(this.WriteMessageForm_Click));
             this.mMessageContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.mMessageContextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.prReadToolStripMenuItem,
@@ -368,7 +368,7 @@ namespace ValtaVan.UserAccountForm
             this.prDeleteToolStripMenuItem,
             this.prPrintToolStripMenuItem,
             this.prCopyToolStripMenuItem,
-            this.cc3acbd2126134a90c7b59c2c95565298});
+            this.prMailMessageToolStripMenuItem});
             this.mMessageContextMenu.Name = "mMessageContextMenu";
             this.mMessageContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.ExtWarListSelectedIndexChange);
             this.MessagesListView = new System.Windows.Forms.ListView();
