@@ -226,7 +226,7 @@ namespace LanguageForm
 				m_CreateDataTableThread.Start();
 
 				// Show modal dialog to "Please Wait..."
-				DialogResult result = m_PleaseWaitForm.ShowDialog();
+				m_PleaseWaitForm.ShowDialog();
 				
 			}
 			catch( Exception e )
@@ -365,7 +365,7 @@ namespace LanguageForm
 				m_CreateLevel2FilterThread.Start();
 
 				// Show modal dialog to "Please Wait..."
-				DialogResult result = m_PleaseWaitForm.ShowDialog();
+				m_PleaseWaitForm.ShowDialog();
 				
 			}
 			catch( Exception e )

@@ -151,15 +151,15 @@ namespace LanmeTix
 
                 // Both handles are reset before the thread starts, so the worker begins
                 // unsignalled and cannot see a signal left over from an earlier run.
-                bool populate = mPopulateThreadSignal.Reset();
-                bool populateCompl = mPopulateCancelSignal.Reset();
+                mPopulateThreadSignal.Reset();
+                mPopulateCancelSignal.Reset();
 
                 mPopulateThread = new Thread(new ThreadStart(DoPopulate));
                 mPopulateThread.Name = "FetchDataThread";
                 // The thread is started before ShowDialog because ShowDialog does not return until
                 // the dialog is closed.
                 mPopulateThread.Start();
-                DialogResult result = mPleaseWaitForm.ShowDialog();
+                mPleaseWaitForm.ShowDialog();
             }
             catch (Exception exceptionObj)
             {
@@ -283,14 +283,14 @@ namespace LanmeTix
                 CALVERENDataTable.CALVERENDataTable.Instance.mRows = 0;
                 CALVERENDataTable.CALVERENDataTable.Instance.mColumns = 0;
 
-                bool referencePopulate = mReferenceGenerateSignal.Reset();
-                bool referencePopulateCompleted = mReferenceGenerateCancelSignal.Reset();
+                mReferenceGenerateSignal.Reset();
+                mReferenceGenerateCancelSignal.Reset();
 
                 mReferenceThread = new Thread(new ThreadStart(DoReferencePopulate));
                 mReferenceThread.Name = "FetchReferencedataThread";
                 mReferenceThread.Start();
                 // Blocks until UpdateGridWithReferenceData closes the dialog.
-                DialogResult result = mPleaseWaitForm.ShowDialog();
+                mPleaseWaitForm.ShowDialog();
             }
             catch (Exception exceptionObj)
             {
@@ -553,13 +553,13 @@ namespace LanmeTix
             try
             {
                 // The export handles are reset so the worker starts unsignalled for this run.
-                bool bReset1 = mExportThreadSignal.Reset();
-                bool bReset2 = mExportCancelSignal.Reset();
+                mExportThreadSignal.Reset();
+                mExportCancelSignal.Reset();
 
                 mExportThread = new Thread(new ThreadStart(ExportThread));
                 mExportThread.Name = "ExportThread";
                 mExportThread.Start();
-                DialogResult result = mPleaseWaitForm.ShowDialog();
+                mPleaseWaitForm.ShowDialog();
             }
             catch (Exception exceptionObj)
             {

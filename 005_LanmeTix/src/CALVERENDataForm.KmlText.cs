@@ -158,7 +158,7 @@ namespace LanmeTix
                 // Populate runs on every click before ShowDialog, so the chooser is refilled each
                 // time it opens, not just once.
                 mFieldChooserForm.Populate();
-                DialogResult result = mFieldChooserForm.ShowDialog();
+                mFieldChooserForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -171,7 +171,7 @@ namespace LanmeTix
             try
             {
                 // Shows the form held in a field, so the same instance is opened on every click.
-                DialogResult result = mDataFilterForm.ShowDialog();
+                mDataFilterForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -183,7 +183,7 @@ namespace LanmeTix
         {
             try
             {
-                DialogResult result = mOptionsForm.ShowDialog();
+                mOptionsForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -199,7 +199,7 @@ namespace LanmeTix
                 // constructor state every time.
                 using (KMLOptionsForm kMLOptionsForm = new KMLOptionsForm())
                 {
-                    DialogResult result = kMLOptionsForm.ShowDialog();
+                    kMLOptionsForm.ShowDialog();
                 }
             }
             catch (Exception ex)

@@ -119,7 +119,7 @@ namespace ValtaVan.CALVERENThread
             {
                 if (eventStop.WaitOne(0, true))
                 {
-                    bool signalRet = eventStopped.Set();
+                    eventStopped.Set();
                     return true;
                 }
 

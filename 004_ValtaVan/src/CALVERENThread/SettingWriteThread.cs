@@ -416,7 +416,7 @@ namespace ValtaVan.CALVERENThread
             {
                 if(this.m_stopping.WaitOne(0, true))
                 {
-                    bool setEvent = this.m_stopped.Set();
+                    this.m_stopped.Set();
                     result = true;
                 }
                 else

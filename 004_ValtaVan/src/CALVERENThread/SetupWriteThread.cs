@@ -147,7 +147,7 @@ namespace ValtaVan.CALVERENThread
                 if (mEventStop.WaitOne(0, true))
                 {
                     // signal to main window that this has been stopped                
-                    bool bResult = mEventStopped.Set();
+                    mEventStopped.Set();
 
                     return true;
                 }

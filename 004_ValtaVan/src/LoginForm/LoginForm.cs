@@ -358,7 +358,7 @@ namespace ValtaVan.LoginForm
                 //register a new user: nobody is signed in while the details are entered
                 new User().WriteToRegistry();
                 ValtaVan.UserDetailsForm.UserDetailsForm frm = new ValtaVan.UserDetailsForm.UserDetailsForm();
-                DialogResult res = frm.ShowDialog();
+                frm.ShowDialog();
                 //close login box
                 Close();
             }

@@ -218,7 +218,7 @@ namespace ValtaVan.MenuForm
         {
             try
             {
-                bool signaled = mWriteSettingThreadFinishedSignalEvent.Reset();
+                mWriteSettingThreadFinishedSignalEvent.Reset();
                 mDisconnectedSignalEvent.Reset();
                 mWriteSettingThreadObj = new Thread(new ThreadStart(RunWriteThread));
                 mWriteSettingThreadObj.Name = "Thread_CreateLoadSettingsInputs";
@@ -233,7 +233,7 @@ namespace ValtaVan.MenuForm
                 mPleaseWaitForm2 = new PleaseWaitForm.PleaseWaitForm();
                 string pleaseWaitMessage = LanguageData.LanguageData.Instance.GetTagFromName("LanguageMenuEditor", "LanguageMenuEditorPleaseWaitMessage");
                 mPleaseWaitForm2.SetText(pleaseWaitMessage);
-                DialogResult result = mPleaseWaitForm2.ShowDialog();
+                mPleaseWaitForm2.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -666,7 +666,7 @@ namespace ValtaVan.MenuForm
                 MenuEditorForm.MenuEditorForm menuEditorForm = new MenuEditorForm.MenuEditorForm();
                 menuEditorForm.Initialise(MenuEditorSelectModelComboBox.Text);
                 menuEditorForm.SetOpenSettingEvent(new OpenSettingEventHandler(menuEditorForm_MenuEditorCompletedEvent));
-                DialogResult result = menuEditorForm.ShowDialog();
+                menuEditorForm.ShowDialog();
                 menuEditorForm.Dispose();
             }
             catch (Exception ex)
@@ -979,7 +979,7 @@ namespace ValtaVan.MenuForm
                 mPleaseWaitForm1 = new PleaseWaitForm.PleaseWaitForm();
                 string pleaseWaitMessage = LanguageData.LanguageData.Instance.GetTagFromName("LanguageMenuEditor", "LanguageMenuEditorPleaseWaitMessage");
                 mPleaseWaitForm1.SetText(pleaseWaitMessage);
-                DialogResult result = mPleaseWaitForm1.ShowDialog();
+                mPleaseWaitForm1.ShowDialog();
             }
             catch (Exception ex)
             {

@@ -404,8 +404,8 @@ namespace ValtaVan.SoftwareForm
             try
             {
                 //Reset thread state to blocking state
-                bool State = SoftwareThreadState.Reset();
-                bool State2 = KillCommandThreadState.Reset();
+                SoftwareThreadState.Reset();
+                KillCommandThreadState.Reset();
                 //Open commands thread                
                 OpenCommandsThread = new Thread(DoSoftwareThread_Thread);
                 OpenCommandsThread.Name = Resources.THREAD_NAME_SOFTWARETHREAD_W_SETTINGS;

@@ -31,7 +31,7 @@ namespace ValtaVan.SurveyForm
             try
             {
                 this.m_ReadSurveyStopEvent.Reset();// Reset the event signal.
-                bool bResult = this.m_ReadSurveyStoppedEvent.Reset();
+                this.m_ReadSurveyStoppedEvent.Reset();
 
                 // Start a thread for the Code Is Running Form.
                 this.m_ReadSurveyThread = new Thread(new ThreadStart(this.ReadThreadStart));
@@ -41,7 +41,7 @@ namespace ValtaVan.SurveyForm
                 string sMessage = LanguageData.Instance.GetTagFromName("msgPleaseWaitMessage", "SurveyForms");
                 this.m_ReadPleaseWaitForm.SetText(sMessage);
 
-                DialogResult pResult = this.m_ReadPleaseWaitForm.ShowDialog();
+                this.m_ReadPleaseWaitForm.ShowDialog();
             }
             catch (System.ObjectDisposedException oe)
             {
@@ -51,7 +51,7 @@ namespace ValtaVan.SurveyForm
                 string sMessage = LanguageData.Instance.GetTagFromName("msgPleaseWaitMessage", "SurveyForms");
                 this.m_ReadPleaseWaitForm.SetText(sMessage);
 
-                DialogResult presult = this.m_ReadPleaseWaitForm.ShowDialog();
+                this.m_ReadPleaseWaitForm.ShowDialog();
             }
             catch (System.Exception e)
             {

@@ -78,7 +78,7 @@ namespace ValtaVan.SurveyForm
             {
                 FilterForm.FilterForm dlg = new FilterForm.FilterForm();
                 dlg.Initialise(mszSurveyFilter, OnApplyFilter);
-                DialogResult dlgresult = dlg.ShowDialog();
+                dlg.ShowDialog();
                 dlg.Dispose();
             }
             catch (Exception ex)
@@ -92,7 +92,7 @@ namespace ValtaVan.SurveyForm
             try
             {
                 KMLOptionsForm kmlOptionsDlg = new KMLOptionsForm();
-                DialogResult res = kmlOptionsDlg.ShowDialog();
+                kmlOptionsDlg.ShowDialog();
                 kmlOptionsDlg.Dispose();
             }
             catch (Exception ex)

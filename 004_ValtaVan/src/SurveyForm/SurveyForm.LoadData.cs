@@ -25,14 +25,14 @@ namespace ValtaVan.SurveyForm
             {
                 dgSurveyData.DataSource = null;
                 dgSurveyData.Rows.Clear();
-                bool tBResetEventSet = m_PopulateSurveyStopEvent.Reset();
-                bool tReset = m_PopulateSurveyStoppedEvent.Reset();
+                m_PopulateSurveyStopEvent.Reset();
+                m_PopulateSurveyStoppedEvent.Reset();
                 m_PopulateSurveyThread = new Thread(PopulateThreadStart);
                 m_PopulateSurveyThread.Name = "Configuration form : PopulateThreadStart";
                 m_PopulateSurveyThread.Start();
                 String mString = LanguageData.Instance.GetTagFromName("Wait", "UI_PLEASE_WAIT");
                 m_PopulatePleaseWaitForm.SetText(mString);
-                DialogResult tResult = m_PopulatePleaseWaitForm.ShowDialog(); 
+                m_PopulatePleaseWaitForm.ShowDialog();
             }
             catch(ObjectDisposedException mObjectDisposed)
             {
@@ -40,7 +40,7 @@ namespace ValtaVan.SurveyForm
                 m_PopulatePleaseWaitForm = new PleaseWaitForm.PleaseWaitForm();
                 String mString = LanguageData.Instance.GetTagFromName("Wait", "UI_PLEASE_WAIT");
                 m_PopulatePleaseWaitForm.SetText(mString);
-                DialogResult tResult = m_PopulatePleaseWaitForm.ShowDialog(); 
+                m_PopulatePleaseWaitForm.ShowDialog();
             }
             catch (Exception mException)
             {

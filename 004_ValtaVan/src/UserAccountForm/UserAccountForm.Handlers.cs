@@ -96,7 +96,7 @@ namespace ValtaVan.UserAccountForm
                 {
                     ValtaVan.UserDetailsForm.UserDetailsForm editAccountForm = new ValtaVan.UserDetailsForm.UserDetailsForm();
                     editAccountForm.SetUpdateUserEvent(UpdateUserEvent);
-                    DialogResult result = editAccountForm.ShowDialog();
+                    editAccountForm.ShowDialog();
                 }
             }
             catch (Exception err)
@@ -301,12 +301,12 @@ namespace ValtaVan.UserAccountForm
         {
             try
             {
-                bool stopReset = mStopThreadEvent.Reset();
-                bool doneReset = mThreadDoneEvent.Reset();
+                mStopThreadEvent.Reset();
+                mThreadDoneEvent.Reset();
                 mMessageThread = new System.Threading.Thread(new System.Threading.ThreadStart(StartMessageListReadThread));
                 mMessageThread.Name = "MessageThread";
                 mMessageThread.Start();
-                DialogResult return_value = mProgressForm.ShowDialog();
+                mProgressForm.ShowDialog();
             }
             catch (Exception err)
             {
@@ -365,7 +365,7 @@ namespace ValtaVan.UserAccountForm
                     ValtaVan.ReadMessageForm.ReadMessageForm readMessageForm = new ValtaVan.ReadMessageForm.ReadMessageForm(user.UserName, item.SubItems[1].Text, item.SubItems[2].Text, item.SubItems[3].Text, item.SubItems[4].Text, System.Convert.ToInt32(item.SubItems[5].Text), System.Convert.ToInt32(item.SubItems[6].Text), item.SubItems[7].Text);
                     RefreshUserMessagesClick(this, new EventArgs());
                     readMessageForm.SetCallbacks(RefreshUserMessagesClick, CustomerSupportRequest_Click, ReplaceEmailAddrssEvent, ServiceRequestLabel_Click);
-                    DialogResult return_value = readMessageForm.ShowDialog();
+                    readMessageForm.ShowDialog();
 
                     break;
                 }
@@ -383,7 +383,7 @@ namespace ValtaVan.UserAccountForm
             try
             {
                 ValtaVan.WriteMessageForm.WriteMessageForm writeMessageForm = new ValtaVan.WriteMessageForm.WriteMessageForm();
-                DialogResult return_value = writeMessageForm.ShowDialog();
+                writeMessageForm.ShowDialog();
             }
             catch (Exception err)
             {
@@ -401,7 +401,7 @@ namespace ValtaVan.UserAccountForm
                     return;
                 }
                 ValtaVan.ServiceRequestForm.ServiceRequestForm serviceRequestForm = new ValtaVan.ServiceRequestForm.ServiceRequestForm();
-                DialogResult return_value = serviceRequestForm.ShowDialog();
+                serviceRequestForm.ShowDialog();
             }
             catch (Exception err)
             {

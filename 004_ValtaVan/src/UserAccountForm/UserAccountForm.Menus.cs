@@ -501,7 +501,7 @@ namespace ValtaVan.UserAccountForm
                 }
                 newRegForm.SetRegisterEvent(new RegisterEventHandler(this.RegisterForExtendedWarrant_Event));
 
-                DialogResult oRc = newRegForm.ShowDialog();
+                newRegForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -572,7 +572,7 @@ namespace ValtaVan.UserAccountForm
             {
                 ExtendedWarrantyInformationForm.ExtendedWarrantyInformationForm newExtWarForm = new ExtendedWarrantyInformationForm.ExtendedWarrantyInformationForm();
 
-                DialogResult oRc = newExtWarForm.ShowDialog();
+                newExtWarForm.ShowDialog();
             }
             catch (Exception ex)
             {

@@ -390,7 +390,7 @@ namespace ValtaVan.ValidationForm
             try
             {
                 mCalibrationThreadControlEvent.Reset();
-                bool ret = mFinishedEvent.Reset();
+                mFinishedEvent.Reset();
 
                 mCalibrationThread = new Thread(this.CalibrationThreadFunction);
                 mCalibrationThread.Name = "Calibration Thread";
@@ -417,7 +417,7 @@ namespace ValtaVan.ValidationForm
                     "Calibrating...");
 
                 mPleaseWaitForm.SetText(message);
-                DialogResult result = mPleaseWaitForm.ShowDialog();
+                mPleaseWaitForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -454,7 +454,7 @@ namespace ValtaVan.ValidationForm
             try
             {
                 mValidationThreadControlEvent.Reset();
-                bool ret = mValidationFinishedEvent.Reset();
+                mValidationFinishedEvent.Reset();
 
                 mValidationThread = new Thread(this.ValidationThreadFunction);
                 mValidationThread.Name = "Validation Thread";
@@ -479,7 +479,7 @@ namespace ValtaVan.ValidationForm
                         "Validating...");
 
                 mValidationPleaseWaitForm.SetText(message);
-                DialogResult result = mValidationPleaseWaitForm.ShowDialog();
+                mValidationPleaseWaitForm.ShowDialog();
             }
             catch (Exception ex)
             {

@@ -215,7 +215,7 @@ namespace ValtaVan.WriteMessageForm
             {
                 WriteMessageToForm writeMessageTo = new WriteMessageToForm(_recipients);
                 writeMessageTo.LoadCallback(new MessageToEventHandler(writeMessageTo_On_LoadCallback));
-                DialogResult frmResult = writeMessageTo.ShowDialog();     
+                writeMessageTo.ShowDialog();
             }
             catch (Exception ex)
             {
