@@ -337,7 +337,7 @@ namespace CustomFrequenciesControl {
                                                 "vůči zapracovaným variantám do systému TRAP 512"  + Environment.NewLine +
                                                "a to 116 Hz, 581 Hz, 1392 Hz, 2198 Hz, 2283 Hz.";
                                             
-                    DialogResult ddr = MessageBox.Show(message, "Vystrzené Zariadenie TRAP 512", MessageBoxButtons.OK);                          
+                    MessageBox.Show(message, "Vystrzené Zariadenie TRAP 512", MessageBoxButtons.OK);
                     System.Threading.Thread.Sleep(500);
                 }
             }
@@ -360,7 +360,7 @@ namespace CustomFrequenciesControl {
                                                 "vůči zapracovaným variantám do systému TRAP 512" + Environment.NewLine +
                                                "a to 116 Hz, 581 Hz, 1392 Hz, 1458 Hz, 2283 Hz.";
 
-                    DialogResult ddr = MessageBox.Show(message, "Vystrzené Zariadenie TRAP 512", MessageBoxButtons.OK);
+                    MessageBox.Show(message, "Vystrzené Zariadenie TRAP 512", MessageBoxButtons.OK);
                     System.Threading.Thread.Sleep(500);
                 }
             }

@@ -176,10 +176,10 @@ namespace LanguageForm
 				// raises SelectedIndexChanged, but m_nLanguageFilterIndex still has its default 0,
 				// so the level-1 handler returns early instead of starting a level-2 load.
 				m_toolStripLanguage.Items.Clear();
-				int nLanguageIndex = m_toolStripLanguage.Items.Add( "SHOW_ALL" );
+				m_toolStripLanguage.Items.Add( "SHOW_ALL" );
 				m_toolStripLanguage.SelectedIndex = 0;
 				m_toolStripLevel2Filter.Items.Clear();
-				int nLevel2FilterIndex = m_toolStripLevel2Filter.Items.Add( "SHOW_ALL" );
+				m_toolStripLevel2Filter.Items.Add( "SHOW_ALL" );
 				m_toolStripLevel2Filter.SelectedIndex = 0;
 
 
@@ -416,7 +416,7 @@ namespace LanguageForm
 				// SHOW_ALL is put back at index 0 and selected. This raises the level-2 handler
 				// and resets m_szLevel2SearchFilter to SHOW_ALL, so a level-2 choice never carries
 				// over a level-1 change.
-				int nComboBox1Index = m_toolStripLevel2Filter.Items.Add( "SHOW_ALL" );
+				m_toolStripLevel2Filter.Items.Add( "SHOW_ALL" );
 				m_toolStripLevel2Filter.SelectedIndex = 0;
 				//
 				// Iterate through the level 2 filter list and populate the tool strip items
@@ -425,7 +425,7 @@ namespace LanguageForm
 				{
 					// Filter i lands at combo index i+1 because SHOW_ALL holds index 0.
 					string strFilter = CALVERENCommon.LanguageData.LanguageData.Instance.Level2FilterAtIndex( i );
-					int nComboBoxIndex = m_toolStripLevel2Filter.Items.Add( strFilter );
+					m_toolStripLevel2Filter.Items.Add( strFilter );
 				}
 
 
@@ -637,7 +637,7 @@ namespace LanguageForm
 		private void ChangeFocusTo_m_dataGridViewTranslations( object sender, 
 			System.EventArgs ea )
 		{
-			bool bValue = Focus();
+			Focus();
 		}
 
 		///---------------------------------------------------------------------
@@ -675,7 +675,7 @@ namespace LanguageForm
 				// SHOW_ALL is index 0, so level-1 filter i sits at combo index i+1. For example,
 				// with filters Dialog and Menu and a pending Menu, the match at i 1 sets the index
 				// to 2.
-				int nIndex = m_toolStripLanguage.Items.Add( "SHOW_ALL" );
+				m_toolStripLanguage.Items.Add( "SHOW_ALL" );
 
 				for( int i = 0; i < CALVERENCommon.LanguageData.LanguageData.Instance.Level1FilterCount; i++ )
 				{
@@ -695,14 +695,14 @@ namespace LanguageForm
 				// stays -1 and no item is selected.
 				m_toolStripLanguage.SelectedIndex = m_nLanguageFilterIndex;
 
-				int nIndex2 = m_toolStripLevel2Filter.Items.Add( "SHOW_ALL" );
+				m_toolStripLevel2Filter.Items.Add( "SHOW_ALL" );
 				//
 				// Iterate through the Level2Filter list and populate the tool strip items
 				//
 				for( int i = 0; i < CALVERENCommon.LanguageData.LanguageData.Instance.Level2FilterCount; i++ )
 				{
 					string strFilter = CALVERENCommon.LanguageData.LanguageData.Instance.Level2FilterAtIndex( i );
-					int nComboBoxIndex = m_toolStripLevel2Filter.Items.Add( strFilter );
+					m_toolStripLevel2Filter.Items.Add( strFilter );
 
 					// Same lookup for level 2; for example, a pending File with level-2 filters
 					// Edit and File gives index 2.
@@ -746,7 +746,7 @@ namespace LanguageForm
 				if( String.Compare( m_szLevel1SearchFilter, "SHOW_ALL", true ) == 0 )
 				{ 
 					m_toolStripLevel2Filter.Items.Clear();
-					int nIndex = m_toolStripLevel2Filter.Items.Add( "SHOW_ALL" );
+					m_toolStripLevel2Filter.Items.Add( "SHOW_ALL" );
 					m_toolStripLevel2Filter.SelectedIndex = 0;
 				}
 				else
@@ -1093,7 +1093,7 @@ namespace LanguageForm
 				dlg.SetCreateDataTableThreadEvent( new BrariVel.LanguageEvent.CreateDataTableEventHandler( m_EventProcessing ) );
 
 				// Show the form to create a new language
-				DialogResult result = dlg.ShowDialog( this );	
+				dlg.ShowDialog( this );
 			}
 			catch( Exception ex )
 			{

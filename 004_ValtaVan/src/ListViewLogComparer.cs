@@ -24,7 +24,7 @@ namespace ValtaVan
             try
             {
                 string dateFormat = string.Empty;
-                bool bRet = CALVERENRegistry.Instance.GetDateFormat(ref dateFormat);
+                CALVERENRegistry.Instance.GetDateFormat(ref dateFormat);
                 DateTime dt1 = DateTime.ParseExact(((ListViewItem)x).SubItems[0].Text, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
                 DateTime dt2 = DateTime.ParseExact(((ListViewItem)y).SubItems[0].Text, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
                 returnVal = DateTime.Compare(dt1, dt2);

@@ -51,7 +51,7 @@ namespace ValtaVan
             listViewYItem = (ListViewItem)y;
 
             string strDateFormat = string.Empty;
-            bool bRetval = CALVERENRegistry.Instance.GetDateFormat(ref strDateFormat);
+            CALVERENRegistry.Instance.GetDateFormat(ref strDateFormat);
 
             if (this.columnNumber == 3) //sorting by time which is the fourth col
             {                

@@ -116,7 +116,7 @@ namespace LanmeTix
                                 // The file name is built from the previous unit id, so this must
                                 // happen before tszDateTimeZone is replaced below.
                                 CALVERENLoggingData tLoggingData = new CALVERENLoggingData();
-                                bool bRead = CALVERENLoggingData.Read( tszLogingFileName, ref tLoggingData );
+                                CALVERENLoggingData.Read( tszLogingFileName, ref tLoggingData );
 
                                 // update reference value
                                 // based on the updated reference.
@@ -148,7 +148,7 @@ namespace LanmeTix
                     // read the logging data structure from the log file
                     string tszLogingFileName = CALVERENLoggingData.FileName( tszDateTimeZone, mszLogFilePostfix );
                     CALVERENLoggingData tLoggingData = new CALVERENLoggingData();
-                    bool bRead = CALVERENLoggingData.Read( tszLogingFileName, ref tLoggingData );
+                    CALVERENLoggingData.Read( tszLogingFileName, ref tLoggingData );
 
                     // update reference value
                     // based on the updated reference.
@@ -559,7 +559,7 @@ namespace LanmeTix
 					cbFilterOn.Items.Clear();
 
 					string tszItem = LanguageData.Instance.GetTagFromName("iNone", "[None]");
-					int vIndex = cbFilterOn.Items.Add(tszItem);
+					cbFilterOn.Items.Add(tszItem);
 
 					// Headers are added in column index order, not display order, so entry k names
 					// grid column k - 1.

@@ -441,7 +441,7 @@ namespace LanmeTix
             {
                 // configure save file dialog box
                 string strDataFolder = string.Empty;
-                bool found = CALVERENRegistry.Instance.GetDataFolder(ref strDataFolder);
+                CALVERENRegistry.Instance.GetDataFolder(ref strDataFolder);
 
                 sfdPCMFileOutput.InitialDirectory = strDataFolder;
                 sfdPCMFileOutput.OverwritePrompt = true;
@@ -475,7 +475,7 @@ namespace LanmeTix
             {
                 // configure save file dialog box
                 string strDataFolder = string.Empty;
-                bool found = CALVERENRegistry.Instance.GetDataFolder(ref strDataFolder);
+                CALVERENRegistry.Instance.GetDataFolder(ref strDataFolder);
 
                 sfdPCMFileOutput.InitialDirectory = strDataFolder;
                 sfdPCMFileOutput.OverwritePrompt = true;
@@ -603,7 +603,7 @@ namespace LanmeTix
                 string exeApplication = CALVERENCommon.Utilities.Utilities.FindExecutable(m_ConfigurationFilename);
                 if (!string.IsNullOrEmpty(exeApplication))
                 {
-                    Process openProcess = Process.Start(m_ConfigurationFilename);
+                    Process.Start(m_ConfigurationFilename);
                 }
             }
             catch (System.Exception exceptionObj)
@@ -614,7 +614,7 @@ namespace LanmeTix
                 string title = LanguageData.Instance.GetTagFromName("RR_Title", Resources.RawReportText);
                 string textLanguage = LanguageData.Instance.GetTagFromName("ExceptionOpenRawDataFail", Resources.RawDataOpenFailed);
                 string text = textLanguage + Environment.NewLine + m_ConfigurationFilename;
-                DialogResult result = MessageBox.Show(text, title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(text, title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
         #endregion

@@ -44,7 +44,7 @@ namespace LanmeTix
                 // Settings come back as strings through ref parameters, and each one is converted
                 // straight away; a text that does not convert throws and sends control to the
                 // catch, so no further XML is written.
-                Boolean bIconScaleValue = CALVERENRegistry.Instance.GetKmlIconScale(ref sIconScale);
+                CALVERENRegistry.Instance.GetKmlIconScale(ref sIconScale);
                 // Scales are stored as whole tenths; for example a stored "12" becomes 1.2f.
                 float fIconScaleValue = Convert.ToInt32(sIconScale) / 10f;
 
@@ -59,11 +59,11 @@ namespace LanmeTix
                 int iIconBlueValue = 0;
 
                 //Normal icon colour
-                Boolean bIconRedValue = CALVERENRegistry.Instance.GetKmlIconColourNormalRed(ref sIconRed);
+                CALVERENRegistry.Instance.GetKmlIconColourNormalRed(ref sIconRed);
                 iIconRedValue = Convert.ToInt32(sIconRed);
-                Boolean bIconGreenValue = CALVERENRegistry.Instance.GetKmlIconColourNormalGreen(ref sIconGreen);
+                CALVERENRegistry.Instance.GetKmlIconColourNormalGreen(ref sIconGreen);
                 iIconGreenValue = Convert.ToInt32(sIconGreen);
-                Boolean bIconBlueValue = CALVERENRegistry.Instance.GetKmlIconColourNormalBlue(ref sIconBlue);
+                CALVERENRegistry.Instance.GetKmlIconColourNormalBlue(ref sIconBlue);
                 iIconBlueValue = Convert.ToInt32(sIconBlue);
                 // Colour text is the translated prefix followed by blue, green and red, each as
                 // two uppercase hex digits. For example blue 50, green 100 and red 200
@@ -71,11 +71,11 @@ namespace LanmeTix
                 string csIconNormalColour = CALVERENCommon.LanguageText.CALVERENLanguageText.Instance.Translate("50") + iIconBlueValue.ToString("X2") + iIconGreenValue.ToString("X2") + iIconRedValue.ToString("X2");
 
                 //Highlight icon colour
-                Boolean bIconRedValue2 = CALVERENRegistry.Instance.GetKmlIconColourHighlightRed(ref sIconRed);
+                CALVERENRegistry.Instance.GetKmlIconColourHighlightRed(ref sIconRed);
                 iIconRedValue = Convert.ToInt32(sIconRed);
-                Boolean bIconGreenValue2 = CALVERENRegistry.Instance.GetKmlIconColourHighlightGreen(ref sIconGreen);
+                CALVERENRegistry.Instance.GetKmlIconColourHighlightGreen(ref sIconGreen);
                 iIconGreenValue = Convert.ToInt32(sIconGreen);
-                Boolean bIconBlueValue2 = CALVERENRegistry.Instance.GetKmlIconColourHighlightBlue(ref sIconBlue);
+                CALVERENRegistry.Instance.GetKmlIconColourHighlightBlue(ref sIconBlue);
                 iIconBlueValue = Convert.ToInt32(sIconBlue);
                 // Same blue-green-red layout and prefix as the normal icon colour, built from the
                 // highlight settings.
@@ -85,13 +85,13 @@ namespace LanmeTix
                 string sLabelOpacity = string.Empty;
                 // One opacity value serves both label colours. It takes the place of the
                 // translated prefix used by the icon and line colours.
-                Boolean bLabelOpacityValue2 = CALVERENRegistry.Instance.GetKmlLabelColourOpacity(ref sLabelOpacity);
+                CALVERENRegistry.Instance.GetKmlLabelColourOpacity(ref sLabelOpacity);
                 int iLabelOpacity = Convert.ToInt32(sLabelOpacity);
-                Boolean bLabelRedValue = CALVERENRegistry.Instance.GetKmlLabelColourNormalRed(ref sIconRed);
+                CALVERENRegistry.Instance.GetKmlLabelColourNormalRed(ref sIconRed);
                 iIconRedValue = Convert.ToInt32(sIconRed);
-                Boolean bLabelGreenValue = CALVERENRegistry.Instance.GetKmlLabelColourNormalGreen(ref sIconGreen);
+                CALVERENRegistry.Instance.GetKmlLabelColourNormalGreen(ref sIconGreen);
                 iIconGreenValue = Convert.ToInt32(sIconGreen);
-                Boolean bLabelBlueValue = CALVERENRegistry.Instance.GetKmlLabelColourNormalBlue(ref sIconBlue);
+                CALVERENRegistry.Instance.GetKmlLabelColourNormalBlue(ref sIconBlue);
                 iIconBlueValue = Convert.ToInt32(sIconBlue);
 
                 // Opacity comes first, then blue, green and red in hex. For example opacity 255
@@ -99,11 +99,11 @@ namespace LanmeTix
                 string csLabelNormalColour = iLabelOpacity.ToString("X2") + iIconBlueValue.ToString("X2") + iIconGreenValue.ToString("X2") + iIconRedValue.ToString("X2");
 
                 //Highlight label colour
-                Boolean bLabelRedValue2 = CALVERENRegistry.Instance.GetKmlLabelColourHighlightRed(ref sIconRed);
+                CALVERENRegistry.Instance.GetKmlLabelColourHighlightRed(ref sIconRed);
                 iIconRedValue = Convert.ToInt32(sIconRed);
-                Boolean bLabelGreenValue2 = CALVERENRegistry.Instance.GetKmlLabelColourHighlightGreen(ref sIconGreen);
+                CALVERENRegistry.Instance.GetKmlLabelColourHighlightGreen(ref sIconGreen);
                 iIconGreenValue = Convert.ToInt32(sIconGreen);
-                Boolean bLabelBlueValue2 = CALVERENRegistry.Instance.GetKmlLabelColourHighlightBlue(ref sIconBlue);
+                CALVERENRegistry.Instance.GetKmlLabelColourHighlightBlue(ref sIconBlue);
                 iIconBlueValue = Convert.ToInt32(sIconBlue);
 
                 // Reuses iLabelOpacity read above, so both label styles share the same first hex
@@ -112,22 +112,22 @@ namespace LanmeTix
 
                 //display line
                 string csStringOption = string.Empty;
-                Boolean bOption1 = CALVERENRegistry.Instance.GetKmlDisplayLine(ref csStringOption);
+                CALVERENRegistry.Instance.GetKmlDisplayLine(ref csStringOption);
                 // Convert.ToBoolean accepts only "True" or "False" (any case, surrounding spaces
                 // allowed); this flag controls both the line style block and the line placemark
                 // after the row loop.
                 Boolean ciDisplayLine = Convert.ToBoolean(csStringOption);
 
                 //line colour and width
-                Boolean bLineRed = CALVERENRegistry.Instance.GetKmlLineColourRed(ref sIconRed);
+                CALVERENRegistry.Instance.GetKmlLineColourRed(ref sIconRed);
                 iIconRedValue = Convert.ToInt32(sIconRed);
-                Boolean bLineGreen = CALVERENRegistry.Instance.GetKmlLineColourGreen(ref sIconGreen);
+                CALVERENRegistry.Instance.GetKmlLineColourGreen(ref sIconGreen);
                 iIconGreenValue = Convert.ToInt32(sIconGreen);
-                Boolean bLineBlue = CALVERENRegistry.Instance.GetKmlLineColourBlue(ref sIconBlue);
+                CALVERENRegistry.Instance.GetKmlLineColourBlue(ref sIconBlue);
                 iIconBlueValue = Convert.ToInt32(sIconBlue);
 
                 string sLineWidth = string.Empty;
-                Boolean bLineWidth = CALVERENRegistry.Instance.GetKmlLineWidth(ref sLineWidth);
+                CALVERENRegistry.Instance.GetKmlLineWidth(ref sLineWidth);
                 int iLineWidth = Convert.ToInt32(sLineWidth);
 
                 // The line colour uses the same translated prefix and blue-green-red order as the
@@ -137,7 +137,7 @@ namespace LanmeTix
 
                 //label scale
                 string sLabelScale = string.Empty;
-                Boolean bLabelScale = CALVERENRegistry.Instance.GetKmlLabelScale(ref sLabelScale);
+                CALVERENRegistry.Instance.GetKmlLabelScale(ref sLabelScale);
                 // The label scale is stored in tenths like the icon scale; the highlight style
                 // later adds 0.2 to it.
                 float fScaleValue = Convert.ToInt32(sLabelScale) / 10f;
@@ -146,27 +146,27 @@ namespace LanmeTix
                 string sIconPath = string.Empty;
                 // The icon path is written as text, unchanged, into both the normal and the
                 // highlight icon elements.
-                Boolean bIconPath = CALVERENRegistry.Instance.GetKmlIconPath(ref sIconPath);
+                CALVERENRegistry.Instance.GetKmlIconPath(ref sIconPath);
 
                 //filter the output
                 string sFilterPrecision = string.Empty;
-                Boolean bFilterPrecision = CALVERENRegistry.Instance.GetKmlFilterPrecision(ref sFilterPrecision);
+                CALVERENRegistry.Instance.GetKmlFilterPrecision(ref sFilterPrecision);
                 // Precision threshold, an int that is later compared with a row's float precision:
                 // a row passes when its value is at most this number.
                 int iFilterPrecision = Convert.ToInt32(sFilterPrecision);
 
                 string sFilterDataLogs = string.Empty;
-                Boolean bFilterDataLogs = CALVERENRegistry.Instance.GetKmlFilterDataLogs(ref sFilterDataLogs);
+                CALVERENRegistry.Instance.GetKmlFilterDataLogs(ref sFilterDataLogs);
                 // When false, the sample, satellite and precision tests are all bypassed and every
                 // selected visible row with a signal is written.
                 Boolean ciFilterDataLogs = Convert.ToBoolean(sFilterDataLogs);
 
                 string sFilterSatellites = string.Empty;
-                Boolean bFilterSatellites = CALVERENRegistry.Instance.GetKmlFilterSatellites(ref sFilterSatellites);
+                CALVERENRegistry.Instance.GetKmlFilterSatellites(ref sFilterSatellites);
                 int iFilterSatellites = Convert.ToInt32(sFilterSatellites);
 
                 string sOutputSample = string.Empty;
-                Boolean bOutputSample = CALVERENRegistry.Instance.GetKmlFilterSample(ref sOutputSample);
+                CALVERENRegistry.Instance.GetKmlFilterSample(ref sOutputSample);
                 // Sample step: with filtering on, only rows whose running count is a multiple of
                 // this value can pass. A step of 1 keeps every row, subject to the other tests.
                 int iOutputSample = Convert.ToInt32(sOutputSample);

@@ -72,62 +72,62 @@ namespace LanmeTix
                 // so numbers and enum values assigned below are stored through the column's
                 // conversion. Date is the exception: it is typed CDate so that it holds CDate
                 // objects.
-                DataColumn dataColumnSequence = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Sequence.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Sequence.ToString(), typeof(string));
                 CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.SerialNumber.ToString(), typeof(string));
                 CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.LogSchema.ToString(), typeof(string));
 
-                DataColumn dataColumnTime = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Time.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Time.ToString(), typeof(string));
 
-                DataColumn dataColumndDate = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Date.ToString(), typeof(CDate));
-                DataColumn dataColumnTimeOffset = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.TimeOffset.ToString(), typeof(string));
-                DataColumn dataColumnRtcUpdated = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.RtcUpdated.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Date.ToString(), typeof(CDate));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.TimeOffset.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.RtcUpdated.ToString(), typeof(string));
                 CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.MasterMode.ToString(), typeof(string));
 
-                DataColumn dataColumnAccessory = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Accessory.ToString(), typeof(string));
-                DataColumn dataColumnTxMode = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.TxMode.ToString(), typeof(string));
-                DataColumn dataColumnOverload = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Overload.ToString(), typeof(string));
-                DataColumn dataColumnVol = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Vol.ToString(), typeof(string));
-                DataColumn dataColumnBat = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Bat.ToString(), typeof(string));
-                DataColumn dataColumnALine = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.ALine.ToString(), typeof(string));
-                DataColumn dataColumnAcc = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Acc.ToString(), typeof(string));
-                DataColumn dataColumnAnt = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Ant.ToString(), typeof(string));
-                DataColumn dataColumnArr = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Arr.ToString(), typeof(string));
-                DataColumn dataColumnCmp = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Cmp.ToString(), typeof(string));
-                DataColumn dataColumnProc = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Proc.ToString(), typeof(string));
-                DataColumn dataColumnFreq = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Freq.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Accessory.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.TxMode.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Overload.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Vol.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Bat.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.ALine.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Acc.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Ant.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Arr.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Cmp.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Proc.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Freq.ToString(), typeof(string));
                 CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Code.ToString(), typeof(string));
-                DataColumn dataColumnS = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.S.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.S.ToString(), typeof(string));
                 CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Depth.ToString(), typeof(string));
-                DataColumn dataColumnCurrent = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Current.ToString(), typeof(string));
-                DataColumn dataColumnCDPhase = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CD_Phase.ToString(), typeof(string));
-                DataColumn dataColumnFFindArrow = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFArrow.ToString(), typeof(string));
-                DataColumn dataColumnFfdPhase = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFPhase.ToString(), typeof(string));
-                DataColumn dataColumnFfdSignal = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFSignal.ToString(), typeof(string));
-                DataColumn dataColumnWarn = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Warn.ToString(), typeof(string));
-                DataColumn dataColumnSinging = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Sound.ToString(), typeof(string));
-                DataColumn dataColumnGain = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Gain.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Current.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CD_Phase.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFArrow.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFPhase.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.FFSignal.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Warn.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Sound.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Gain.ToString(), typeof(string));
                 CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Temp.ToString(), typeof(string));
-                DataColumn dataColumnGpsd = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Gpsd.ToString(), typeof(string));
-                DataColumn dataColumnDicat = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Dicat.ToString(), typeof(string));
-                DataColumn dataColumnGpsMode = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsMode.ToString(), typeof(string));
-                DataColumn dataColumnCDReset = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CDReset.ToString(), typeof(string));
-                DataColumn dataColumnKey = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Key.ToString(), typeof(string));
-                DataColumn dataColumnMenu = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Menu.ToString(), typeof(string));
-                DataColumn dataColumnBTooth = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.BTooth.ToString(), typeof(string));
-                DataColumn dataColumnSideStep = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.SideStep.ToString(), typeof(string));
-                DataColumn dataColumnSystemLanguage = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.SystemLanguage.ToString(), typeof(string));
-                DataColumn dataColumnDepthUnits = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.DepthUnits.ToString(), typeof(string));
-                DataColumn dataColumnPowerSetting = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PowerSetting.ToString(), typeof(string));
-                DataColumn dataColumnCompassActive = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CompassActive.ToString(), typeof(string));
-                DataColumn dataColumnHDop = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.HDop.ToString(), typeof(string));
-                DataColumn dataColumnAltitude = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Altitude.ToString(), typeof(string));
-                DataColumn dataColumnGpsFlag = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsFlag.ToString(), typeof(string));
-                DataColumn dataColumnGpsSatellite = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsSatellite.ToString(), typeof(string));
-                DataColumn dataColumnGpsLat = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsLat.ToString(), typeof(string));
-                DataColumn dataColumnGpsLon = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsLon.ToString(), typeof(string));
-                DataColumn dataColumnAcvgMe = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.AcvgMag.ToString(), typeof(string));
-                DataColumn dataColumnPcmCurrent = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PcmCurrent4Hz.ToString(), typeof(string));
-                DataColumn dataColumnPcmPhase = CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PcmPhase4Hz.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Gpsd.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Dicat.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsMode.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CDReset.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Key.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Menu.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.BTooth.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.SideStep.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.SystemLanguage.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.DepthUnits.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PowerSetting.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.CompassActive.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.HDop.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.Altitude.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsFlag.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsSatellite.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsLat.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.GpsLon.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.AcvgMag.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PcmCurrent4Hz.ToString(), typeof(string));
+                CALVERENDataTable.CALVERENDataTable.Instance.mDataTable.Columns.Add(cMRXColumnData.PcmPhase4Hz.ToString(), typeof(string));
 
 
                 // The registry holds a time zone display name. It must match a system zone's
@@ -188,7 +188,7 @@ namespace LanmeTix
                         // After the file is read, its records are taken from
                         // CALVERENData.Instance.LoggingData.UnitLoggingData. nLogTotal sets the
                         // denominator of the progress text.
-                        bool bRetVal = CALVERENData.Instance.ReadLoggingFile(item);
+                        CALVERENData.Instance.ReadLoggingFile(item);
                         int nLogIndex = 0;
                         int nLogTotal = CALVERENData.Instance.LoggingData.UnitLoggingData.Count;
 
@@ -320,7 +320,7 @@ namespace LanmeTix
                                     // The locate-current format is read from the registry again
                                     // for each row. Current.GetFormat turns the stored string into
                                     // a CurrentFormat.
-                                    bool bResult = CALVERENRegistry.Instance.GetLocateCurrent(out strCurrent);
+                                    CALVERENRegistry.Instance.GetLocateCurrent(out strCurrent);
                                     CurrentFormat formatLocCurrent = Current.GetFormat(strCurrent);
 
                                     // The stored current is multiplied by 1000. In decibel format
@@ -386,7 +386,7 @@ namespace LanmeTix
                                     // the locate current. The same ×1000 and 20·log10 rule applies
                                     // as above. There is no sign check here, so a negative value
                                     // in decibel format gives NaN.
-                                    bool bPcmResult = CALVERENRegistry.Instance.GetPcmCurrent(ref strPcmCurrent);
+                                    CALVERENRegistry.Instance.GetPcmCurrent(ref strPcmCurrent);
                                     CurrentFormat formatPcmCurrent = Current.GetFormat(strPcmCurrent);
 
                                     dataRow[cMRXColumnData.PcmCurrent4Hz.ToString()] = (formatPcmCurrent == CurrentFormat.Decibel ? 20 * Math.Log10(loggingData.PcmData.PcmCurrent4Hz * 1000) : loggingData.PcmData.PcmCurrent4Hz * 1000);
@@ -425,7 +425,7 @@ namespace LanmeTix
                             Globals.GUI_MESSAGES_LOGMAX);
                         // The dialog is modal and shown from within the loop, so population pauses
                         // until the user closes it. The returned result is not used.
-                        DialogResult drWarn = System.Windows.Forms.MessageBox.Show(strText, strCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        System.Windows.Forms.MessageBox.Show(strText, strCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         break;
                     }
                 }

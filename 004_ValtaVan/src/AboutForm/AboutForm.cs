@@ -69,7 +69,7 @@ namespace ValtaVan.AboutForm
       try
       {
         string storePath = String.Empty;
-        bool recordFound = CALVERENRegistry.Instance.GetDataFolder(ref storePath);
+        CALVERENRegistry.Instance.GetDataFolder(ref storePath);
         string[] foundPath;
         try
         {
@@ -119,7 +119,7 @@ namespace ValtaVan.AboutForm
       try
       {
         string storePath = String.Empty;
-        bool recordFound = CALVERENRegistry.Instance.GetDataFolder(ref storePath);
+        CALVERENRegistry.Instance.GetDataFolder(ref storePath);
         string diagramPath = storePath
                      + @"help/"
                      + LanguageData.Instance.CurrentLanguage
@@ -159,7 +159,7 @@ namespace ValtaVan.AboutForm
               e.Handled = true;
               break;
             case Keys.F3:
-              DialogResult result = MessageBox.Show(this.Tag.ToString(), "Form Tag", MessageBoxButtons.OK, MessageBoxIcon.Information);
+              MessageBox.Show(this.Tag.ToString(), "Form Tag", MessageBoxButtons.OK, MessageBoxIcon.Information);
               e.Handled = true;
               break;
           }

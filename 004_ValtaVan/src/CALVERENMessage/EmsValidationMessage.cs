@@ -214,7 +214,7 @@ namespace ValtaVan.CALVERENMessage
                         //Get the string tags for the title and message text for a system message.
                         systemMessageText = LanguageData.Instance.GetTagFromName(LanguageTagName.ManualCmdPowerOnResetLogUpdateFailedMsg, LanguageTagData.Clean);
                         //Display a system message to the technician.
-                        DialogResult result = MessageBox.Show(systemMessageText, systemCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        MessageBox.Show(systemMessageText, systemCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
 
                     //Get the power on alarm state again.
@@ -414,7 +414,7 @@ namespace ValtaVan.CALVERENMessage
                     systemMessageText = LanguageData.Instance.GetTagFromName(LanguageTagName.MsgThereIsAProblemVeltarelEms, LanguageTagData.Clean);
                     SystemMessageData.SytemMessageData.Instance.Text(systemMessageText, SystemMessageData.SytemMessageData.Message.Error);
                     //Stop fault.
-                    Int32 emsStopFault2 = SendSelfTest(0, 0);
+                    SendSelfTest(0, 0);
                 }
 
                 //Wait 4 seconds.
@@ -567,7 +567,7 @@ namespace ValtaVan.CALVERENMessage
                 queryResult = SendFrmwrkCntrlMessage(false);
 
                 //Stop fault.
-                Int32 emsStopFaultPostTest = SendSelfTest(0, 0);
+                SendSelfTest(0, 0);
 
                 System.Threading.Thread.Sleep(500);
             }

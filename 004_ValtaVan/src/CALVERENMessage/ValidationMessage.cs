@@ -859,7 +859,7 @@ namespace ValtaVan.CALVERENMessage
 
 
                     // Check BOTTOM Horizontal
-                    bool IsBottomMap = SelectChannelMask(CalibrationChannel.BOTTOM, ref nChannelMask, ref ch);
+                    SelectChannelMask(CalibrationChannel.BOTTOM, ref nChannelMask, ref ch);
 
                     nErrorCheck = GetLocatedVectorResults(iPackets, ref LocatedList, ch);
                     if (nErrorCheck != 0)
@@ -920,7 +920,7 @@ namespace ValtaVan.CALVERENMessage
                     LocatedList.Clear();
 
                     // Check M90
-                    bool bM90 = SelectChannelMask(CalibrationChannel.M90, ref nChannelMask, ref ch);
+                    SelectChannelMask(CalibrationChannel.M90, ref nChannelMask, ref ch);
 
                     nErrorCheck = GetLocatedVectorResults(iPackets, ref LocatedList, ch);
                     if (nErrorCheck != 0)
@@ -1155,11 +1155,11 @@ namespace ValtaVan.CALVERENMessage
 
 
             // Turn the magnetometer ON
-            int iErrorCode = SendMagnetometerEnable(true);
+            SendMagnetometerEnable(true);
             SelectChannelMask(CalibrationChannel.MAGNETOMETER, ref nChannelMask, ref ch);
 
             SendReturnPower_DB(4f);
-            int iVolumeError = SendVolume(4.0);
+            SendVolume(4.0);
 
             System.Threading.Thread.Sleep((int)(4 * 1000));
 
@@ -1208,7 +1208,7 @@ namespace ValtaVan.CALVERENMessage
             }
 
             // Turn the magnetometer OFF
-            int iErrorCode1 = SendMagnetometerEnable(false);
+            SendMagnetometerEnable(false);
 
             SendVolume(0.001f);
 

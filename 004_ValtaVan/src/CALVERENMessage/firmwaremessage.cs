@@ -30,7 +30,7 @@ namespace ValtaVan.CALVERENMessage
             try
             {
                 string szCalverenRegistryDataFolder = string.Empty;
-                bool bRegistryResult = CALVERENRegistry.Instance.GetDataFolder(ref szCalverenRegistryDataFolder);
+                CALVERENRegistry.Instance.GetDataFolder(ref szCalverenRegistryDataFolder);
 
                 //compute CRC-16 Checksum & save to memory
                 //main application
@@ -288,7 +288,7 @@ namespace ValtaVan.CALVERENMessage
                 uint NoOfDataWords = 23;
 
                 string szCalverenRegistryDataFolder = string.Empty;
-                bool bRegistryResult = CALVERENRegistry.Instance.GetDataFolder(ref szCalverenRegistryDataFolder);
+                CALVERENRegistry.Instance.GetDataFolder(ref szCalverenRegistryDataFolder);
 
                 string szFileName = string.Empty;
 

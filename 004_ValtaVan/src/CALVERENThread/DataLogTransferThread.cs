@@ -99,8 +99,8 @@ namespace ValtaVan.CALVERENThread
                     String file = CALVERENLoggingData.FileName(CALVERENCommon.CALVERENData.CALVERENData.Instance.UnitData.SerialNumber, isPCM);
                     String fileIndex = CALVERENLoggingIndexData.FileName(CALVERENCommon.CALVERENData.CALVERENData.Instance.UnitData.SerialNumber, isPCM);
 
-                    bool status = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadLoggingFile(file);
-                    bool result = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadLoggingIndexFile(fileIndex);
+                    CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadLoggingFile(file);
+                    CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadLoggingIndexFile(fileIndex);
 
                     foreach (CALVERENCommon.CALVERENLoggingData.UnitLoggingData localUnitLoggingData in CALVERENData.LoggingData.Instance.DataLog.MRXUnitLoggingDataList)
                     {
@@ -139,7 +139,7 @@ namespace ValtaVan.CALVERENThread
                             {
                                 if (mDataLogFormPcm.IsHandleCreated)
                                 {
-                                    Object test = mDataLogFormPcm.Invoke(mDataLogFormPcm.mTransferDataLogThreadFinished);
+                                    mDataLogFormPcm.Invoke(mDataLogFormPcm.mTransferDataLogThreadFinished);
                                 }
                             }
             }

@@ -78,13 +78,13 @@ namespace ValtaVan.CALVERENThread
                 ExtendedWarrantyListData.Instance.Clear();
 
                 User user = new User();
-                bool retOk = user.ReadFromRegistry();
+                user.ReadFromRegistry();
 
                 string errorMessage = string.Empty;
 
                 DataTable historyDataTable = new DataTable();
                 historyDataTable.TableName = "SerialNumberList";
-                int ret = WebServiceInterface.Instance.GetAllExtendedWarrantyRecords(ref historyDataTable, ref errorMessage);
+                WebServiceInterface.Instance.GetAllExtendedWarrantyRecords(ref historyDataTable, ref errorMessage);
                 DateFormat dateFormat = CALVERENRegistry.Instance.GetDateFormat();
 
                 foreach (DataRow historyDataRow in historyDataTable.Rows)

@@ -280,7 +280,7 @@ namespace ValtaVan.CALVERENThread
                 {
                     list.Add(0);
                 }
-                int res = EepromMessage.Write(0x80, list);
+                EepromMessage.Write(0x80, list);
             }
             catch (Exception exception)
             {
@@ -296,7 +296,7 @@ namespace ValtaVan.CALVERENThread
                 {
                     list.Add(0);
                 }
-                int res = EepromMessage.Write(0x80, list);
+                EepromMessage.Write(0x80, list);
             }
             catch (Exception exception)
             {
@@ -320,17 +320,17 @@ namespace ValtaVan.CALVERENThread
                 pcm += (byte)radio.StrikeAlert;
                 pcm += (byte)radio.Language;
 
-                int res1 = EepromMessage.Write(0, (uint)(byte)radio.PcmMode);
-                int res2 = EepromMessage.Write(1, (uint)(byte)radio.RD8k1Mode);
-                int res3 = EepromMessage.Write(2, (uint)(byte)radio.Volume);
-                int res4 = EepromMessage.Write(3, (uint)(byte)radio.PowerFrequency);
-                int res5 = EepromMessage.Write(4, (uint)(byte)radio.ActiveType);
-                int res6 = EepromMessage.Write(5, (uint)(byte)radio.Measure);
-                int res7 = EepromMessage.Write(6, (uint)(byte)radio.DepthUnits);
-                int res8 = EepromMessage.Write(7, (uint)(byte)radio.BatteryType);
-                int res9 = EepromMessage.Write(8, (uint)(byte)radio.StrikeAlert);
-                int res10 = EepromMessage.Write(9, (uint)(byte)radio.Language);
-                int res11 = EepromMessage.Write(15, (uint)pcm);
+                EepromMessage.Write(0, (uint)(byte)radio.PcmMode);
+                EepromMessage.Write(1, (uint)(byte)radio.RD8k1Mode);
+                EepromMessage.Write(2, (uint)(byte)radio.Volume);
+                EepromMessage.Write(3, (uint)(byte)radio.PowerFrequency);
+                EepromMessage.Write(4, (uint)(byte)radio.ActiveType);
+                EepromMessage.Write(5, (uint)(byte)radio.Measure);
+                EepromMessage.Write(6, (uint)(byte)radio.DepthUnits);
+                EepromMessage.Write(7, (uint)(byte)radio.BatteryType);
+                EepromMessage.Write(8, (uint)(byte)radio.StrikeAlert);
+                EepromMessage.Write(9, (uint)(byte)radio.Language);
+                EepromMessage.Write(15, (uint)pcm);
             }
             catch (Exception exception)
             {
@@ -342,8 +342,8 @@ namespace ValtaVan.CALVERENThread
         {
             try
             {
-                int res1 = EepromMessage.Write(2075, (uint)(byte)p);
-                int res2 = EepromMessage.Write(2076, (uint)(byte)p);
+                EepromMessage.Write(2075, (uint)(byte)p);
+                EepromMessage.Write(2076, (uint)(byte)p);
             }
             catch (Exception exception)
             {
@@ -401,7 +401,7 @@ namespace ValtaVan.CALVERENThread
                 {
                     menuAndLog[10] += menuAndLog[i];
                 }
-                int res = EepromMessage.Write(0x810, menuAndLog, (uint)menuAndLog.Length);
+                EepromMessage.Write(0x810, menuAndLog, (uint)menuAndLog.Length);
             }
             catch (Exception exception)
             {
@@ -545,10 +545,10 @@ namespace ValtaVan.CALVERENThread
                 uint[] uintArray = frequenciesInBytesWithCount.ToArray();
                 byte[] byteArray = new byte[uintArray.Length * 4];
                 Buffer.BlockCopy(uintArray, 0, byteArray, 0, byteArray.Length);
-                int result = EepromMessage.Write(CUSTOM_FREQUENCIES_INDEX, byteArray, (uint)(uintArray.Length * 4));
+                EepromMessage.Write(CUSTOM_FREQUENCIES_INDEX, byteArray, (uint)(uintArray.Length * 4));
 
                 byte[] uintByteCheckSum = BitConverter.GetBytes(checksum);
-                int result2 = EepromMessage.Write(CUSTOM_FREQUENCIES_COUNT_INDEX, uintByteCheckSum, 4);
+                EepromMessage.Write(CUSTOM_FREQUENCIES_COUNT_INDEX, uintByteCheckSum, 4);
             }
             catch (Exception exception)
             {

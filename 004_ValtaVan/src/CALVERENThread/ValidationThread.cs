@@ -62,11 +62,11 @@ namespace ValtaVan.CALVERENThread
                 CALVERENData.CalibrationData.Instance.UnitValidationData.OperatorName = operatorName;
 
                 string operatorTitle = string.Empty;
-                bool resultoperatorTitle = CALVERENRegistry.CALVERENRegistry.Instance.GetOperatorTitle(ref operatorTitle);
+                CALVERENRegistry.CALVERENRegistry.Instance.GetOperatorTitle(ref operatorTitle);
                 CALVERENData.CalibrationData.Instance.UnitValidationData.OperatorTitle = operatorTitle;
 
                 string operatorId = string.Empty;
-                bool resultoperatorId = CALVERENRegistry.CALVERENRegistry.Instance.GetOperatorID(ref operatorId);
+                CALVERENRegistry.CALVERENRegistry.Instance.GetOperatorID(ref operatorId);
                 CALVERENData.CalibrationData.Instance.UnitValidationData.OperatorID = operatorId;
 
                 message = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "information_identification_000008");
@@ -96,7 +96,7 @@ namespace ValtaVan.CALVERENThread
                 {
                     var title = MRXLanguage.LanguageData.Instance.GetTagFromName("Tab", "s801_ddqe_000001");
                     var mssg = MRXLanguage.LanguageData.Instance.GetTagFromName("Message", "information_identification_000009");
-                    System.Windows.Forms.DialogResult result2 = System.Windows.Forms.MessageBox.Show(mssg, title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                    System.Windows.Forms.MessageBox.Show(mssg, title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 }
 
                 CALVERENMessage.CalibrationMessage calMsg = new CALVERENMessage.CalibrationMessage();
@@ -143,7 +143,7 @@ namespace ValtaVan.CALVERENThread
                 var readFromRegistryResult = user.ReadFromRegistry();
 
                 bool userExists = false;
-                int webServiceResult = MRXWebService.WebServiceInterface.Instance.UserExists(user.UserName, user.Password, ref userExists, ref error, false);
+                MRXWebService.WebServiceInterface.Instance.UserExists(user.UserName, user.Password, ref userExists, ref error, false);
                 if (userExists == true)
                 {
                     var retValue = MRXWebService.WebServiceInterface.Instance.GetUserRecord(user.mszUserName, user.mszPassword, ref user.mszRealName,
@@ -243,11 +243,11 @@ namespace ValtaVan.CALVERENThread
                 }
 
                 //Enable Magnetometer
-                int retval = valMsg.SendMagnetometerEnable(true);
+                valMsg.SendMagnetometerEnable(true);
                 UInt32 sensor_ok = 0;
                 bool is_super_pulse = false;
 
-                bool resultSensor = CALVERENMessage.ValidationMessage.ReadWord(0x04, ref sensor_ok);
+                CALVERENMessage.ValidationMessage.ReadWord(0x04, ref sensor_ok);
                 if (sensor_ok == 0xAAAAAAAA)
                 {
                     is_super_pulse = true;

@@ -195,12 +195,12 @@ namespace ValtaVan.ConnectionManager
 				// Sonde Phone Serial Number
 				if (ProductTypeInfo.Instance.UnitHeader.SerialNumber.Contains("700"))
 				{
-					int number = this.GetSondePhonNumber("700");
+					this.GetSondePhonNumber("700");
 					if (this.ThreadInterrupted())
 					{
 						return;
 					}
-					bool Ok = this.GetSondePhoneWifi("700");
+					this.GetSondePhoneWifi("700");
 				}
 				// Interrupt Monitor Thread
 				if (this.ThreadInterrupted())
@@ -237,7 +237,7 @@ namespace ValtaVan.ConnectionManager
 				SytemMessageData.Instance.Text(lText, SytemMessageData.Message.Information);
 
 				// Read Settings from Data File
-				bool Status = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
+				CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
 
 				// Update menu
 				mForm.Invoke(mForm.mIdentifyThreadFinished, (object[])null);
@@ -334,7 +334,7 @@ namespace ValtaVan.ConnectionManager
 			{
 				if (mForm != null && mForm.IsHandleCreated)
 				{
-					object result = mForm.Invoke(mForm.mIdentifyThreadFinished, (object[])null);
+					mForm.Invoke(mForm.mIdentifyThreadFinished, (object[])null);
 				}
 			}
 		}
@@ -383,7 +383,7 @@ namespace ValtaVan.ConnectionManager
 
 				string filePath = string.Empty;
 
-				bool Okay = CALVERENRegistry.Instance.GetDataFolder(ref filePath);
+				CALVERENRegistry.Instance.GetDataFolder(ref filePath);
 				string[] files;
 				// Look for version files
 				try
@@ -817,7 +817,7 @@ namespace ValtaVan.ConnectionManager
 			try
 			{
 				// Read 2075 Part of Packed 2075 Struct
-				int iRetVal = EepromMessage.ReadUInt32(0x81B, ref value);
+				EepromMessage.ReadUInt32(0x81B, ref value);
 
 				// compass state (27) 	b0 - b2 = WI           b3 = N
 				GlobalModeData.Compass = ((value & 0x000000FF));

@@ -36,7 +36,7 @@ namespace ValtaVan.ConnectionManager
             try
             {  
                 CALVERENCommon.USBInterface.USBInterface.New();
-                int iAttached = CALVERENCommon.USBInterface.USBInterface.Initialise();
+                CALVERENCommon.USBInterface.USBInterface.Initialise();
                 while (!CheckForStopEvent())
                 {
                     //-------------------------------------------
@@ -136,7 +136,7 @@ namespace ValtaVan.ConnectionManager
             {
                 if (_eventStop.WaitOne(0, true))
                 {
-                    Boolean bStatus = _eventStopped.Set();
+                    _eventStopped.Set();
                     return true;
                 }
                 else

@@ -33,12 +33,12 @@ namespace ValtaVan.DataLogForm
             try
             {
                 string dataFolder = string.Empty;
-                bool success = CALVERENRegistry.Instance.GetDataFolder(ref dataFolder);
+                CALVERENRegistry.Instance.GetDataFolder(ref dataFolder);
                 string serialNumber = ValtaVan.CALVERENData.LoggingData.Instance.DisplaySerialNumber;
                 bool isPcm = this.mDataLogFormPcm != null;
                 CALVERENCommon.CALVERENData.CALVERENData.Instance.LogFileCheck(serialNumber, isPcm);
                 string fileName = CALVERENLoggingIndexData.FileName(serialNumber, isPcm);
-                bool readStatus = CALVERENLoggingIndexData.Read(fileName, ref this.mLoggingIndexData);
+                CALVERENLoggingIndexData.Read(fileName, ref this.mLoggingIndexData);
             }
             catch (Exception exception)
             {

@@ -26,7 +26,7 @@ namespace ValtaVan.Diagnostic
                 msg += CALVERENCommon.LanguageData.LanguageData.Instance.GetTagFromName("diagnostic_culture", "Culture: ") + System.Globalization.CultureInfo.CurrentUICulture.Name + Environment.NewLine;
 
                 string dataFolder = string.Empty;
-                bool result = CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref dataFolder);
+                CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref dataFolder);
                 string[] files = Directory.GetFiles(dataFolder, "*.sgx", SearchOption.AllDirectories);
                 foreach (string file in files)
                 {

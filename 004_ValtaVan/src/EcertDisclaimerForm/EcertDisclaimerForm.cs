@@ -175,13 +175,13 @@ namespace ValtaVan.EcertDisclaimerForm
             if ( DialogResult == DialogResult.Cancel )
               return;
             string operatorName = this.OperatorNameTextBox.Text;
-            bool bRet1 = CALVERENRegistry.Instance.SetOperatorName( operatorName );
+            CALVERENRegistry.Instance.SetOperatorName( operatorName );
 
             string operatorTitle = this.OperatorTitleTextBox.Text;
-            bool bRet2 = CALVERENRegistry.Instance.SetOperatorTitle( operatorTitle );
+            CALVERENRegistry.Instance.SetOperatorTitle( operatorTitle );
 
             string operatorID = this.OperatorIDTextBox.Text;
-            bool bRet3 = CALVERENRegistry.Instance.SetOperatorID( operatorID );
+            CALVERENRegistry.Instance.SetOperatorID( operatorID );
           }
           catch ( Exception exception )
           {

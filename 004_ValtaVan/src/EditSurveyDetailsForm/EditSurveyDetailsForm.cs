@@ -340,7 +340,7 @@ namespace ValtaVan.EditSurveyDetailsForm {
                 LanguageChangeEventHandlerLanguageChangeEventHandler(this, new EventArgs());
 
                 String deleteSurveyData = true.ToString();
-                bool bRetVal = CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDeleteSurveyData(ref deleteSurveyData);
+                CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDeleteSurveyData(ref deleteSurveyData);
                 m_deleteSurveyCheck.Checked = Convert.ToBoolean(deleteSurveyData);
                 m_dateTimePicker.Value = DateTime.UtcNow;
 

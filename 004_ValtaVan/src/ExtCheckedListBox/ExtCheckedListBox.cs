@@ -103,7 +103,7 @@ namespace ValtaVan.ExtCheckedListBox
                         if (index < count - 1)
                         {
                             bool theChecked = GetItemChecked(index);
-                            int i = Items.Add(this.SelectedItem, theChecked);
+                            Items.Add(this.SelectedItem, theChecked);
                             Items.RemoveAt(index);
                             SetItemChecked((count - 1), theChecked);
                             this.SelectedIndex = count - 1;
@@ -124,7 +124,7 @@ namespace ValtaVan.ExtCheckedListBox
             try
             {
                 this.mIgnoreSelectedChanged = true;
-                int i = Items.Add(item, bChecked);
+                Items.Add(item, bChecked);
                 this.mIgnoreSelectedChanged = false;
             }
             catch (Exception ex)

@@ -638,9 +638,9 @@ namespace ValtaVan.LoginForm
                     "Exampletown, EX1 1AA, UK" + Environment.NewLine + Environment.NewLine;
                 string message1 = string.Format(body, tbx_Username.Text,checkUser.Password, Password);
                 string supportEmail = string.Empty;
-                bool supportSuccess = CALVERENRegistry.Instance.GetSupportEmail(ref supportEmail);
+                CALVERENRegistry.Instance.GetSupportEmail(ref supportEmail);
                 string mailServer = string.Empty;
-                bool mailExists = CALVERENRegistry.Instance.GetMailServer(ref mailServer);
+                CALVERENRegistry.Instance.GetMailServer(ref mailServer);
                 EmailWorker.Send(mailServer, supportEmail, tbx_Username.Text, "PCM Manager - User Login Request - Password Recovery", message1, string.Empty);        
 
                 //cloak everything

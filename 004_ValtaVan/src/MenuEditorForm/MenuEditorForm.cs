@@ -397,7 +397,7 @@ namespace ValtaVan.MenuEditorForm
             try
             {
                 // We are ready to read the option file.
-                bool tempBoolRead = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
                 // Remember the RDM display.
                 outputRdmDisplay = szRDMDisplay;
                 // We need to iterate through each menu entry.
@@ -781,7 +781,7 @@ namespace ValtaVan.MenuEditorForm
                 {
                     case MenuEditorModeEnum.Add:
                         // We are ready to read the current file.
-                        bool tempBoolAdd = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
                         // We don't need to blank the global data here as adding
                         // a new option doesn't effect settings in our page form.
                         // Prepare the option data.
@@ -800,11 +800,11 @@ namespace ValtaVan.MenuEditorForm
                         // Prepare a new list view item object.
                         tempListViewItem = new ListViewItem(MenuEditorData.Instance.MenuConfigurationValue.Name);
                         // Add the new list view item to the list view.
-                        ListViewItem tempListViewItemListView = listView.Items.Add(tempListViewItem);
+                        listView.Items.Add(tempListViewItem);
                         break;
                     case MenuEditorModeEnum.Update:
                         // We are ready to read the option file.
-                        bool tempBoolUpdate = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
                         // We are ready to delete the named item.
                         CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.DeleteSetting(nameOfMenuItem, outputRdmDisplay);
                         // Prepare the MenuEditoData class member.
@@ -860,7 +860,7 @@ namespace ValtaVan.MenuEditorForm
                         // Retrieve the new name.
                         string stringNewName = textBoxName.Text;
                         // We are ready to read the option file.
-                        bool tempBoolRename = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
+                        CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadOptionFile();
                         // We are ready to rename the named item.
                         CALVERENCommon.CALVERENData.CALVERENData.Instance.OptionData.RenameSetting(nameOfMenuItem, outputRdmDisplay, stringNewName);
                         // We are ready to commit our changes to file.

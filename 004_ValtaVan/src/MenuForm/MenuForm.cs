@@ -120,7 +120,7 @@ namespace ValtaVan.MenuForm
 
                 // check the registry to see if an update to the config file is required
                 string upgradeCfg = string.Empty;
-                bool ret = CALVERENRegistry.CALVERENRegistry.Instance.GetConfigurationUpgrade(ref upgradeCfg);
+                CALVERENRegistry.CALVERENRegistry.Instance.GetConfigurationUpgrade(ref upgradeCfg);
 
                 //get the configuration file from the web service
                 if (String.Compare(upgradeCfg, bool.TrueString, true) == 0)
@@ -131,7 +131,7 @@ namespace ValtaVan.MenuForm
                 else
                 {
                     //read config.xml
-                    bool readData = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
+                    CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
                     //create the data structure
                     CreateMenuEditorDataStructure();
                     //create the model list
@@ -408,7 +408,7 @@ namespace ValtaVan.MenuForm
                 MenuEditorSelectModelComboBox.Items.Clear();
                 foreach (MenuConfiguration mc in MenuEditorData.Instance.MenuConfiguration)
                 {
-                    int index = MenuEditorSelectModelComboBox.Items.Add(mc.RDMDisplay);
+                    MenuEditorSelectModelComboBox.Items.Add(mc.RDMDisplay);
                 }
 
                 MenuEditorSelectModelComboBox.SelectedIndex = 0;
@@ -709,7 +709,7 @@ namespace ValtaVan.MenuForm
                 foreach (CALVERENCommon.CALVERENOptionData.CustomFrequency customFrequency in e.mMenuConfigurationValue.CustomFrequencies)
                 {
                     customFrequenciesControl.Enable(customFreqIndex, customFrequency.enabled);
-                    bool setFrequency = customFrequenciesControl.SetFrequency(customFreqIndex, customFrequency.frequency);
+                    customFrequenciesControl.SetFrequency(customFreqIndex, customFrequency.frequency);
                     if ((customFrequency.frequency & 0xC0000000) == 0)
                     {
                         customFrequenciesControl.SetLineOrSonde(customFreqIndex, CustomFrequenciesControl.CustomFrequencies.LineOrSonde.line);
@@ -735,7 +735,7 @@ namespace ValtaVan.MenuForm
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void panel2_MouseEnter(object sender, EventArgs e)
         {
-            bool focused = panel2.Focus();
+            panel2.Focus();
         }
 
         /// <summary>
@@ -878,7 +878,7 @@ namespace ValtaVan.MenuForm
                 mPleaseWaitForm1.Close(true);
 
                 //read config.xml
-                bool readData = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
                 CreateMenuEditorDataStructure();
                 //create the model list
                 CreateModelList();
@@ -951,7 +951,7 @@ namespace ValtaVan.MenuForm
             {
                 CALVERENCommon.WebServiceInterface.WebServiceInterface.WebServiceConnected = CALVERENCommon.WebServiceInterface.WebServiceInterface.WebServiceConnectedEnum.Connected;
             }
-            bool readData = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
+            CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
             CreateMenuEditorDataStructure();
             CreateModelList();
             Open();
@@ -1123,7 +1123,7 @@ namespace ValtaVan.MenuForm
             {
                 SettingNameToolStripLabel.Text = string.Empty;
                 MenuEditorData.Instance.MenuConfigurationValue.Clear();
-                bool readData = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadConfigFile();
                 CreateMenuEditorDataStructure();
                 MenuConfiguration menuConfiguration = MenuEditorData.Instance.MenuConfiguration.Find(delegate(MenuConfiguration m) { return m.RDMDisplay == MenuEditorSelectModelComboBox1.SelectedItem.ToString(); });
 
@@ -1183,7 +1183,7 @@ namespace ValtaVan.MenuForm
                 panel2.PerformLayout();
                 this.ResumeLayout(false);
                 this.PerformLayout();
-                bool successfulFocus = panel2.Focus();
+                panel2.Focus();
                 MenuEditorData.Instance.MenuSettingValue.Clear();
             }
             catch (Exception ex)

@@ -537,7 +537,7 @@ namespace ValtaVan.ServiceRequestForm
                 string deliveryAddressText = this.deliveryAddressRichTextBox.Text;
 
                 // store the delivery address
-                bool success = CALVERENRegistry.Instance.SetDeliveryAddress(deliveryAddressText);
+                CALVERENRegistry.Instance.SetDeliveryAddress(deliveryAddressText);
 
                 // email the service request form
                 string subject = this.requestInformationRichTextBox.Text;
@@ -606,7 +606,7 @@ namespace ValtaVan.ServiceRequestForm
                 // get the user details
                 this.userdata = new User(); 
 
-                bool yn = this.userdata.ReadFromRegistry();
+                this.userdata.ReadFromRegistry();
 
                 bool serviceOnline = false;
                 string message = string.Empty;
@@ -647,7 +647,7 @@ namespace ValtaVan.ServiceRequestForm
 
                 // get the delivery address
                 string deliveryAddressText = string.Empty;
-                bool success = CALVERENRegistry.Instance.GetDeliveryAddress(ref deliveryAddressText);
+                CALVERENRegistry.Instance.GetDeliveryAddress(ref deliveryAddressText);
                 this.deliveryAddressRichTextBox.Text = deliveryAddressText;
 
                 this.PCMNumberLabel.Text = this.companyEmail;

@@ -130,7 +130,7 @@ namespace ValtaVan.SurveyCertImportForm
                 if (DataDirectory == String.Empty)
                 {
                     // Default path config
-                    bool result = CALVERENRegistry.Instance.GetDataFolder(ref defaultFilePath);
+                    CALVERENRegistry.Instance.GetDataFolder(ref defaultFilePath);
                 }
                 else
                 {
@@ -266,7 +266,7 @@ namespace ValtaVan.SurveyCertImportForm
                     if (bSerialReady)
                     {
                         String szMessageBoxText = LanguageData.Instance.GetTagFromName("SurveyCertStringValid", "Survey Certificate Serial Number Valid");
-                        System.Windows.Forms.DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(szMessageBoxText, szMessageBoxTitle, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                        System.Windows.Forms.MessageBox.Show(szMessageBoxText, szMessageBoxTitle, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                     }
                     else
                     {
@@ -278,12 +278,12 @@ namespace ValtaVan.SurveyCertImportForm
                         else if (bValidProduct == false)
                         {
                             String szMessageBoxText = LanguageData.Instance.GetTagFromName("SurveyCertProductMissing", "Cannot find product in serial number");
-                            System.Windows.Forms.DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(szMessageBoxText, szMessageBoxTitle, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                            System.Windows.Forms.MessageBox.Show(szMessageBoxText, szMessageBoxTitle, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                         }
                         else if (bValidSerialNumber == false)
                         {
                             String szMessageBoxText = LanguageData.Instance.GetTagFromName("SurveyCertProductSerialNumberMissing", "Serial number portion missing");
-                            System.Windows.Forms.DialogResult dlgResult = System.Windows.Forms.MessageBox.Show(szMessageBoxText, szMessageBoxTitle, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                            System.Windows.Forms.MessageBox.Show(szMessageBoxText, szMessageBoxTitle, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                         }
                         else if (bValidCertificateNumber == false)
                         {
@@ -391,9 +391,9 @@ namespace ValtaVan.SurveyCertImportForm
                 }
 
                 string DataDirectory = String.Empty;
-                bool bResult = CALVERENRegistry.Instance.GetDataFolder(ref DataDirectory);
+                CALVERENRegistry.Instance.GetDataFolder(ref DataDirectory);
                 string surveyFilePath = CALVERENSurveyData.FileName(tbSerialNumber.Text.ToUpper());
-                bool bRetVal = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadSurveyFile(surveyFilePath);
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadSurveyFile(surveyFilePath);
 
                 int iSite = CALVERENCommon.CALVERENData.CALVERENData.Instance.SurveyData.Add(dataList, tbSite.Text, surveyDate);
                 string iSiteCount = iSite.ToString();

@@ -105,7 +105,7 @@ namespace ValtaVan.SurveyForm
                                                 pRow.Cells[Resources.StringResources.StrDescription].Value.ToString()));
                     }
                     string szFolder = string.Empty;
-                    bool b = CALVERENRegistry.Instance.GetDataFolder(ref szFolder);
+                    CALVERENRegistry.Instance.GetDataFolder(ref szFolder);
                     string surveyFileName = CALVERENSurveyData.FileName(sFile);
 
                     bool bDeleted = CALVERENCommon.CALVERENData.CALVERENData.Instance.SurveyData.Delete(survey);
@@ -239,7 +239,7 @@ namespace ValtaVan.SurveyForm
             {
            
 
-                bool bResult = CALVERENRegistry.Instance.SetSurveyExportFormat(ConstDefined.ExportAll);
+                CALVERENRegistry.Instance.SetSurveyExportFormat(ConstDefined.ExportAll);
               
             }
             catch (System.Exception ep)
@@ -260,7 +260,7 @@ namespace ValtaVan.SurveyForm
             {
   
 
-                bool bResult = CALVERENRegistry.Instance.SetSurveyExportFormat(ConstDefined.ExportByDate);
+                CALVERENRegistry.Instance.SetSurveyExportFormat(ConstDefined.ExportByDate);
          
             }
             catch (System.Exception ep)
@@ -279,7 +279,7 @@ namespace ValtaVan.SurveyForm
             {
 
 
-                bool bResult = CALVERENRegistry.Instance.SetSurveyExportFormat(ConstDefined.ExportBySN);
+                CALVERENRegistry.Instance.SetSurveyExportFormat(ConstDefined.ExportBySN);
                
             }
             catch (System.Exception ep)
@@ -303,7 +303,7 @@ namespace ValtaVan.SurveyForm
                 string szStripSerial = cmbSurveys.SelectedItem.ToString().Remove(2, 1);
                 string szProgramStyle = string.Empty;
              
-                bool bValue = CALVERENRegistry.Instance.GetSurveyExportFormat(ref szProgramStyle);
+                CALVERENRegistry.Instance.GetSurveyExportFormat(ref szProgramStyle);
                
 
                 int iSelection = System.Convert.ToInt32(szProgramStyle);
@@ -360,7 +360,7 @@ namespace ValtaVan.SurveyForm
                 mnuExportAll.Checked = false;
 
                 string szProgramStyle = string.Empty;
-                bool bValue = CALVERENRegistry.Instance.GetSurveyExportFormat(ref szProgramStyle);
+                CALVERENRegistry.Instance.GetSurveyExportFormat(ref szProgramStyle);
 
                 int iSelection = System.Convert.ToInt32(szProgramStyle);
 
@@ -438,7 +438,7 @@ namespace ValtaVan.SurveyForm
             {
  
                 string folder = string.Empty;
-                bool bValue = CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref folder);
+                CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref folder);
 
                 SaveFileDialog pDialog = new SaveFileDialog();
                 pDialog.InitialDirectory = folder;
@@ -474,7 +474,7 @@ namespace ValtaVan.SurveyForm
             try
             {
                 string folder = string.Empty;
-                bool bValue = CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref folder);
+                CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref folder);
 
                 SaveFileDialog pDialog = new SaveFileDialog();
                 pDialog.InitialDirectory = folder;
@@ -528,7 +528,7 @@ namespace ValtaVan.SurveyForm
 
             try
             {
-                Object mt = this.Invoke(del);
+                this.Invoke(del);
             }
             catch (Exception exc)
             {

@@ -401,11 +401,11 @@ namespace ValtaVan.SurveyForm
                     
                     string allPosition = LanguageData.Instance.GetTagFromName("DownloadFilterAll", "All");
 
-                    int item = cmbSearchField.Items.Add(allPosition);
+                    cmbSearchField.Items.Add(allPosition);
 
                     for (int i = 0; i < dgSurveyData.Columns.Count; i++)
                     {
-                        int item1 = cmbSearchField.Items.Add(dgSurveyData.Columns[i].HeaderText);
+                        cmbSearchField.Items.Add(dgSurveyData.Columns[i].HeaderText);
                     }
 
                     cmbSearchField.SelectedIndex = 0;
@@ -474,9 +474,9 @@ namespace ValtaVan.SurveyForm
                 if (ValtaVan.CALVERENData.SurveyData.Instance.UnitSurveyData.Count == 0) return;
 
                 string dataFolder = string.Empty;
-                bool bValid = CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref dataFolder);
+                CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref dataFolder);
                 string fileName = CALVERENCommon.CALVERENSurveyData.CALVERENSurveyData.FileName(ValtaVan.CALVERENData.UnitInfoData.Instance.UnitID.SerialNumber);
-                bool ok1 = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadSurveyFile(fileName);
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadSurveyFile(fileName);
                 int index = CALVERENCommon.CALVERENData.CALVERENData.Instance.SurveyData.Add(ValtaVan.CALVERENData.SurveyData.Instance.UnitSurveyData, ValtaVan.CALVERENData.SurveyData.Instance.SurveyDescription, ValtaVan.CALVERENData.SurveyData.Instance.DateTime);
                 String message = index.ToString() + LanguageData.Instance.GetTagFromName("ToolTipReadRowsText", " rows read.");
                 SystemMessageData.SytemMessageData.Instance.Text(message, SystemMessageData.SytemMessageData.Message.Information);
@@ -488,7 +488,7 @@ namespace ValtaVan.SurveyForm
                 {
                     if (ValtaVan.CALVERENData.SurveyData.Instance.DeleteData)
                     {
-                        int result = SendDeleteDataEvent();
+                        SendDeleteDataEvent();
                     }
                 }
 

@@ -148,7 +148,7 @@ namespace ValtaVan.SurveyForm
             {
                 string szTimeZoneInfo = string.Empty;
 
-                bool bResultTimeZone = CALVERENRegistry.Instance.GetTimeZone(ref szTimeZoneInfo);
+                CALVERENRegistry.Instance.GetTimeZone(ref szTimeZoneInfo);
 
                 TimeZoneInfo localTimeInfo = TimeZoneInfo.Local;
 
@@ -194,7 +194,7 @@ namespace ValtaVan.SurveyForm
                 string szSerialNumber = cmbSurveys.SelectedItem.ToString();
 
                 string szDataFolder = string.Empty;
-                bool bResult = CALVERENRegistry.Instance.GetDataFolder(ref szDataFolder);
+                CALVERENRegistry.Instance.GetDataFolder(ref szDataFolder);
 
                 string szFile = CALVERENSurveyData.FileName(szSerialNumber);
 
@@ -217,7 +217,7 @@ namespace ValtaVan.SurveyForm
                 string szSerialNumber = cmbSurveys.SelectedItem.ToString();
 
                 string szDataFolder = string.Empty;
-                bool bResult = CALVERENRegistry.Instance.GetDataFolder(ref szDataFolder);
+                CALVERENRegistry.Instance.GetDataFolder(ref szDataFolder);
 
                 string szFile = CALVERENSurveyData.FileName(szSerialNumber);
 

@@ -28,7 +28,7 @@ namespace ValtaVan.SurveyForm
             {
 
                 string strTimeZone = string.Empty;
-                bool bRet = CALVERENRegistry.Instance.GetTimeZone(ref strTimeZone);
+                CALVERENRegistry.Instance.GetTimeZone(ref strTimeZone);
 
                 TimeZoneInfo tzInfo = TimeZoneInfo.Local;
                 foreach (TimeZoneInfo tzi in TimeZoneInfo.GetSystemTimeZones())
@@ -52,66 +52,66 @@ namespace ValtaVan.SurveyForm
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFileName);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTypeID0013, typeof(UInt32));
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDescription);
-                DataColumn dtcDate = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDate);
-                DataColumn dtcTime = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTime);
-                DataColumn dtcRtcMode = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrRTCModeID0002);
-                DataColumn dtcMasterMode = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrMasterModeID0002);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDate);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTime);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrRTCModeID0002);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrMasterModeID0002);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAccessoryModeID0002, typeof(string));
-                DataColumn dtcOperatingMode = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrOperatingModeID0008, typeof(string));
-                DataColumn dtcWarning = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrWarning);
-                DataColumn dtcVolume = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrVolume);
-                DataColumn dtcBattery = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrBattery);
-                DataColumn dtcSondeLine = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSondeLine);
-                DataColumn dtcAccessoryType = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAccessoryType);
-                DataColumn dtcAntennaMode = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAntennaMode);
-                DataColumn dtcLeftRightArrows = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLeftRightArrows);
-                DataColumn dtcCompassAngle = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCompassAngle);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrOperatingModeID0008, typeof(string));
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrWarning);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrVolume);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrBattery);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSondeLine);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAccessoryType);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAntennaMode);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLeftRightArrows);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCompassAngle);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrProtocolId);
-                DataColumn dtcSondeFrequency = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSondeFrequency);
-                DataColumn dtcLogID = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLogID, typeof(string));
-                DataColumn dtcSignalStrength = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSignalStrength);
-                DataColumn dtcDepth = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDepth);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSondeFrequency);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLogID, typeof(string));
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSignalStrength);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDepth);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCurrent);
-                DataColumn dtcCdPhase = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCdPhase);
-                DataColumn dtcFaultFindArrow = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindArrow);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCdPhase);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindArrow);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindPhase);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrFaultFindSignal);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLowStrength, typeof(string));
-                DataColumn dtcStrikeAlert = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrStrikeAlert, typeof(string));
-                DataColumn dtcDop = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDOP, typeof(string));
-                DataColumn dtcAudio = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAudio, typeof(string));
-                DataColumn dtcGain = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGain);
-                DataColumn dtcTemperature = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTemperature, typeof(string));
-                DataColumn dtcGpsLink = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsLinkID0001);
-                DataColumn dtcCdReset = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCdReset);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrStrikeAlert, typeof(string));
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDOP, typeof(string));
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAudio, typeof(string));
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGain);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrTemperature, typeof(string));
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsLinkID0001);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCdReset);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrKeysReceived);
-                DataColumn dtcMenuActive = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrMenuActive);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrMenuActive);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrBluetoothID0003);
-                DataColumn dtcSideStep = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSideStep);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrSideStep);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLanguageID0008);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDepthUnits);
-                DataColumn dtcPower = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPowerID0006);
-                DataColumn dtcCompass = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCompass);
-                DataColumn dtcDopStatus = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDopStatusID0008);
-                DataColumn dtcAltitude = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAltitude);
-                DataColumn dtcGpsFix = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsFixID0007);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPowerID0006);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrCompass);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrDopStatusID0008);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAltitude);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsFixID0007);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrNumberOfSatellitesID0034);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLatitude);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrLongitude);
-                DataColumn dtcAcvg = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAcvg);
-                DataColumn dtcPcm4Hz = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCM_4Hz);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrAcvg);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCM_4Hz);
 
-                DataColumn dtcPcmPhase = CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCMPhase);
+                CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrPCMPhase);
                 CALVERENDataTable.Instance.mDataTable.Columns.Add(Resources.StringResources.StrGpsDistance);
 
                 // Clear the survey file path.
                 string surveyFilePath = string.Empty;
 
                 // Get the survey file path on the UI thread.
-                Object returnValue = Invoke(new MethodInvoker(() => surveyFilePath = SurveyFilePath));
+                Invoke(new MethodInvoker(() => surveyFilePath = SurveyFilePath));
 
                 string strDataFolder = string.Empty;
-                bool bRetDataFolder = CALVERENRegistry.Instance.GetDataFolder(ref strDataFolder);
+                CALVERENRegistry.Instance.GetDataFolder(ref strDataFolder);
 
                 string fileName = CALVERENCommon.CALVERENSurveyData.CALVERENSurveyData.FileName(surveyFilePath);
                 bool bRet1 = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadSurveyFile(fileName);

@@ -48,21 +48,21 @@ namespace ValtaVan.SystemMessageData
                 switch (message)
                 {
                     case Message.Information:
-                        bool informationRedRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourRed(ref szRed);
-                        bool informationGreenRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourGreen(ref szGreen);
-                        bool informationBlueRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourBlue(ref szBlue);
+                        CALVERENRegistry.Instance.GetMessagePadInformationColourRed(ref szRed);
+                        CALVERENRegistry.Instance.GetMessagePadInformationColourGreen(ref szGreen);
+                        CALVERENRegistry.Instance.GetMessagePadInformationColourBlue(ref szBlue);
                         break;
 
                     case Message.Warning:
-                        bool warningRedRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourRed(ref szRed);
-                        bool warningGreenRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourGreen(ref szGreen);
-                        bool warningBlueRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourBlue(ref szBlue);
+                        CALVERENRegistry.Instance.GetMessagePadWarningColourRed(ref szRed);
+                        CALVERENRegistry.Instance.GetMessagePadWarningColourGreen(ref szGreen);
+                        CALVERENRegistry.Instance.GetMessagePadWarningColourBlue(ref szBlue);
                         break;
 
                     case Message.Error:
-                        bool errorRedRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourRed(ref szRed);
-                        bool errorGreenRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourGreen(ref szGreen);
-                        bool errorBlueRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourBlue(ref szBlue);
+                        CALVERENRegistry.Instance.GetMessagePadErrorColourRed(ref szRed);
+                        CALVERENRegistry.Instance.GetMessagePadErrorColourGreen(ref szGreen);
+                        CALVERENRegistry.Instance.GetMessagePadErrorColourBlue(ref szBlue);
                         break;
 
                     default:
@@ -105,21 +105,21 @@ namespace ValtaVan.SystemMessageData
                 switch (message)
                 {
                     case Message.Information:
-                        bool informationRedRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourRed(ref szRed);
-                        bool informationGreenRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourGreen(ref szGreen);
-                        bool informationBlueRetOk = CALVERENRegistry.Instance.GetMessagePadInformationColourBlue(ref szBlue);
+                        CALVERENRegistry.Instance.GetMessagePadInformationColourRed(ref szRed);
+                        CALVERENRegistry.Instance.GetMessagePadInformationColourGreen(ref szGreen);
+                        CALVERENRegistry.Instance.GetMessagePadInformationColourBlue(ref szBlue);
                         break;
 
                     case Message.Warning:
-                        bool warningRedRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourRed(ref szRed);
-                        bool warningGreenRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourGreen(ref szGreen);
-                        bool warningBlueRetOk = CALVERENRegistry.Instance.GetMessagePadWarningColourBlue(ref szBlue);
+                        CALVERENRegistry.Instance.GetMessagePadWarningColourRed(ref szRed);
+                        CALVERENRegistry.Instance.GetMessagePadWarningColourGreen(ref szGreen);
+                        CALVERENRegistry.Instance.GetMessagePadWarningColourBlue(ref szBlue);
                         break;
 
                     case Message.Error:
-                        bool errorRedRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourRed(ref szRed);
-                        bool errorGreenRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourGreen(ref szGreen);
-                        bool errorBlueRetOk = CALVERENRegistry.Instance.GetMessagePadErrorColourBlue(ref szBlue);
+                        CALVERENRegistry.Instance.GetMessagePadErrorColourRed(ref szRed);
+                        CALVERENRegistry.Instance.GetMessagePadErrorColourGreen(ref szGreen);
+                        CALVERENRegistry.Instance.GetMessagePadErrorColourBlue(ref szBlue);
                         break;
 
                     default:

@@ -32,7 +32,7 @@ namespace ValtaVan.SystemMessageLog
             {
                 try
                 {
-                    DirectoryInfo Directoryinfo = Directory.CreateDirectory(_filePath);
+                    Directory.CreateDirectory(_filePath);
                 }
                 catch (Exception e)
                 {

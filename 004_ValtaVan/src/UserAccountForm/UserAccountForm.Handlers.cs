@@ -71,7 +71,7 @@ namespace ValtaVan.UserAccountForm
             try
             {
                 string dataDirectory = string.Empty;
-                bool result = CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref dataDirectory);
+                CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref dataDirectory);
                 string helpfile = dataDirectory + "TextFiles\\CalveRen_ecert_uitgifte_software_user_guide_" + CALVERENCommon.LanguageData.LanguageData.Instance.CurrentLanguage + ".pdf";
                 Process MRXhelp = new Process();
                 MRXhelp.StartInfo.FileName = helpfile;
@@ -190,14 +190,14 @@ namespace ValtaVan.UserAccountForm
                 timerMessage.Enabled = false;
 
                 User user = new User();
-                bool result = user.ReadFromRegistry();
+                user.ReadFromRegistry();
                 user.GetUserRecord();
                 ValtaVan.CALVERENData.MessageListData.Instance.FilesToRecover = false;
 
                 DataTable table = new DataTable();
                 table.TableName = "UserMessages";
                 string error = string.Empty;
-                int ret = CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.GetAllMessageToRecordsForUser(user.UserName, ref table, ref error);
+                CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.GetAllMessageToRecordsForUser(user.UserName, ref table, ref error);
 
                 DateFormat dateFormat = CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDateFormat();
 
@@ -230,7 +230,7 @@ namespace ValtaVan.UserAccountForm
                             string subject = string.Empty;
                             string body = string.Empty;
 
-                            int messageResult = CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.GetMessageRecordForID(messageId, ref to, ref from, ref day, ref month, ref year, ref hour, ref minute, ref second, ref subject, ref body, ref error);
+                            CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.GetMessageRecordForID(messageId, ref to, ref from, ref day, ref month, ref year, ref hour, ref minute, ref second, ref subject, ref body, ref error);
 
                             ListViewItem item = new ListViewItem(string.Empty);
                             item.SubItems.Add(from);
@@ -360,7 +360,7 @@ namespace ValtaVan.UserAccountForm
                 foreach (ListViewItem item in MessagesListView.SelectedItems)
                 {
                     User user = new User();
-                    bool result = user.ReadFromRegistry();
+                    user.ReadFromRegistry();
 
                     ValtaVan.ReadMessageForm.ReadMessageForm readMessageForm = new ValtaVan.ReadMessageForm.ReadMessageForm(user.UserName, item.SubItems[1].Text, item.SubItems[2].Text, item.SubItems[3].Text, item.SubItems[4].Text, System.Convert.ToInt32(item.SubItems[5].Text), System.Convert.ToInt32(item.SubItems[6].Text), item.SubItems[7].Text);
                     RefreshUserMessagesClick(this, new EventArgs());

@@ -66,7 +66,7 @@ namespace ValtaVan.UserAccountForm
                     int resultId = Convert.ToInt32(listViewItem.SubItems[6].Text);
                     string message = string.Empty;
 
-                    int returnCode = CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(networTestId, resultId, user.UserName, "Read", ref message);
+                    CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(networTestId, resultId, user.UserName, "Read", ref message);
                 }
 
                 RefreshUserMessages();
@@ -99,7 +99,7 @@ namespace ValtaVan.UserAccountForm
                     int resultId = Convert.ToInt32(listViewItem.SubItems[6].Text);
                     string message = string.Empty;
 
-                    int returnCode = CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(networTestId, resultId, user.UserName, "Unread", ref message);
+                    CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(networTestId, resultId, user.UserName, "Unread", ref message);
                 }
 
                 RefreshUserMessages();
@@ -122,13 +122,13 @@ namespace ValtaVan.UserAccountForm
                 foreach (ListViewItem listViewItem in this.MessagesListView.SelectedItems)
                 {
                     User user = new User();
-                    bool bResult = user.ReadFromRegistry();
+                    user.ReadFromRegistry();
 
                     int networTestId = Convert.ToInt32(listViewItem.SubItems[5].Text);
                     int resultId = Convert.ToInt32(listViewItem.SubItems[6].Text);
                     string message = string.Empty;
 
-                    int returnCode = CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(networTestId, resultId, user.UserName, "Delete", ref message);
+                    CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(networTestId, resultId, user.UserName, "Delete", ref message);
                     this.MessagesListView.Items.Remove(listViewItem);
                 }
 
@@ -148,7 +148,7 @@ namespace ValtaVan.UserAccountForm
             try
             {
                 User user = new User();
-                bool bResult = user.ReadFromRegistry();
+                user.ReadFromRegistry();
 
                 string sentBy = string.Format("Sent by: {0}" + Environment.NewLine, lvi.SubItems[1].Text);
                 string sentInfo = string.Format("[{0}]" + Environment.NewLine +
@@ -183,7 +183,7 @@ namespace ValtaVan.UserAccountForm
                 foreach (ListViewItem lvi in this.MessagesListView.SelectedItems)
                 {
                     string dataFolder = string.Empty;
-                    bool result = CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref dataFolder);
+                    CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDataFolder(ref dataFolder);
                     DateFormat dateFormat = CALVERENCommon.CALVERENRegistry.CALVERENRegistry.Instance.GetDateFormat();
 
                     // UTC to seconds.
@@ -279,7 +279,7 @@ namespace ValtaVan.UserAccountForm
                     user.ReadFromRegistry();
 
                     string message = string.Empty;
-                    int returnCode = CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.RecoverMessageToRecordsForUser(user.UserName, ref message);
+                    CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.RecoverMessageToRecordsForUser(user.UserName, ref message);
 
                     StartMessageThread(user);
                 }
@@ -548,7 +548,7 @@ namespace ValtaVan.UserAccountForm
                         int nNetworkID = Convert.ToInt32(listViewItem.SubItems[3].Text);
                         string networkGuid = listViewItem.SubItems[4].Text;
 
-                        int returnCode = CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.DeleteExtendedWarrantyRecord(nNetworkID, networkGuid, sRegion, startDate, endDate, ref exceptionString);
+                        CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.DeleteExtendedWarrantyRecord(nNetworkID, networkGuid, sRegion, startDate, endDate, ref exceptionString);
 
                         this.ExtWarListView.Items.Remove(listViewItem);
                         this.ExtWarListView.SelectedIndices.Clear();

@@ -39,12 +39,12 @@ namespace ValtaVan.UserAccountForm
                 {
 
                     User user = new User();
-                    bool bGetUserRecord = user.ReadFromRegistry();
+                    user.ReadFromRegistry();
 
                     string sszErrorMessage = String.Empty;
                     bool bRegistrationExists = false;
 
-                    int iRegistrationExists = WebServiceInterface.WebServiceInterface.Instance.RegistrationExists(user.UserName, sszSerialNumber, ref bRegistrationExists, ref sszErrorMessage);
+                    WebServiceInterface.WebServiceInterface.Instance.RegistrationExists(user.UserName, sszSerialNumber, ref bRegistrationExists, ref sszErrorMessage);
 
                     if (bRegistrationExists)
                     {
@@ -280,7 +280,7 @@ namespace ValtaVan.UserAccountForm
             {
                 string sszMessage = string.Empty;
                 string sszSerialNumber = string.Empty;
-                int iSystem = WebServiceInterface.WebServiceInterface.Instance.GetSystemRecord(CALVERENSystem.SERIAL_NUMBER_SENDER, ref sszSerialNumber, ref sszMessage);
+                WebServiceInterface.WebServiceInterface.Instance.GetSystemRecord(CALVERENSystem.SERIAL_NUMBER_SENDER, ref sszSerialNumber, ref sszMessage);
                 string[] sszBCCMesageList =
                     {
                           _cUser_.UserName
@@ -359,7 +359,7 @@ namespace ValtaVan.UserAccountForm
                 //comp
                 if (!MessagesListView.Columns.Contains(columnHeaderID))
                 {
-                    int iCompanyColumnHeader = this.MessagesListView.Columns.Add(columnHeaderID);
+                    this.MessagesListView.Columns.Add(columnHeaderID);
                 }
 
                 // message name
@@ -371,13 +371,13 @@ namespace ValtaVan.UserAccountForm
                 // email address
                 if (!MessagesListView.Columns.Contains(columnHeaderBody))
                 {
-                    int iEmailColumnHeader = MessagesListView.Columns.Add(columnHeaderBody);
+                    MessagesListView.Columns.Add(columnHeaderBody);
                 }                
 
                 // last logged in                
                 if (!MessagesListView.Columns.Contains(columnHeaderLastLoggedIn))
                 {
-                    int iLastLogedInColumnHeader = MessagesListView.Columns.Add(columnHeaderLastLoggedIn);
+                    MessagesListView.Columns.Add(columnHeaderLastLoggedIn);
                 }
 
                 this.MessagesListView.Items.Clear();
@@ -386,8 +386,8 @@ namespace ValtaVan.UserAccountForm
                 {
                     ListViewItem lviNewItem = new ListViewItem(String.Empty);
 
-                    ListViewItem.ListViewSubItem lviCompany = lviNewItem.SubItems.Add(_cMessageListRecord.From);
-                    ListViewItem.ListViewSubItem lviName = lviNewItem.SubItems.Add(_cMessageListRecord.Subject);
+                    lviNewItem.SubItems.Add(_cMessageListRecord.From);
+                    lviNewItem.SubItems.Add(_cMessageListRecord.Subject);
                     lviNewItem.SubItems.Add(_cMessageListRecord.DateTimeStamp);
 
                     if (String.Compare(_cMessageListRecord.Status, MessageListRecord.NEW_MESSAGE) == 0)
@@ -401,10 +401,10 @@ namespace ValtaVan.UserAccountForm
                         lviNewItem.ForeColor = Color.FromArgb(63, 156, 53);
                     }
 
-                    ListViewItem.ListViewSubItem lviStatus = lviNewItem.SubItems.Add(_cMessageListRecord.Status);
+                    lviNewItem.SubItems.Add(_cMessageListRecord.Status);
                     ListViewItem.ListViewSubItem lviID= lviNewItem.SubItems.Add(_cMessageListRecord.ID.ToString());
-                    ListViewItem.ListViewSubItem lviMessageID = lviNewItem.SubItems.Add(_cMessageListRecord.MessageID.ToString());
-                    ListViewItem.ListViewSubItem lviBody = lviNewItem.SubItems.Add(_cMessageListRecord.Body);
+                    lviNewItem.SubItems.Add(_cMessageListRecord.MessageID.ToString());
+                    lviNewItem.SubItems.Add(_cMessageListRecord.Body);
 
                     this.MessagesListView.Items.Add(lviNewItem);
 

@@ -49,13 +49,13 @@ namespace ValtaVan.UserAccountForm
                     CALVERENCommon.CommonData.Date RDate =
                       new CALVERENCommon.CommonData.Date(Rec.RegistrationDate);
                     LI.SubItems.Add(RDate.ConvertDateToString(Format));
-                    ListViewItem.ListViewSubItem TestID = LI.SubItems.Add(Rec.ID.ToString());
-                    ListViewItem.ListViewSubItem UserTest = LI.SubItems.Add(Rec.User);
+                    LI.SubItems.Add(Rec.ID.ToString());
+                    LI.SubItems.Add(Rec.User);
 
                     // Set color
                     LI.ForeColor = System.Drawing.Color.Black;
 
-                    ListViewItem TempItem = ExtWarListView.Items.Add(LI);
+                    ExtWarListView.Items.Add(LI);
                 }
 
                 // Remove headers

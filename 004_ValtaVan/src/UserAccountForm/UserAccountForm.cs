@@ -138,8 +138,8 @@ namespace ValtaVan.UserAccountForm
                 // A new User is built on every Open and filled by two calls in this order before
                 // its UserName is used below.
                 User user = new User();
-                bool didReadFromRegistry = user.ReadFromRegistry();
-                bool didGetUserRecord = user.GetUserRecord();
+                user.ReadFromRegistry();
+                user.GetUserRecord();
 
                 UpdateView(user);
                 RegisterEvent(user);
@@ -286,7 +286,7 @@ namespace ValtaVan.UserAccountForm
             try
             {
                 User user = new User();
-                bool didReadFromRegistry = user.ReadFromRegistry();
+                user.ReadFromRegistry();
 
                 switch(mAccountTabControl.SelectedIndex)
                 {
@@ -294,7 +294,7 @@ namespace ValtaVan.UserAccountForm
                         {
                             // Only the account tab fetches the full user record; the other tabs
                             // pass on the User as read from the registry.
-                            bool didGetUserRecord = user.GetUserRecord();
+                            user.GetUserRecord();
                             UpdateView(user);
                             break;
                         }

@@ -965,13 +965,13 @@ namespace ValtaVan.UserDetailsForm
                 }
 
                 //Login Name hasn't changed (will happen if user is Editing an existing user Details)
-                int nRtn = WebServiceInterface.Instance.UserExists(mLoginName, mNewPass, ref bExists, ref szError, false);
+                WebServiceInterface.Instance.UserExists(mLoginName, mNewPass, ref bExists, ref szError, false);
                 if (bExists)
                 {
                     //Do checks for New User
                     if (string.Compare(user.UserName, mLoginName) != 0)
                     {
-                        int ret = WebServiceInterface.Instance.UserNameExists(user.UserName, ref bExists);
+                        WebServiceInterface.Instance.UserNameExists(user.UserName, ref bExists);
                         if (bExists)
                         {
                             //Login Name Exists in the WebService
@@ -1006,7 +1006,7 @@ namespace ValtaVan.UserDetailsForm
                         LogWorker.Send(szLog);
                         //Send Email
                         string szWebServiceEmailAddress = string.Empty;
-                        int nRtn1 = WebServiceInterface.Instance.GetSystemRecord("UserEmailAddress", ref szWebServiceEmailAddress, ref szError);
+                        WebServiceInterface.Instance.GetSystemRecord("UserEmailAddress", ref szWebServiceEmailAddress, ref szError);
                         string szSubject = string.Empty;
                         szSubject = LanguageData.Instance.GetTagFromName("lUserRegistrationThank", "Thank you for registering.");
                         String szMailBodyString = String.Empty;
@@ -1015,7 +1015,7 @@ namespace ValtaVan.UserDetailsForm
                     }
                 }
 
-                bool bRtn = user.WriteToRegistry();
+                user.WriteToRegistry();
 
                 if (bNotifyParent)
                 {
@@ -1197,7 +1197,7 @@ namespace ValtaVan.UserDetailsForm
             try
             {
                 string szDataFolder = string.Empty;
-                bool bRet = CALVERENRegistry.Instance.GetDataFolder(ref szDataFolder);
+                CALVERENRegistry.Instance.GetDataFolder(ref szDataFolder);
                 string szFilename = szDataFolder + "help\\" + LanguageData.Instance.CurrentLanguage + "_Privacy_Policy.pdf";
 
                 //Open with Default Application assigned to the .pdf file extension

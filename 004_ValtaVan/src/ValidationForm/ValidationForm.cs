@@ -256,7 +256,7 @@ namespace ValtaVan.ValidationForm
         {
             try
             {
-                bool status = mUser.ReadFromRegistry();
+                mUser.ReadFromRegistry();
                 mEcertCount = 0;
                 WebServiceInterface.WebServiceConnectedEnum WebServiceConnected = WebServiceInterface.WebServiceConnected;
                 WebServiceInterface.WebServiceConnected = WebServiceInterface.WebServiceConnectedEnum.Connected;
@@ -300,7 +300,7 @@ namespace ValtaVan.ValidationForm
             try
             {
                 string selectedFolder = string.Empty;
-                bool status = CALVERENRegistry.Instance.GetDataFolder(ref selectedFolder);
+                CALVERENRegistry.Instance.GetDataFolder(ref selectedFolder);
 
                 var directory = new DirectoryInfo(selectedFolder);
 
@@ -324,7 +324,7 @@ namespace ValtaVan.ValidationForm
                 CalibrationListView.Items.Clear();
                 CalibrationSerialNumberToolStripComboBox.Items.Clear();
 
-                bool status = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
 
                 foreach (UnitCalibrationHistoryData unitCalibrationHistoryData in CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.CalibrationHistory)
                 {
@@ -517,14 +517,14 @@ namespace ValtaVan.ValidationForm
                             "CALIBRATIONFORM_CALIBRATION_LIVEVIEW_ITEM_CALIBRATION_TEXT_IDS",
                             "Calibration");
 
-                        ListViewItem.ListViewSubItem subItem1 = listViewItem.SubItems.Add(text);
+                        listViewItem.SubItems.Add(text);
 
                         string text1 = String.Empty;
                         text1 = LanguageData.Instance.GetTagFromName(
                             "CALIBRATIONFORM_CALIBRATION_LIVEVIEW_ITEM_PASS_TEXT_IDS",
                             "Pass");
 
-                        ListViewItem.ListViewSubItem subItem2 = listViewItem.SubItems.Add(text1);
+                        listViewItem.SubItems.Add(text1);
 
                     }
                 }
@@ -546,7 +546,7 @@ namespace ValtaVan.ValidationForm
                         "CALIBRATIONFORM_CALIBRATION_LIVEVIEW_ITEM_VALIDATION_TEXT_IDS",
                         "Validation");
 
-                    ListViewItem.ListViewSubItem subItem1 = listViewItem.SubItems.Add(text);
+                    listViewItem.SubItems.Add(text);
 
                     string text1 = String.Empty;
                     if (uvd.OverallStatus)
@@ -558,7 +558,7 @@ namespace ValtaVan.ValidationForm
                     "CALIBRATIONFORM_CALIBRATION_LIVEVIEW_ITEM_FAILED_TEXT_IDS",
                     "Failed");
 
-                    ListViewItem.ListViewSubItem subItem2 = listViewItem.SubItems.Add(text1);
+                    listViewItem.SubItems.Add(text1);
 
                 }
 
@@ -722,7 +722,7 @@ namespace ValtaVan.ValidationForm
 
                 if (string.Compare(type, validation, false) == 0)
                 {
-                    bool read = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
+                    CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
                     var unitCalibrationHistoryData = CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.CalibrationHistory.Find(
                     calibrationHistoryData => string.Compare(calibrationHistoryData.SerialNumber, serialNumber, false) == 0);
 
@@ -734,11 +734,11 @@ namespace ValtaVan.ValidationForm
 
                     Process myProcess = new Process();
                     myProcess.StartInfo.FileName = filePath;
-                    bool started = myProcess.Start();
+                    myProcess.Start();
                 }
                 else if (string.Compare(type, calibration, false) == 0)
                 {
-                    bool read = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
+                    CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
                     var unitCalibrationHistoryData = CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.CalibrationHistory.Find(
                     calibrationHistoryData => string.Compare(calibrationHistoryData.SerialNumber, serialNumber, false) == 0);
 
@@ -750,7 +750,7 @@ namespace ValtaVan.ValidationForm
 
                     Process myProcess = new Process();
                     myProcess.StartInfo.FileName = filePath;
-                    bool started = myProcess.Start();
+                    myProcess.Start();
                 }
                 else
                 {
@@ -794,7 +794,7 @@ namespace ValtaVan.ValidationForm
                     string serialNumber = CalibrationSerialNumberToolStripComboBox.SelectedItem.ToString();
                     int selectedSerialNumber = CalibrationSerialNumberToolStripComboBox.SelectedIndex;
 
-                    bool read = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
+                    CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
                     DateFormat dateFormat = CALVERENRegistry.Instance.GetDateFormat();
 
                     foreach (int item in CalibrationListView.SelectedIndices)
@@ -939,7 +939,7 @@ namespace ValtaVan.ValidationForm
                 if (ValtaVanForm.CommsMenu.ConfigState == ApplicationConfig.ConfigStateEnum.CONFIG_STATE_PLatform)
                 {
                     User user = new User();
-                    bool readUser = user.ReadFromRegistry();
+                    user.ReadFromRegistry();
                     string data = string.Empty;
 
                     string message = string.Format(
@@ -951,7 +951,7 @@ namespace ValtaVan.ValidationForm
 
                 }
 
-                bool read = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
 
                 CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.Add(ValtaVanForm.CommsMenu.CALVERENType, CALVERENData.CalibrationData.Instance.UnitCalibrationData);
                 CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.Write();
@@ -1045,7 +1045,7 @@ namespace ValtaVan.ValidationForm
                 bool validationStatus = CALVERENData.CalibrationData.Instance.UnitValidationData.OverallStatus;
 
                 User user = new User();
-                bool readUser = user.ReadFromRegistry();
+                user.ReadFromRegistry();
                 string data = string.Empty;
 
 
@@ -1129,7 +1129,7 @@ namespace ValtaVan.ValidationForm
 
                 ValtaVanForm.CommsMenu.deviceDateTime = dateTime;
 
-                int RTCValue = CommonMessage.CheckRTC();
+                CommonMessage.CheckRTC();
 
                 if (validationStatus)
                 {
@@ -1145,11 +1145,11 @@ namespace ValtaVan.ValidationForm
                     ValtaVanForm.CommsMenu.displayEcertData.CalSafeDate = (uint)expirytimeSpan.TotalSeconds;
                     ValtaVanForm.CommsMenu.displayEcertData.CalibrationValidToDate = (uint)expirytimeSpan.TotalSeconds;
 
-                    int status = CommonMessage.WriteCalSafe(ValtaVanForm.CommsMenu.displayEcertData);
+                    CommonMessage.WriteCalSafe(ValtaVanForm.CommsMenu.displayEcertData);
                 }
 
 
-                bool read = CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
+                CALVERENCommon.CALVERENData.CALVERENData.Instance.ReadCalibrationFile();
 
                 CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.Add(ValtaVanForm.CommsMenu.CALVERENType, CALVERENData.CalibrationData.Instance.UnitValidationData);
                 CALVERENCommon.CALVERENData.CALVERENData.Instance.CalibrationData.Write();

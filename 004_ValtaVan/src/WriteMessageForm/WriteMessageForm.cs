@@ -125,7 +125,7 @@ namespace ValtaVan.WriteMessageForm
         {
             try
             {
-                bool readRegOk = _userInfo.ReadFromRegistry();
+                _userInfo.ReadFromRegistry();
 
                 bool exists = false;
                 string message = string.Empty;

@@ -351,7 +351,7 @@ namespace LanmeTix.FieldChooserForm
 					}
 					else if (e.KeyCode == Keys.F3)
 					{
-						DialogResult dialogResult = MessageBox.Show(this.Tag.ToString(), "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
+						MessageBox.Show(this.Tag.ToString(), "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
 						e.Handled = true;
 					}
 				}
