@@ -21,7 +21,7 @@ namespace ValtaVan.CALVERENThread
     {
         private const uint TIMEOUT_MS = 1000;
         private const uint WAIT_INTERVAL_MS = 50;
-        private const uint CUSTOM_FREQUENCIES_INDEX = 0x900;
+        private const uint CUSTOM_FREQUENCIES_INDEX = EepromMessage.EE_ADR_CUSTOM_FREQ;
         private const uint CUSTOM_FREQUENCIES_COUNT = 5;
         private const uint CUSTOM_FREQUENCIES_COUNT_INDEX = 2328;
         private const uint MARKERS_INDEX = 0x600;
@@ -198,7 +198,7 @@ namespace ValtaVan.CALVERENThread
         {
             try
             {
-                EepromMessage.Write(0x580, modes);
+                EepromMessage.Write(EepromMessage.EE_ADR_ENABLEMENT, modes);
             }
             catch (Exception exception)
             {
@@ -280,7 +280,7 @@ namespace ValtaVan.CALVERENThread
                 {
                     list.Add(0);
                 }
-                EepromMessage.Write(0x80, list);
+                EepromMessage.Write(EepromMessage.EE_ADR_AERIAL_EN, list);
             }
             catch (Exception exception)
             {
@@ -296,7 +296,7 @@ namespace ValtaVan.CALVERENThread
                 {
                     list.Add(0);
                 }
-                EepromMessage.Write(0x80, list);
+                EepromMessage.Write(EepromMessage.EE_ADR_AERIAL_EN, list);
             }
             catch (Exception exception)
             {
@@ -342,7 +342,7 @@ namespace ValtaVan.CALVERENThread
         {
             try
             {
-                EepromMessage.Write(2075, (uint)(byte)p);
+                EepromMessage.Write(EepromMessage.EE_ADR_COMPASS_EN, (uint)(byte)p);
                 EepromMessage.Write(2076, (uint)(byte)p);
             }
             catch (Exception exception)
@@ -373,7 +373,7 @@ namespace ValtaVan.CALVERENThread
                 {
                     menuAndLog[13] += menuAndLog[i];
                 }
-                EepromMessage.Write(0x810, menuAndLog, (uint)menuAndLog.Length);
+                EepromMessage.Write(EepromMessage.EE_ADR_MENU_AND_LOG_MODE, menuAndLog, (uint)menuAndLog.Length);
             }
             catch (Exception exception)
             {
@@ -401,7 +401,7 @@ namespace ValtaVan.CALVERENThread
                 {
                     menuAndLog[10] += menuAndLog[i];
                 }
-                EepromMessage.Write(0x810, menuAndLog, (uint)menuAndLog.Length);
+                EepromMessage.Write(EepromMessage.EE_ADR_MENU_AND_LOG_MODE, menuAndLog, (uint)menuAndLog.Length);
             }
             catch (Exception exception)
             {

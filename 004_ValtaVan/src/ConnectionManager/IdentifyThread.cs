@@ -603,19 +603,19 @@ namespace ValtaVan.ConnectionManager
 				uint Index = 1;
 
 				// addr=0x0900 EEPROM_CDCTRL_FREQ_COUNT - Length = Length_Bytes - 4, Num Freq + 10 + 1 (LENGTH) + Freq1 + Freq2 + Freq3 + ... + Freq10 + Checksum
-				int error = EepromMessage.ReadUInt32(0x0900, ref value);
+				int error = EepromMessage.ReadUInt32(EepromMessage.EE_ADR_CUSTOM_FREQ, ref value);
 
 				int LengthPacket = (int)value;
 
 				for (; (long)Index <= LengthPacket; Index++)
 				{
-					error = EepromMessage.ReadUInt32(0x0900 + (Index * 4), ref value);
+					error = EepromMessage.ReadUInt32(EepromMessage.EE_ADR_CUSTOM_FREQ + (Index * 4), ref value);
 					CustomFrequencyArray.Add(value);
 					checksum1 += value;
 				}
 
 				// Obtain checksum
-				error = EepromMessage.ReadUInt32(0x0900 + (Index * 4), ref value);
+				error = EepromMessage.ReadUInt32(EepromMessage.EE_ADR_CUSTOM_FREQ + (Index * 4), ref value);
 
 				if (value != checksum1)
 				{
@@ -643,13 +643,13 @@ namespace ValtaVan.ConnectionManager
 				// addr=0x0580 Mode enabled flags followed by Checksum
 				for (; Index < (long)Modes; Index++)
 				{
-					int error = EepromMessage.Read(0x0580 + Index, ref value, false);
+					int error = EepromMessage.Read(EepromMessage.EE_ADR_ENABLEMENT + Index, ref value, false);
 					ModeEnabledFlags.Add(value);
 					checksum1 += value;
 				}
 
 				// Obtain checksum
-				int err = EepromMessage.Read(0x0580 + Index, ref value, false);
+				int err = EepromMessage.Read(EepromMessage.EE_ADR_ENABLEMENT + Index, ref value, false);
 
 				if (value != checksum1)
 				{
@@ -726,7 +726,7 @@ namespace ValtaVan.ConnectionManager
 				{
 					uint value = 0;
 					uint flag = 0;
-					int error = EepromMessage.Read(0x0080 + Index, ref value, false);
+					int error = EepromMessage.Read(EepromMessage.EE_ADR_AERIAL_EN + Index, ref value, false);
 					if (value == 0)
 					{
 						flag = 0;
@@ -817,7 +817,7 @@ namespace ValtaVan.ConnectionManager
 			try
 			{
 				// Read 2075 Part of Packed 2075 Struct
-				EepromMessage.ReadUInt32(0x81B, ref value);
+				EepromMessage.ReadUInt32(EepromMessage.EE_ADR_COMPASS_EN, ref value);
 
 				// compass state (27) 	b0 - b2 = WI           b3 = N
 				GlobalModeData.Compass = ((value & 0x000000FF));
@@ -847,7 +847,7 @@ namespace ValtaVan.ConnectionManager
 			{
 				uint combined_data = 0, calculated_data = 0;
 
-				int iRetVal = EepromMessage.ReadUInt32(0x810, ref combined_data);
+				int iRetVal = EepromMessage.ReadUInt32(EepromMessage.EE_ADR_MENU_AND_LOG_MODE, ref combined_data);
 				MenuData.BluetoothState = ((combined_data & 0x000000FF) >> 0);
 				MenuData.TransmiterPower = ((combined_data & 0x0000FF00) >> 8);
 				MenuData.BluetoothClass = ((combined_data & 0x00FF0000) >> 16);
@@ -902,7 +902,7 @@ namespace ValtaVan.ConnectionManager
 			{
 				uint combined_data = 0, calculated_data = 0;
 
-				int iRetVal = EepromMessage.ReadUInt32(0x810, ref combined_data);
+				int iRetVal = EepromMessage.ReadUInt32(EepromMessage.EE_ADR_MENU_AND_LOG_MODE, ref combined_data);
 				MenuData.BluetoothState = ((combined_data & 0x000000FF) >> 0);
 				MenuData.TransmiterPower = ((combined_data & 0x0000FF00) >> 8);
 				MenuData.BluetoothClass = ((combined_data & 0x00FF0000) >> 16);
