@@ -94,7 +94,7 @@ namespace ValtaVan.UserAccountForm
         private System.Windows.Forms.ColumnHeader columnHeaderID;
         private System.Windows.Forms.ColumnHeader columnHeaderMessageID;
         private System.Windows.Forms.ColumnHeader columnHeaderBody;
-        private System.Windows.Forms.ColumnHeader columnHeaderLastLoggedIn;
+        private System.Windows.Forms.ColumnHeader columnHeaderEmpty;
         private System.Windows.Forms.ContextMenuStrip mMessageContextMenu;
         private System.Windows.Forms.ToolStripMenuItem prMailMessageToolStripMenuItem;
         private System.Windows.Forms.Button ViewEmailButton;
@@ -353,7 +353,7 @@ namespace ValtaVan.UserAccountForm
             this.columnHeaderMessageID.Text = "Message ID";
             this.columnHeaderBody = new System.Windows.Forms.ColumnHeader();
             this.columnHeaderBody.Text = "Body";
-            this.columnHeaderLastLoggedIn = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderEmpty = new System.Windows.Forms.ColumnHeader();
             this.prReadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem("Mark as read", null, new System.EventHandler(this.ReadToolStripMenuItemClick));
             this.prUnreadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem("Mark as unread", null, new System.EventHandler(this.UnreadToolStripMenuItemClick));
             this.prDeleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem("Delete", null, new System.EventHandler(this.DeleteToolStripMenuItemClick));

@@ -62,11 +62,11 @@ namespace ValtaVan.UserAccountForm
                     listViewItem.ImageIndex = 0;
                     listViewItem.ForeColor = Color.FromArgb(63, 156, 53);
 
-                    int networTestId = Convert.ToInt32(listViewItem.SubItems[5].Text);
-                    int resultId = Convert.ToInt32(listViewItem.SubItems[6].Text);
+                    int id = Convert.ToInt32(listViewItem.SubItems[5].Text);
+                    int messageId = Convert.ToInt32(listViewItem.SubItems[6].Text);
                     string message = string.Empty;
 
-                    CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(networTestId, resultId, user.UserName, "Read", ref message);
+                    CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(id, messageId, user.UserName, "Read", ref message);
                 }
 
                 RefreshUserMessages();
@@ -95,11 +95,11 @@ namespace ValtaVan.UserAccountForm
                     listViewItem.ImageIndex = 1;
                     listViewItem.ForeColor = Color.Black;
 
-                    int networTestId = Convert.ToInt32(listViewItem.SubItems[5].Text);
-                    int resultId = Convert.ToInt32(listViewItem.SubItems[6].Text);
+                    int id = Convert.ToInt32(listViewItem.SubItems[5].Text);
+                    int messageId = Convert.ToInt32(listViewItem.SubItems[6].Text);
                     string message = string.Empty;
 
-                    CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(networTestId, resultId, user.UserName, "Unread", ref message);
+                    CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(id, messageId, user.UserName, "Unread", ref message);
                 }
 
                 RefreshUserMessages();
@@ -124,11 +124,11 @@ namespace ValtaVan.UserAccountForm
                     User user = new User();
                     user.ReadFromRegistry();
 
-                    int networTestId = Convert.ToInt32(listViewItem.SubItems[5].Text);
-                    int resultId = Convert.ToInt32(listViewItem.SubItems[6].Text);
+                    int id = Convert.ToInt32(listViewItem.SubItems[5].Text);
+                    int messageId = Convert.ToInt32(listViewItem.SubItems[6].Text);
                     string message = string.Empty;
 
-                    CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(networTestId, resultId, user.UserName, "Delete", ref message);
+                    CALVERENCommon.WebServiceInterface.WebServiceInterface.Instance.EditMessageToRecord(id, messageId, user.UserName, "Delete", ref message);
                     this.MessagesListView.Items.Remove(listViewItem);
                 }
 

@@ -356,28 +356,28 @@ namespace ValtaVan.UserAccountForm
         {
             try
             {
-                //comp
+                // ID
                 if (!MessagesListView.Columns.Contains(columnHeaderID))
                 {
                     this.MessagesListView.Columns.Add(columnHeaderID);
                 }
 
-                // message name
+                // message ID
                 if (!MessagesListView.Columns.Contains(columnHeaderMessageID))
                 {
                     this.MessagesListView.Columns.Add(columnHeaderMessageID);
                 }
 
-                // email address
+                // body
                 if (!MessagesListView.Columns.Contains(columnHeaderBody))
                 {
                     MessagesListView.Columns.Add(columnHeaderBody);
                 }                
 
-                // last logged in                
-                if (!MessagesListView.Columns.Contains(columnHeaderLastLoggedIn))
+                // an empty column
+                if (!MessagesListView.Columns.Contains(columnHeaderEmpty))
                 {
-                    MessagesListView.Columns.Add(columnHeaderLastLoggedIn);
+                    MessagesListView.Columns.Add(columnHeaderEmpty);
                 }
 
                 this.MessagesListView.Items.Clear();
@@ -422,9 +422,9 @@ namespace ValtaVan.UserAccountForm
                 {
                     MessagesListView.Columns.Remove(columnHeaderBody);
                 }                
-                if (MessagesListView.Columns.Contains(columnHeaderLastLoggedIn))
+                if (MessagesListView.Columns.Contains(columnHeaderEmpty))
                 {
-                    MessagesListView.Columns.Remove(columnHeaderLastLoggedIn);
+                    MessagesListView.Columns.Remove(columnHeaderEmpty);
                 }                
 
                 SetUpDeleteButtons();
