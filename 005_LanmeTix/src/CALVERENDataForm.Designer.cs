@@ -19,7 +19,7 @@ namespace LanmeTix
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CALVERENDataForm));
             this.tsSpreadSheet = new System.Windows.Forms.ToolStrip();
-            this.tbogeraciListing = new System.Windows.Forms.ToolStripDropDownButton();
+            this.referenceButton = new System.Windows.Forms.ToolStripDropDownButton();
             this.tbTools = new System.Windows.Forms.ToolStripButton();
             this.tbFilter = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
@@ -58,7 +58,7 @@ namespace LanmeTix
             this.tsSpreadSheet.BackColor = System.Drawing.SystemColors.Control;
             this.tsSpreadSheet.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.tsSpreadSheet.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tbogeraciListing,
+            this.referenceButton,
             this.tbTools,
             this.tbFilter,
             this.toolStripSeparator3,
@@ -77,16 +77,16 @@ namespace LanmeTix
             this.tsSpreadSheet.Size = new System.Drawing.Size(1390, 30);
             this.tsSpreadSheet.TabIndex = 0;
             // 
-            // tbogeraciListing
+            // referenceButton
             // 
-            this.tbogeraciListing.Enabled = false;
-            this.tbogeraciListing.Image = global::LanmeTix.Properties.Resources.Reference;
-            this.tbogeraciListing.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.tbogeraciListing.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.tbogeraciListing.Name = "tbogeraciListing";
-            this.tbogeraciListing.Size = new System.Drawing.Size(95, 27);
-            this.tbogeraciListing.Text = "PCM file";
-            this.tbogeraciListing.Visible = false;
+            this.referenceButton.Enabled = false;
+            this.referenceButton.Image = global::LanmeTix.Properties.Resources.Reference;
+            this.referenceButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.referenceButton.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.referenceButton.Name = "referenceButton";
+            this.referenceButton.Size = new System.Drawing.Size(95, 27);
+            this.referenceButton.Text = "PCM file";
+            this.referenceButton.Visible = false;
             // 
             // tbTools
             // 

@@ -334,7 +334,7 @@ namespace LanmeTix
         {
             try
             {
-                tbogeraciListing.HideDropDown();
+                referenceButton.HideDropDown();
 
                 // set reference for datalog file(s)
                 mszReference = e.mszReference;
@@ -373,7 +373,7 @@ namespace LanmeTix
             {
                 // Both captions join a localized tag, falling back to the English text, with the
                 // selected count, e.g. three rows give ": 3 rows selected" after the tag.
-                tbogeraciListing.Text = LanguageData.Instance.GetTagFromName("iViewMapLocations",
+                referenceButton.Text = LanguageData.Instance.GetTagFromName("iViewMapLocations",
                     "View Map Locations") + ": " + this.dgvDataSpreadSheet.SelectedRows.Count +
                     " rows selected";
 

@@ -215,8 +215,8 @@ namespace LanmeTix
             try
             {
                 bool bSelected = 0 < dgvDataSpreadSheet.SelectedRows.Count;
-                tbogeraciListing.Visible = bSelected;
-                tbogeraciListing.Enabled = bSelected;
+                referenceButton.Visible = bSelected;
+                referenceButton.Enabled = bSelected;
                 if (bSelected && dgvDataSpreadSheet.Columns.Contains(mszReferenceColumn))
                 {
                     referenceControl.Text = dgvDataSpreadSheet.SelectedRows[0].Cells[mszReferenceColumn].Value.ToString();

@@ -50,7 +50,7 @@ namespace LanmeTix
         private ToolStripDropDownButton tbUnits;
         private ToolStripMenuItem tbSI;
         private ToolStripMenuItem tbCGS;
-        private ToolStripDropDownButton tbogeraciListing;
+        private ToolStripDropDownButton referenceButton;
         private ToolStripMenuItem tbAllBlocksOption;
         private ToolStripSeparator toolStripSeparator1;
         private ToolStripButton tbInfo;
@@ -244,7 +244,7 @@ namespace LanmeTix
                 toolStripDropDown1 = new ToolStripDropDown();
                 referenceControl.SetReferenceEvent(new ValtaVan.Event.ReferenceEventHandler(mReferenceDropDownButton_DropDownReferenceSelectedEvent));
                 toolStripDropDown1.Items.Add(referenceControlHost);
-                tbogeraciListing.DropDown = toolStripDropDown1;
+                referenceButton.DropDown = toolStripDropDown1;
 
 				// For example, with bIsPcmXMode false both manager buttons are hidden and
 				// disabled; with true they are shown and enabled.
