@@ -1236,7 +1236,7 @@ namespace ValtaVan.MenuForm
                 panel2.Controls.Add(panel);
                 panel.SuspendLayout();
 
-                label.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                label.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 label.AutoSize = true;
                 label.Location = new System.Drawing.Point(18, 9);
                 label.Name = menuOption.Option + "Label";
@@ -1244,7 +1244,7 @@ namespace ValtaVan.MenuForm
                 label.Text = menuItemDefaultText;
                 label.ForeColor = System.Drawing.Color.White;
 
-                radioButtonEnable.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                radioButtonEnable.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 radioButtonEnable.AutoSize = true;
                 radioButtonEnable.CheckAlign = System.Drawing.ContentAlignment.MiddleLeft;
                 radioButtonEnable.Location = new System.Drawing.Point(200, 7);
@@ -1257,7 +1257,7 @@ namespace ValtaVan.MenuForm
                 radioButtonEnable.CheckedChanged += new System.EventHandler(this.Radio_CheckedChanged);
                 radioButtonEnable.Tag = menuOption;
 
-                radioButtonDisable.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                radioButtonDisable.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 radioButtonDisable.AutoSize = true;
                 radioButtonDisable.CheckAlign = System.Drawing.ContentAlignment.MiddleLeft;
                 radioButtonDisable.Location = new System.Drawing.Point(337, 7);
@@ -1305,7 +1305,7 @@ namespace ValtaVan.MenuForm
                 panel2.Controls.Add(panel);
                 panel.SuspendLayout();
 
-                label.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                label.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 label.AutoSize = true;
                 label.Location = new System.Drawing.Point(18, 9);
                 label.Name = menuOption.Option + "Label";
@@ -1313,7 +1313,7 @@ namespace ValtaVan.MenuForm
                 label.Text = menuItemDefaultText;
                 label.ForeColor = System.Drawing.Color.White;
 
-                radioButtonOption0.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                radioButtonOption0.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 radioButtonOption0.AutoSize = true;
                 radioButtonOption0.CheckAlign = System.Drawing.ContentAlignment.MiddleLeft;
                 radioButtonOption0.Location = new System.Drawing.Point(radioButtonExtraX + 33, 7);
@@ -1330,7 +1330,7 @@ namespace ValtaVan.MenuForm
 
                 radioButtonExtraX += 120;
 
-                radioButtonOption1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                radioButtonOption1.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 radioButtonOption1.AutoSize = true;
                 radioButtonOption1.CheckAlign = System.Drawing.ContentAlignment.MiddleLeft;
                 radioButtonOption1.Location = new System.Drawing.Point(radioButtonExtraX+33, 7);
@@ -1343,7 +1343,7 @@ namespace ValtaVan.MenuForm
                 radioButtonOption1.CheckedChanged += new System.EventHandler(this.Radio_CheckedChanged);
                 radioButtonOption1.Tag = menuOption;
 
-                radioButtonOption2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                radioButtonOption2.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 radioButtonOption2.AutoSize = true;
                 radioButtonOption2.CheckAlign = System.Drawing.ContentAlignment.MiddleLeft;
                 radioButtonOption2.Location = new System.Drawing.Point(radioButtonExtraX + 120+33, 7);
@@ -1387,7 +1387,7 @@ namespace ValtaVan.MenuForm
                 panel2.Controls.Add(panel);
                 panel.SuspendLayout();
 
-                label.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                label.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 label.AutoSize = true;
                 label.Location = new System.Drawing.Point(18, 9);
                 label.Name = menuOption.Option + "Label";
@@ -1395,7 +1395,7 @@ namespace ValtaVan.MenuForm
                 label.Text = menuItemDefaultText;
                 label.ForeColor = System.Drawing.Color.White;
 
-                checkbox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                checkbox.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 checkbox.AutoCheck = false;
                 checkbox.AutoSize = true;
                 checkbox.CheckAlign = System.Drawing.ContentAlignment.MiddleLeft;
@@ -1438,7 +1438,7 @@ namespace ValtaVan.MenuForm
                 panel2.Controls.Add(panel);
                 panel.SuspendLayout();
 
-                label.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                label.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 label.AutoSize = true;
                 label.Location = new System.Drawing.Point(18, 9);
                 label.Name = menuOption.Option + "Label";
@@ -1465,7 +1465,7 @@ namespace ValtaVan.MenuForm
                     disclaimerLinkPictureBox.Location = new System.Drawing.Point(0, 6);
                     disclaimerLinkPictureBox.Size = new System.Drawing.Size(20, 20);
                     disclaimerLinkPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-                    disclaimerLinkPictureBox.Image = (System.Drawing.Image)icon;
+                    disclaimerLinkPictureBox.Image = icon;
                     disclaimerLinkPictureBox.Tag = menuOption;
                     disclaimerLinkPictureBox.Click += new System.EventHandler(DisclaimerLinkPictureBox_Click);
                     disclaimerLinkPictureBox.Cursor = Cursors.Hand;
@@ -1473,7 +1473,7 @@ namespace ValtaVan.MenuForm
                     panel.Controls.Add(disclaimerLinkPictureBox);
                 }
 
-                checkbox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                checkbox.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 checkbox.AutoCheck = false;
                 checkbox.AutoSize = true;
                 checkbox.CheckAlign = System.Drawing.ContentAlignment.MiddleLeft;
@@ -1490,7 +1490,7 @@ namespace ValtaVan.MenuForm
 
                 //text and event handler
                 string freeQueueText2 = LanguageData.LanguageData.Instance.GetTagFromName("LanguageMarkerFlashFreeQueue", "MarkerFlashFreeQueue2");
-                checkbox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                checkbox2.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 checkbox2.AutoCheck = false;
                 checkbox2.AutoSize = true;
                 checkbox2.CheckAlign = System.Drawing.ContentAlignment.MiddleLeft;
@@ -1542,7 +1542,7 @@ namespace ValtaVan.MenuForm
                 panel2.Controls.Add(panel);
                 panel.SuspendLayout();
 
-                label.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                label.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 label.AutoSize = true;
                 label.Location = new System.Drawing.Point(18, 9);
                 label.Name = menuOption.Option + "Label";
@@ -1661,7 +1661,7 @@ namespace ValtaVan.MenuForm
                 panel2.Controls.Add(panel);
                 panel.SuspendLayout();
 
-                label.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left)));
+                label.Anchor = System.Windows.Forms.AnchorStyles.Left;
                 label.AutoSize = true;
                 label.Location = new System.Drawing.Point(18, 9);
                 label.Name = menuOption.Option + "Label";
