@@ -193,6 +193,18 @@ namespace Tests
                 "[Marker]\nID\tMarker\tValue\n7\tWater\t83\n[MarkerMode]\nID\tModeID\tMarkerID\tAdcSample\tRepeatControl\n4\t2\t7\t64\t3\n");
             string szURL = "http://127.0.0.1:" + StandIn.FreePort() + "/";
             StandIn.SetSetting("WebServiceURL", szURL);
+
+            // while the service is not there, the stored configuration is kept
+            string szStored = File.ReadAllText(Setup.DataFolder + "config.xml");
+            CALVERENRegistry.Instance.SetConfigurationUpgrade("True");
+            using (Form down = new Form())
+            {
+                down.Controls.Add(new MenuForm());
+                down.Show();
+                Application.DoEvents();
+            }
+            Assert.AreEqual(szStored, File.ReadAllText(Setup.DataFolder + "config.xml"));
+
             Process service = Start("WebService.exe", "--url " + szURL + " --data \"" + szData + "\"");
             try
             {

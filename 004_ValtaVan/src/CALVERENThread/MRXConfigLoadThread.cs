@@ -39,18 +39,30 @@ namespace ValtaVan.CALVERENThread
                 CALVERENData.Instance.ConfigData.Clear();
 
                 // Load Version
-                LoadVersion();
+                if (LoadVersion() != 0)
+                {
+                    return;
+                }
 
                 // Load Menu Data
-                LoadMenuData();
+                if (LoadMenuData() != 1)
+                {
+                    return;
+                }
 
                 // Load Marker Data
-                LoadMarkerData();
+                if (LoadMarkerData() != 1)
+                {
+                    return;
+                }
 
                 // Load MarkerMode Data
-                LoadMarkerModeData();
+                if (LoadMarkerModeData() != 1)
+                {
+                    return;
+                }
 
-                // Write Config Data
+                // Write Config Data only when all of it was loaded
                 CALVERENData.Instance.ConfigData.Write();
             }
             catch (Exception exception)
