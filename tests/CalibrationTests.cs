@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using NUnit.Framework;
 using CALVERENCommon.CALVERENCalibrationData;
 using CALVERENCommon.CommonData;
+using CALVERENCommon.USBInterface;
 using ValtaVan.CALVERENData;
 using ValtaVan.CALVERENMessage;
 using ValtaVan.ConnectionManager;
@@ -161,6 +162,11 @@ namespace Tests
                     Assert.AreEqual("200", page.SoftwareCurrentVersionValueLabel.Text);
                     Assert.AreEqual(uVersion > 200, page.WriteSoftwareToolStripButton.Enabled);
                 }
+                File.Move(szFolder + "700_PCMBL_SPARC_240.bin", szFolder + "bootloader");
+                ValtaVanTests.Call(page, "WriteSoftwareData");
+                Assert.IsFalse(SoftwareData.Instance.Status, "no marker without the boot loader image");
+                Assert.AreEqual("200", page.SoftwareCurrentVersionValueLabel.Text);
+                File.Move(szFolder + "bootloader", szFolder + "700_PCMBL_SPARC_240.bin");
                 ValtaVanTests.Call(page, "WriteSoftwareData");
                 Assert.IsTrue(SoftwareData.Instance.Status);
                 Assert.AreEqual("250", page.SoftwareCurrentVersionValueLabel.Text);
@@ -168,6 +174,14 @@ namespace Tests
                 Assert.AreEqual(0, new FirmwareMessage().ReadFirmwareVersion(ref unit));
                 Assert.AreEqual(250u, unit.OverallVersion);
                 Assert.AreEqual(220u, unit.PRD1_PCM_App_Version);
+
+                // a marker whose sum word no longer matches is not read as valid
+                USBInterface.ResetMessageBuffers();
+                foreach (uint[] word in new uint[][] { new uint[] { 0, 7 }, new uint[] { 1, 3 }, new uint[] { 2, 412 }, new uint[] { 3, 1 },
+                                                       new uint[] { 4, 0x3000 }, new uint[] { 5, 38 }, new uint[] { 6, 0 } })
+                    USBInterface.SetCommandMessage((int)word[0], word[1]);
+                Assert.AreEqual(0, USBInterface.SendCommand());
+                Assert.AreNotEqual(0, new FirmwareMessage().ReadFirmwareVersion(ref unit));
             }
             finally
             {

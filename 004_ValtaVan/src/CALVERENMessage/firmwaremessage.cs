@@ -232,6 +232,7 @@ namespace ValtaVan.CALVERENMessage
                 if (USBInterface.GetResponseMessage(nFirstWord + 19) != u32SumUsbResponse)
                 {
                     Console.WriteLine("However, sums are not matched, USB==1 software not valid!!!");
+                    nReturn = -5;
                 }
                 else
                 {
@@ -317,6 +318,12 @@ namespace ValtaVan.CALVERENMessage
                 {
                     szFileName = string.Format(@"{0}/{1}/{1}_PCMBL_SPARC_240.bin", szCalverenRegistryDataFolder, szProductType);
                     nReturn = GetFileCrc(szFileName, ref u32BootLoaderCRC, ref u32BootLoaderWordCount, false);
+                }
+
+                //a marker is not written without the CRC and word count of each image
+                if (0 != nReturn)
+                {
+                    return nReturn;
                 }
 
                 //if the reply is other than ready, just write an error and return
@@ -667,6 +674,7 @@ namespace ValtaVan.CALVERENMessage
             catch (Exception exce)
             {
                 ExceptionLog.Instance.Write("PCMManager.WriteFile", exce);
+                nReturn = -4;
             }
             return nReturn;
         }
@@ -766,6 +774,7 @@ namespace ValtaVan.CALVERENMessage
             catch (Exception exce)
             {
                 ExceptionLog.Instance.Write("PCMManager.GetFileCrc", exce);
+                nReturn = -4;
             }
             return nReturn;
         }

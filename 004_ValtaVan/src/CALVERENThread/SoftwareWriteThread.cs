@@ -78,6 +78,7 @@ namespace ValtaVan.CALVERENThread
             catch (Exception ex)
             {
                 ExceptionLog.Instance.Write("SoftwareWriteThread::Run", ex);
+                SoftwareData.Instance.Status = false;
             }
             finally
             {
