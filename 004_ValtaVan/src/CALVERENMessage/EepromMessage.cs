@@ -62,16 +62,16 @@ namespace ValtaVan.CALVERENMessage
             int iResRead = EepromMessage.Read(ulAddress, ref ulLocalData, true);
             ulData = ulLocalData & 0xFF;
             
-            iResRead = EepromMessage.Read(ulAddress + 1, ref ulLocalData, true);
+            iResRead |= EepromMessage.Read(ulAddress + 1, ref ulLocalData, true);
             ulData |= (ulLocalData << 8) & 0xFF00;
             
-            iResRead = EepromMessage.Read(ulAddress + 2, ref ulLocalData, true);
+            iResRead |= EepromMessage.Read(ulAddress + 2, ref ulLocalData, true);
             ulData |= (ulLocalData << 16) & 0xFF0000;
             
-            iResRead = EepromMessage.Read(ulAddress + 3, ref ulLocalData, true);
+            iResRead |= EepromMessage.Read(ulAddress + 3, ref ulLocalData, true);
             ulData |= (ulLocalData << 24) & 0xFF000000;
             
-            return true;
+            return iResRead == 0;
         }
 
         public static int ReadUInt32(UInt32 ulAddress, ref UInt32 ulData)

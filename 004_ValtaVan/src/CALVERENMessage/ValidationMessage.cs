@@ -720,7 +720,7 @@ namespace ValtaVan.CALVERENMessage
 
                 if (frequency == Frequency.High)
                 {
-                    nErrorCheck = SendFrequency((int)freqData.PreScaler, (byte)highLow, (int)curWaveType);
+                    nErrorCheck = SendFrequency((int)freqData.Divisor, freqData.PreScaler, (int)curWaveType);
                     if (nErrorCheck != 0)
                     {
                         str = LanguageData.Instance.GetTagFromName(RegistryKey.ACCELEROMETERPID,
