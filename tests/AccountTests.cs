@@ -143,6 +143,10 @@ namespace Tests
             Assert.IsTrue(user.GetUserRecord());
             Assert.AreEqual("Nia New", user.RealName);
             Assert.AreEqual(1, Inbox("new@example.com", 1).Rows.Count, "the welcome message");
+            using (Form host = new Form())
+            {
+                StringAssert.DoesNotContain("Strong!pw1", Messages(Page(host)).Items[0].SubItems[7].Text, "the welcome message holds no password");
+            }
         }
 
         [Test]

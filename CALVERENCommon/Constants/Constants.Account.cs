@@ -8,9 +8,6 @@ namespace CALVERENCommon.Constants
         // The access a user registered from this program gets
         public const string szManagerAccess = "Manager";
 
-        // Between the user name and the password in the welcome message
-        public const string szRequestUserName = "\r\nPassword: ";
-
         // Length of a SHA-256 hash in hex: a password of this length is taken as strong
         public const int nMaximumSHA256HashLength = 64;
 

@@ -614,10 +614,13 @@ namespace ValtaVan.LoginForm
                 }
                 CreatePassword(ref Password);
 
-                WebServiceInterface.Instance.EditUserRecord(checkUser.mszUserName, checkUser.Password, checkUser.mszUserName, Password,
+                if (WebServiceInterface.Instance.EditUserRecord(checkUser.mszUserName, checkUser.Password, checkUser.mszUserName, Password,
                     checkUser.mszRealName, checkUser.mszAccess, checkUser.mszCompany, checkUser.mszAddressLine1, checkUser.mszAddressLine2,
                     checkUser.mszPostCode, checkUser.mszCounty, checkUser.mszCountry, checkUser.mszTelephone, checkUser.mszMobile,
-                    checkUser.mszEcertCount, checkUser.mszPrivilege, checkUser.mszNotification, checkUser.mszMarketingNotification, ref message);
+                    checkUser.mszEcertCount, checkUser.mszPrivilege, checkUser.mszNotification, checkUser.mszMarketingNotification, ref message) == -1)
+                {
+                    return;
+                }
                 checkUser.Password = Password;
             
 

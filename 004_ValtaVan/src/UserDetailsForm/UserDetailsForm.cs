@@ -1010,7 +1010,7 @@ namespace ValtaVan.UserDetailsForm
                         string szSubject = string.Empty;
                         szSubject = LanguageData.Instance.GetTagFromName("lUserRegistrationThank", "Thank you for registering.");
                         String szMailBodyString = String.Empty;
-                        szMailBodyString = user.RealName + Environment.NewLine + user.UserName + Constants.szRequestUserName + user.Password + Environment.NewLine + LanguageData.Instance.GetTagFromName("lUserRegistrationThank1", "Thank you for registering. Please keep these details safe.");
+                        szMailBodyString = user.RealName + Environment.NewLine + user.UserName + Environment.NewLine + LanguageData.Instance.GetTagFromName("lUserRegistrationThank1", "Thank you for registering. Please keep these details safe.");
                         MessageWorker.Send(user.RealName, szWebServiceEmailAddress, new string[] { user.UserName }, szSubject, szMailBodyString, new MessageEventHandler(SendEmailDone));
                     }
                 }
