@@ -29,6 +29,7 @@ namespace SyteVik
 
         private static void ExcelReFormatCSV(string szFileName, bool bIsExcel97_2003)
         {
+            Application oXL = null;
             try
             {
                 XlFileFormat FileFormat = XlFileFormat.xlOpenXMLWorkbook;
@@ -44,10 +45,9 @@ namespace SyteVik
                 string szFileNameWithoutExtension = Path.GetFileNameWithoutExtension(szFileName);
                 string szFilePath = Path.GetDirectoryName(szFileName);
 
-                Application oXL;
-
                 oXL = new ApplicationClass();
                 oXL.Visible = false;
+                oXL.DisplayAlerts = false;
 
                 // Comma or semi-colon csv?
                 string szFilePathName = szFilePath + Path.DirectorySeparatorChar + szFileNameWithoutExtension + szExtension;
@@ -103,14 +103,19 @@ namespace SyteVik
             catch (Exception ex)
             {
                 Console.WriteLine("Excel processing failed. " + ex.Message);
+                if (oXL != null)
+                {
+                    oXL.Quit();
+                }
             }
         }
 
         public static void ExcelDateFormatConversion(string szFileName, string[] szDate, string[] szTime)
         {
+            Application oXL = null;
             try
             {
-                Application oXL = new Microsoft.Office.Interop.Excel.ApplicationClass();
+                oXL = new Microsoft.Office.Interop.Excel.ApplicationClass();
                 string szFileNameWithoutExtension = Path.GetFileNameWithoutExtension(szFileName);
                 oXL.Visible = false;
                 oXL.DisplayAlerts = false;
@@ -142,6 +147,10 @@ namespace SyteVik
             catch (Exception ex)
             {
                 Console.WriteLine("Excel processing failed. " + ex.Message);
+                if (oXL != null)
+                {
+                    oXL.Quit();
+                }
             }
         }
     }
